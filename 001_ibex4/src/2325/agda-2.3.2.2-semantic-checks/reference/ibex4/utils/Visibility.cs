@@ -1,0 +1,8 @@
+namespace ibex4.utils
+{
+    internal class Visibility
+    {
+        public bool visible;
+        public bool setExplicitly;
+    }
+}

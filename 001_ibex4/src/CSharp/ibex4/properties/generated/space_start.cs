@@ -1,0 +1,35 @@
+using ibex4.constants;
+using ibex4.renderer;
+
+namespace ibex4.properties.generated
+{
+	/// <summary>
+	///  Specifies the amount of extra space on the start side beyond the space inherited from a parent area.
+	/// </summary>
+	class SpaceStartProperty : compound.Space
+	{
+		public static string getPropertyName()
+		{
+			return "space-start";
+		}
+
+		public override short getId()
+		{
+			return 90;
+		}
+
+		/// <returns>  The name of this property  </returns>
+		public override string getName()
+		{
+			return getPropertyName();
+		}
+
+		/// <summary> Construct a space-start property whose percentages refer to the
+		/// inline progression dimension.
+		/// </summary>
+		/// <param name="rc">The rendering context.</param>
+		public SpaceStartProperty(RenderingContext rc) : base(rc, ePercentRefersTo.inline_progression_dimension)
+		{
+		}
+    }
+}

@@ -1,0 +1,13 @@
+namespace ibex4.intermediateformat{
+	/// <summary>
+	/// this is used by llc.
+	/// the ScanAheadIterator is used to read
+	/// subsets of the tree for analysis
+	/// </summary>
+	internal class IndexPageCitationListSeparatorIterator : SubsetIterator {
+
+		public IndexPageCitationListSeparatorIterator(IntermediateFormat inter, long offset, string temp_file_name) : base(inter, offset, temp_file_name, halting_namespace_enum.fo, "index-page-citation-list-separator"){
+		}
+
+	}
+}

@@ -1,0 +1,49 @@
+using ibex4.destinations.pdf;
+using ibex4.formattingobjects;
+using ibex4.formattingobjects.inline;
+using ibex4.logical;
+using ibex4.regions;
+using ibex4.renderer;
+
+namespace ibex4.visitors
+{
+	/// <summary>
+	/// Summary description for getFootnoteIdsInsideMainReferenceArea.
+	/// </summary>
+	internal class GetFootnoteIdsInsideMainReferenceArea : VisitorWithStack
+	{
+		private MainReferenceArea _mra;		
+		private RenderingContext m_rc;
+		private ExtendedList<int> m_collection;
+		public GetFootnoteIdsInsideMainReferenceArea(RenderingContext rc, MainReferenceArea mra,
+			ExtendedList<int> collection)
+		{
+			_mra = mra;
+			m_rc = rc;	
+			m_collection = collection;
+		}
+		public override void visit(ObjectWithAttributes target)
+		{
+			if (target is FootnoteAnchor)
+			{	
+				FootnoteAnchor target_as_footnote_anchor = (FootnoteAnchor)target;
+				int id = target_as_footnote_anchor.getFootnoteNumber();
+				if (!m_collection.contains(id))
+				{	
+					if (TransformationHelper.getElementIsInsideMainReferenceArea(_mra, target))
+					{
+						m_collection.push_back(id);
+					}
+				}
+			}	
+		}		
+		public override bool getVisitFormattedElements()
+		{
+			return true;
+		}
+		public override bool getVisitInlineContent()
+		{
+			return true;
+		}
+	}
+}

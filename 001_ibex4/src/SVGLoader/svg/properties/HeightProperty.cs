@@ -1,0 +1,17 @@
+using ibex4.svg.nodes;
+using ibex4.errors;
+using ibex4.exceptions;
+using ibex4.regularex;
+using ibex4.constants;
+using ibex4.logging;
+
+namespace ibex4.svg.properties
+{
+    class HeightProperty : NumericProperty
+    {
+        public HeightProperty(Node node) : base("height", node, 0) // happens to be positive in this case
+        {
+        }
+
+    }
+}

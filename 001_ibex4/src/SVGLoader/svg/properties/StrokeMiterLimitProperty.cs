@@ -1,0 +1,17 @@
+using ibex4.svg.nodes;
+using ibex4.errors;
+using ibex4.exceptions;
+using ibex4.regularex;
+using ibex4.constants;
+using ibex4.logging;
+
+namespace ibex4.svg.properties
+{
+    class StrokeMiterLimitProperty : NumericProperty
+    {
+        public StrokeMiterLimitProperty(Node node)
+            : base("stroke-miterlimit", node, 4)
+        {
+        }
+    }
+}

@@ -1,0 +1,52 @@
+using ibex4.collections;
+using ibex4.constants;
+using ibex4.formattingobjects;   
+using ibex4.formattingobjects.inline;
+using ibex4.fonts;
+using ibex4.interfaces;
+using ibex4.logging;
+using ibex4.properties;
+using ibex4.qname;
+using ibex4.regions;
+using ibex4.renderer;
+using ibex4.pagemodel;
+using ibex4.utils;
+using ibex4.exceptions;
+using ibex4.logical;
+using ibex4.indexing;
+
+namespace ibex4.xml.tags {
+	/**
+
+<P>create the fo node FOIndexPageNumberSuffix</P>
+
+*/
+internal class IndexPageNumberSuffixTag
+: Tag
+{
+    public override void start(RenderingContext rc , 
+         XMLContext context,
+             ExtendedMap <string,string> attrs)
+    {
+
+        FOIndexPageNumberSuffix node = new FOIndexPageNumberSuffix(rc);
+        node.setByteOffset(context.current_itr.getOffsetOfCurrentElement());
+        node.setProperties_ZOrder_Parent(attrs, context, true);
+
+        //get the indexKeyreferenece fo
+        FOIndexKeyReference parent = context.getContainingIndexKeyReference();
+        if (parent == null)
+        {
+            Logger.getLogger().info("found a index-page-number-suffix not inside a index-key-reference");
+        }
+        else
+        {
+            parent.setSuffix(node);
+        }
+
+        context.push(node);
+    }
+
+}
+
+}

@@ -1,0 +1,6 @@
+using ibex4.collections;
+
+namespace ibex4.renderer {
+    internal class PendingBlockMap : ExtendedMap<object, object> {
+    }
+}

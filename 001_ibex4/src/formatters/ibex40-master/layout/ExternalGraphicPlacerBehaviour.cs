@@ -1,0 +1,15 @@
+using ibex4.formattingobjects;
+using ibex4.formattingobjects.inline;
+using ibex4.logical;
+
+namespace ibex4.layout {
+    /// <summary>
+    /// Behaviour for PlaceExternalGraphic
+    /// </summary>
+    class ExternalGraphicPlacerBehaviour : PlacerBehaviour {
+
+        public override bool getElementCanHaveSpaceStartAndEnd() {
+            return true;
+        }
+    }
+}

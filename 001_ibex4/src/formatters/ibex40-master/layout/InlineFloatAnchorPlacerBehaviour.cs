@@ -1,0 +1,14 @@
+using ibex4.formattingobjects;
+using ibex4.formattingobjects.inline;
+using ibex4.logical;
+
+namespace ibex4.layout {
+    /// <summary>
+    /// Behaviour for PlaceInlineFloatAnchor
+    /// </summary>
+    class InlineFloatAnchorPlacerBehaviour : PlacerBehaviour {
+        public override bool getPlacingAFloatAnchor() {
+            return true;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using ibex4.collections;
+using ibex4.formattingobjects;
+using ibex4.formattingobjects.inline;
+using ibex4.layout;
+using ibex4.logical;
+using ibex4.renderer;
+
+namespace ibex4.layout {
+    /// <summary>
+    /// Link related constants
+    /// </summary>
+    abstract class Link {
+
+        public const int MAX = 9999;
+    }
+}

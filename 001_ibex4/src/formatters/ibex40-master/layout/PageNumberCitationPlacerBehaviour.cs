@@ -1,0 +1,11 @@
+using ibex4.formattingobjects;
+using ibex4.formattingobjects.inline;
+using ibex4.logical;
+
+namespace ibex4.layout {
+    /// <summary>
+    /// Behaviour for PlacePageNumberCitation
+    /// </summary>
+    class PageNumberCitationPlacerBehaviour : PCDATAPlacerBehaviour {
+    }
+}

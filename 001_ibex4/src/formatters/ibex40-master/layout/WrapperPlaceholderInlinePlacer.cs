@@ -1,0 +1,18 @@
+using ibex4.collections;
+using ibex4.formattingobjects;
+
+using ibex4.formattingobjects.inline;
+using ibex4.layout;
+using ibex4.logical;
+using ibex4.renderer;
+
+namespace ibex4.layout {
+    /// <summary>
+    /// Place WrapperPlaceholderInline
+    /// </summary>
+    class WrapperPlaceholderInlinePlacer : AbstractInlinePlacer {
+
+        public WrapperPlaceholderInlinePlacer()  : base(Behaviours.wrapper_placeholder_inline)  {
+        }
+    }
+}

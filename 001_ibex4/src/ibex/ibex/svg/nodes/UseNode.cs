@@ -1,0 +1,10 @@
+namespace ibex4.svg.nodes
+{
+    internal class UseNode : Node
+    {
+        //--------------------------------------------------------------------------------
+        // abstract/implemented methods
+
+        public override string getTypeName() => "use";
+    }
+}

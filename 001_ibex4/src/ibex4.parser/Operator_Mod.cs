@@ -1,0 +1,9 @@
+namespace ibex4.parser2
+{
+   class Operator_Mod : Operator
+   {
+      public Operator_Mod() : base( eTokenType.MOD, eOperatrClassifictn.infix, 0, "mod" ) { }
+
+   }
+
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Linq;
+using ibex4.exceptions;
+using ibex4.style.enumeration;
+using ibex4.style.dom;
+using ibex4.utils;
+using ibex4.actualvalue;
+using ibex4.resource.font;
+using ibex4.renderer;
+using ibex4.properties.bases;
+using ibex4.constants;
+using ibex4.interfaces;
+using ibex4.css;
+using ibex4.util;
+using ibex4.style;
+using BorderWidthLengthConditionalProperty = ibex4.properties.compound.BorderWidthLengthConditionalProperty;
+
+namespace ibex4.properties.generated {
+    /// <summary> Specifies the positioning based on an offset from the containing block-area edge <br/>
+    /// Valid Element Types : fo:block-container fo:absolute-position-container</summary>
+    internal class BottomProperty : LengthPercentageAutoInherit {
+        /// <summary>
+        /// Specifies the style name
+        /// </summary>
+        /// <returns>String</returns>				
+        public static string getPropertyName() { return ("bottom"); }	
+
+        /// <summary>
+        /// Specifies the style id
+        /// </summary>	
+        /// <returns>Integer</returns>				
+        public override short getId() { return 6; }		
+
+        /// <summary> Set the initial value for the BottomProperty.
+        /// </summary>
+        /// <param name="rc">the rendering context.
+        /// </param>
+        public override void initialise(RenderingContext rc) {
+            setSpecified(rc,  "auto");
+        }
+
+        /// <summary>
+        /// Get the default value for the BottomProperty.
+        /// </summary>
+        /// <param name="rc">the rendering context.
+        /// </param>
+        /// <returns>the property's value.
+        /// </returns>
+        public static string getDefault(RenderingContext rc) { 
+            return "auto";
+        }
+        /// <summary>
+        /// Specifies the style name
+        /// </summary>
+        /// <returns>String</returns>				
+    
+        public override String getName() { return getPropertyName() ; }
+    
+        /// <summary>
+        /// Constructor - BottomProperty
+        /// </summary>
+        public BottomProperty(RenderingContext rc):base(rc, ePercentRefersTo.height) { }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using ibex4.exceptions;
+using ibex4.style.enumeration;
+using ibex4.style.dom;
+using ibex4.utils;
+using ibex4.actualvalue;
+using ibex4.resource.font;
+using ibex4.renderer;
+using ibex4.properties.bases;
+using ibex4.constants;
+using ibex4.interfaces;
+using ibex4.css;
+using ibex4.util;
+using ibex4.style;
+using BorderWidthLengthConditionalProperty = ibex4.properties.compound.BorderWidthLengthConditionalProperty;
+
+namespace ibex4.properties.generated {
+    /// <summary> Specifies the targetted URI for the current element  <br/>
+    /// Valid Element Types : fo:basic-link</summary>
+    internal class ExternalDestinationProperty : StringProperty, NotParseable {
+        /// <summary>
+        /// Specifies the style name
+        /// </summary>
+        /// <returns>String</returns>				
+        public static string getPropertyName() { return ("external-destination"); }	
+
+        /// <summary>
+        /// Specifies the style id
+        /// </summary>	
+        /// <returns>Integer</returns>				
+        public override short getId() { return 154; }		
+
+        /// <summary>
+        /// Specifies the style name
+        /// </summary>
+        /// <returns>String</returns>				
+    
+        public override String getName() { return getPropertyName() ; }
+    
+        /// <summary>
+        /// Constructor - ExternalDestinationProperty
+        /// </summary>
+        public ExternalDestinationProperty(RenderingContext rc):base(rc) { }
+    }
+}

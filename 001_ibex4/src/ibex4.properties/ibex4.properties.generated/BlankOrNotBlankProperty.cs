@@ -1,0 +1,40 @@
+using ibex4.attributes;
+using ibex4.constants;
+using ibex4.datatypes;
+using ibex4.properties.bases;
+using ibex4.xml.fo.complex;
+
+namespace ibex4.properties.generated
+{
+    internal class BlankOrNotBlankProperty : StringProperty
+    {
+        public static string getPropertyName()
+        {
+            return "blank-or-not-blank";
+        }
+
+        public override short getId()
+        {
+            return 173;
+        }
+
+        public override void initialise(ibex4.renderer.RenderingContext rc)
+        {
+            setSpecified(rc, "any");
+        }
+
+        public static string getDefault(ibex4.renderer.RenderingContext rc)
+        {
+            return "any";
+        }
+
+        public override string getName()
+        {
+            return getPropertyName();
+        }
+
+        public BlankOrNotBlankProperty(ibex4.renderer.RenderingContext rc) : base(rc)
+        {
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using ibex4.attributes;
+using ibex4.constants;
+using ibex4.datatypes;
+using ibex4.properties.bases;
+using ibex4.xml.fo.complex;
+
+namespace ibex4.properties.generated
+{
+    internal class CaseTitleProperty : Property
+    {
+        public static string getPropertyName()
+        {
+            return "case-title";
+        }
+
+        public override short getId()
+        {
+            return 152;
+        }
+
+        public override string getName()
+        {
+            return getPropertyName();
+        }
+
+        public CaseTitleProperty(ibex4.renderer.RenderingContext rc) : base(rc)
+        {
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using ibex4.attributes;
+using ibex4.constants;
+using ibex4.datatypes;
+using ibex4.properties.bases;
+using ibex4.xml.fo.complex;
+
+namespace ibex4.properties.generated
+{
+    internal class ClearProperty : StringProperty
+    {
+        public static string getPropertyName()
+        {
+            return "clear";
+        }
+
+        public override short getId()
+        {
+            return 129;
+        }
+
+        public override void initialise(ibex4.renderer.RenderingContext rc)
+        {
+            setSpecified(rc, "none");
+        }
+
+        public static string getDefault(ibex4.renderer.RenderingContext rc)
+        {
+            return "none";
+        }
+
+        public override string getName()
+        {
+            return getPropertyName();
+        }
+
+        public ClearProperty(ibex4.renderer.RenderingContext rc) : base(rc)
+        {
+        }
+    }
+}

@@ -1,0 +1,40 @@
+using ibex4.attributes;
+using ibex4.constants;
+using ibex4.datatypes;
+using ibex4.properties.bases;
+using ibex4.xml.fo.complex;
+
+namespace ibex4.properties.generated
+{
+    internal class OrphansProperty : IntegerInherit
+    {
+        public static string getPropertyName()
+        {
+            return "orphans";
+        }
+
+        public override short getId()
+        {
+            return 137;
+        }
+
+        public override void initialise(ibex4.renderer.RenderingContext rc)
+        {
+            setSpecified(rc, "2");
+        }
+
+        public static string getDefault(ibex4.renderer.RenderingContext rc)
+        {
+            return "2";
+        }
+
+        public override string getName()
+        {
+            return getPropertyName();
+        }
+
+        public OrphansProperty(ibex4.renderer.RenderingContext rc) : base(rc)
+        {
+        }
+    }
+}

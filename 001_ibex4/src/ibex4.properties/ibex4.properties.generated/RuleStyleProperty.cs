@@ -1,0 +1,40 @@
+using ibex4.attributes;
+using ibex4.constants;
+using ibex4.datatypes;
+using ibex4.properties.bases;
+using ibex4.xml.fo.complex;
+
+namespace ibex4.properties.generated
+{
+    internal class RuleStyleProperty : StringProperty
+    {
+        public static string getPropertyName()
+        {
+            return "rule-style";
+        }
+
+        public override short getId()
+        {
+            return 147;
+        }
+
+        public override void initialise(ibex4.renderer.RenderingContext rc)
+        {
+            setSpecified(rc, "solid");
+        }
+
+        public static string getDefault(ibex4.renderer.RenderingContext rc)
+        {
+            return "solid";
+        }
+
+        public override string getName()
+        {
+            return getPropertyName();
+        }
+
+        public RuleStyleProperty(ibex4.renderer.RenderingContext rc) : base(rc)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using ibex4.collections;
+
+
+using ibex4.destinations.pdf.primitives;
+
+
+using ibex4.renderer;
+
+
+namespace ibex4.destinations.pdf {
+
+	class FunctionDictionary : PDFDictionary {
+
+
+	}
+
+}

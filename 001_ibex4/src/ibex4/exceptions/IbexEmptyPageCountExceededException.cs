@@ -1,0 +1,13 @@
+using System;
+
+namespace ibex4.exceptions
+{
+    [Serializable]
+    class IbexEmptyPageCountExceededException: IbexException
+    {
+        public IbexEmptyPageCountExceededException(string s):
+            base(s) {
+
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace ibex4.interfaces
+{
+    internal interface IHasHorizontalChildren : IHasChildren
+    {
+        int getCountOfHorizontalChildren();
+	}
+}

@@ -1,0 +1,8 @@
+namespace ibex4.interfaces
+{
+	internal interface IHasSubPriority
+	{
+		int getSubPriority();
+		int getSubSubPriority();
+	}
+}

@@ -1,0 +1,7 @@
+namespace ibex4.interfaces
+{
+    internal interface IHasVerticalChildren : IHasChildren
+    {
+        int getCountOfVerticalChildren();
+    }
+}

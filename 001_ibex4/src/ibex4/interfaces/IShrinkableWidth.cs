@@ -1,0 +1,7 @@
+namespace ibex4.interfaces
+{
+    internal interface IShrinkableWidth
+    {
+        void reduceWidthTo(int mps, bool force);
+    }
+}

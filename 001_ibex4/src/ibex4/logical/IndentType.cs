@@ -1,0 +1,8 @@
+namespace ibex4.logical
+{
+    internal enum IndentType
+    {
+        Start,
+        End
+    }
+}

@@ -1,0 +1,14 @@
+using ibex4.parser2;
+
+using ibex4.constants;
+using ibex4.parser;
+using ibex4.conformance;
+
+namespace ibex4.properties
+{
+    internal struct Len
+    {
+        public eUnits units;
+        public float value;
+    }
+}

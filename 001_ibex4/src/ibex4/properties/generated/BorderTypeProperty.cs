@@ -1,0 +1,39 @@
+namespace ibex4.properties.generated {
+    using ibex4.renderer.properties;
+    using ibex4.renderer;
+    using ibex4.interfaces;
+    using ibex4.renderer.selector;
+
+    /// <summary>
+    /// Property: BorderTypeProperty
+    /// </summary>
+    class BorderTypeProperty : ibex4.properties.bases.StringProperty
+    {
+    
+        public static string getPropertyName() {
+            return "border-type";
+        }
+        
+        public override short getId() {
+            return 337;
+        }
+    
+        public override void initialise(RenderingContext rc) {
+            setSpecified(rc, "default");
+        }
+    
+        public static string getDefault(RenderingContext rc) 
+        {
+            return "default";
+        }        
+        
+        public override string getName() {
+            return getPropertyName();
+        }
+    
+        public BorderTypeProperty(RenderingContext rc) 
+            : base(rc)
+        {
+        }
+    }
+}

@@ -1,0 +1,39 @@
+namespace ibex4.properties.generated {
+    using ibex4.renderer.properties;
+    using ibex4.renderer;
+    using ibex4.interfaces;
+    using ibex4.renderer.selector;
+
+    /// <summary>
+    /// Property: ChangeBarStyleProperty
+    /// </summary>
+    class ChangeBarStyleProperty : ibex4.properties.bases.ValidatingBorderStyleProperty
+    {
+    
+        public static string getPropertyName() {
+            return "change-bar-style";
+        }
+        
+        public override short getId() {
+            return 322;
+        }
+    
+        public override void initialise(RenderingContext rc) {
+            setSpecified(rc, "none");
+        }
+    
+        public static string getDefault(RenderingContext rc) 
+        {
+            return "none";
+        }        
+        
+        public override string getName() {
+            return getPropertyName();
+        }
+    
+        public ChangeBarStyleProperty(RenderingContext rc) 
+            : base(rc)
+        {
+        }
+    }
+}

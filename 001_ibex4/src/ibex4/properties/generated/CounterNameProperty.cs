@@ -1,0 +1,39 @@
+namespace ibex4.properties.generated {
+    using ibex4.renderer.properties;
+    using ibex4.renderer;
+    using ibex4.interfaces;
+    using ibex4.renderer.selector;
+
+    /// <summary>
+    /// Property: CounterNameProperty
+    /// </summary>
+    class CounterNameProperty : ibex4.renderer.properties.Property
+    {
+    
+        public static string getPropertyName() {
+            return "counter-name";
+        }
+        
+        public override short getId() {
+            return 275;
+        }
+    
+        public override void initialise(RenderingContext rc) {
+            setSpecified(rc, "false");
+        }
+    
+        public static string getDefault(RenderingContext rc) 
+        {
+            return "false";
+        }        
+        
+        public override string getName() {
+            return getPropertyName();
+        }
+    
+        public CounterNameProperty(RenderingContext rc) 
+            : base(rc)
+        {
+        }
+    }
+}

@@ -1,0 +1,30 @@
+namespace ibex4.properties.generated {
+    using ibex4.renderer.properties;
+    using ibex4.renderer;
+    using ibex4.interfaces;
+    using ibex4.renderer.selector;
+
+    /// <summary>
+    /// Property: FlowNameReferenceProperty
+    /// </summary>
+    class FlowNameReferenceProperty : ibex4.properties.bases.StringProperty
+    {
+    
+        public static string getPropertyName() {
+            return "flow-name-reference";
+        }
+        
+        public override short getId() {
+            return 297;
+        }
+    
+        public override string getName() {
+            return getPropertyName();
+        }
+    
+        public FlowNameReferenceProperty(RenderingContext rc) 
+            : base(rc)
+        {
+        }
+    }
+}

@@ -1,0 +1,39 @@
+namespace ibex4.properties.generated {
+    using ibex4.renderer.properties;
+    using ibex4.renderer;
+    using ibex4.interfaces;
+    using ibex4.renderer.selector;
+
+    /// <summary>
+    /// Property: HideToolbarProperty
+    /// </summary>
+    class HideToolbarProperty : ibex4.properties.bases.StringProperty
+    {
+    
+        public static string getPropertyName() {
+            return "hide-toolbar";
+        }
+        
+        public override short getId() {
+            return 327;
+        }
+    
+        public override void initialise(RenderingContext rc) {
+            setSpecified(rc, "false");
+        }
+    
+        public static string getDefault(RenderingContext rc) 
+        {
+            return "false";
+        }        
+        
+        public override string getName() {
+            return getPropertyName();
+        }
+    
+        public HideToolbarProperty(RenderingContext rc) 
+            : base(rc)
+        {
+        }
+    }
+}

@@ -1,0 +1,39 @@
+namespace ibex4.properties.generated {
+    using ibex4.renderer.properties;
+    using ibex4.renderer;
+    using ibex4.interfaces;
+    using ibex4.renderer.selector;
+
+    /// <summary>
+    /// Property: Ibex_bleedLeftWidthProperty
+    /// </summary>
+    class Ibex_bleedLeftWidthProperty : ibex4.properties.bases.LengthPercentageInherit, NotParseable
+    {
+    
+        public static string getPropertyName() {
+            return "ibex:bleed-left-width";
+        }
+        
+        public override short getId() {
+            return 301;
+        }
+    
+        public override void initialise(RenderingContext rc) {
+            setSpecified(rc, "0pt");
+        }
+    
+        public static string getDefault(RenderingContext rc) 
+        {
+            return "0pt";
+        }        
+        
+        public override string getName() {
+            return getPropertyName();
+        }
+    
+        public Ibex_bleedLeftWidthProperty(RenderingContext rc) 
+            : base(rc)
+        {
+        }
+    }
+}

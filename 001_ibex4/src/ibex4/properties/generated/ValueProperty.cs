@@ -1,0 +1,41 @@
+using System;
+
+namespace ibex4.properties.generated {
+    using ibex4.renderer.properties;
+    using ibex4.renderer;
+    using ibex4.interfaces;
+    using ibex4.renderer.selector;
+
+    /// <summary>
+    /// Property: ValueProperty
+    /// </summary>
+    class ValueProperty : ibex4.properties.bases.StringProperty
+    {
+    
+        public static string getPropertyName() {
+            return "value";
+        }
+        
+        public override short getId() {
+            return 336;
+        }
+    
+        public override void initialise(RenderingContext rc) {
+            setSpecified(rc, ("" as String));
+        }
+    
+        public static string getDefault(RenderingContext rc) 
+        {
+            return ("" as string);
+        }        
+        
+        public override string getName() {
+            return getPropertyName();
+        }
+    
+        public ValueProperty(RenderingContext rc) 
+            : base(rc)
+        {
+        }
+    }
+}

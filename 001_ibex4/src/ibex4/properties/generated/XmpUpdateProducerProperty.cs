@@ -1,0 +1,39 @@
+namespace ibex4.properties.generated {
+    using ibex4.renderer.properties;
+    using ibex4.renderer;
+    using ibex4.interfaces;
+    using ibex4.renderer.selector;
+
+    /// <summary>
+    /// Property: XmpUpdateProducerProperty
+    /// </summary>
+    class XmpUpdateProducerProperty : ibex4.properties.bases.StringProperty
+    {
+    
+        public static string getPropertyName() {
+            return "xmp-update-producer";
+        }
+        
+        public override short getId() {
+            return 326;
+        }
+    
+        public override void initialise(RenderingContext rc) {
+            setSpecified(rc, "true");
+        }
+    
+        public static string getDefault(RenderingContext rc) 
+        {
+            return "true";
+        }        
+        
+        public override string getName() {
+            return getPropertyName();
+        }
+    
+        public XmpUpdateProducerProperty(RenderingContext rc) 
+            : base(rc)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace ibex4.svg
+{
+    internal enum MoveType
+    {
+        Absolute,
+        Relative
+    }
+}

@@ -1,0 +1,9 @@
+namespace ibex4.svg
+{
+    internal enum SvgLengthDirection
+    {
+        Vertical,
+        Horizontal,
+        Viewport
+    }
+}

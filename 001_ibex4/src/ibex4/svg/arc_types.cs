@@ -1,0 +1,7 @@
+namespace ibex4.svg
+{
+	internal enum arc_types
+	{
+		open, chord, pie
+	}
+}

@@ -1,0 +1,7 @@
+namespace ibex4.svg.css
+{
+    public enum ParseExceptionType
+    {
+        Warning, Error
+    }
+}

@@ -1,0 +1,7 @@
+namespace ibex4.svg.paths
+{
+	internal interface IGetFinalPoint
+	{
+		SvgPoint getFinalPoint();
+	}
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace ibex4.zip
+{
+	internal interface IChecksum
+	{
+		Int64 Value { get; }
+		void Reset();
+		void Update(Int32 bval);
+		void Update(byte[] buffer);
+		void Update(byte[] buf, Int32 off, Int32 len);
+	}
+}

@@ -1,0 +1,14 @@
+using ibex4.collections;
+using ibex4.renderer;
+using ibex4.logical;
+
+namespace ibex4.formattingobjects
+{
+internal class FOInitialPropertySet : ObjectWithAttributes
+{
+	public FOInitialPropertySet(RenderingContext rc) : base(rc)
+	{
+	}
+}
+
+}

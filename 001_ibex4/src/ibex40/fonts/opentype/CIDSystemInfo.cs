@@ -1,0 +1,6 @@
+using ibex4.destinations.pdf.primitives;
+
+namespace ibex4.fonts {
+    class CIDSystemInfo : PrimitiveDictionary {
+    }
+}

@@ -1,0 +1,145 @@
+using System;
+using ibex4.utils.columnwidthcalcs;
+using ibex4.interfaces;
+using ibex4.renderer;
+namespace ibex4.formattingobjects.inline
+{
+  abstract class InlineMarker : InlineLevelNode
+  {
+    public int index;
+    private bool _parent_inline_is_empty_or_contains_blocks;
+    protected bool _retain_start_border;
+    protected bool _retain_end_border;
+    private long _parent_inline_id;
+    protected FOInline _owner;
+    public InlineMarker(RenderingContext rc, FOInline owner) : base(rc)
+    {
+      this._owner = owner;
+      if (owner != null)
+        this._parent_inline_id = owner.getInlineId();
+      if (this._owner != null)
+        this.z_index = owner.z_index;
+      if (this.getAlwaysRetainStartBorder())
+      {
+        this._retain_start_border = true;
+      }
+      else
+      {
+        if (this._owner != null && this._owner.GetHasProperty((short) 40))
+        {
+          string specifiedWithUnits = this._owner.get((short) 40).get((short) 288).getSpecifiedWithUnits();
+          if ("retain".Equals(specifiedWithUnits))
+            this._retain_start_border = true;
+        }
+      }
+      if (this.getAlwaysRetainEndBorder())
+      {
+        this._retain_end_border = true;
+      }
+      else
+      {
+        if (this._owner == null || !this._owner.GetHasProperty((short) 43))
+          return;
+        string specifiedWithUnits = this._owner.get((short) 43).get((short) 288).getSpecifiedWithUnits();
+        if ("retain".Equals(specifiedWithUnits))
+          this._retain_end_border = true;
+      }
+    }
+    protected virtual bool getAlwaysRetainStartBorder()
+    {
+      return false;
+    }
+    protected virtual bool getAlwaysRetainEndBorder()
+    {
+      return false;
+    }
+    public bool getRetainStartBorder()
+    {
+      return this._retain_start_border;
+    }
+    public bool getRetainEndBorder()
+    {
+      return this._retain_end_border;
+    }
+    public void setParentInlineId(long id)
+    {
+      this._parent_inline_id = id;
+    }
+    public long getParentInlineId()
+    {
+      return this._parent_inline_id;
+    }
+    public override void accept(IVisitor visitor)
+    {
+      visitor.visit(this);
+    }
+    public override bool getMakesMarks()
+    {
+      if (this.getHasBackgroundColorOrImage())
+        return true;
+      if (this.getHasAnyBorders())
+        return true;
+      if (this.inline_raw_space_start != 0 || this.inline_raw_space_end != 0)
+        return true;
+      return false;
+    }
+    public InlineMarker removeSpaceStartAttributes()
+    {
+      if (this.GetHasProperty((short) 90))
+        this.setPropertyToNull((short) 90);
+      if (this.GetHasProperty((short) 83))
+        this.setPropertyToNull((short) 83);
+      if (this.GetHasProperty((short) 62))
+        this.setPropertyToNull((short) 62);
+      return this;
+    }
+    public InlineMarker removeSpaceEndAttributes()
+    {
+      if (this.GetHasProperty((short) 89))
+        this.setPropertyToNull((short) 89);
+      if (this.GetHasProperty((short) 84))
+        this.setPropertyToNull((short) 84);
+      if (this.GetHasProperty((short) 63))
+        this.setPropertyToNull((short) 63);
+      return this;
+    }
+    public InlineMarker convertInlinePaddingLeftToMarkerSpaceAfter()
+    {
+      if (this.GetHasProperty((short) 62))
+      {
+        this.setProperty((short) 89, (object) this.get((short) 62).getSpecifiedWithUnits());
+        global::ibex4.properties.generated.SpaceEndProperty spaceEndProperty = (global::ibex4.properties.generated.SpaceEndProperty) (object) this.get((short) 89);
+        global::ibex4.properties.generated.SpaceRetainProperty retainProperty = (global::ibex4.properties.generated.SpaceRetainProperty) (object) spaceEndProperty.get((short) 288);
+        retainProperty.set(global::ibex4.constants.ePropertyType.strng, "retain");
+        this.setPropertyToNull((short) 62);
+      }
+      return this;
+    }
+    public InlineMarker convertInlinePaddingRightToMarkerSpaceBefore()
+    {
+      if (this.GetHasProperty((short) 63))
+      {
+        this.setProperty((short) 90, (object) this.get((short) 63).getSpecifiedWithUnits());
+        global::ibex4.properties.generated.SpaceStartProperty spaceStartProperty = (global::ibex4.properties.generated.SpaceStartProperty) (object) this.get((short) 90);
+        global::ibex4.properties.generated.SpaceRetainProperty retainProperty = (global::ibex4.properties.generated.SpaceRetainProperty) (object) spaceStartProperty.get((short) 288);
+        retainProperty.set(global::ibex4.constants.ePropertyType.strng, "retain");
+        this.setPropertyToNull((short) 63);
+      }
+      return this;
+    }
+    public void setParentInlineIsEmptyOrContainsBlocks(bool arg)
+    {
+      this._parent_inline_is_empty_or_contains_blocks = arg;
+    }
+    public bool getParentInlineIsEmptyOrContainsBlocks()
+    {
+      return this._parent_inline_is_empty_or_contains_blocks;
+    }
+    public override AutoData getCalculateAutoDataImpl(RenderingContext rc, int depth)
+    {
+      AutoData autoData = new AutoData();
+      autoData.maximum_width = this.getBorderAndPaddingStart();
+      return autoData;
+    }
+  }
+}

@@ -1,0 +1,11 @@
+using constants=ibex4.constants;
+
+namespace ibex4.parser2
+{
+	class CloseBracketToken: Operator
+	{
+		public CloseBracketToken(): base(eTokenType.CLOSE_BRACKET, eOperatrClassifictn.confix_or_function_close, 1, ")")
+		{
+		}
+	}
+}

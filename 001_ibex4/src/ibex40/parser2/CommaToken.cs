@@ -1,0 +1,11 @@
+using constants=ibex4.constants;
+
+namespace ibex4.parser2
+{
+	class CommaToken: Operator
+	{
+		public CommaToken(): base(eTokenType.COMMA, eOperatrClassifictn.comma, 17, ",")
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using ibex4.formattingobjects;
+using ibex4.graphics;
+
+namespace ibex4.svg
+{
+	class SvgColorBlend
+	{
+		public ExtendedList<object> colors = new ExtendedList<object>();
+		public ExtendedList<float> positions = new ExtendedList<float>();
+	}
+}

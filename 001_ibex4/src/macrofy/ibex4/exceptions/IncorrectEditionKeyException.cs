@@ -1,0 +1,11 @@
+using System;
+
+namespace ibex4.exceptions
+{
+	[Serializable]
+	public class IncorrectEditionKeyException : IbexException
+	{
+		public IncorrectEditionKeyException(string msg) : base(msg)
+		{}
+	}
+}

@@ -1,0 +1,13 @@
+using ibex4.logical;
+using ibex4.renderer;
+using ibex4.destinations.pdf;
+
+namespace ibex4.pathcomponents
+{
+	internal class NoPush : PathComponent
+	{
+		override public void execute(RenderingContext rc, PointPath path, TextState ts)
+		{
+		}
+	}
+}

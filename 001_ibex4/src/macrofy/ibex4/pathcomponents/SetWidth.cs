@@ -1,0 +1,19 @@
+namespace ibex4.pathcomponents
+{
+	using ibex4.logical;
+	using ibex4.renderer;
+	using ibex4.destinations.pdf;
+
+	internal class SetWidth : PathComponent
+	{
+		public override void execute(RenderingContext rc, PointPath path, TextState ts)
+		{
+			ts.setStrokeWidth(rc, path.getParam());
+		}
+
+		public override void skipParams(PointPath path)
+		{
+			path.getParam();
+		}
+	}
+}

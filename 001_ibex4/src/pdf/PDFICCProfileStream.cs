@@ -1,0 +1,9 @@
+namespace ibex4.destinations.pdf
+{
+	internal class PDFICCProfileStream : PDFDictionaryWithStream
+	{
+		public PDFICCProfileStream() : base(0)
+		{
+		}
+	}
+}

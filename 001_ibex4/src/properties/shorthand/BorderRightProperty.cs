@@ -1,0 +1,23 @@
+using ibex4.constants;
+using ibex4.ids;
+
+namespace ibex4.properties.shorthand
+{
+    internal class BorderRightProperty : AnyBorderShorthandPropertyExpander
+	{
+		public BorderRightProperty() : base((short)IIDs.BORDER_RIGHT_WIDTH,
+			(short)IIDs.BORDER_RIGHT_STYLE, (short)IIDs.BORDER_RIGHT_COLOR, PrecisionLevels.BORDER_RIGHT)
+		{
+		}
+
+		public override string getName()
+		{
+			return getPropertyName();
+		}
+
+		public static string getPropertyName()
+		{
+			return "border-right";
+		}
+    }
+}

@@ -1,0 +1,23 @@
+using ibex4.constants;
+using ibex4.ids;
+
+namespace ibex4.properties.shorthand
+{
+    internal class PageBreakAfterProperty : PageBreakExpanderProperty
+	{
+		public PageBreakAfterProperty() : base((short)IIDs.BREAK_AFTER, (short)IIDs.PAGINATION_OVERFLOW, 
+			PrecisionLevels.PAGE_BREAK_AFTER)
+		{
+		}
+
+		public override string getName()
+		{
+			return getPropertyName();
+		}
+
+		public static string getPropertyName()
+		{
+			return "page-break-after";
+		}
+    }
+}

@@ -1,0 +1,23 @@
+using ibex4.constants;
+using ibex4.ids;
+
+namespace ibex4.properties.shorthand
+{
+    internal class PageBreakBeforeProperty : PageBreakExpanderProperty
+	{
+		public PageBreakBeforeProperty() : base((short)IIDs.BREAK_BEFORE,
+			(short)IIDs.PAGINATION_OVERFLOW, PrecisionLevels.PAGE_BREAK_BEFORE)
+		{
+		}
+
+		public override string getName()
+		{
+			return getPropertyName();
+		}
+
+		public static string getPropertyName()
+		{
+			return "page-break-before";
+		}
+    }
+}

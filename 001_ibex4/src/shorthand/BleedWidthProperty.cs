@@ -1,0 +1,35 @@
+using ibex4.constants;
+using ibex4.ids;
+
+namespace ibex4.properties.shorthand
+{
+
+    /// <summary>  This class implements the bleed-width shorthand, which sets the
+	/// bleed on all four sides of a page.
+	/// </summary>
+	/// <seealso cref="FourPartPropertyExpander">
+	/// </seealso>
+	/// <seealso cref="TrimWidthProperty">
+	/// </seealso>
+	internal class BleedWidthProperty : FourPartPropertyExpander
+	{
+		public BleedWidthProperty() : base((short)IIDs.BLEED_TOP, (short)IIDs.BLEED_RIGHT, 
+			(short)IIDs.BLEED_BOTTOM,
+			(short)IIDs.BLEED_LEFT, 
+			(short)IIDs.BLEED_TOP, (short)IIDs.BLEED_RIGHT, 
+			(short)IIDs.BLEED_BOTTOM, (short)IIDs.BLEED_LEFT,
+			PrecisionLevels.BLEED_WIDTH)
+		{
+		}
+
+		public override string getName()
+		{
+			return getPropertyName();
+		}
+
+		public static string getPropertyName()
+		{
+			return "ibex:bleed-width";
+		}
+    }
+}

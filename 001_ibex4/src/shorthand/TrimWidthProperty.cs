@@ -1,0 +1,32 @@
+using ibex4.constants;
+using ibex4.ids;
+
+namespace ibex4.properties.shorthand
+{
+
+    /// <summary>  This class implements the trim-width shorthand, which sets the
+	/// trim on all four sides of a page.
+	/// </summary>
+	/// <seealso cref="FourPartPropertyExpander">
+	/// </seealso>
+	/// <seealso cref="BleedWidthProperty">
+	/// </seealso>
+    internal class TrimWidthProperty : FourPartPropertyExpander
+	{
+		public TrimWidthProperty() : base((short)IIDs.TRIM_TOP, (short)IIDs.TRIM_RIGHT, (short)IIDs.TRIM_BOTTOM,
+			(short)IIDs.TRIM_LEFT, (short)IIDs.TRIM_TOP, (short)IIDs.TRIM_RIGHT, (short)IIDs.TRIM_BOTTOM,
+			(short)IIDs.TRIM_LEFT, PrecisionLevels.TRIM_WIDTH)
+		{
+		}
+
+		public override string getName()
+		{
+			return getPropertyName();
+		}
+
+		public static string getPropertyName()
+		{
+			return "ibex:trim-width";
+		}
+    }
+}

@@ -1,0 +1,4 @@
+namespace ibex4.svg.paths
+{
+    internal abstract class GPPoint : GPPart { }
+}

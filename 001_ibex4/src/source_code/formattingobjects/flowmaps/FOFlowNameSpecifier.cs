@@ -1,0 +1,12 @@
+using ibex4.formattingobjects;
+using ibex4.renderer;
+
+namespace ibex4.formattingobjects.flowmaps {
+internal class FOFlowNameSpecifier : FormattingObject {
+    public FOFlowNameSpecifier(RenderingContext rc) : base(rc) {
+    }
+    public FOFlowNameSpecifier(RenderingContext rc, string flowName) : base(rc) {
+        this.setProperty(297, flowName);
+    }
+}
+}

@@ -1,0 +1,30 @@
+using ibex4.formattingobjects;
+using ibex4.renderer;
+
+
+namespace ibex4.formattingobjects.flowmaps {
+internal class FOFlowSourceList : FormattingObject {
+    private ExtendedList<object> _flowNameSpecifiers = new ExtendedList<object>();
+    public FOFlowSourceList(RenderingContext rc) : base(rc) {
+    }
+    public void push_back(FOFlowNameSpecifier spec) {
+        _flowNameSpecifiers.push_back(spec);
+    }
+    public ExtendedList<object> getFlowNameSpecifiers() {
+        return _flowNameSpecifiers;
+    }
+    public bool getMapsThisFlowName(string flow_name) {
+        if(ExtendedList<object>.empty(_flowNameSpecifiers)) {
+            return false;
+        }
+        foreach(FOFlowNameSpecifier fns in _flowNameSpecifiers) {
+            string fn;
+            fn = fns.get(297).getSpecifiedWithUnits();
+            if(flow_name.Equals(fn)) {
+                return true;
+            }
+        }
+        return false;
+    }
+}
+}

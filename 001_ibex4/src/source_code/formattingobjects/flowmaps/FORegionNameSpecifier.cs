@@ -1,0 +1,12 @@
+using ibex4.formattingobjects;
+using ibex4.renderer;
+
+namespace ibex4.formattingobjects.flowmaps {
+internal class FORegionNameSpecifier : FormattingObject {
+    public FORegionNameSpecifier(RenderingContext rc) : base(rc) {
+    }
+    public FORegionNameSpecifier(RenderingContext rc, string regionName) : base(rc) {
+        this.setProperty(299, regionName);
+    }
+}
+}
