@@ -4,7 +4,6 @@ using ibex4.formattingobjects;
 using ibex4.formattingobjects.inline;
 using ibex4.logical;
 using ibex4.properties;
-using ibex4.properties.content;
 using ibex4.regions;
 using ibex4.renderer;
 namespace ibex4.visitors

@@ -2,15 +2,12 @@ namespace ibex4.properties.generated
 {
 	using ibex4;
 	using ibex4.properties;
-	using ibex4.properties.expression;
 	using ibex4.properties.shorthand;
-	using ibex4.properties.pageproperty;
 	using ibex4.properties.compound;
 	using ibex4.properties.special;
 	using ibex4.constants;
 	using ibex4.fonts;
 	using ibex4.formattingobjects;
-	using ibex4.formattingobjects.pagination;
 	using ibex4.logging;
 	using ibex4.collections;
 	using ibex4.logical;
@@ -554,7 +551,6 @@ namespace ibex4.properties.compound
 	using ibex4.exceptions;
 	using ibex4.renderer;
 	using ibex4.constants;
-	using ibex4.properties.pageproperty;
 	using ibex4.properties;
 	internal abstract class Space:Property
 	{

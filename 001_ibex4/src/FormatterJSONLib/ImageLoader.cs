@@ -17,7 +17,6 @@ using ibex4.collections;
 using ibex4.utils.helpers;
 using ibex4.regularex;
 using ibex4.destinations.pdf;
-using ibex4.resource;
 using ibex4.logging;
 using ibex4.utils.security;
 

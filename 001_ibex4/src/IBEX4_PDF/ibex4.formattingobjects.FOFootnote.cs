@@ -1,24 +1,14 @@
 using ibex4.collections;
-using ibex4.closet;
-using ibex4.consequences;
 using ibex4.constants;
 using ibex4.interfaces;
 using ibex4.formattingobjects;
 using ibex4.formattingobjects.inline;
-using ibex4.images;
-using ibex4.layouts;
 using ibex4.logical;
-using ibex4.fo.tables;
-using ibex4.fo.page;
 using ibex4.regions;
 using ibex4.layout;
-using ibex4.layout.block_level;
-using ibex4.layout.staging_closet;
 using ibex4.logging;
 using ibex4.properties;
 using ibex4.renderer;
-using ibex4.objects;
-using ibex4.fo.inline;
 
 namespace ibex4.formattingobjects
 {

@@ -1,28 +1,18 @@
 using System;
 
-using ibex4.controller.context_stack;
-using ibex4.closet;
 using ibex4.constants;
-using ibex4.images;
 using ibex4.interfaces;
 using ibex4.collections;
-using ibex4.consequences;
 using ibex4.destinations.pdf.writers;
 using ibex4.formattingobjects;
 using ibex4.formattingobjects.inline;
 using ibex4.layout;
-using ibex4.layout.block_level;
 using ibex4.logical;
-using ibex4.objects;
 using ibex4.properties;
-using ibex4.properties.numeric;
 using ibex4.properties.@fixed;
-using ibex4.properties.newref;
-using ibex4.rasters;
 using ibex4.regions;
 using ibex4.renderer;
 using ibex4.logging;
-using ibex4.fo.page;
 
 namespace ibex4.formattingobjects
 {

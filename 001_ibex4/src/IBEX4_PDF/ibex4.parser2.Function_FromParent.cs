@@ -1,7 +1,5 @@
-using ibex4.layouts;
 using ibex4.logical;
 using ibex4.logging;
-using ibex4.utils.streams;
 using ibex4.parser2;
 
 namespace ibex4.parser2

@@ -1,8 +1,6 @@
 using ibex4.renderer;
 using ibex4.parser2;
-using ibex4.layouts;
 using ibex4.logical;
-using ibex4.properties.newref;
 using System;
 
 namespace ibex4.utils.helpers

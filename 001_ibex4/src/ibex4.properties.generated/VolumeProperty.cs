@@ -1,17 +1,10 @@
 using System;
 using ibex4.exceptions;
-using ibex4.style.enumeration;
-using ibex4.style.dom;
 using ibex4.utils;
-using ibex4.actualvalue;
-using ibex4.resource.font;
 using ibex4.renderer;
 using ibex4.properties.bases;
 using ibex4.constants;
 using ibex4.interfaces;
-using ibex4.css;
-using ibex4.util;
-using ibex4.style;
 using BorderWidthLengthConditionalProperty = ibex4.properties.compound.BorderWidthLengthConditionalProperty;
 
 namespace ibex4.properties.generated {

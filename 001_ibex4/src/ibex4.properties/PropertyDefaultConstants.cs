@@ -1,9 +1,6 @@
 using ibex4.exceptions;
-using ibex4.style.enumeration;
-using ibex4.style.dom;
 using ibex4.utils;
 using ibex4.renderer;
-using ibex4.exceptions.style;
 using ibex4.interfaces;
 
 namespace ibex4.properties {

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using ibex4.flow;
 using ibex4.renderer;
 using ibex4.formattingobjects;
 using ibex4.layout;
@@ -9,7 +8,6 @@ using ibex4.collections;
 using ibex4.constants;
 using ibex4.logical;
 using ibex4.visitors;
-using ibex4.utils.counters;
 using ibex4.utils.helpers;
 
 namespace ibex4.formatters

@@ -2,9 +2,7 @@ using System;
 
 namespace ibex4.intermediateformat
 {
-    using io;
     using ibex4.constants;
-    using collections;
 
     /// <summary>
     /// Replacement iterator class based on the internal Intermediate format of IBEX-FOP.

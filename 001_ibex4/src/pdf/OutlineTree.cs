@@ -11,7 +11,6 @@ using ibex4.utils.helpers;
 
 namespace ibex4.destinations.pdf
 {
-    using Names = ibex4.constants.Names;
     using PrimitiveInteger = ibex4.destinations.pdf.primitives.PrimitiveInteger;
     using IndirectReference = ibex4.destinations.pdf.primitives.IndirectReference;
     using StringBuilder = System.Text.StringBuilder;

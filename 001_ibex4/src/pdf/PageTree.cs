@@ -3,7 +3,6 @@ using ibex4.formattingobjects;
 
 namespace ibex4.destinations.pdf
 {
-    using Names = ibex4.constants.Names;
     using Primitive = ibex4.destinations.pdf.primitives.Primitive;
     using PrimitiveInteger = ibex4.destinations.pdf.primitives.PrimitiveInteger;
     using ListOfIndirectReferences = ibex4.destinations.pdf.primitives.ListOfIndirectReferences;

@@ -4,7 +4,6 @@ using ibex4.formattingobjects;
 using ibex4.formattingobjects.tables;
 using ibex4.logical;
 using ibex4.properties;
-using ibex4.common;
 using ibex4.properties.compound;
 using ibex4.properties.generated;
 

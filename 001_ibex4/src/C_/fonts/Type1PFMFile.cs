@@ -1,5 +1,4 @@
 using ibex4.exceptions;
-using ibex4.formattingobjects.datatypes;
 using ibex4.logging;
 using ibex4.renderer;
 

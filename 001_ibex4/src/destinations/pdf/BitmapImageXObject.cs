@@ -4,7 +4,6 @@ using ibex4.formattingobjects;
 using ibex4.renderer;
 using ibex4.imageloaders;
 using ibex4.interfaces;
-using ibex4.objectpools;
 using ibex4.utils;
 using ibex4.xml;
 using ibex4.logging;

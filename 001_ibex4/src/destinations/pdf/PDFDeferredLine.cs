@@ -1,6 +1,4 @@
 using ibex4.logical;
-using ibex4.logical.transforms;
-using ibex4.renderer.formattingobjectareas;
 using System;
 using ibex4.destinations.pdf.primitives;
 using ibex4.renderer;

@@ -1,5 +1,4 @@
 using ibex4.collections;
-using ibex4.formattingobjects.filters;
 using ibex4.interfaces;
 using ibex4.logical;
 using ibex4.renderer;

@@ -6,9 +6,7 @@ using ibex4.interfaces;
 using ibex4.logical;
 using ibex4.renderer;
 using ibex4.fonts;
-using ibex4.utils.block_composition;
 using ibex4.utils.columnwidthcalcs;
-using ibex4.utils.interline;
 using ibex4.xml;
 
 namespace ibex4.formattingobjects.inline {

@@ -6,7 +6,6 @@ using ibex4.layout;
 using ibex4.logical;
 using ibex4.regions;
 using ibex4.renderer;
-using ibex4.role;
 using ibex4.utils;
 using ibex4.xml;
 using logger_mps = ibex4.utils.logger_mps;

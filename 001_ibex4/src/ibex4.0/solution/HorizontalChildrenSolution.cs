@@ -1,6 +1,5 @@
+using ibex4.logical;
 using ibex4.collections;
-using ibex4.content;
-using ibex4.flowobjectinterfaces;
 using ibex4.formatters;
 using ibex4.formattingobjects;
 using ibex4.interfaces;

@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 
-using ibex4.content;
-using ibex4.flowobjectinterfaces;
-using ibex4.renderer.pagefinder;
 
 namespace ibex4.layout
 {

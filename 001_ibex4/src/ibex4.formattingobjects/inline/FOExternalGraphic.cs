@@ -11,7 +11,6 @@ using ibex4.properties.generated;
 using ibex4.properties;
 using ibex4.destinations.pdf.writers;
 using ibex4.regions;
-using Attribute;
 
 namespace ibex4.formattingobjects.inline
 {

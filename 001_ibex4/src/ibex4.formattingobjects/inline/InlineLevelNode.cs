@@ -1,7 +1,7 @@
+using ibex4.renderer;
 using ibex4.interfaces;
 using ibex4.constants;
 using ibex4.logical;
-using Attribute;
 using ibex4.collections;
 
 namespace ibex4.formattingobjects.inline

@@ -1,8 +1,5 @@
-using ibex4.attributes;
 using ibex4.constants;
-using ibex4.datatypes;
 using ibex4.properties.bases;
-using ibex4.xml.fo.complex;
 
 namespace ibex4.properties.generated
 {

@@ -1,6 +1,4 @@
-using ibex4.conformance;
 using ibex4.formattingobjects;
-using ibex4.formattingobjects.flow;
 using ibex4.logical;
 using ibex4.parser;
 using ibex4.utils;

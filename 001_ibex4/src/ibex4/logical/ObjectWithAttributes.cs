@@ -1,20 +1,15 @@
 using ibex4.utils.creators;
-using ibex4.utils.media;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing.Drawing2D;
 using System.Text;
-using ibex4.addressing.attributesets;
 using ibex4.color;
 using ibex4.collections;
 using ibex4.constants;
 using ibex4.destinations.pdf;
-using ibex4.destinations.pdf.bookmarks;
-using ibex4.destinations.pdf.shadings;
 using ibex4.exceptions;
 using ibex4.fonts;
-using ibex4.fonts.truetypeandtype1;
 using ibex4.interfaces;
 using ibex4.formattingobjects.tables;
 using ibex4.formattingobjects.tableandcaption;
@@ -26,20 +21,13 @@ using ibex4.properties.bases;
 using ibex4.properties;
 using ibex4.properties.generated;
 using ibex4.properties.compound;
-using ibex4.properties.complexproperties;
 using ibex4.regions;
 using ibex4.regularex;
-using ibex4.renderer.bidi;
 using ibex4.renderer;
-using ibex4.unit;
 using ibex4.visitors;
 using ibex4.xml;
 using ibex4.utils;
 using ibex4.utils.helpers;
-using ibex_v4_7_dotnet.src_bitmap_conversion;
-using ibex_v4_7_dotnet.src_general;
-using src_settings;
-using ibex4.destinations.text;
 
 namespace ibex4.logical
 {

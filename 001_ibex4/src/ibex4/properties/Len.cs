@@ -2,7 +2,6 @@ using ibex4.parser2;
 
 using ibex4.constants;
 using ibex4.parser;
-using ibex4.conformance;
 
 namespace ibex4.properties
 {

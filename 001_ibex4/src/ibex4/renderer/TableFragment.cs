@@ -1,7 +1,6 @@
 using ibex4.logging;
 using ibex4.collections;
 using System.Collections.Generic;
-using ibex4.collections.sorted;
 using ibex4.formattingobjects;
 
 namespace ibex4.renderer {

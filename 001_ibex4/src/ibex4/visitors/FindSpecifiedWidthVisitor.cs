@@ -9,7 +9,6 @@ using ibex4.renderer;
 using ibex4.properties.compound;
 using ibex4.formattingobjects.tables;
 using ibex4.logical;
-using ibex4.properties.small_enums;
 
 namespace ibex4.visitors {
 

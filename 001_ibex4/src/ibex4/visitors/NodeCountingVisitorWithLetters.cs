@@ -4,7 +4,6 @@ using ibex4.properties;
 using ibex4.properties.generated;
 using ibex4.destinations;
 using ibex4.properties.compound;
-using ibex4.properties.enums;
 using ibex4.interfaces;
 using ibex4.logical;
 using ibex4.collections;

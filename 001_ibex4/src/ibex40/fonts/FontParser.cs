@@ -1,5 +1,4 @@
 using ibex4.exceptions;
-using ibex4.text;
 using System;
 
 namespace ibex4.fonts

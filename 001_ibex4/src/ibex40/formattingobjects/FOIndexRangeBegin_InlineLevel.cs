@@ -5,7 +5,6 @@ namespace ibex4.formattingobjects{
 	using ibex4.formattingobjects.inline;
 	using ibex4.logical;
 	using ibex4.regions;
-	using ibex4.areas;
 	using ibex4.interfaces;
 	using ibex4.destinations.pdf.writers;
 

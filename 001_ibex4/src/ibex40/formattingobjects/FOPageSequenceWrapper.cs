@@ -4,7 +4,6 @@ namespace ibex4.formattingobjects{
 	using ibex4.renderer;
 	using ibex4.exceptions;
 	using ibex4.logging;
-	using ibex4.layoutmasterset;
 
 	class FOPageSequenceWrapper : FormattingObject{
 		public FOPageSequenceWrapper(RenderingContext rc) : base (rc){

@@ -75,7 +75,7 @@ namespace ibex4.formattingobjects{
 
 			return null;
 		}
-		public override void getAllSinglePageMasterNames(ibex4.collections.ExtendedList<object> names){
+		public override void getAllSinglePageMasterNames(ExtendedList<object> names){
 	
 			if(! ExtendedList<object>.empty(_alternatives)){
 				foreach(ConditionalPageMasterReference ss in _alternatives){

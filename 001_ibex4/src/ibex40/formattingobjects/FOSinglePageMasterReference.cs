@@ -33,7 +33,7 @@ namespace ibex4.formattingobjects{
 			_state = _nextState;
 		}
 
-		public override void getAllSinglePageMasterNames(ibex4.collections.ExtendedList<object> names){
+		public override void getAllSinglePageMasterNames(ExtendedList<object> names){
 			names.push_back(get(J.master_reference).getSpecifiedWithUnits());
 		}
 	}

@@ -20,6 +20,6 @@ namespace ibex4.formattingobjects{
 		public abstract bool getIsCompleted(StateSummary stateSummary);
 		public abstract void reset();
 		public abstract void advancePageSequence();
-		public abstract void getAllSinglePageMasterNames(ibex4.collections.ExtendedList<object> names);
+		public abstract void getAllSinglePageMasterNames(ExtendedList<object> names);
 	}
 }

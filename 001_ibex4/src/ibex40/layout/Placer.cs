@@ -3,9 +3,7 @@ using ibex4.logical;
 using ibex4.collections;
 using ibex4.utils;
 using ibex4.constants;
-using ibex4.layout.area;
 using ibex4.formattingobjects.inline;
-using ibex4.utils.sendto;
 namespace ibex4.layout
 {
     internal abstract class Placer

@@ -4,16 +4,13 @@ using ibex4.logical;
 using ibex4.properties;
 using ibex4.properties.generated;
 using ibex4.constants;
-using ibex4.layout.area;
 using ibex4.formattingobjects.inline;
 using ibex4.collections;
 using ibex4.formattingobjects;
-using ibex4.otherprops;
 using ibex4.utils;
 using ibex4.interfaces;
 using ibex4.logging;
 using ibex4.utils.spaceresolvers;
-using ibex4.utils.sendto;
 namespace ibex4.layout
 {
     internal abstract class AbstractInlinePlacer : Placer

@@ -2,7 +2,6 @@ using System.Text.RegularExpressions;
 using ibex4.collections;
 using ibex4.constants;
 using ibex4.interfaces;
-using ibex4.variables;
 
 namespace ibex4.regularex
 {

@@ -1,7 +1,6 @@
 using ibex4.collections;
 using ibex4.constants;
 using ibex4.interfaces;
-using ibex4.variables;
 
 namespace ibex4.regularex
 {
@@ -9,7 +8,6 @@ namespace ibex4.regularex
     using ibex4.collections;
     using ibex4.constants;
     using ibex4.interfaces;
-    using ibex4.variables;
 
     internal class RegexResult
     {

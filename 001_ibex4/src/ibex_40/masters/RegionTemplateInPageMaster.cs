@@ -1,11 +1,8 @@
 using ibex4.collections;
 using ibex4.destinations.pdf;
-using ibex4.formattingobjects.area;
-using ibex4.image.svg;
 using ibex4.parser2;
 using ibex4.regions;
 using ibex4.renderer;
-using ibex4.runtime;
 
 namespace ibex4.masters
 {

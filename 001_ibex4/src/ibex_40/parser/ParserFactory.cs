@@ -9,7 +9,6 @@ using ibex4.parser;
 using ibex4.properties;
 using ibex4.regularex;
 using ibex4.renderer;
-using ibex4.runtime;
 using ibex4.utils.helpers;
 
 namespace ibex4.parser

@@ -3,7 +3,6 @@ using ibex4.constants;
 using ibex4.formattingobjects;
 using ibex4.interfaces;
 using ibex4.layout;
-using ibex4.properties_and_property_values;
 using ibex4.regions;
 using ibex4.renderer;
 using ibex4.visitors;

@@ -1,7 +1,7 @@
+using ibex4.properties;
 using ibex4.collections;
 using ibex4.formattingobjects;
 using ibex4.logical;
-using ibex4.properties_and_property_values;
 using System;
 
 namespace ibex4.visitors

@@ -2,8 +2,6 @@ using ibex4.collections;
 using ibex4.constants;
 using ibex4.formattingobjects;
 using ibex4.formattingobjects.tables;
-using ibex4.formattingobjects.tables.collapsedborders;
-using ibex4.formattingobjects.tables.separateborders;
 using ibex4.logging;
 using ibex4.logical;
 using ibex4.properties.generated;

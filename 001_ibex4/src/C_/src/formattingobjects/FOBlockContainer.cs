@@ -2,7 +2,6 @@ using System;
 using ibex4.collections;
 using ibex4.constants;
 using ibex4.utils;
-using ibex4.utils.absolute;
 using ibex4.properties.generated;
 using ibex4.properties.compound;
 using ibex4.properties;

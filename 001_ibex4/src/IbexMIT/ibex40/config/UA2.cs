@@ -1,7 +1,6 @@
 using ibex4.constants;
 using ibex4.exceptions;
 using ibex4.utils.helpers;
-using ibex4.utils.io;
 using ibex4.utils;
 using System.Xml.XPath;
 using ibex4.formattingobjects;

@@ -1,5 +1,4 @@
 using ibex4.svg.nodes;
-using ibex4.errors;
 using ibex4.exceptions;
 using ibex4.regularex;
 using ibex4.constants;

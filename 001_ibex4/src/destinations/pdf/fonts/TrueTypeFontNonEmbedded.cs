@@ -1,5 +1,3 @@
-using ibex4.configuration;
-using ibex4.configuration.configurations;
 using ibex4.destinations.pdf.primitives;
 using ibex4.destinations.pdf.writers;
 using ibex4.exceptions;

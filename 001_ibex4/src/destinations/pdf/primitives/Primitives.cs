@@ -1,6 +1,5 @@
 using ibex4.color;
 using H = ibex4.logical.Helpers;
-using ibex4.destinations.pdf.exceptions;
 using ibex4.utils;
 using ibex4.renderer;
 

@@ -1,5 +1,4 @@
 using ibex4.collections;
-using ibex4.common;
 using ibex4.constants;
 using ibex4.interfaces;
 using ibex4.regions;

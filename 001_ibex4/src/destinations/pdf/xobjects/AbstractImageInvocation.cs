@@ -3,7 +3,6 @@ using ibex4.destinations.pdf.primitives;
 using ibex4.renderer;
 using ibex4.utils;
 using ibex4.destinations.pdf;
-using ibex4.destinations.pdf.exceptions;
 using ibex4.interfaces;
 
 

@@ -3,7 +3,6 @@ using ibex4.logging;
 using ibex4.constants;
 using ibex4.renderer;
 using ibex4.regularex;
-using ibex4.regularex.drivers;
 
 namespace ibex4.utils
 {

@@ -1,3 +1,4 @@
+using ibex4.logical;
 using ibex4.collections;
 using ibex4.constants;
 using ibex4.formattingobjects;

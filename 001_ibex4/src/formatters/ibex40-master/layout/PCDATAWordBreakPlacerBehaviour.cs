@@ -1,3 +1,4 @@
+using ibex4.logical;
 using System;
 using ibex4.constants;
 using ibex4.formattingobjects;

@@ -1,7 +1,6 @@
 using System;
 
 using ibex4.collections;
-using ibex4.collections.iterators;
 using ibex4.config;
 using ibex4.constants;
 using ibex4.destinations;
@@ -15,10 +14,6 @@ using ibex4.regions;
 using ibex4.renderer;
 using ibex4.utils;
 using ibex4.utils.creators;
-using ibex4.utils.metrics;
-using ibex4.xml.dom;
-using ibex4.xml.sax;
-using ibex4.xmlextras;
 
 namespace ibex4.formattingobjects.tables
 {

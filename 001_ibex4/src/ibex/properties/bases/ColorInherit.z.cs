@@ -4,7 +4,6 @@ using ibex4.collections;
 using ibex4.color;
 using ibex4.config;
 using ibex4.constants;
-using ibex4.datatypes;
 using ibex4.destinations;
 using ibex4.destinations.pdf.writers;
 using ibex4.formattingobjects.tables;
@@ -16,9 +15,6 @@ using ibex4.regions;
 using ibex4.renderer;
 using ibex4.utils;
 using ibex4.utils.creators;
-using ibex4.utils.metrics;
-using ibex4.xml.dom;
-using ibex4.xml.sax;
 
 namespace ibex4.properties.bases
 {

@@ -1,5 +1,4 @@
 using ibex4.destinations.pdf.primitives;
-using ibex4.destinations.pdf.operators;
 using ibex4.formattingobjects;
 using ibex4.logging;
 using ibex4.renderer;
@@ -8,7 +7,6 @@ using ibex4.collections;
 using ibex4.xml;
 using ibex4.logical;
 using ibex4.interfaces;
-using ibex4.graphics;
 
 
 namespace ibex4.destinations.pdf

@@ -1,7 +1,6 @@
 using ibex4.logging;
 using ibex4.logical;
 using ibex4.destinations.pdf.primitives;
-using ibex4.destinations.pdf.operators;
 using ibex4.renderer;
 using ibex4.collections;
 using ibex4.formattingobjects;

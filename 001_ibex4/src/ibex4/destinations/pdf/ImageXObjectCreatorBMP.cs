@@ -1,6 +1,5 @@
 using ibex4.destinations.pdf;
 using ibex4.destinations.pdf.primitives;
-using ibex4.dom;
 using ibex4.imageloaders;
 using ibex4.renderer;
 using ibex4.utils;

@@ -4,9 +4,7 @@ using ibex4.logical;
 using ibex4.properties;
 using ibex4.properties.compound;
 using ibex4.properties.generated;
-using ibex4.properties.small_enums;
 using ibex4.renderer;
-using ibex4.formattingobjects.character;
 using ibex4.constants;
 using ibex4.collections;
 

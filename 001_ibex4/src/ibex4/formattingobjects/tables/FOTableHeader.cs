@@ -5,7 +5,6 @@ using ibex4.properties;
 using ibex4.properties.generated;
 using ibex4.destinations;
 using ibex4.properties.compound;
-using ibex4.properties.enums;
 using ibex4.interfaces;
 using ibex4.collections;
 using ibex4.exceptions;
@@ -13,7 +12,6 @@ using ibex4.visitors;
 using ibex4.renderer;
 using ibex4.formattingobjects.inline;
 using ibex4.constants;
-using ibex4.layout_managers;
 
 namespace  ibex4.formattingobjects.tables {
 

@@ -1,13 +1,11 @@
 namespace ibex4.properties.generated {
-    using ibex4.renderer.properties;
     using ibex4.renderer;
     using ibex4.interfaces;
-    using ibex4.renderer.selector;
 
     /// <summary>
     /// Property: CounterNameProperty
     /// </summary>
-    class CounterNameProperty : ibex4.renderer.properties.Property
+    class CounterNameProperty : Property
     {
     
         public static string getPropertyName() {

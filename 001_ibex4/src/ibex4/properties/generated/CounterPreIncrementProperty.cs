@@ -1,13 +1,11 @@
 namespace ibex4.properties.generated {
-    using ibex4.renderer.properties;
     using ibex4.renderer;
     using ibex4.interfaces;
-    using ibex4.renderer.selector;
 
     /// <summary>
     /// Property: CounterPreIncrementProperty
     /// </summary>
-    class CounterPreIncrementProperty : ibex4.renderer.properties.Property
+    class CounterPreIncrementProperty : Property
     {
     
         public static string getPropertyName() {

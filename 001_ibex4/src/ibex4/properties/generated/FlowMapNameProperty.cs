@@ -1,13 +1,11 @@
 namespace ibex4.properties.generated {
-    using ibex4.renderer.properties;
     using ibex4.renderer;
     using ibex4.interfaces;
-    using ibex4.renderer.selector;
 
     /// <summary>
     /// Property: FlowMapNameProperty
     /// </summary>
-    class FlowMapNameProperty : ibex4.properties.bases.StringProperty
+    class FlowMapNameProperty : StringProperty
     {
     
         public static string getPropertyName() {

@@ -1,13 +1,11 @@
 namespace ibex4.properties.generated {
-    using ibex4.renderer.properties;
     using ibex4.renderer;
     using ibex4.interfaces;
-    using ibex4.renderer.selector;
 
     /// <summary>
     /// Property: HideMenubarProperty
     /// </summary>
-    class HideMenubarProperty : ibex4.properties.bases.StringProperty
+    class HideMenubarProperty : StringProperty
     {
     
         public static string getPropertyName() {

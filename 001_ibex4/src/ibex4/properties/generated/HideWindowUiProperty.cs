@@ -1,13 +1,11 @@
 namespace ibex4.properties.generated {
-    using ibex4.renderer.properties;
     using ibex4.renderer;
     using ibex4.interfaces;
-    using ibex4.renderer.selector;
 
     /// <summary>
     /// Property: HideWindowUiProperty
     /// </summary>
-    class HideWindowUiProperty : ibex4.properties.bases.StringProperty
+    class HideWindowUiProperty : StringProperty
     {
     
         public static string getPropertyName() {

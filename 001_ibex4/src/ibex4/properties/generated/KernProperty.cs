@@ -1,13 +1,11 @@
 namespace ibex4.properties.generated {
-    using ibex4.renderer.properties;
     using ibex4.renderer;
     using ibex4.interfaces;
-    using ibex4.renderer.selector;
 
     /// <summary>
     /// Property: KernProperty
     /// </summary>
-    class KernProperty : ibex4.properties.bases.StringProperty
+    class KernProperty : StringProperty
     {
     
         public static string getPropertyName() {

@@ -1,15 +1,13 @@
 using System;
 
 namespace ibex4.properties.generated {
-    using ibex4.renderer.properties;
     using ibex4.renderer;
     using ibex4.interfaces;
-    using ibex4.renderer.selector;
 
     /// <summary>
     /// Property: MimeTypeProperty
     /// </summary>
-    class MimeTypeProperty : ibex4.properties.bases.StringProperty, NotParseable
+    class MimeTypeProperty : StringProperty, NotParseable
     {
     
         public static string getPropertyName() {

@@ -10,12 +10,7 @@ using ibex4.logging;
 using ibex4.destinations.pdf.primitives;
 using ibex4.collections;
 using ibex4.logical;
-using ibex4.dom;
-using ibex4.graphics;
-using ibex4.lineInformation;
-using ibex4.destinations.pdf.operators;
 using ibex4.constants;
-using ibex4.types;
 using ibex4.utils.helpers;
 using ibex4.versioning;
 

@@ -2,7 +2,6 @@ namespace ibex4.formattingobjects.inline{
 	using ibex4.collections;
 	using System;
 	using ibex4.exceptions;
-	using ibex4.areas;
 	using ibex4.logical;
 	using ibex4.utils;
 	using ibex4.regions;

@@ -70,7 +70,7 @@ namespace ibex4.creation
             }
             XMLEventReader[] last_readers = {
                 new security.SecurityReader(),
-                new properties.PropertiesReader(),
+                new ibex4.reading.properties.PropertiesReader(),
                 new attach.AttachmentsReader(),
                 new viewerpreferences.ViewerPreferencesReader(),
             };

@@ -2,13 +2,10 @@ using System;
 
 using ibex4.collections;
 using ibex4.constants;
-using ibex4.creation.attributes;
-using ibex4.flowobjects;
 using ibex4.formattingobjects;
 using ibex4.indexing;
 using ibex4.layout;
 using ibex4.properties;
-using ibex4.properties.expr;
 using ibex4.renderer;
 using ibex4.regions;
 using ibex4.utils;

@@ -1,8 +1,5 @@
 using ibex4.constants;
-using ibex4.creation.attributes;
-using ibex4.creation.validation;
 using ibex4.formattingobjects;
-using ibex4.gcontainer;
 using ibex4.properties;
 using ibex4.indexing;
 using ibex4.regions;

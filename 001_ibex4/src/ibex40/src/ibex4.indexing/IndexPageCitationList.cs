@@ -2,7 +2,6 @@ using System;
 
 using ibex4.collections;
 using ibex4.formattingobjects;
-using ibex4.creation.attributes;
 using ibex4.utils.helpers;
 using ibex4.utils;
 using ibex4.interfaces;

@@ -2,11 +2,9 @@ using System;
 using ibex4;
 using ibex4.collections;
 using ibex4.constants;
-using ibex4.errors;
 using ibex4.formattingobjects;
 using ibex4.formattingobjects.tables;
 using ibex4.logical;
-using ibex4.rendererimpl;
 
 namespace ibex4.utils.borderresolvers
 {

@@ -2,11 +2,8 @@ using ibex4.constants;
 using ibex4.exceptions;
 using ibex4.logical;
 using ibex4.properties.bases;
-using ibex4.properties.bases_b;
 using ibex4.properties.generated;
-using ibex4.properties.pd_table;
 using ibex4.renderer;
-using ibex4.xr;
 
 
 namespace ibex4.properties.bases

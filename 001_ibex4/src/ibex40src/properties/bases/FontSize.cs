@@ -6,7 +6,6 @@ using ibex4.logical;
 using ibex4.properties.bases;
 using ibex4.properties.generated;
 using ibex4.renderer;
-using ibex4.xr;
 
 namespace ibex4.properties.bases
 {

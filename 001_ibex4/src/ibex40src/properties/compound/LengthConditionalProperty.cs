@@ -3,7 +3,6 @@ using ibex4.exceptions;
 using ibex4.renderer;
 using ibex4.properties.bases;
 using ibex4.properties.generated;
-using ibex4.properties.bases_b;
 
 namespace ibex4.properties.compound
 {

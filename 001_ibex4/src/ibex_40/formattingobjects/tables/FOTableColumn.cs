@@ -2,7 +2,6 @@ using System;
 using ibex4.color;
 using ibex4.destinations.pdf;
 using ibex4.formattingobjects;
-using ibex4.image;
 using ibex4.interfaces;
 using ibex4.logging;
 using ibex4.properties;
@@ -10,7 +9,6 @@ using ibex4.renderer;
 using ibex4.utils;
 using ibex4.utils.creators;
 using ibex4.utils.helpers;
-using ibex4.variables;
 
 namespace ibex4.formattingobjects.tables
 {
@@ -18,12 +16,10 @@ namespace ibex4.formattingobjects.tables
     using ibex4.collections;
     using ibex4.color;
     using ibex4.constants;
-    using ibex4.image;
     using ibex4.formattingobjects;
     using ibex4.interfaces;
     using ibex4.logical;
     using ibex4.properties;
-    using ibex4.variables;
     using ibex4.utils.creators;
 
     internal class FOTableColumn : ObjectWithAttributes, ICloneable, AnObjectWithBorders, AReferenceArea

@@ -7,8 +7,6 @@ using ibex4.properties;
 using ibex4.renderer;
 using ibex4.destinations.pdf;
 using ibex4.destinations.pdf.writers;
-using ibex4.utils.textHelper;
-using ibex4.properties.defined;
 using ibex4.utils.helpers;
 
 

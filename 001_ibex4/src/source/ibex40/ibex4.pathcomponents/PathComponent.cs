@@ -1,4 +1,3 @@
-using ibex4.errorHandling;
 using ibex4.logical;
 
 namespace ibex4.pathcomponents

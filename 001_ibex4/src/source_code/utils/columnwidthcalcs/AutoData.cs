@@ -1,4 +1,3 @@
-using ibex4.elparser;
 using ibex4.collections;
 using ibex4.utils;
 

@@ -7,7 +7,6 @@ using ibex4.reading.ps;
 using ibex4.intermediateformat;
 using ibex4.formattingobjects;
 using ibex4.formattingobjects.tables;
-using ibex4.formattingobjects.region;
 using ibex4.regions;
 using ibex4.renderer;
 using ibex4.constants;

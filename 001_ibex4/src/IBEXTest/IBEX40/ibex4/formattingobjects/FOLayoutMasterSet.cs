@@ -2,7 +2,6 @@ using ibex4.collections;
 using ibex4.exceptions;
 using ibex4.logical;
 using ibex4.renderer;
-using ibex4.types;
 using ibex4.formattingobjects.flowmaps;
 
 namespace ibex4.formattingobjects

@@ -4,9 +4,7 @@ using ibex4.masters;
 using ibex4.properties;
 using ibex4.regularex;
 using ibex4.renderer;
-using ibex4.types;
 using ibex4.utils.helpers;
-using ibex4.xml.sax;
 using ibex4.collections;
 using ibex4.logging;
 

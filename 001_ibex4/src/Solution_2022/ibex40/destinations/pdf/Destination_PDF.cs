@@ -1,7 +1,5 @@
 using ibex4.constants;
 using ibex4.formattingobjects;
-using ibex4.formattingobjects.itf;
-using ibex4.formattingobjects.types;
 using ibex4.interfaces;
 using ibex4.logical;
 using ibex4.renderer;

@@ -5,7 +5,6 @@ using ibex4.utils.helpers;
 using ibex4.utils;
 using ibex4.parser2;
 using ibex4.logging;
-using ibex4.variables;
 using ibex4.constants;
 
 namespace ibex4.parser2 {

@@ -9,10 +9,8 @@ using ibex4.interfaces;
 using ibex4.logical;
 using ibex4.logging;
 using ibex4.properties;
-using ibex4.qname;
 using ibex4.regions;
 using ibex4.renderer;
-using ibex4.pagemodel;
 using ibex4.exceptions;
 
 namespace ibex4.xml.tags

@@ -1,5 +1,4 @@
 using ibex4.collections;
-using ibex4.layoutmasterset;
 using ibex4.renderer;
 using ibex4.logging;
 

@@ -1,3 +1,4 @@
+using ibex4.interfaces;
 using ibex4.collections;
 using ibex4.renderer;
 using ibex4.formattingobjects;

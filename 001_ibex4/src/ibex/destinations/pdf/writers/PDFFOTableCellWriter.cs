@@ -3,6 +3,7 @@ namespace ibex4.destinations.pdf.writers
     using ibex4.collections;
     using ibex4.color;
     using ibex4.constants;
+    using ibex4.formattingobjects;
     using ibex4.formattingobjects.tables;
     using ibex4.interfaces;
     using ibex4.properties;

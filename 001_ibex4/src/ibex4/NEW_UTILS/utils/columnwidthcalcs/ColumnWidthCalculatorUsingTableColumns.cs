@@ -8,7 +8,6 @@ using ibex4.logging;
 using ibex4.renderer;
 using ibex4.regularex;
 using ibex4.utils.helpers;
-using ibex4.settings;
 
 namespace ibex4.utils.columnwidthcalcs
 {

@@ -4,7 +4,6 @@ using ibex4.formattingobjects.tables;
 using ibex4.logging;
 using ibex4.utils.helpers;
 using ibex4.properties.generated;
-using ibex4.settings;
 using ibex4.renderer;
 
 using ByteHelper = ibex4.utils.helpers.ByteHelper;

@@ -2,7 +2,6 @@ using ibex4.constants;
 using ibex4.logical;
 using ibex4.properties;
 using ibex4.properties.generated;
-using ibex4.properties.values;
 using ibex4.utils.helpers;
 
 namespace ibex4.utils.helpers

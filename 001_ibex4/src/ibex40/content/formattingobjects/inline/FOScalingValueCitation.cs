@@ -1,3 +1,4 @@
+using ibex4.properties;
 using ibex4.bidi;
 using ibex4.interfaces;
 using ibex4.logical;

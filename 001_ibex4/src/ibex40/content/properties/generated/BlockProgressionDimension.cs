@@ -1,4 +1,3 @@
-using ibex4.destinations.svg;
 using ibex4.logical;
 using ibex4.properties.bases;
 using ibex4.properties.compound;

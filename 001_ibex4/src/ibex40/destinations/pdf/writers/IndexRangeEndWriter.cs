@@ -8,10 +8,7 @@ namespace ibex4.destinations.pdf.writers{
     using ibex4.layout;
     using ibex4.properties;
     using ibex4.regions;
-    using ibex4.layoutmasterset;
     using ibex4.utils;
-    using ibex4.values;
-    using ibex4.areas;
     using ibex4.fonts;
 	using ibex4.interfaces;
 

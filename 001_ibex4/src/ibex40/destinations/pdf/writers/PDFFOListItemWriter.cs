@@ -6,10 +6,8 @@ namespace ibex4.destinations.pdf.writers{
 	using ibex4.fonts;
 	using ibex4.constants;
 	using ibex4.logging;
-	using ibex4.destinations.pdf.context;
 	using ibex4.regions;
 	using ibex4.interfaces;
-	using ibex4.destinations.pdf.xobjects;
 
 
 	class PDFFOListItemWriter : IDCollector, IPDFWriter{

@@ -1,14 +1,10 @@
-using ibex4.fonts.truetype.exceptions;
 using ibex4.logging;
-using ibex4.fonts.truetype.html_api;
 using ibex4.fonts.truetype.tables;
 using ibex4.renderer;
-using ibex4.pdf;
 using LogicalFont = ibex4.fonts.LogicalFont;
 using LogicalFontBase = ibex4.fonts.LogicalFontBase;
 
 using ibex4.collections;
-using ibex4.fonts.pdf;
 using ibex4.utils;
 
 namespace ibex4.fonts.truetype.tables

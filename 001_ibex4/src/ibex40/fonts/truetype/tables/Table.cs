@@ -1,4 +1,3 @@
-using ibex4.pdf;
 
 namespace ibex4.fonts.truetype.tables
 {

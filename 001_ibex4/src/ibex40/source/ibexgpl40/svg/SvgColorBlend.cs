@@ -1,5 +1,4 @@
 using ibex4.formattingobjects;
-using ibex4.graphics;
 
 namespace ibex4.svg
 {

@@ -8,7 +8,6 @@ using ibex4.properties;
 using ibex4.regions;
 using ibex4.renderer;
 using ibex4.utils;
-using ibex4.virtualregionbreaks;
 using ibex4.visitors;
 
 namespace ibex4.formatters

@@ -5,7 +5,6 @@ using ibex4.exceptions;
 using ibex4.layout;
 using ibex4.logical;
 using ibex4.renderer;
-using ibex4.virtualregionbreaks;
 using ibex4.visitors;
 
 namespace ibex4.regions

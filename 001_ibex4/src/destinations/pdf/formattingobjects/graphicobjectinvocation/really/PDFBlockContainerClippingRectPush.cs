@@ -1,10 +1,8 @@
 using ibex4.renderer;
 using ibex4.destinations.pdf.primitives;
-using ibex4.callbackobjects;
 
 using ibex4.logical;
 using ibex4.xml;
-using ibex4.xml.fotree;
 using ibex4.formattingobjects;
 using ibex4.interfaces;
 using ibex4.utils;

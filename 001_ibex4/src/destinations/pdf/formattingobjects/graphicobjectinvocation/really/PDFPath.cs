@@ -1,12 +1,8 @@
-using ibex4.callbackobjects;
 using ibex4.color;
 using ibex4.interfaces;
 using ibex4.logical;
-using ibex4.logical.transforms;
 using ibex4.renderer;
-using ibex4.renderer.formattingobjectprocessor;
 using ibex4.xml;
-using ibex4.xml.fotree;
 using ibex4.formattingobjects;
 
 namespace ibex4.destinations.pdf

@@ -1,11 +1,9 @@
 using ibex4.color;
 using ibex4.interfaces;
 using ibex4.renderer;
-using ibex4.callbackobjects;
 using ibex4.logical;
 using H = ibex4.renderer.formattingobjectprocessor.FormattingObjectProcessorUtils;
 using ibex4.xml;
-using ibex4.xml.fotree;
 using ibex4.formattingobjects;
 
 namespace ibex4.destinations.pdf

@@ -9,8 +9,6 @@ using ibex4.renderer;
 
 using ibex4.fonts;
 using ibex4.destinations.pdf;
-using ibex4.destinations.pdf.fonts.truetype;
-using ibex4.destinations.pdf.fonts.cmaps;
 
 namespace ibex4.destinations.pdf.fonts
 {

@@ -11,10 +11,8 @@ using ibex4.destinations.pdf.primitives;
 using ibex4.formattingobjects;
 using ibex4.fonts;
 using ibex4.destinations.pdf;
-using ibex4.destinations.pdf.fonts.truetype;
 using ibex4.destinations;
 using ibex4.renderer;
-using ibex4.styles;
 
 using ibex4.utils.helpers;
 

@@ -1,7 +1,6 @@
 using ibex4.collections;
 using ibex4.exceptions;
 using ibex4.formattingobjects;
-using ibex4.graphics;
 using ibex4.logging;
 using ibex4.svg.properties;
 using ibex4.utils;

@@ -3,7 +3,6 @@ using ibex4.constants;
 using ibex4.exceptions;
 using ibex4.formattingobjects;
 using ibex4.logging;
-using ibex4.os;
 using ibex4.renderer;
 using ibex4.utils;
 using ibex4.utils.helpers;

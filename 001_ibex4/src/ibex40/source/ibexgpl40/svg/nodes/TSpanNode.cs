@@ -5,7 +5,6 @@ using System.Text;
 using ibex4.bidi;
 using ibex4.collections;
 using ibex4.constants;
-using ibex4.converters;
 using ibex4.exceptions;
 using ibex4.fonts;
 using ibex4.formattingobjects;
@@ -15,7 +14,6 @@ using ibex4.logging;
 using ibex4.renderer;
 using ibex4.svg.properties;
 using ibex4.utils;
-using ibex4.utils.codepointmanagement;
 using ibex4.utils.helpers;
 
 

@@ -3,7 +3,6 @@ using ibex4.collections;
 using ibex4.formattingobjects;
 using ibex4.renderer;
 using ibex4.utils.helpers;
-using ibex4.utils.codepointmanagement;
 
 namespace ibex4.svg.nodes
 {

@@ -4,22 +4,12 @@ using ibex4.formattingobjects;
 using ibex4.formattingobjects.inline;
 using ibex4.renderer;
 using ibex4.logical;
-using ibex4.primitives;
 using ibex4.bidi;
 using ibex4.constants;
 using ibex4.creation;
 
-using ibex4.utils.fonts;
-using ibex4.formattingobjects.properties;
-using ibex4.formattingobjects.properties.keywords;
 using ibex4.utils.helpers;
-using ibex4.pxtree;
 using ibex4.logging;
-using ibex4.pxtree.style;
-using ibex4.pxtree.style.values;
-using ibex4.creation.fonts;
-using ibex4.pxtree.style.values.sizes;
-using ibex4.pxtree.style.units;
 
 using ibex4.svg.properties;
 using ibex4.svg.paths;

@@ -7,7 +7,6 @@ using ibex4.fonts;
 using ibex4.destinations.pdf;
 using ibex4.destinations;
 using ibex4.renderer;
-using ibex4.styles;
 
 using ibex4.utils.helpers;
 

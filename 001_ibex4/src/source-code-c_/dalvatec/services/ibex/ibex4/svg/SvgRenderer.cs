@@ -1,3 +1,4 @@
+using ibex4.properties;
 using ibex4.collections;
 using ibex4.color;
 using ibex4.destinations.pdf;
