@@ -350,6 +350,34 @@ namespace ibex4.constants {
 
 		public const short MAX = 344;
 
+		// the same ids under the names other parts of the code use
+		public const short PR_PROVISIONAL_DISTANCE_BETWEEN_STARTS = PROVISIONAL_DISTANCE_BETWEEN_STARTS;
+		public const short PR_PROVISIONAL_LABEL_SEPARATION = PROVISIONAL_LABEL_SEPARATION;
+		public const short background_color = BACKGROUND_COLOR;
+		public const short border_collapse = BORDER_COLLAPSE;
+		public const short column_number = COLUMN_NUMBER;
+		public const short column_width = COLUMN_WIDTH;
+		public const short omit_footer_on_break = TABLE_OMIT_FOOTER_AT_BREAK;
+		public const short omit_header_on_break = TABLE_OMIT_HEADER_AT_BREAK;
+		public const short text_align = TEXT_ALIGN;
+		public const short table_align = TEXT_ALIGN;
+		public const short Ids_column_number = COLUMN_NUMBER;
+		public const short Ids_ends_row = ENDS_ROW;
+		public const short Ids_starts_row = STARTS_ROW;
+		public const short Ids_keep_together = KEEP_TOGETHER;
+		public const short Ids_number_columns_repeated = NUMBER_COLUMNS_REPEATED;
+		public const short Ids_ref_id = REF_ID;
+		public const short Ids_retrieve_boundary_within_table = RETRIEVE_BOUNDARY_WITHIN_TABLE;
+		public const short Ids_retrieve_class_name = RETRIEVE_CLASS_NAME;
+		public const short Ids_retrieve_position_within_table = RETRIEVE_POSITION_WITHIN_TABLE;
+		public const short minimum = MINIMUM;
+		public const short maximum = MAXIMUM;
+		public const short optimum = OPTIMUM;
+		public const short condLength = LENGTH;
+		public const short condRetain = CONDITIONALITY;
+		public const short bsepBlock = BSEP_BLOCK_PROGRESSION_DIRECTION;
+		public const short bsepInline = BSEP_INLINE_PROGRESSION_DIRECTION;
+
 		public static string[] names;
 		public static ExtendedMap<string,short> nameToId;
 		public static bool[] inherited;

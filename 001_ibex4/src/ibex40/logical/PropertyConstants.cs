@@ -10,6 +10,15 @@ namespace ibex4.logical
     public static ExtendedMap<string, int> _shortHandPropertyList;
     public static ExtendedMap<object, object> _propertiesWhichShouldNotBeTrimmed;
     public static short[] _inheritedOrShouldBeInheritedProperties;
+    // property ids under the names their callers use; width is the inline-progression-dimension
+    public const short INLINE_PROGRESSION_DIMENSION = Ids.INLINE_PROGRESSION_DIMENSION;
+    public const short WIDTH = Ids.INLINE_PROGRESSION_DIMENSION;
+    public const short LINE_HEIGHT = Ids.LINE_HEIGHT;
+    public const short SPACE_END = Ids.SPACE_END;
+    public const short SPACE_START = Ids.SPACE_START;
+    public const short START_INDENT = Ids.START_INDENT;
+    public const short SUPPRESS_AT_LINE_BREAK = Ids.SUPPRESS_AT_LINE_BREAK;
+    public const short WHITESPACE_TREATMENT = Ids.WHITE_SPACE_TREATMENT;
     static PropertyConstants()
     {
       PropertyConstants._shortHandAndCompoundPropertyList = new ExtendedMap<string, int>();

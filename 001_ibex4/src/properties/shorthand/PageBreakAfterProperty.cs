@@ -5,7 +5,7 @@ namespace ibex4.properties.shorthand
 {
     internal class PageBreakAfterProperty : PageBreakExpanderProperty
 	{
-		public PageBreakAfterProperty() : base((short)IIDs.BREAK_AFTER, (short)IIDs.PAGINATION_OVERFLOW, 
+		public PageBreakAfterProperty() : base((short)IIDs.BREAK_AFTER, (short)IIDs.KEEP_WITH_NEXT, 
 			PrecisionLevels.PAGE_BREAK_AFTER)
 		{
 		}

@@ -6,7 +6,7 @@ namespace ibex4.properties.shorthand
     internal class PageBreakBeforeProperty : PageBreakExpanderProperty
 	{
 		public PageBreakBeforeProperty() : base((short)IIDs.BREAK_BEFORE,
-			(short)IIDs.PAGINATION_OVERFLOW, PrecisionLevels.PAGE_BREAK_BEFORE)
+			(short)IIDs.KEEP_WITH_PREVIOUS, PrecisionLevels.PAGE_BREAK_BEFORE)
 		{
 		}
 

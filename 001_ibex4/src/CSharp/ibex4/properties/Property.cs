@@ -17,6 +17,70 @@ using ibex4.utils.helpers;
 
 namespace ibex4.properties {
     internal abstract class Property {
+
+        // Property ids under the names their callers use; each is the id that Ids gives the property.
+        public const short BACKGROUND_COLOR = Ids.BACKGROUND_COLOR;
+        public const short BREAK_AFTER = Ids.BREAK_AFTER;
+        public const short BREAK_BEFORE = Ids.BREAK_BEFORE;
+        public const short CENTER_WINDOW = Ids.CENTER_WINDOW;
+        public const short COLOR = Ids.COLOR;
+        public const short DISPLAY_DOC_TITLE = Ids.DISPLAY_DOC_TITLE;
+        public const short END_INDENT = Ids.END_INDENT;
+        public const short EXTERNAL_DESTINATION = Ids.EXTERNAL_DESTINATION;
+        public const short FIT_WINDOW = Ids.FIT_WINDOW;
+        public const short FONT_FAMILY = Ids.FONT_FAMILY;
+        public const short FONT_SIZE = Ids.FONT_SIZE;
+        public const short FONT_STYLE = Ids.FONT_STYLE;
+        public const short FONT_WEIGHT = Ids.FONT_WEIGHT;
+        public const short HIDE_TOOLBAR = Ids.HIDE_TOOLBAR;
+        public const short HIDE_WINDOW_UI = Ids.HIDE_WINDOW_UI;
+        public const short ID = Ids.ID;
+        public const short INDEX_KEY = Ids.INDEX_KEY;
+        public const short INTERNAL_DESTINATION = Ids.INTERNAL_DESTINATION;
+        public const short LEADER_LENGTH = Ids.LEADER_LENGTH;
+        public const short LEADER_PATTERN = Ids.LEADER_PATTERN;
+        public const short LEADER_PATTERN_WIDTH = Ids.LEADER_PATTERN_WIDTH;
+        public const short PADDING_AFTER = Ids.PADDING_AFTER;
+        public const short PADDING_BEFORE = Ids.PADDING_BEFORE;
+        public const short PADDING_END = Ids.PADDING_END;
+        public const short PADDING_START = Ids.PADDING_START;
+        public const short PRINT_SCALING = Ids.PRINT_SCALING;
+        public const short REF_ID = Ids.REF_ID;
+        public const short RETRIEVE_CLASS_NAME = Ids.RETRIEVE_CLASS_NAME;
+        public const short RETRIEVE_POSITION = Ids.RETRIEVE_POSITION;
+        public const short SPACE_AFTER = Ids.SPACE_AFTER;
+        public const short SPACE_BEFORE = Ids.SPACE_BEFORE;
+        public const short SRC = Ids.SRC;
+        public const short STARTING_STATE = Ids.STARTING_STATE;
+        public const short START_INDENT = Ids.START_INDENT;
+        public const short HIDE_MENU_BAR = Ids.HIDE_MENUBAR;
+        public const short BORDER_BEFORE = Ids.BORDER_BEFORE_WIDTH;
+        public const short BORDER_AFTER = Ids.BORDER_AFTER_WIDTH;
+        public const short BORDER_START = Ids.BORDER_START_WIDTH;
+        public const short BORDER_END = Ids.BORDER_END_WIDTH;
+        public const short RETRIEVE_BOUNDARY_PAGE_SEQUENCE = Ids.RETRIEVE_BOUNDARY;
+        public const short MIMETYPE = Ids.MIME_TYPE;
+        public const short UF_NAME = Ids.NAME;
+        public const short F_DESC = Ids.DESCRIPTION;
+        public const short PDFA_UPDATE_CREATE_DATE = Ids.XMP_UPDATE_CREATION_DATE;
+        public const short PDFA_UPDATE_MODIFY_DATE = Ids.XMP_UPDATE_MODIFICATION_DATE;
+        public const short PDFA_UPDATE_PRODUCER = Ids.XMP_UPDATE_PRODUCER;
+        public const short SPACE_BEFORE_ABSOLUTE = Ids.MARGIN_TOP;
+        public const short SPACE_AFTER_ABSOLUTE = Ids.MARGIN_BOTTOM;
+        public const short _width = Ids.INLINE_PROGRESSION_DIMENSION;
+        public const short _column_width = Ids.COLUMN_WIDTH;
+        public const short _table_layout = Ids.TABLE_LAYOUT;
+        public const short _border_collapse = Ids.BORDER_COLLAPSE;
+        public const short _border_separation = Ids.BORDER_SEPARATION;
+        // the components of a space as SpaceSpecifier reads them: minimum, optimum, maximum, precedence, conditionality
+        public const short WIDTH = Ids.MINIMUM;
+        public const short SPACE = Ids.OPTIMUM;
+        public const short CONDITIONALITY = Ids.MAXIMUM;
+        public const short SPACE_PRECEDENCE = Ids.PRECEDENCE;
+        public const short SPACE_RETAIN = Ids.CONDITIONALITY;
+        // no property of the table carries it: Ids.MAX is past the last id, so no object has it
+        public const short INSTREAM_SVG_SCALING_FACTOR = Ids.MAX;
+
         private string _specified;             /* what has been set */
         private string _originalSpecified;             /* what has been set */
         public bool _readonly = false;

@@ -2,7 +2,6 @@ using ibex4.color;
 using ibex4.interfaces;
 using ibex4.renderer;
 using ibex4.logical;
-using H = ibex4.renderer.formattingobjectprocessor.FormattingObjectProcessorUtils;
 using ibex4.xml;
 using ibex4.formattingobjects;
 

@@ -1,0 +1,15 @@
+using ibex4.constants;
+
+namespace ibex4.formattingobjects
+{
+	/// <summary>
+	/// Property ids under the names the conditional page-master and vertical-alignment code use.
+	/// </summary>
+	internal static class attribute_names
+	{
+		public const short BLANK_OR_NOT_BLANK = Ids.BLANK_OR_NOT_BLANK;
+		public const short ODD_OR_EVEN = Ids.ODD_OR_EVEN;
+		public const short PAGE_POSITION = Ids.PAGE_POSITION;
+		public const short VERTICAL_ALIGN = Ids.VERTICAL_ALIGN;
+	}
+}

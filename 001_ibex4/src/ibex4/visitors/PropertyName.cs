@@ -1,0 +1,12 @@
+using ibex4.constants;
+
+namespace ibex4.visitors
+{
+	/// <summary>
+	/// Property ids under the names the footnote keep visitor uses.
+	/// </summary>
+	internal static class PropertyName
+	{
+		public const short KEEP_TOGETHER_WITHIN_LINE = Ids.WITHIN_LINE;
+	}
+}
