@@ -3,7 +3,7 @@ using ibex4.properties.bases;
 
 namespace ibex4.properties.generated
 {
-    internal class LeaderPatternProperty : StringProperty
+    internal class LeaderPatternProperty : EnumProperty
     {
         public static string getPropertyName()
         {
@@ -30,7 +30,7 @@ namespace ibex4.properties.generated
             return getPropertyName();
         }
 
-        public LeaderPatternProperty(ibex4.renderer.RenderingContext rc) : base(rc)
+        public LeaderPatternProperty(ibex4.renderer.RenderingContext rc) : base(rc, "space", "rule", "dots", "use-content")
         {
         }
     }

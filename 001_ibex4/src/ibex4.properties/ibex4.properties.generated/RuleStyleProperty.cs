@@ -3,7 +3,7 @@ using ibex4.properties.bases;
 
 namespace ibex4.properties.generated
 {
-    internal class RuleStyleProperty : StringProperty
+    internal class RuleStyleProperty : EnumProperty
     {
         public static string getPropertyName()
         {
@@ -30,7 +30,7 @@ namespace ibex4.properties.generated
             return getPropertyName();
         }
 
-        public RuleStyleProperty(ibex4.renderer.RenderingContext rc) : base(rc)
+        public RuleStyleProperty(ibex4.renderer.RenderingContext rc) : base(rc, "none", "dotted", "dashed", "solid", "double", "groove", "ridge")
         {
         }
     }

@@ -1,6 +1,8 @@
+using ibex4.constants;
 using ibex4.formattingobjects;
 using ibex4.interfaces;
 using ibex4.logical;
+using ibex4.properties;
 
 using System;
 using ibex4.regions;
@@ -11,6 +13,13 @@ namespace ibex4.renderer {
 		private bool _should_be_rendered = false;
 
 		public ChangeBar(RenderingContext rc) : base(rc) {}
+
+		public Property get_change_bar_color_property { get { return get(Ids.CHANGE_BAR_COLOR); } }
+		public Property get_change_bar_offset_property { get { return get(Ids.CHANGE_BAR_OFFSET); } }
+		public Property get_change_bar_position_property { get { return get(Ids.CHANGE_BAR_PLACEMENT); } }
+		public Property get_change_bar_style_property { get { return get(Ids.CHANGE_BAR_STYLE); } }
+		public Property get_change_bar_width_property { get { return get(Ids.CHANGE_BAR_WIDTH); } }
+		public Property get_inline_progression_direction_property { get { return get(Ids.INLINE_PROGRESSION_DIRECTION); } }
 
 		public bool getShouldBeRendered() {
 			return _should_be_rendered;

@@ -1,0 +1,40 @@
+using ibex4.properties.bases;
+using ibex4.renderer;
+
+namespace ibex4.properties.generated
+{
+	/// <summary>
+	///  border bottom style
+	/// </summary>
+	internal class BorderBottomStyleProperty : ValidatingBorderStyleProperty
+	{
+		public static string getPropertyName()
+		{
+			return "border-bottom-style";
+		}
+
+		public override short getId()
+		{
+			return 48;
+		}
+
+		public override void initialise(RenderingContext rc)
+		{
+			setSpecified(rc, "none");
+		}
+
+		public static string getDefault(RenderingContext rc)
+		{
+			return "none";
+		}
+
+		public override string getName()
+		{
+			return getPropertyName();
+		}
+
+		public BorderBottomStyleProperty(RenderingContext rc) : base(rc)
+		{
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using ibex4.properties.bases;
+using ibex4.renderer;
+
+namespace ibex4.properties.generated
+{
+	/// <summary>
+	///  border right style
+	/// </summary>
+	internal class BorderRightStyleProperty : ValidatingBorderStyleProperty
+	{
+		public static string getPropertyName()
+		{
+			return "border-right-style";
+		}
+
+		public override short getId()
+		{
+			return 54;
+		}
+
+		public override void initialise(RenderingContext rc)
+		{
+			setSpecified(rc, "none");
+		}
+
+		public static string getDefault(RenderingContext rc)
+		{
+			return "none";
+		}
+
+		public override string getName()
+		{
+			return getPropertyName();
+		}
+
+		public BorderRightStyleProperty(RenderingContext rc) : base(rc)
+		{
+		}
+	}
+}

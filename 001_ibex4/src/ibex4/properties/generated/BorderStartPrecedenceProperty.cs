@@ -1,0 +1,40 @@
+using ibex4.properties.bases;
+using ibex4.renderer;
+
+namespace ibex4.properties.generated
+{
+	/// <summary>
+	///  Specifies the precedence of the start border of this object when borders are collapsed: force or an integer.
+	/// </summary>
+	internal class BorderStartPrecedenceProperty : PrecedenceBaseProperty
+	{
+		public static string getPropertyName()
+		{
+			return "border-start-precedence";
+		}
+
+		public override short getId()
+		{
+			return 196;
+		}
+
+		public override void initialise(RenderingContext rc)
+		{
+			setSpecified(rc, "0");
+		}
+
+		public static string getDefault(RenderingContext rc)
+		{
+			return "0";
+		}
+
+		public override string getName()
+		{
+			return getPropertyName();
+		}
+
+		public BorderStartPrecedenceProperty(RenderingContext rc) : base(rc)
+		{
+		}
+	}
+}

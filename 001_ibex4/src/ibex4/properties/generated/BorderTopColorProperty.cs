@@ -1,0 +1,30 @@
+using ibex4.properties.bases;
+using ibex4.renderer;
+
+namespace ibex4.properties.generated
+{
+	/// <summary>
+	///  border top color
+	/// </summary>
+	internal class BorderTopColorProperty : ColorInherit
+	{
+		public static string getPropertyName()
+		{
+			return "border-top-color";
+		}
+
+		public override short getId()
+		{
+			return 44;
+		}
+
+		public override string getName()
+		{
+			return getPropertyName();
+		}
+
+		public BorderTopColorProperty(RenderingContext rc) : base(rc)
+		{
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using ibex4.properties.bases;
+using ibex4.renderer;
+
+namespace ibex4.properties.generated
+{
+	/// <summary>
+	///  border top style
+	/// </summary>
+	internal class BorderTopStyleProperty : ValidatingBorderStyleProperty
+	{
+		public static string getPropertyName()
+		{
+			return "border-top-style";
+		}
+
+		public override short getId()
+		{
+			return 45;
+		}
+
+		public override void initialise(RenderingContext rc)
+		{
+			setSpecified(rc, "none");
+		}
+
+		public static string getDefault(RenderingContext rc)
+		{
+			return "none";
+		}
+
+		public override string getName()
+		{
+			return getPropertyName();
+		}
+
+		public BorderTopStyleProperty(RenderingContext rc) : base(rc)
+		{
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using ibex4.properties.bases;
+using ibex4.renderer;
+
+namespace ibex4.properties.generated
+{
+	/// <summary>
+	///  Specifies the number of columns spanned by a table-cell.
+	/// </summary>
+	internal class NumberColumnsSpannedProperty : IntegerInherit
+	{
+		public static string getPropertyName()
+		{
+			return "number-columns-spanned";
+		}
+
+		public override short getId()
+		{
+			return 203;
+		}
+
+		public override void initialise(RenderingContext rc)
+		{
+			setSpecified(rc, "1");
+		}
+
+		public static string getDefault(RenderingContext rc)
+		{
+			return "1";
+		}
+
+		public override string getName()
+		{
+			return getPropertyName();
+		}
+
+		public NumberColumnsSpannedProperty(RenderingContext rc) : base(rc)
+		{
+		}
+	}
+}
