@@ -43,6 +43,9 @@ namespace ibex4.properties.compound
                 base.setSpecified(rc, s);
                 _type = ePropertyType.expression;
             }
+            else if (LengthPercentage.setIfExpression(this, s)) { }
+            else if (LengthPercentage.setIfInherit(this, s)) { }
+            else warnBadAttribute(s, getSpecifiedWithUnits());
         }
 	}
 }

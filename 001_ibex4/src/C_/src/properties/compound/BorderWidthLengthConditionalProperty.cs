@@ -61,6 +61,8 @@ namespace ibex4.properties.compound
 				
 			if (!LengthPercentage.setIfLength(this,s)) {
 				_retain.setSpecified(rc,"discard");
+				bool keyword = "thin".Equals(s) || "medium".Equals(s) || "thick".Equals(s);
+				if (!keyword && !LengthPercentage.setIfExpression(this,s) && !LengthPercentage.setIfInherit(this,s)) warnBadAttribute(s, getSpecifiedWithUnits());
 			}
 		}
 	}
