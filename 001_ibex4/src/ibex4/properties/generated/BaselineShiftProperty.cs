@@ -61,12 +61,12 @@ namespace ibex4.properties.generated
 			else if ("sub".Equals(s))
 			{
 				_shift = eBaselineShift.subscript;
-				base.setSpecified(rc, rc == null ? "-0.5em" : rc.Settings.BaselineShiftSub);
+				base.setSpecified(rc, rc == null || rc.Settings == null ? "-0.5em" : rc.Settings.BaselineShiftSub);
 			}
 			else if ("super".Equals(s))
 			{
 				_shift = eBaselineShift.superscript;
-				base.setSpecified(rc, rc == null ? "0.5em" : rc.Settings.BaselineShiftSuper);
+				base.setSpecified(rc, rc == null || rc.Settings == null ? "0.5em" : rc.Settings.BaselineShiftSuper);
 			}
 			else
 			{

@@ -24,7 +24,7 @@ namespace ibex4.properties.generated
 
 		public static string getDefault(RenderingContext rc)
 		{
-			if (rc == null)
+			if (rc == null || rc.Settings == null)
 			{
 				return "helvetica";
 			}
