@@ -4,7 +4,7 @@ using ibex4.renderer;
 namespace ibex4.properties.generated
 {
 	/// <summary>
-	///  border bottom color
+	///  Specifies the colour of the bottom border of an area.
 	/// </summary>
 	internal class BorderBottomColorProperty : ColorInherit
 	{

@@ -4,7 +4,7 @@ using ibex4.renderer;
 namespace ibex4.properties.generated
 {
 	/// <summary>
-	///  border bottom style
+	///  Specifies the line style of the bottom border of an area.
 	/// </summary>
 	internal class BorderBottomStyleProperty : ValidatingBorderStyleProperty
 	{

@@ -4,7 +4,7 @@ using ibex4.renderer;
 namespace ibex4.properties.generated
 {
 	/// <summary>
-	///  border end color
+	///  Specifies the colour of the end border of an area.
 	/// </summary>
 	internal class BorderEndColorProperty : ColorInherit
 	{

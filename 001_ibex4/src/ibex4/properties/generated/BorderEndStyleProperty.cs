@@ -4,7 +4,7 @@ using ibex4.renderer;
 namespace ibex4.properties.generated
 {
 	/// <summary>
-	///  border end style
+	///  Specifies the line style of the end border of an area.
 	/// </summary>
 	internal class BorderEndStyleProperty : ValidatingBorderStyleProperty
 	{

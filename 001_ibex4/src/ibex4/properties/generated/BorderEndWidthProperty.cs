@@ -3,7 +3,7 @@ using ibex4.renderer;
 namespace ibex4.properties.generated
 {
 	/// <summary>
-	///  border end width
+	///  Specifies the width of the end border of an area; thin, medium and thick are 1pt, 2pt and 3pt.
 	/// </summary>
 	internal class BorderEndWidthProperty : compound.BorderWidthLengthConditionalProperty
 	{

@@ -4,7 +4,7 @@ using ibex4.renderer;
 namespace ibex4.properties.generated
 {
 	/// <summary>
-	///  border left color
+	///  Specifies the colour of the left border of an area.
 	/// </summary>
 	internal class BorderLeftColorProperty : ColorInherit
 	{

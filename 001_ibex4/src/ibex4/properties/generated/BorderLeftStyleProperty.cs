@@ -4,7 +4,7 @@ using ibex4.renderer;
 namespace ibex4.properties.generated
 {
 	/// <summary>
-	///  border left style
+	///  Specifies the line style of the left border of an area.
 	/// </summary>
 	internal class BorderLeftStyleProperty : ValidatingBorderStyleProperty
 	{

@@ -4,7 +4,7 @@ using ibex4.renderer;
 namespace ibex4.properties.generated
 {
 	/// <summary>
-	///  border right color
+	///  Specifies the colour of the right border of an area.
 	/// </summary>
 	internal class BorderRightColorProperty : ColorInherit
 	{

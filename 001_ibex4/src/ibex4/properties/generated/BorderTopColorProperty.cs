@@ -4,7 +4,7 @@ using ibex4.renderer;
 namespace ibex4.properties.generated
 {
 	/// <summary>
-	///  border top color
+	///  Specifies the colour of the top border of an area.
 	/// </summary>
 	internal class BorderTopColorProperty : ColorInherit
 	{

@@ -4,7 +4,7 @@ using ibex4.renderer;
 namespace ibex4.properties.generated
 {
 	/// <summary>
-	///  border top style
+	///  Specifies the line style of the top border of an area.
 	/// </summary>
 	internal class BorderTopStyleProperty : ValidatingBorderStyleProperty
 	{
