@@ -1140,7 +1140,7 @@ namespace ibex4.intermediateformat
             IntermediateFormatHeader header = getFirstHeader(header_type.attach);
             if (header != null)
             {
-                IFIterator result = new PropertiesIterator(this, header.byte_offset, _temp_file_name);
+                IFIterator result = new AttachIterator(this, header.byte_offset, _temp_file_name);
                 return result;
             }
             return null;

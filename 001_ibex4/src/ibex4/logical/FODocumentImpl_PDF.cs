@@ -314,7 +314,7 @@ namespace ibex4.logical
 		 */
 		public void setWebProxy(System.Net.IWebProxy proxy)
 		{
-			setWebProxy(proxy);
+			getRC().setWebProxy(proxy);
 		}
 		/**
 		 * Generate a formatted object document (via XSLT

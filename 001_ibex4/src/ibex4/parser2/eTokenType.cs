@@ -26,5 +26,6 @@ namespace ibex4.parser2
         FN_FROM_PARENT,
         FN_AVAILABLE,
         FN,
+        IDENTIFIER,
     }
 }

@@ -19,11 +19,11 @@ namespace ibex4.parser2
 				return;
 			}
 			Token orig_left = left;
-			if (left.units == constants.eUnits.EMPTY || left.units == constants.eUnits.SCALAR)
+			if (left.units == constants.eUnits.NONE || left.units == constants.eUnits.SCALAR)
 			{
 				left.units = right.units;
 			}
-			else if (right.units == constants.eUnits.EMPTY || right.units == constants.eUnits.SCALAR)
+			else if (right.units == constants.eUnits.NONE || right.units == constants.eUnits.SCALAR)
 			{
 				right.units = left.units;
 			}

@@ -808,7 +808,7 @@ internal class RenderingContext {
    private FOMarker getFirstStartingWithinPage(int current_page_no,ExtendedList<object> markers_on_prior_pages
      ,ExtendedList<object> markers_on_this_page) {
      foreach (Occurrence occurrence in markers_on_this_page) {
-       if (ePart.undeclared == occurrence.part || ePart.head == occurrence.part) {
+       if (ePart.all == occurrence.part || ePart.head == occurrence.part) {
          return occurrence.marker;
        }
      }
@@ -853,7 +853,7 @@ internal class RenderingContext {
    private FOMarker getLastStartingWithinPage(int current_page_no,ExtendedList<object> markers_on_prior_pages
      ,ExtendedList<object> markers_on_this_page) {
      foreach (Occurrence occurrence in markers_on_this_page.reversed()) {
-       if (ePart.undeclared == occurrence.part || ePart.head == occurrence.part) {
+       if (ePart.all == occurrence.part || ePart.head == occurrence.part) {
          return occurrence.marker;
        }
      }
@@ -878,7 +878,7 @@ internal class RenderingContext {
    private FOMarker getLastEndingWithinPage(int current_page_no,ExtendedList<object> markers_on_prior_pages
      ,ExtendedList<object> markers_on_this_page) {
      foreach (Occurrence occurrence in markers_on_this_page.reversed()) {
-       if (ePart.undeclared == occurrence.part || ePart.tail == occurrence.part) {
+       if (ePart.all == occurrence.part || ePart.tail == occurrence.part) {
          return occurrence.marker;
        }
      }

@@ -537,6 +537,11 @@ namespace ibex4.formattingobjects.tables
         }
 
 
+        public void clearExpansionToRowSize()
+        {
+            _expansion_to_row_size = 0;
+        }
+
         public int getTableId()
         {
             return this._table_id;

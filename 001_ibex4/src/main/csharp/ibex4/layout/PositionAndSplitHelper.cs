@@ -202,7 +202,7 @@ namespace ibex4.layout
             {
                 sol = new RegionSplittingSolution(null);
                 BreakType breakType = containsChildrenWithPageOrColumnBreaks(rc, block, false, false);
-                if (breakType != BreakType.NONE)
+                if (breakType != BreakType.None)
                 {
                     sol.keep_with_next_or_prev_strength = Math.Max(keepWithPrevious, keepWithNext);
                     addSolutionsForAcceptingPartOfThisBlock(rc, stack, sol, block, remainingSpace, atTopOfPage,

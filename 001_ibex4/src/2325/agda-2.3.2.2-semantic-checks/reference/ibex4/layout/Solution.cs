@@ -46,7 +46,7 @@ namespace ibex4.layout
             {
                 if (this._block_being_split != null)
                 {
-                    this._block_being_split.accept(visitor);
+                    (this._block_being_split as IVisitable)?.accept(visitor);
                 }
             }
             else

@@ -37,7 +37,7 @@ internal class SolutionHelperAdaptor_FOBlock : SolutionHelperAdaptor
 			
 			BreakType breaktype = PositionAndSplitHelper.containsChildrenWithPageOrColumnBreaks(m_rc, m_block, pendBP, pendColumnBP);
 
-			if (breaktype != BreakType.NORMAL_EDGE){
+			if (breaktype != BreakType.None){
 				return false;
 			}
 		
