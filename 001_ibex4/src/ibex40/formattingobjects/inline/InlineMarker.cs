@@ -107,7 +107,7 @@ namespace ibex4.formattingobjects.inline
     {
       if (this.GetHasProperty((short) 62))
       {
-        this.setProperty((short) 89, (object) this.get((short) 62).getSpecifiedWithUnits());
+        this.setProperty((short) 89, this.get((short) 62).getSpecifiedWithUnits());
         global::ibex4.properties.generated.SpaceEndProperty spaceEndProperty = (global::ibex4.properties.generated.SpaceEndProperty) (object) this.get((short) 89);
         global::ibex4.properties.generated.SpaceRetainProperty retainProperty = (global::ibex4.properties.generated.SpaceRetainProperty) (object) spaceEndProperty.get((short) 288);
         retainProperty.set(global::ibex4.constants.ePropertyType.strng, "retain");
@@ -119,7 +119,7 @@ namespace ibex4.formattingobjects.inline
     {
       if (this.GetHasProperty((short) 63))
       {
-        this.setProperty((short) 90, (object) this.get((short) 63).getSpecifiedWithUnits());
+        this.setProperty((short) 90, this.get((short) 63).getSpecifiedWithUnits());
         global::ibex4.properties.generated.SpaceStartProperty spaceStartProperty = (global::ibex4.properties.generated.SpaceStartProperty) (object) this.get((short) 90);
         global::ibex4.properties.generated.SpaceRetainProperty retainProperty = (global::ibex4.properties.generated.SpaceRetainProperty) (object) spaceStartProperty.get((short) 288);
         retainProperty.set(global::ibex4.constants.ePropertyType.strng, "retain");

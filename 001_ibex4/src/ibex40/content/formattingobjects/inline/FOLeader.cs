@@ -93,7 +93,7 @@ namespace ibex4.formattingobjects.inline
 		{
 			LeaderLengthProperty ibexLength = (LeaderLengthProperty)get_p_leader_length();
 			
-			int leaderLength = ibexLength.get_m_optimum().getMps(this);
+			int leaderLength = ibexLength.get(Ids.OPTIMUM).getMps(this);
 
 			if (_calculatedMaxWidth == 0 || _calculatedMaxWidth > leaderLength)
 			{
@@ -137,7 +137,7 @@ namespace ibex4.formattingobjects.inline
 
 		public override int recalculateBlockProgressionDimension()
 		{
-			allocation_block_progression_dimension = get_r_height().get_m_optimum().getMps(this);
+			allocation_block_progression_dimension = get_r_height().get(Ids.OPTIMUM).getMps(this);
 			return allocation_block_progression_dimension;
 		}
 
