@@ -25,8 +25,8 @@ namespace ibex4.formattingobjects
 		/// <summary>
 		/// Position the container relative to the nearest reference area (or, with
 		/// relative_to_region, relative to the region). When offsets_from_user is false the
-		/// container stays where the normal flow put it (a rotated block-container that is not
-		/// absolutely positioned) and only its size limits are applied.
+		/// container is a rotated block-container in the normal flow, which the flow has
+		/// already placed and sized, so it stays where it is.
 		/// </summary>
 		public static void positionAbsolute(AreaStack stack, FOBlockContainer bc, bool relative_to_region, bool offsets_from_user)
 		{
@@ -36,7 +36,6 @@ namespace ibex4.formattingobjects
 			}
 			if (!offsets_from_user)
 			{
-				bc.setBlockProgressionDimensionIfSpecified(false);
 				return;
 			}
 
