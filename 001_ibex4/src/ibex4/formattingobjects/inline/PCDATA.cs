@@ -460,7 +460,8 @@ namespace ibex4.formattingobjects.inline
 				}
 				int cp = letter.code_point;
 				letter.notdef = false;
-				if (word_font == null || getIsInvisible(cp) || cp == SOFT_HYPHEN || word_font.getSupportsCodePoint(cp))
+				// 0x80-0x9F: already a WinAnsi code (see translateUnicodeCharsToAscii)
+				if (word_font == null || getIsInvisible(cp) || cp == SOFT_HYPHEN || (cp >= 0x80 && cp <= 0x9F) || word_font.getSupportsCodePoint(cp))
 				{
 					letter.font_handle = word_handle;
 					continue;
@@ -492,8 +493,12 @@ namespace ibex4.formattingobjects.inline
 		}
 
 		/// <summary>
-		/// Where a letter's font is not a unicode font and has no glyph for a typographic
-		/// character (special spaces, hyphens, dashes, quotes), use the plain ASCII character.
+		/// Letters drawn with a font that is not a unicode font (the base-14 fonts and other
+		/// single-byte fonts, which are written with WinAnsiEncoding) must carry a code of that
+		/// encoding: characters above 255 become their WinAnsi code (quotes, dashes, the euro
+		/// ...) or, where WinAnsi has none, the nearest ASCII character (special spaces,
+		/// hyphens, minus, primes, fraction slash). Symbol fonts have their own encoding and
+		/// are left alone.
 		/// </summary>
 		public void translateUnicodeCharsToAscii(RenderingContext rc)
 		{
@@ -501,26 +506,68 @@ namespace ibex4.formattingobjects.inline
 			{
 				rc = getRC();
 			}
+			int word_handle = getFontHandle();
 			foreach (Letter letter in m_letters)
 			{
-				int ascii = getAsciiEquivalent(letter.code_point);
-				if (ascii < 0)
+				if (letter.code_point <= 0xFF || letter.glyphIndex != 0)
 				{
 					continue;
 				}
-				ILogicalFont font = rc.getFont(letter.font_handle != 0 ? letter.font_handle : getFontHandle());
-				if (font == null || font.getIsUnicode() || font.getSupportsCodePoint(letter.code_point))
+				ILogicalFont font = rc.getFont(letter.font_handle != 0 ? letter.font_handle : word_handle);
+				if (font == null || font.getIsUnicode() || font.getIsSymbol())
 				{
 					continue;
 				}
-				letter.code_point = ascii;
-				letter.notdef = !font.getSupportsCodePoint(ascii);
+				int translated = getWinAnsiCode(letter.code_point);
+				if (translated < 0)
+				{
+					translated = getAsciiEquivalent(letter.code_point);
+				}
+				if (translated >= 0)
+				{
+					letter.code_point = translated;
+				}
 			}
+		}
+
+		private static int getWinAnsiCode(int cp)
+		{
+			switch (cp)
+			{
+				case 0x20AC: return 0x80;
+				case 0x201A: return 0x82;
+				case 0x0192: return 0x83;
+				case 0x201E: return 0x84;
+				case 0x2026: return 0x85;
+				case 0x2020: return 0x86;
+				case 0x2021: return 0x87;
+				case 0x02C6: return 0x88;
+				case 0x2030: return 0x89;
+				case 0x0160: return 0x8A;
+				case 0x2039: return 0x8B;
+				case 0x0152: return 0x8C;
+				case 0x017D: return 0x8E;
+				case 0x2018: return 0x91;
+				case 0x2019: return 0x92;
+				case 0x201C: return 0x93;
+				case 0x201D: return 0x94;
+				case 0x2022: return 0x95;
+				case 0x2013: return 0x96;
+				case 0x2014: return 0x97;
+				case 0x02DC: return 0x98;
+				case 0x2122: return 0x99;
+				case 0x0161: return 0x9A;
+				case 0x203A: return 0x9B;
+				case 0x0153: return 0x9C;
+				case 0x017E: return 0x9E;
+				case 0x0178: return 0x9F;
+			}
+			return -1;
 		}
 
 		private static int getAsciiEquivalent(int cp)
 		{
-			if (cp == NO_BREAK_SPACE || (cp >= 0x2000 && cp <= 0x200A) || cp == NARROW_NO_BREAK_SPACE || cp == 0x205F || cp == 0x3000)
+			if ((cp >= 0x2000 && cp <= 0x200A) || cp == NARROW_NO_BREAK_SPACE || cp == 0x205F || cp == 0x3000)
 			{
 				return ' ';
 			}
@@ -529,19 +576,14 @@ namespace ibex4.formattingobjects.inline
 				case 0x2010:
 				case 0x2011:
 				case 0x2012:
-				case 0x2013:
-				case 0x2014:
+				case 0x2015:
 				case 0x2212:
 					return '-';
-				case 0x2018:
-				case 0x2019:
-				case 0x201A:
 				case 0x2032:
+				case 0x201B:
 					return '\'';
-				case 0x201C:
-				case 0x201D:
-				case 0x201E:
 				case 0x2033:
+				case 0x201F:
 					return '"';
 				case 0x2044:
 				case 0x2215:
