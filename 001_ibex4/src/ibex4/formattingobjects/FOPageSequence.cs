@@ -60,11 +60,6 @@ namespace ibex4.formattingobjects
 			_page_sequence_count_within_document = count;
 		}
 
-		public int getPageSequenceCountWithinDocument()
-		{
-			return _page_sequence_count_within_document;
-		}
-
 		/// <summary>
 		/// The name of the simple-page-master to use when the sequence has only one page, taken from a
 		/// conditional-page-master-reference with page-position="only"; null if the master has none

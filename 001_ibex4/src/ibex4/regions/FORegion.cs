@@ -149,26 +149,28 @@ namespace ibex4.regions
 			}
 			content_offset_top_edge = before;
 			content_offset_left_edge = start;
-			content_origin_offset_x = 0;
-			content_origin_offset_y = 0;
+			// when the content is rotated, its origin (which includes the border and padding offsets) moves to
+			// the corner of the content rectangle which becomes its top left
+			content_origin_offset_x = start;
+			content_origin_offset_y = before;
 			switch (getRotationDegreesChecked())
 			{
 				case 90:
 					content_rotation_ccw_degrees = 90f;
-					content_origin_offset_y = block_size;
+					content_origin_offset_y = before + block_size;
 					content_ipd = block_size;
 					content_block_progression_dimension = inline_size;
 					break;
 				case 180:
 					content_rotation_ccw_degrees = 180f;
-					content_origin_offset_x = inline_size;
-					content_origin_offset_y = block_size;
+					content_origin_offset_x = start + inline_size;
+					content_origin_offset_y = before + block_size;
 					content_ipd = inline_size;
 					content_block_progression_dimension = block_size;
 					break;
 				case 270:
 					content_rotation_ccw_degrees = 270f;
-					content_origin_offset_x = inline_size;
+					content_origin_offset_x = start + inline_size;
 					content_ipd = block_size;
 					content_block_progression_dimension = inline_size;
 					break;
