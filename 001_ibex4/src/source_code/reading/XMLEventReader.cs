@@ -13,7 +13,7 @@ internal abstract class XMLEventReader {
         XMLContext context;
         context = new XMLContext();
         context.xml_depth = 0;
-        context.document = rc.getDocument();
+        context.document = (logical.FODocument_Implementation)rc.getDocument();
         IntermediateFormat iform;
         iform = rc.getIntermediateFormat();
         IFIterator iterator;
@@ -79,6 +79,9 @@ internal abstract class XMLEventReader {
                 }
                 else if(handler != null) {
                     handler.OnEnd(rc, context);
+                }
+                else if(context.getMainStackSize() > 0) {
+                    context.pop();
                 }
             }
             break;
