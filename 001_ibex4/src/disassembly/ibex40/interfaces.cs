@@ -388,6 +388,9 @@ namespace ibex4.constants
 		unified_canadian_aboriginal,
 		cjk,
 		tibetan,
+		hangul,
+		han_han,
+		emojiskintone,
 	}
 
 	enum epass_type
