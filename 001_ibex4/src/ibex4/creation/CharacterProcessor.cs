@@ -99,6 +99,12 @@ namespace ibex4.creation
 			run.destination_is_top = run.destination != null;
 			if (run.destination == null)
 			{
+				// an element whose text goes into the block around it (fo:footnote): whitespace
+				// between its children only lays out the source and is not content
+				if (isAllXmlWhitespace(text))
+				{
+					return 0;
+				}
 				ObjectWithAttributes top = context.peek();
 				if (top != null)
 				{
@@ -107,10 +113,7 @@ namespace ibex4.creation
 			}
 			if (run.destination == null)
 			{
-				if (!isAllXmlWhitespace(text))
-				{
-					Logger.getLogger().warning("found text at " + context.getXMLLocation() + " not contained in an element which can hold text");
-				}
+				Logger.getLogger().warning("found text at " + context.getXMLLocation() + " not contained in an element which can hold text");
 				return 0;
 			}
 			if (rc.Settings != null)
