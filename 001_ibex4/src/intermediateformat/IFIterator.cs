@@ -3,6 +3,7 @@ using System;
 namespace ibex4.intermediateformat
 {
     using ibex4.constants;
+    using ibex4.collections;
 
     /// <summary>
     /// Replacement iterator class based on the internal Intermediate format of IBEX-FOP.
