@@ -22,7 +22,7 @@ namespace Ibex
         static bool _pauseAtEnd;
         static bool _consoleLogging = true;
         static int _repeats = 1;
-        static Level _level = Level.info;
+        static Level _level = Level.INFO;
 
         static int _quality = 100;
 
@@ -587,15 +587,15 @@ namespace Ibex
 								string level = args[i + 1];
 								if ("info".Equals(level))
 								{
-									_level = Level.info;
+									_level = Level.INFO;
 								}
 								else if ("severe".Equals(level))
 								{
-									_level = Level.severe;
+									_level = Level.SEVERE;
 								}
 								else if ("warning".Equals(level))
 								{
-									_level = Level.warning;
+									_level = Level.WARNING;
 								}
 								else
 								{
@@ -777,7 +777,7 @@ namespace Ibex
         {
             long millis = 0;
 
-            Logger.getLogger().setLevel(Level.info);
+            Logger.getLogger().setLevel(Level.INFO);
 
             FontFinder defaultFamilyManager = null;
             if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
