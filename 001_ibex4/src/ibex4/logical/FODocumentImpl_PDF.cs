@@ -329,6 +329,7 @@ namespace ibex4.logical
 
         private void generateStreams(Stream xml_stream, Stream xsl_stream, Stream output_stream, bool closeOutputStream, Hashtable xsltParams)
 		{
+			ibex4.versioning.XVersion.GetEvaluation();
 			RenderingContext rc = getRC();
 			if (output_stream != null)
 			{
