@@ -4,7 +4,6 @@ using FOPageNumberCitation = ibex4.formattingobjects.inline.FOPageNumberCitation
 using FOCustomPageNumberCitation_InsertCurrentValue = ibex4.formattingobjects.inline.FOCustomPageNumberCitation_InsertCurrentValue;
 using FOPageNumberCitationLast = ibex4.formattingobjects.inline.FOPageNumberCitationLast;
 using FOScalingValueCitation = ibex4.formattingobjects.inline.FOScalingValueCitation;
-using InlineContainerBoundaryBase = ibex4.formattingobjects.inline.InlineContainerBoundaryBase;
 using InlineEndMarker = ibex4.formattingobjects.inline.InlineEndMarker;
 using InlineLevelNode = ibex4.formattingobjects.inline.InlineLevelNode;
 using InlineMarker = ibex4.formattingobjects.inline.InlineMarker;

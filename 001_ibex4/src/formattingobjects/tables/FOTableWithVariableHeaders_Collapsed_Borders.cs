@@ -7,8 +7,6 @@ using ibex4.regions;
 using ibex4.renderer;
 using ibex4.utils;
 using ibex4.xml;
-using logger_mps = ibex4.utils.logger_mps;
-using static ibex4.properties.PropertyHelpers;
 
 namespace ibex4.formattingobjects.tables {
     internal class FOTableWithVariableHeaders_Collapsed_Borders : FOTableWithVariableHeaders {

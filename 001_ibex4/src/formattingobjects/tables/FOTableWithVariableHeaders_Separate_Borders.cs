@@ -8,7 +8,6 @@ using ibex4.regions;
 using ibex4.renderer;
 using ibex4.utils;
 using ibex4.xml;
-using logger_mps = ibex4.utils.logger_mps;
 
 namespace ibex4.formattingobjects.tables {
     internal sealed class FOTableWithVariableHeaders_Separate_Borders : FOTableWithVariableHeaders {

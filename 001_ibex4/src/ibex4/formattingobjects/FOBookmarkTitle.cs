@@ -69,7 +69,10 @@ namespace ibex4.formattingobjects
 			StringBuilder sb = new StringBuilder();
 			foreach (InlineLevelNode child in _children)
 			{
-				sb.Append(child.extractTextFromChildElements());
+				if (child is PCDATA)
+				{
+					sb.Append(((PCDATA)child).getText());
+				}
 			}
 			return sb.ToString().Trim();
 		}

@@ -178,7 +178,7 @@ namespace ibex4.formattingobjects.inline
 		/// <summary>
 		/// The text of the run.
 		/// </summary>
-		protected string getText()
+		public string getText()
 		{
 			StringBuilder sb = new StringBuilder();
 			foreach (Letter letter in m_letters)
