@@ -483,7 +483,7 @@ namespace ibex4.fontdatabase
 			}
 			RegistryKey hklm = Registry.LocalMachine;
 			string key = getRegistryKey(false);
-			RegistryKey fonts = hklm.OpenSubKey(key, false);
+			RegistryKey fonts = hklm?.OpenSubKey(key, false); // no registry off Windows
 			if (fonts == null)
 			{
 				return;

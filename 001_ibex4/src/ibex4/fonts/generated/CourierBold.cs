@@ -1,0 +1,48 @@
+namespace ibex4.fonts.generated
+{
+	/// <summary>
+	/// Metrics of the standard PDF font Courier-Bold (1/1000 em), from the AFM file of NimbusMonoPS-Bold,
+	/// its metric-compatible counterpart. Widths and kerning pairs are by code in WinAnsiEncoding;
+	/// ascender and descender are the top of "d" and bottom of "p".
+	/// </summary>
+	internal class CourierBold : LogicalStandardFont
+	{
+		private static readonly int[] WIDTHS = new int[]
+		{
+			0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
+			0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
+			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
+			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
+			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
+			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
+			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
+			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 0,
+			600, 0, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 0, 600, 0,
+			0, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 0, 600, 600,
+			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
+			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
+			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
+			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
+			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
+			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
+		};
+
+		// first code, second code, adjustment
+		private static readonly int[] KERNING_PAIRS = new int[]
+		{
+		};
+
+		public CourierBold()
+		{
+			setBaseFont("Courier-Bold");
+			setUniqueName("Courier-Bold");
+			setAscender(603);
+			setDescender(-196);
+			setCapHeight(583);
+			setXHeight(437);
+			setFontBBox(-161, -393, 761, 1007);
+			setWidths(WIDTHS);
+			setKerningPairs(KERNING_PAIRS);
+		}
+	}
+}
