@@ -22,11 +22,6 @@ namespace ibex4.fonts
 			_source = file;
 		}
 
-		public TTFileInMemory getSource()
-		{
-			return _source;
-		}
-
 		/** the PostScript-style name of the font; a PDF base font name has no spaces */
 		public void setBaseFont(RenderingContext rc, string name)
 		{

@@ -21,7 +21,6 @@ namespace ibex4.fonts
 			setAscender(source.getAscender());
 			setDescender(source.getDescender());
 			setCapHeight(source.getCapHeight());
-			setFontBBox(source.getMinWidth(), getDescender(), source.getMaxWidth(), getAscender());
 		}
 
 		public Type1FileInMemory getSourceFont()
@@ -44,7 +43,7 @@ namespace ibex4.fonts
 			return !_source.getIsAdobeRoman();
 		}
 
-		public override int getCode(int code_point)
+		protected override int getCode(int code_point)
 		{
 			int code = _source.translate(code_point);
 			if (code == 0 && code_point != 0)
@@ -54,7 +53,7 @@ namespace ibex4.fonts
 			return code;
 		}
 
-		public override int getWidthOfCode(int code)
+		protected override int getWidthOfCode(int code)
 		{
 			if (code == NO_CODE)
 			{

@@ -78,7 +78,7 @@ namespace ibex4.fonts
 		}
 
 		/** @return the code of the character in this font's encoding, NO_CODE if it has none */
-		public virtual int getCode(int code_point)
+		protected virtual int getCode(int code_point)
 		{
 			if (!getIsSymbol())
 			{
@@ -101,7 +101,7 @@ namespace ibex4.fonts
 		}
 
 		/** @return the width (1/1000 em) of the glyph at the code, 0 if there is none */
-		public virtual int getWidthOfCode(int code)
+		protected virtual int getWidthOfCode(int code)
 		{
 			if (code < 0 || code >= _widths.Length)
 			{
