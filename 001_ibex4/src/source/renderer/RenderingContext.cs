@@ -21,7 +21,7 @@ using ibex4.logical;
 using ibex4.utils;
 using ibex4.utils.helpers;
 using ibex4.utils.spaceresolvers;
-using ibex4.zip;
+using ICSharpCode.SharpZipLib.Zip.Compression;
 using ibex4.properties;
 using ibex4.fonts;
 using ibex4.xml;

@@ -1,5 +1,6 @@
 using System.IO;
-using ibex4.zip;
+using ICSharpCode.SharpZipLib.Zip.Compression;
+using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 
 namespace ibex4.destinations.pdf
 {
@@ -25,7 +26,7 @@ namespace ibex4.destinations.pdf
             deflater.Reset();
 
             MemoryStream temp = new MemoryStream();
-            DeflaterOutputStream defl = new DeflaterOutputStream(deflater, temp);
+            DeflaterOutputStream defl = new DeflaterOutputStream(temp, deflater);
 
             defl.Write(data, 0, data.Length);
 

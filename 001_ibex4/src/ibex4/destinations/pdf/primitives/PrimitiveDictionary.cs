@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using ibex4.interfaces;
+using ibex4.renderer;
+
+namespace ibex4.destinations.pdf.primitives
+{
+	/// <summary>
+	/// A direct PDF dictionary, written inline as &lt;&lt; /Key value ... &gt;&gt;.
+	/// Keys are names; a key added twice keeps its place and takes the later value.
+	/// Entries are written in the order they were first added.
+	/// </summary>
+	internal class PrimitiveDictionary : Primitive
+	{
+		private readonly List<Name> _keys = new List<Name>();
+		private readonly Dictionary<Name, object> _entries = new Dictionary<Name, object>();
+
+		public PrimitiveDictionary()
+		{
+		}
+
+		public PrimitiveDictionary addEntry(Name key, object value)
+		{
+			if (key == null || value == null)
+			{
+				return this;
+			}
+			if (!_entries.ContainsKey(key))
+			{
+				_keys.Add(key);
+			}
+			_entries[key] = value;
+			return this;
+		}
+
+		public bool contains(Name key)
+		{
+			return key != null && _entries.ContainsKey(key);
+		}
+
+		public bool getIsEmpty()
+		{
+			return _keys.Count == 0;
+		}
+
+		public override void writeAsPDF(RenderingContext rc)
+		{
+			rc.startMap();
+			foreach (Name key in _keys)
+			{
+				IWriteableAsPDF value = _entries[key] as IWriteableAsPDF;
+				if (value == null)
+				{
+					continue;
+				}
+				key.writeAsPDF(rc);
+				rc.space();
+				value.writeAsPDF(rc);
+				rc.cr();
+			}
+			rc.endMap();
+		}
+	}
+}
