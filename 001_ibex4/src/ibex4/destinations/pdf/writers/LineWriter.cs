@@ -2,6 +2,8 @@ using ibex4.collections;
 using ibex4.constants;
 using ibex4.formattingobjects;
 using ibex4.interfaces;
+using ibex4.logical;
+using ibex4.renderer;
 
 namespace ibex4.destinations.pdf.writers
 {
@@ -10,6 +12,10 @@ namespace ibex4.destinations.pdf.writers
 	/// the containing block's content and writes each word, space, marker, leader or
 	/// inline graphic of the line with its own writer. The words' offsets are relative
 	/// to the line, so all the text runs of one line share the line's transform.
+	/// A line holding words that can only be resolved later (such as a citation of
+	/// the last page number) is not written now: the page gets a reference to a form
+	/// XObject at the line's place, and the line is laid out again and written into
+	/// that XObject at the end of the document.
 	/// </summary>
 	internal class LineWriter : IDCollector, IPDFWriter
 	{
@@ -37,8 +43,34 @@ namespace ibex4.destinations.pdf.writers
 				return;
 			}
 			tstack.push(TransformationHelper.makeAllocationTransform(tstack, line));
-			WriterFactory.writeEnumerable(adapter, stack, tstack, line, add_objects, pass_type);
+			if (add_objects && !line.getIsDeferred() && line.getContainsDeferringWords())
+			{
+				writeDeferred(adapter, tstack, line, add_objects);
+			}
+			else
+			{
+				WriterFactory.writeEnumerable(adapter, stack, tstack, line, add_objects, pass_type);
+			}
 			tstack.pop();
+		}
+
+		/// <summary>
+		/// places a reference to the line's XObject at the line's place on the page and
+		/// hands the line to the catalog to be written at the end of the document
+		/// </summary>
+		private void writeDeferred(WriterAdapter adapter, TransformationStack tstack, FOLine line, bool add_objects)
+		{
+			RenderingContext rc = adapter.getRC();
+			int logical_page_number = 0;
+			LogicalPage page = rc.getLogicalPage();
+			if (page != null)
+			{
+				logical_page_number = page.getPageNumberLogical();
+			}
+			PDFDeferredLine deferred = new PDFDeferredLine(line, new Transform(tstack.peek()), logical_page_number, line.allocation_ipd);
+			deferred.setObjectNumber(rc.getNext());
+			deferred.setIsLastLineInPara(line.getIsLastLineInPara());
+			new PDFDeferredLineWriter().write(adapter, tstack, deferred, add_objects);
 		}
 	}
 }
