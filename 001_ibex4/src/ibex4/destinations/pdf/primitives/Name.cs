@@ -9,7 +9,8 @@ namespace ibex4.destinations.pdf.primitives
 	/// solidus; characters that PDF does not allow literally in a name (delimiters,
 	/// white space, '#' and bytes outside 33..126) are written as #xx escapes of
 	/// their UTF-8 bytes. Two names with the same value are equal, so a name can be
-	/// used as a dictionary key.
+	/// used as a dictionary key. A value given in its written form, with the
+	/// leading solidus, is taken without it.
 	/// </summary>
 	internal class Name : Primitive
 	{
@@ -18,7 +19,15 @@ namespace ibex4.destinations.pdf.primitives
 
 		public Name(string value)
 		{
-			_value = value ?? string.Empty;
+			if (value == null)
+			{
+				value = string.Empty;
+			}
+			else if (value.Length > 0 && value[0] == '/')
+			{
+				value = value.Substring(1);
+			}
+			_value = value;
 		}
 
 		public string getValue()

@@ -7,7 +7,8 @@ namespace ibex4.destinations.pdf.primitives
 	/// <summary>
 	/// A direct PDF dictionary, written inline as &lt;&lt; /Key value ... &gt;&gt;.
 	/// Keys are names; a key added twice keeps its place and takes the later value.
-	/// Entries are written in the order they were first added.
+	/// Entries are written in the order they were first added. A value that is an
+	/// indirect PDF object is written as a reference to it.
 	/// </summary>
 	internal class PrimitiveDictionary : Primitive
 	{
@@ -47,14 +48,21 @@ namespace ibex4.destinations.pdf.primitives
 			rc.startMap();
 			foreach (Name key in _keys)
 			{
-				IWriteableAsPDF value = _entries[key] as IWriteableAsPDF;
-				if (value == null)
+				object value = _entries[key];
+				if (!(value is IWriteableAsPDF))
 				{
 					continue;
 				}
 				key.writeAsPDF(rc);
 				rc.space();
-				value.writeAsPDF(rc);
+				if (value is PDFObject)
+				{
+					((PDFObject)value).getReference(rc);
+				}
+				else
+				{
+					((IWriteableAsPDF)value).writeAsPDF(rc);
+				}
 				rc.cr();
 			}
 			rc.endMap();
