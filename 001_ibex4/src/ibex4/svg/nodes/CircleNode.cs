@@ -1,0 +1,23 @@
+namespace ibex4.svg.nodes
+{
+	/// <summary>
+	/// The circle element (cx, cy, r).
+	/// </summary>
+	internal class CircleNode : Node
+	{
+		public override string getTypeName()
+		{
+			return "circle";
+		}
+
+		public override bool getSupportsTransform()
+		{
+			return true;
+		}
+
+		public override bool getSupportsChildren()
+		{
+			return false;
+		}
+	}
+}
