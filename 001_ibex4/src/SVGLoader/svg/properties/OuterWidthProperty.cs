@@ -6,6 +6,7 @@ using ibex4.constants;
 using ibex4.logging;
 using ibex4.logical;
 using ibex4.properties;
+using ibex4.utils.helpers;
 
 namespace ibex4.svg.properties
 {

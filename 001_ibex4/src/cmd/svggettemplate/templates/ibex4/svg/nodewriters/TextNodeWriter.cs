@@ -147,7 +147,7 @@ namespace ibex4.svg.nodewriters {
             baseline_shift = baseline_shift.Trim();
 
 
-            SvgFontData font = null;
+            SvgFontData font = default(SvgFontData);
 
             if ( node is TextNode) {
                 font = SvgRenderer.getFontHandleAndFontSize(rc, node);
