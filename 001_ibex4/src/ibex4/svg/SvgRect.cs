@@ -63,7 +63,12 @@ namespace ibex4.svg
 			{
 				return "0";
 			}
-			return ((decimal)Math.Round((double)f, 5)).ToString("0.#####", CultureInfo.InvariantCulture);
+			if (Math.Abs(f) >= 1e15f)
+			{
+				return ((double)f).ToString("0", CultureInfo.InvariantCulture);
+			}
+			// decimal keeps the float's own digits (no 1.100000023 from widening to double)
+			return Math.Round((decimal)f, 5).ToString("0.#####", CultureInfo.InvariantCulture);
 		}
 
 		public override string ToString()

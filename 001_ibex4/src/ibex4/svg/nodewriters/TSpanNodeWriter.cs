@@ -34,7 +34,15 @@ namespace ibex4.svg.nodewriters
 				StringBuilder sb = new StringBuilder();
 				foreach (Letter letter in tspan.letters)
 				{
-					sb.Append(char.ConvertFromUtf32(letter.code_point));
+					int cp = letter.code_point;
+					if (cp > 0xFFFF && cp <= 0x10FFFF)
+					{
+						sb.Append(char.ConvertFromUtf32(cp));
+					}
+					else
+					{
+						sb.Append((char)cp);
+					}
 				}
 				text = sb.ToString();
 			}

@@ -598,7 +598,8 @@ namespace ibex4.svg
 
 			String fill_rule = path.getFillRule();
 
-			if (fill)
+			if (rendering_text) { } // text was painted by its rendering mode (Tr), there is no path to fill or stroke
+			else if (fill)
 			{
 				if (fill_rule == "evenodd")
 					exec.Append(" f*");
