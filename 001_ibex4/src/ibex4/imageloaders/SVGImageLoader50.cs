@@ -100,7 +100,19 @@ namespace ibex4.imageloaders
 		public override ExtendedList<LogicalImage> Load(RenderingContext rc, ObjectWithAttributes containing_fo, bool convertPNGToJPEG, int selectedPage)
 		{
 			Coordinator coordinator = new Coordinator(rc, containing_fo);
-			MemoryStream content = coordinator.RenderFromURL(_data, getBaseUri(), getFileName());
+			MemoryStream content;
+			try
+			{
+				content = coordinator.RenderFromURL(_data, getBaseUri(), getFileName());
+			}
+			catch (System.Xml.XmlException)
+			{
+				// SVG from fo:instream-foreign-object may use namespace prefixes declared on the FO document:
+				// read it again with the document's prefixes
+				ibex4.logging.Logger.getLogger().info("reading svg " + getFileName() + " with the namespace prefixes of the document");
+				coordinator = new Coordinator(rc, containing_fo);
+				content = coordinator.RenderFromInlineString(Encoding.UTF8.GetString(_data));
+			}
 
 			VectorImage image = new VectorImage();
 			image.setVectorData(content);

@@ -53,6 +53,7 @@ namespace ibex4.svg
 			{
 				case "svg": return new SvgNode();
 				case "g": return new GNode();
+				case "switch": return new GNode(); // drawn as a group: unsupported alternatives (foreignObject) draw nothing
 				case "a": return new ANode();
 				case "rect": return new RectNode();
 				case "circle": return new CircleNode();

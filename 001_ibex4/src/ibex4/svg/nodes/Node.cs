@@ -71,6 +71,11 @@ namespace ibex4.svg.nodes
 				{
 					_attributes[kv.Key] = kv.Value;
 				}
+				// SVG 2 writes href without the xlink prefix
+				if (_attributes.ContainsKey("href") && !_attributes.ContainsKey("xlink:href"))
+				{
+					_attributes["xlink:href"] = _attributes["href"];
+				}
 			}
 		}
 
