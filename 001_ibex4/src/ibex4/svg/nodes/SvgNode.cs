@@ -40,12 +40,45 @@ namespace ibex4.svg.nodes
 		/// </summary>
 		public float getOuterWidthMps()
 		{
-			return new OuterWidthProperty(this).getFloat();
+			float w = new OuterWidthProperty(this).getFloat();
+			if (w <= 0 && !getHas("width"))
+			{
+				w = sizeFromViewBox(true);
+			}
+			return w;
 		}
 
 		public float getOuterHeightMps()
 		{
-			return new OuterHeightProperty(this).getFloat();
+			float h = new OuterHeightProperty(this).getFloat();
+			if (h <= 0 && !getHas("height"))
+			{
+				h = sizeFromViewBox(false);
+			}
+			return h;
+		}
+
+		/// <summary>
+		/// Where width or height is absent, the size the viewBox gives it: in proportion to the other one where that
+		/// is given, else the viewBox size in px (750 millipoints each); 0 without a viewBox.
+		/// </summary>
+		private float sizeFromViewBox(bool width)
+		{
+			SvgViewbox vb = getViewBox();
+			if (vb == null || vb.getIsEmpty())
+			{
+				return 0;
+			}
+			string other = width ? "height" : "width";
+			if (getHas(other))
+			{
+				float o = width ? new OuterHeightProperty(this).getFloat() : new OuterWidthProperty(this).getFloat();
+				if (o > 0)
+				{
+					return width ? o * vb.width / vb.height : o * vb.height / vb.width;
+				}
+			}
+			return (width ? vb.width : vb.height) * 750f;
 		}
 
 		public ClipProperty getClipProperty()

@@ -229,7 +229,7 @@ namespace ibex4.svg.nodewriters
 			SvgPoint scale = new SvgPoint();
 			rend.fitToViewbox( svg, out_rect, scaled_viewbox, translate_to_0, scale, false);
 
-			rend.setOuterSize( out_rect);
+			transforms_pushed += rend.setOuterSize( out_rect);
 
 			transforms_pushed += rend.translateTransform( translate_to_0);
 			transforms_pushed += rend.scaleTransform( scale);
