@@ -9,7 +9,6 @@ using ibex4.formattingobjects.inline;
 using ibex4.layout;
 using ibex4.logical;
 using ibex4.properties;
-using ibex4.properties.@fixed;
 using ibex4.regions;
 using ibex4.renderer;
 using ibex4.logging;

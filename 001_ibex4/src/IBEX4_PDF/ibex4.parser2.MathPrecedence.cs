@@ -8,7 +8,6 @@ using ibex4.logging;
 using ibex4.regions;
 using ibex4.properties;
 using ibex4.properties.bases;
-using ibex4.properties.@fixed;
 using ibex4.renderer;
 using ibex4.utils;
 using ibex4.utils.helpers;

@@ -4,6 +4,7 @@ namespace ibex4.intermediateformat
 {
     using ibex4.constants;
     using ibex4.collections;
+    using ibex4.io;
 
     /// <summary>
     /// Replacement iterator class based on the internal Intermediate format of IBEX-FOP.

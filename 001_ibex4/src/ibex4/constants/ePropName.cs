@@ -33,6 +33,7 @@ namespace ibex4.constants
 		public const short TrimWidth = Ids.IBEX_TRIM_WIDTH;
 		public const short FONT_SIZE = Ids.FONT_SIZE;
 		public const short WRITING_MODE = Ids.WRITING_MODE;
+		public const short Clear = Ids.CLEAR;
 		// whether a line may wrap
 		public const short WHITESPACE = Ids.WRAP_OPTION;
 		// the space on the left and right of an inline, whose precedence the space resolver reads

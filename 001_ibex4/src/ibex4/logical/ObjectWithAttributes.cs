@@ -4457,8 +4457,7 @@ point.ay <= this.allocation_block_progression_dimension
         {
             if (!GetStartOrEndIndentApplies())
             {
-                int result = GetIndentStart_InheritedValue();
-                return result;
+                return GetIndentStart_InheritedValue();
             }
 
 

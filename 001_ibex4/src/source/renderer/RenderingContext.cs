@@ -1513,7 +1513,8 @@ internal class RenderingContext {
     if (null == m_fragmentsByTableIdMap) {
       return null;
     }
-    return (ExtendedList<object>)m_fragmentsByTableIdMap.getObject(table_id);
+    ExtendedList<TableFragment> fragments= m_fragmentsByTableIdMap.getObject(table_id);
+    return null == fragments ? null : new ExtendedList<object>(fragments);
   } // getTableFragmentsForTableId
 
   /// <summary>
@@ -1523,7 +1524,7 @@ internal class RenderingContext {
     if (null == m_fragmentsByTableIdMap) {
       m_fragmentsByTableIdMap= new ExtendedMap<int,ExtendedList<TableFragment>>();
     }
-    if (m_fragmentsByTableIdMap.ContainsKey(table_id)) {
+    {
       ExtendedList<TableFragment> fragments= m_fragmentsByTableIdMap[table_id];
       if (null == fragments) {
         fragments= new ExtendedList<TableFragment>();

@@ -22,7 +22,7 @@ namespace ibex4.formattingobjects.tables
         {
             if (m_header != null)
             {
-                FOTableWithFixedHeaders_Collapsed_Borders.collapseHeaderBorders(this, m_header);
+                collapseHeaderBorders(this, m_header);
             }
             this.position(rc, stack, m_header, current_column_number_zerobased);
         }
@@ -33,7 +33,7 @@ namespace ibex4.formattingobjects.tables
         {
             if (m_footer != null)
             {
-                FOTableWithFixedHeaders_Collapsed_Borders.collapseFooterBorders(this, m_footer);
+                collapseFooterBorders(this, m_footer);
             }
             this.position(rc, stack, m_footer, current_column_number_zerobased);
         }
