@@ -20,6 +20,7 @@ namespace ibex4.formattingobjects.tables
     class FOTableCell : BlockWithBlockLevelChildren, ICloneable ,AReferenceArea, IPDFWritable
     {
         static int ROWSPAN_UNDEFINED;
+        private const short P_NUMBER_COLUMNS_SPANNED = Ids.NUMBER_COLUMNS_SPANNED, P_NUMBER_ROWS_SPANNED = Ids.NUMBER_ROWS_SPANNED;
         private int m_rowspan= ROWSPAN_UNDEFINED;
 
         FOTableCell[]                    m_cells_below;
