@@ -314,7 +314,7 @@ namespace ibex4.logical
 		 */
 		public void setWebProxy(System.Net.IWebProxy proxy)
 		{
-			setWebProxy(proxy);
+			getRC().setWebProxy(proxy);
 		}
 		/**
 		 * Generate a formatted object document (via XSLT
@@ -329,6 +329,7 @@ namespace ibex4.logical
 
         private void generateStreams(Stream xml_stream, Stream xsl_stream, Stream output_stream, bool closeOutputStream, Hashtable xsltParams)
 		{
+			ibex4.versioning.XVersion.GetEvaluation();
 			RenderingContext rc = getRC();
 			if (output_stream != null)
 			{
