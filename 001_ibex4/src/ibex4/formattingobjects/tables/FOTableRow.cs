@@ -447,11 +447,6 @@ namespace ibex4.formattingobjects.tables
 			m_is_last_row_in_table = value;
 		}
 
-		public bool getIsLastRowInTable()
-		{
-			return m_is_last_row_in_table;
-		}
-
 		// ***************************Layout********************************
 		/// <summary>
 		/// places each cell side by side at the offset of its column and lays it out,
@@ -470,14 +465,17 @@ namespace ibex4.formattingobjects.tables
 			int separation_bpd = separate ? SeparationHelper.getBlockProgressionDimension(table) : 0;
 			int columns = table == null ? 0 : table.getHighestColumnNumberDiscovered();
 			columns = Math.Max(columns, getHighestColumnNumberIncludingColspan());
-			bool rtl = getRTL();
+			bool rtl = table != null ? table.getRTL() : getRTL();
+			// right to left, the first column is at the right edge of the columns
 			int row_width = content_ipd;
-			int columns_width = 0;
-			for (int c = 0; c < columns; c++)
+			if (widths != null)
 			{
-				columns_width += getColumnWidth(widths, c, columns);
+				row_width = 0;
+				for (int c = 0; c < Math.Max(columns, widths.Length); c++)
+				{
+					row_width += getColumnWidth(widths, c, columns);
+				}
 			}
-			row_width = Math.Max(row_width, columns_width);
 
 			foreach (FOTableCell cell in m_cells)
 			{
@@ -499,7 +497,7 @@ namespace ibex4.formattingobjects.tables
 				x += separation_ipd / 2;
 				w = Math.Max(0, w - separation_ipd);
 				int left = rtl ? row_width - x - w : x;
-				placeCellHorizontally(cell, left, w, rtl);
+				placeCellHorizontally(cell, left, w);
 
 				Spacing cell_spacing = ((Spacing)spacing.Clone()).spawnChild(cell);
 				int cell_limit = cell.getBlockProgressionDimensionLimit();
@@ -531,7 +529,7 @@ namespace ibex4.formattingobjects.tables
 			return content_ipd / columns;
 		}
 
-		private static void placeCellHorizontally(FOTableCell cell, int left, int width, bool rtl)
+		private static void placeCellHorizontally(FOTableCell cell, int left, int width)
 		{
 			int rotation = cell.getRotationDegreesChecked();
 			int bp_start = cell.getBorderAndPaddingStart();
@@ -546,7 +544,7 @@ namespace ibex4.formattingobjects.tables
 				return;
 			}
 			cell.content_ipd = Math.Max(0, width - bp_start - bp_end);
-			cell.content_offset_left_edge = rtl ? bp_end : bp_start;
+			cell.content_offset_left_edge = cell.traits_rtl ? bp_end : bp_start;
 			if (rotation == 180)
 			{
 				cell.content_origin_offset_x = cell.content_offset_left_edge + cell.content_ipd;
@@ -755,6 +753,11 @@ namespace ibex4.formattingobjects.tables
 		public int getPendingRowspanForCellsWhichHaveKeepTogether(RenderingContext rc, int mps)
 		{
 			int retval = 0;
+			if (m_is_last_row_in_table)
+			{
+				// no rows below to keep: the rowspans end with the table
+				return retval;
+			}
 			foreach (FOTableCell cell in m_cells)
 			{
 				int rowspan = cell.getRowspan();
