@@ -25,7 +25,7 @@ namespace ibex4.formattingobjects.inline
 	/// The leading and trailing edges (inline borders and padding) it carries are those of
 	/// InlineLevelNode.
 	/// </summary>
-	internal class PCDATA : WordBase, IEnumerable<Letter>
+	internal class PCDATA : WordBase, IEnumerable<Letter>, IPDFWritable
 	{
 		private const int SOFT_HYPHEN = 0xAD;
 		private const int HYPHEN = 0x2010;

@@ -1,3 +1,5 @@
+using ibex4.destinations.pdf.writers;
+using ibex4.interfaces;
 using ibex4.logical;
 using ibex4.renderer;
 
@@ -16,6 +18,11 @@ namespace ibex4.formattingobjects.inline
 
 		public PCDATA_WordBreakBase(RenderingContext rc, float fs, LogicalPage page) : base(rc, fs, page)
 		{
+		}
+
+		public override IPDFWriter getWriter()
+		{
+			return WriterFactory.wordBreakWriter;
 		}
 
 		/// <summary>
