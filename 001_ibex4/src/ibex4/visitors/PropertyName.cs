@@ -3,10 +3,10 @@ using ibex4.constants;
 namespace ibex4.visitors
 {
 	/// <summary>
-	/// Property ids under the names the footnote keep visitor uses.
+	/// Property ids under the names the footnote keep visitor uses: it reads the keep-together of an anchor.
 	/// </summary>
 	internal static class PropertyName
 	{
-		public const short KEEP_TOGETHER_WITHIN_LINE = Ids.WITHIN_LINE;
+		public const short KEEP_TOGETHER_WITHIN_LINE = Ids.KEEP_TOGETHER;
 	}
 }
