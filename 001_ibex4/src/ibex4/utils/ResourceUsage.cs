@@ -67,6 +67,8 @@ namespace ibex4.utils
 				foreach (ANamedPDFObject resource in list)
 				{
 					IHasReference referenced = resource as IHasReference;
+					if (referenced is ibex4.destinations.pdf.PDFObject)
+						((ibex4.destinations.pdf.PDFObject)referenced).setNumberIfZero(rc);
 					if (referenced != null)
 						entries.addEntry(new Name(resource.getNamedPDFObjectName()), new IndirectReference(referenced));
 				}
