@@ -33,6 +33,10 @@ namespace ibex4.destinations.pdf {
 			if (f != 0) {
 				addEntry(Names.F, new PrimitiveInteger(f));
 			}
+
+			if (_color != null && !"black".Equals(_color)) {
+				addEntry(Names.C, new PrimitiveArrayOfFloats(PDFColorFactory.getColorVector(null, ibex4.color.ColorFactory.make(_color))));
+			}
 		}
 
 

@@ -23,6 +23,7 @@ namespace ibex4.destinations.pdf
 		public static readonly Name BLEED_BOX = new Name("BleedBox");
 		public static readonly Name BORDER = new Name("Border");
 		public static readonly Name BOUNDS = new Name("Bounds");
+		public static readonly Name C = new Name("C");
 		public static readonly Name C0 = new Name("C0");
 		public static readonly Name C1 = new Name("C1");
 		public static readonly Name CA = new Name("CA");
