@@ -804,6 +804,7 @@ namespace ibex4.creation
             rc.setCurrentPageSequence(page_sequence);
             xml.XMLContext xmlc = new xml.XMLContext(psci.getLineNumber());
             page_sequence.setProperties_ZOrder_Parent(atts, xmlc, true);
+            rc.recordNumberFormatForPageSequence(page_sequence.getObjectNumber(), page_sequence.get(constants.Ids.FORMAT).getString(page_sequence));
             page_sequence.setAbstractPageMaster(apm);
         }
         formattingobjects.ExtendedList<object> layoutAllRegionsInFlowRouting(
