@@ -17,5 +17,9 @@ namespace ibex4.formattingobjects{
 		public override bool getIsWhitespace(){
 			return false;
 		}
+
+		public override ibex4.interfaces.IPDFWriter getWriter(){
+			return ibex4.destinations.pdf.writers.IndexRangeEndWriter.instance();
+		}
 	}
 }

@@ -30,7 +30,7 @@ internal class IndexRangeEndTag
     
       if (parent.getCanContainCharacterData())
       {
-         node = new FOIndexRangeBegin_InlineLevel(rc);
+         node = new FOIndexRangeEnd_InlineLevel(rc);
          node.setProperties_ZOrder_Parent(attrs, context, true);
          
          //insert it to the parent

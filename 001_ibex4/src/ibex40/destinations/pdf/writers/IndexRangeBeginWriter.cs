@@ -44,10 +44,10 @@ namespace ibex4.destinations.pdf.writers{
 			
 			collectIdAttributes(adapter, tstack, fo, add_objects);
 		
-			if(fo.GetHasProperty(J.index_class)){
+			if(fo.GetHasProperty(J.index_key)){
 				String index_class = fo.get(J.index_class).getString(fo);
 				String index_key = fo.get(J.index_key).getString(fo);
-				rc.addIndexBeginEntry(index_class, index_key, fo, rc.getPageNumberPhysical());
+				rc.addIndexBeginEntry(index_key, index_class, fo, rc.getPageNumberPhysical());
 			}
 		}
     }
