@@ -1142,7 +1142,7 @@ namespace ibex4.destinations.pdf
                     continue;
                 }
 
-                PDFDictionaryWithStream file_stream = new PDFDictionaryWithStream(_rc.getNext());
+                PDFDictionaryWithStream file_stream = new PDFDictionaryWithStream(_rc.getNext(), true);
                 bool compression = true;
                 int uncompressed_size = data.Length;
 
