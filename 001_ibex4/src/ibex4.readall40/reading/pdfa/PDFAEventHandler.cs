@@ -36,6 +36,8 @@ namespace ibex4.reading.pdfa
             // set this for later use when adding metadata to the PDF file. 
             node.setMetadata(metadata);
 
+            // skipping reads on with the iterator, which reuses its attribute map: keep a copy of this element's attributes
+            evnt.attrs = new ExtendedMap<string, string>(evnt.attrs);
             evnt.context.current_itr.skipRestOfCurrentElement();
 
             // we need access to the node in later events
