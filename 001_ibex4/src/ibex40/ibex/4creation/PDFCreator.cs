@@ -82,6 +82,10 @@ namespace ibex4.creation
             Catalog container = rc.getCatalog();
             if (rc.getCreatingPDFXFile())
             {
+                if (container != null)
+                {
+                    container.setupDefaultICCColorSpace(rc);
+                }
                 rc.setUsingDefaultColorProfile(false);
             }
             else if (rc.getCreatingPDFAFile())
