@@ -54,6 +54,7 @@ namespace ibex4.destinations.pdf.writers {
 		private FOBlock layout(RenderingContext rc, LogicalPage page, PDFDeferredLine deferred_line_x_object, FOLine deferred_line) {
 			int lidd = deferred_line_x_object.getSavedInlineProgressionDimension();
 			var block = new FOBlock(rc);
+			block.setParent(deferred_line.getParent());
 			deferred_line.setParent(block);
 			foreach (InlineLevelNode ilf in deferred_line) {
 				ilf.setParent(deferred_line);
