@@ -1,6 +1,7 @@
 using ibex4.collections;
 using ibex4.constants;
 using ibex4.formattingobjects;
+using ibex4.formattingobjects.inline;
 using ibex4.interfaces;
 using ibex4.logical;
 using ibex4.renderer;
@@ -20,6 +21,7 @@ namespace ibex4.destinations.pdf.writers
 	internal class LineWriter : IDCollector, IPDFWriter
 	{
 		private static readonly LineWriter _instance = new LineWriter();
+		private static readonly PDFFOWordWriter _link_writer = new PDFFOWordWriter();
 
 		private LineWriter()
 		{
@@ -70,6 +72,14 @@ namespace ibex4.destinations.pdf.writers
 			PDFDeferredLine deferred = new PDFDeferredLine(line, new Transform(tstack.peek()), logical_page_number, line.allocation_ipd);
 			deferred.setObjectNumber(rc.getNext());
 			deferred.setIsLastLineInPara(line.getIsLastLineInPara());
+			// the page lists its link annotations when it is written, before the deferred line is: the line's links are placed now
+			foreach (InlineLevelNode word in line)
+			{
+				if (word.getInsideABasicLink())
+				{
+					_link_writer.addToLinkAnnotation(rc, word, tstack.peek());
+				}
+			}
 			new PDFDeferredLineWriter().write(adapter, tstack, deferred, add_objects);
 		}
 	}

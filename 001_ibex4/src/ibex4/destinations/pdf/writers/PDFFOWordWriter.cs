@@ -144,7 +144,7 @@ namespace ibex4.destinations.pdf.writers
 		/// ascender to the bottom of its descender) in the line's transform to the
 		/// annotation of the link the word is in.
 		/// </summary>
-		private void addToLinkAnnotation(RenderingContext rc, InlineLevelNode word, Transform line_transform)
+		internal void addToLinkAnnotation(RenderingContext rc, InlineLevelNode word, Transform line_transform)
 		{
 			Annotation annotation = getOrCreateAnnotation(rc, word);
 			if (annotation == null)
