@@ -83,6 +83,92 @@ namespace ibex4.Tests.helpers
 			return result;
 		}
 
+		/// <summary>the dictionary of indirect object n: its text from "n 0 obj" up to its stream or "endobj"; null where there is none</summary>
+		public string obj(int number)
+		{
+			Match m = Regex.Match(raw, @"(?m)^" + number + @" 0 obj\b");
+			if (!m.Success)
+			{
+				return null;
+			}
+			int end = raw.IndexOf("endobj", m.Index);
+			int s = raw.IndexOf("stream", m.Index);
+			if (s >= 0 && s < end)
+			{
+				end = s;
+			}
+			return raw.Substring(m.Index, end - m.Index);
+		}
+
+		/// <summary>the number n of the reference "n 0 R" that follows the key (e.g. "/Outlines") in the text; 0 where there is none</summary>
+		public static int reference(string dictionary, string key)
+		{
+			Match m = Regex.Match(dictionary ?? "", Regex.Escape(key) + @"\s+(\d+) 0 R");
+			return m.Success ? int.Parse(m.Groups[1].Value) : 0;
+		}
+
+		/// <summary>the bytes of the stream of indirect object n, as they are in the file (not inflated)</summary>
+		public byte[] rawStream(int number)
+		{
+			Match m = Regex.Match(raw, @"(?m)^" + number + @" 0 obj\b.*?stream\r?\n", RegexOptions.Singleline);
+			int end = raw.IndexOf("endobj", m.Index);
+			if (!m.Success || m.Index + m.Length > end)
+			{
+				return null;
+			}
+			int stop = raw.LastIndexOf("endstream", end);
+			while (stop > m.Index + m.Length && (raw[stop - 1] == '\n' || raw[stop - 1] == '\r'))
+			{
+				stop--;
+			}
+			byte[] data = new byte[stop - (m.Index + m.Length)];
+			System.Array.Copy(bytes, m.Index + m.Length, data, 0, data.Length);
+			return data;
+		}
+
+		/// <summary>the stream of indirect object n, inflated where it is compressed</summary>
+		public string stream(int number)
+		{
+			byte[] data = rawStream(number);
+			if (data != null && obj(number).Contains("/FlateDecode"))
+			{
+				data = inflate(data);
+			}
+			return data == null ? null : Encoding.Latin1.GetString(data);
+		}
+
+		public static byte[] inflate(byte[] data)
+		{
+			using ZLibStream z = new ZLibStream(new MemoryStream(data), CompressionMode.Decompress);
+			using MemoryStream o = new MemoryStream();
+			z.CopyTo(o);
+			return o.ToArray();
+		}
+
+		/// <summary>the object numbers of the pages in page order, walking the page tree from the catalog</summary>
+		public List<int> pageObjects()
+		{
+			List<int> result = new List<int>();
+			Match root = Regex.Match(raw, @"/Root\s+(\d+) 0 R");
+			addPages(reference(obj(int.Parse(root.Groups[1].Value)), "/Pages"), result);
+			return result;
+		}
+
+		private void addPages(int node, List<int> result)
+		{
+			string d = obj(node);
+			if (!Regex.IsMatch(d, @"/Type\s*/Pages\b"))
+			{
+				result.Add(node);
+				return;
+			}
+			Match kids = Regex.Match(d, @"/Kids\s*\[([^\]]*)\]");
+			foreach (Match k in Regex.Matches(kids.Groups[1].Value, @"(\d+) 0 R"))
+			{
+				addPages(int.Parse(k.Groups[1].Value), result);
+			}
+		}
+
 		/// <summary>the content streams of the pages, one string a page, in page order</summary>
 		public List<string> pageContents()
 		{

@@ -1,0 +1,447 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.RegularExpressions;
+using ibex4.Tests.helpers;
+using Xunit;
+
+namespace ibex4.Tests
+{
+	/// <summary>
+	/// The main job for what ties a document together and what it embeds: links, bookmarks,
+	/// page-number citations, index, images, SVG, PDF/A and PDF/X, attachments and encryption.
+	/// </summary>
+	public class LinksImagesTests
+	{
+		private const string FO = "xmlns:fo=\"http://www.w3.org/1999/XSL/Format\"";
+		private const string IBEX = "xmlns:ibex=\"http://www.xmlpdf.com/2003/ibex/Format\"";
+
+		private static string dir()
+		{
+			string d = Path.Combine(Path.GetTempPath(), "ibex-links-images-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(d);
+			return d;
+		}
+
+		/// <summary>writes a 12x8 image, red at the top and blue below, in the given format</summary>
+		private static string image(string folder, string name, ImageFormat format, bool halfTransparent = false)
+		{
+			string path = Path.Combine(folder, name);
+			using (Bitmap b = new Bitmap(12, 8, halfTransparent ? PixelFormat.Format32bppArgb : PixelFormat.Format24bppRgb))
+			{
+				using (Graphics g = Graphics.FromImage(b))
+				{
+					g.Clear(Color.FromArgb(halfTransparent ? 128 : 255, Color.Blue));
+					using (Brush red = new SolidBrush(Color.FromArgb(halfTransparent ? 128 : 255, Color.Red)))
+					{
+						g.FillRectangle(red, 0, 0, 12, 4);
+					}
+				}
+				b.Save(path, format);
+			}
+			return path;
+		}
+
+		private static string root(string content, string before = "")
+		{
+			return "<?xml version=\"1.0\"?><fo:root " + FO + " " + IBEX + ">" + before
+				+ "<fo:layout-master-set><fo:simple-page-master master-name=\"p\" page-width=\"210mm\" page-height=\"297mm\" margin=\"20mm\">"
+				+ "<fo:region-body/></fo:simple-page-master></fo:layout-master-set>" + content + "</fo:root>";
+		}
+
+		private static string sequence(string flow, string attributes = "")
+		{
+			return "<fo:page-sequence master-reference=\"p\" " + attributes + "><fo:flow flow-name=\"xsl-region-body\">" + flow + "</fo:flow></fo:page-sequence>";
+		}
+
+		/// <summary>the image XObjects of the file that are not soft masks</summary>
+		private static List<string> images(Pdf pdf)
+		{
+			List<string> result = new List<string>();
+			foreach (Match m in Regex.Matches(pdf.raw, @"(?m)^(\d+) 0 obj"))
+			{
+				string d = pdf.obj(int.Parse(m.Groups[1].Value));
+				if (Regex.IsMatch(d, @"/Subtype\s*/Image") && !Regex.IsMatch(d, @"/ColorSpace\s*/DeviceGray") )
+				{
+					result.Add(d);
+				}
+			}
+			return result;
+		}
+
+		private static string utf16Hex(string s)
+		{
+			StringBuilder sb = new StringBuilder("FEFF");
+			foreach (char c in s)
+			{
+				sb.Append(((int)c).ToString("X4"));
+			}
+			return sb.ToString();
+		}
+
+		[Fact]
+		public void LinkBookmarkForwardCitationAndImageComeOutInThePdf()
+		{
+			string folder = dir();
+			image(folder, "pic.png", ImageFormat.Png);
+			string fo = root(
+				"<fo:bookmark-tree><fo:bookmark internal-destination=\"ch2\"><fo:bookmark-title>Chapter Two</fo:bookmark-title></fo:bookmark></fo:bookmark-tree>"
+				+ sequence("<fo:block><fo:basic-link internal-destination=\"ch2\">Go there</fo:basic-link>, see page <fo:page-number-citation ref-id=\"ch2\"/>.</fo:block>"
+				+ "<fo:block><fo:external-graphic src=\"url(pic.png)\"/></fo:block>"
+				+ "<fo:block break-before=\"page\" id=\"ch2\">Chapter two</fo:block>"));
+			File.WriteAllText(Path.Combine(folder, "in.fo"), fo);
+			new FODocument().generate(Path.Combine(folder, "in.fo"), Path.Combine(folder, "out.pdf"));
+			Pdf pdf = new Pdf(File.ReadAllBytes(Path.Combine(folder, "out.pdf")));
+
+			List<int> pages = pdf.pageObjects();
+			Assert.Equal(2, pages.Count);
+			string page1 = pdf.obj(pages[0]);
+
+			// the link annotation on page 1 goes to the named destination ch2, which is on page 2
+			string annots = pdf.obj(Pdf.reference(page1, "/Annots"));
+			int link = int.Parse(Regex.Match(annots, @"\[\s*(\d+) 0 R").Groups[1].Value);
+			Assert.Matches(@"/Subtype\s*/Link", pdf.obj(link));
+			Assert.Contains("/Dest (ch2)", pdf.obj(link));
+			int destination = int.Parse(Regex.Match(pdf.raw, @"\(ch2\)\s*(\d+) 0 R").Groups[1].Value);
+			Assert.Matches(@"/D\s*\[\s*" + pages[1] + @" 0 R\s*/XYZ", pdf.obj(destination));
+
+			// the outline has the bookmark, going to ch2
+			string catalog = pdf.obj(int.Parse(Regex.Match(pdf.raw, @"/Root\s+(\d+) 0 R").Groups[1].Value));
+			string first = pdf.obj(Pdf.reference(pdf.obj(Pdf.reference(catalog, "/Outlines")), "/First"));
+			Assert.Contains("/Title <" + utf16Hex("Chapter Two") + ">", first);
+			Assert.Contains("/Dest (ch2)", first);
+
+			// the forward citation was resolved to page 2
+			Assert.Contains("see page 2", pdf.text());
+
+			// the image, found beside the FO file, is an image XObject drawn on page 1
+			Assert.Single(images(pdf));
+			Match xobject = Regex.Match(page1, @"/(im\w+)\s+(\d+) 0 R");
+			Assert.Matches(@"/Subtype\s*/Image", pdf.obj(int.Parse(xobject.Groups[2].Value)));
+			Assert.Contains("/" + xobject.Groups[1].Value + " Do", pdf.pageContents()[0]);
+		}
+
+		[Fact]
+		public void ImageKindsBecomeTheirXObjects()
+		{
+			string folder = dir();
+			string alpha = image(folder, "alpha.png", ImageFormat.Png, true);
+			string jpeg = image(folder, "photo.jpg", ImageFormat.Jpeg);
+
+			// a PNG with an alpha channel gets a soft mask of gray samples
+			Pdf png = Pdf.fromFO(Pdf.document("<fo:block><fo:external-graphic src=\"url(" + alpha + ")\"/></fo:block>"));
+			string pngImage = Assert.Single(images(png));
+			string smask = png.obj(Pdf.reference(pngImage, "/SMask"));
+			Assert.Matches(@"/Subtype\s*/Image", smask);
+			Assert.Matches(@"/ColorSpace\s*/DeviceGray", smask);
+
+			// a JPEG is handed on as it is, DCT encoded
+			Pdf jpg = Pdf.fromFO(Pdf.document("<fo:block><fo:external-graphic src=\"url(" + jpeg + ")\"/></fo:block>"));
+			Assert.Matches(@"/Filter\s*/DCTDecode", Assert.Single(images(jpg)));
+			Assert.Equal(File.ReadAllBytes(jpeg), jpg.rawStream(int.Parse(Regex.Match(Assert.Single(images(jpg)), @"^(\d+)").Groups[1].Value)));
+		}
+
+		[Fact]
+		public void TiffIsWrittenAsJpegOrLosslesslyAsTheSettingSays()
+		{
+			string tiff = image(dir(), "scan.tif", ImageFormat.Tiff);
+			string fo = Pdf.document("<fo:block><fo:external-graphic src=\"url(" + tiff + ")\"/></fo:block>");
+
+			FODocument asJpeg = new FODocument();
+			asJpeg.Settings.TIFFAsJPEGNotPNG = true;
+			Assert.Matches(@"/Filter\s*/DCTDecode", Assert.Single(images(Pdf.fromFO(asJpeg, fo))));
+
+			FODocument lossless = new FODocument();
+			lossless.Settings.TIFFAsJPEGNotPNG = false;
+			string png = Assert.Single(images(Pdf.fromFO(lossless, fo)));
+			Assert.Matches(@"/Filter\s*/FlateDecode", png);
+			Assert.Matches(@"/Width 12\b", png);
+		}
+
+		[Fact]
+		public void SvgShapesAreDrawnInFormXObjectsWithTheirResources()
+		{
+			string folder = dir();
+			string file = Path.Combine(folder, "shapes.svg");
+			File.WriteAllText(file, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"100\" height=\"60\"><circle cx=\"50\" cy=\"30\" r=\"20\" fill=\"green\"/></svg>");
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block><fo:instream-foreign-object><svg xmlns=\"http://www.w3.org/2000/svg\" width=\"200\" height=\"120\">"
+				+ "<defs><linearGradient id=\"g\"><stop offset=\"0\" stop-color=\"red\"/><stop offset=\"1\" stop-color=\"blue\"/></linearGradient></defs>"
+				+ "<rect x=\"5\" y=\"5\" width=\"80\" height=\"50\" fill=\"url(#g)\"/>"
+				+ "<path d=\"M 10 100 A 30 20 0 0 1 70 100 Z\" fill=\"orange\"/>"
+				+ "<text x=\"100\" y=\"100\" font-family=\"Helvetica\" font-size=\"14\">Inline text</text>"
+				+ "</svg></fo:instream-foreign-object> <fo:external-graphic src=\"url(" + file + ")\"/></fo:block>"));
+
+			List<int> forms = new List<int>();
+			foreach (Match m in Regex.Matches(pdf.raw, @"(?m)^(\d+) 0 obj"))
+			{
+				if (Regex.IsMatch(pdf.obj(int.Parse(m.Groups[1].Value)), @"/Subtype\s*/Form"))
+				{
+					forms.Add(int.Parse(m.Groups[1].Value));
+				}
+			}
+			Assert.Equal(2, forms.Count);
+			string inline = pdf.stream(forms[0]).Contains("Inline text") ? pdf.stream(forms[0]) : pdf.stream(forms[1]);
+			string external = pdf.stream(forms[0]).Contains("Inline text") ? pdf.stream(forms[1]) : pdf.stream(forms[0]);
+			string inlineDictionary = pdf.obj(pdf.stream(forms[0]).Contains("Inline text") ? forms[0] : forms[1]);
+
+			// rect corners, the arc as curves ending at (70,100), the gradient as a pattern, the text with its font
+			Assert.Matches(@"5 5 m\s+85 5 l", inline);
+			Assert.Matches(@"10 100 m\s+10 [\d.]+ [\d.]+ [\d.]+ [\d.]+ [\d.]+ c [\d.]+ [\d.]+ [\d.]+ [\d.]+ 70 100 c", inline);
+			Match pattern = Regex.Match(inline, @"/Pattern cs[^/]*/(\w+) scn");
+			Assert.True(pattern.Success);
+			Assert.Matches(@"/ShadingType 2", pdf.obj(Pdf.reference(pdf.obj(Pdf.reference(inlineDictionary, "/" + pattern.Groups[1].Value)), "/Shading")));
+			Match font = Regex.Match(inline, @"/(\S+) [\d.]+ Tf");
+			Assert.Matches(@"/Type\s*/Font", pdf.obj(Pdf.reference(inlineDictionary, "/" + font.Groups[1].Value)));
+
+			// the circle of the external file: four curves round its centre
+			Assert.Equal(4, Regex.Matches(external, @" c\b").Count);
+		}
+
+		[Fact]
+		public void BookmarksCarryStateColourAndStyle()
+		{
+			Pdf pdf = Pdf.fromFO(root(
+				"<fo:bookmark-tree>"
+				+ "<fo:bookmark internal-destination=\"a\" starting-state=\"show\" color=\"red\" font-weight=\"bold\"><fo:bookmark-title>Open</fo:bookmark-title>"
+				+ "<fo:bookmark internal-destination=\"b\"><fo:bookmark-title>Child</fo:bookmark-title></fo:bookmark></fo:bookmark>"
+				+ "<fo:bookmark internal-destination=\"b\" starting-state=\"hide\" font-style=\"italic\"><fo:bookmark-title>Closed</fo:bookmark-title>"
+				+ "<fo:bookmark internal-destination=\"a\"><fo:bookmark-title>Child</fo:bookmark-title></fo:bookmark></fo:bookmark>"
+				+ "</fo:bookmark-tree>"
+				+ sequence("<fo:block id=\"a\">A</fo:block><fo:block id=\"b\" break-before=\"page\">B</fo:block>")));
+			string open = Regex.Match(pdf.raw, @"<<[^>]*/Title <" + utf16Hex("Open") + @">[^>]*>>").Value;
+			string closed = Regex.Match(pdf.raw, @"<<[^>]*/Title <" + utf16Hex("Closed") + @">[^>]*>>").Value;
+			Assert.Contains("/Count 1", open);
+			Assert.Contains("/F 2", open);
+			Assert.Matches(@"/C \[1 0 0\]", open);
+			Assert.Contains("/Count -1", closed);
+			Assert.Contains("/F 1", closed);
+			Assert.DoesNotContain("/C ", closed);
+		}
+
+		[Fact]
+		public void CitationsTakeTheFormatAndFolioOfTheCitedPageSequence()
+		{
+			Pdf pdf = Pdf.fromFO(root(
+				"<fo:page-sequence master-reference=\"p\" format=\"i\"><fo:folio-prefix>A-</fo:folio-prefix><fo:flow flow-name=\"xsl-region-body\">"
+				+ "<fo:block>Front</fo:block><fo:block id=\"f2\" break-before=\"page\">Second front page</fo:block></fo:flow></fo:page-sequence>"
+				+ sequence("<fo:block id=\"b\">Body cites <fo:page-number-citation ref-id=\"f2\"/> and <fo:page-number-citation-last ref-id=\"b\"/>.</fo:block>",
+					"initial-page-number=\"1\"")));
+			Assert.Contains("Body cites A-ii and 1", pdf.text());
+		}
+
+		[Fact]
+		public void ATableOfContentsLineWithAForwardCitationKeepsItsAlignmentAndLink()
+		{
+			Pdf pdf = Pdf.fromFO(root(sequence(
+				"<fo:block text-align-last=\"justify\"><fo:basic-link internal-destination=\"c\">Chapter<fo:leader leader-pattern=\"dots\"/><fo:page-number-citation ref-id=\"c\"/></fo:basic-link></fo:block>"
+				+ "<fo:block id=\"c\" break-before=\"page\">Chapter</fo:block>")));
+			Assert.Matches(@"Chapter ?\.{40,} ?2", pdf.text());
+			string page1 = pdf.obj(pdf.pageObjects()[0]);
+			string link = pdf.obj(int.Parse(Regex.Match(pdf.obj(Pdf.reference(page1, "/Annots")), @"(\d+) 0 R").Groups[1].Value));
+			Assert.Contains("/Dest (c)", link);
+			float right = float.Parse(Regex.Match(link, @"/Rect\s*\[\s*[\d.]+\s+[\d.]+\s+([\d.]+)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+			Assert.True(right > 400, "the link covers the line: " + link);
+		}
+
+		private class Bracketed : IPageNumberFormatCallback
+		{
+			public string Format(string number_format, int page_number)
+			{
+				return "<" + number_format + ":" + page_number + ">";
+			}
+		}
+
+		[Fact]
+		public void PageNumbersGoThroughThePageNumberFormatCallback()
+		{
+			FODocument doc = new FODocument();
+			doc.setPageNumberFormatCallback(new Bracketed());
+			Pdf pdf = Pdf.fromFO(doc, root(sequence("<fo:block id=\"x\">Page <fo:page-number/> cites <fo:page-number-citation ref-id=\"x\"/></fo:block>", "format=\"I\"")));
+			Assert.Contains("Page <I:1> cites <I:1>", pdf.text());
+		}
+
+		[Fact]
+		public void IndexListsPagesRangesAndTheirSeparators()
+		{
+			string pages = "<fo:block index-key=\"apple\">Apple</fo:block>"
+				+ "<fo:block break-before=\"page\">Range begins<fo:index-range-begin id=\"r\" index-key=\"cherry\"/> here</fo:block>"
+				+ "<fo:block break-before=\"page\" index-key=\"apple\">Apple</fo:block>"
+				+ "<fo:block break-before=\"page\">Range ends<fo:index-range-end ref-id=\"r\"/> here</fo:block>";
+			string index = "<fo:block>Apple: <fo:index-page-citation-list><fo:index-page-citation-list-separator>; </fo:index-page-citation-list-separator>"
+				+ "<fo:index-key-reference ref-index-key=\"apple\"><fo:index-page-number-prefix>[</fo:index-page-number-prefix>"
+				+ "<fo:index-page-number-suffix>]</fo:index-page-number-suffix></fo:index-key-reference></fo:index-page-citation-list></fo:block>"
+				+ "<fo:block>Cherry: <fo:index-page-citation-list><fo:index-page-citation-range-separator> to </fo:index-page-citation-range-separator>"
+				+ "<fo:index-key-reference ref-index-key=\"cherry\"/></fo:index-page-citation-list></fo:block>";
+			Pdf pdf = Pdf.fromFO(root(sequence(pages) + sequence(index)));
+			string text = Pdf.textOf(pdf.pageContents()[4]);
+			Assert.Contains("Apple: [1]; [3]", text);
+			Assert.Contains("Cherry: 2 to 4", text);
+		}
+
+		[Fact]
+		public void LinksToTargetsAndUrisWithBordersWhenAsked()
+		{
+			string fo = Pdf.document("<fo:block><fo:basic-link internal-destination=\"t\">inside</fo:basic-link> "
+				+ "<fo:basic-link external-destination=\"url('http://example.com/a')\">outside</fo:basic-link></fo:block><fo:block id=\"t\">target</fo:block>");
+			Pdf plain = Pdf.fromFO(fo);
+			Assert.Matches(@"/Border \[0 0 0\]\s*/Dest \(t\)", plain.raw);
+			Assert.Matches(@"/S /URI\s*/URI \(http://example.com/a\)", plain.raw);
+
+			FODocument doc = new FODocument();
+			doc.Settings.LinkShowBorders = true;
+			Assert.Matches(@"/Border \[255 1 1\]\s*/Dest \(t\)", Pdf.fromFO(doc, fo).raw);
+		}
+
+		private class Warnings : ibex4.logging.Handler
+		{
+			public readonly List<string> messages = new List<string>();
+
+			public override void publish(ibex4.logging.LogRecord lr)
+			{
+				lock (messages)
+				{
+					messages.Add(lr.getMessage());
+				}
+			}
+
+			public override void close()
+			{
+			}
+		}
+
+		[Fact]
+		public void AMissingImageIsReportedAndTheDocumentStillComesOut()
+		{
+			Warnings warnings = new Warnings();
+			ibex4.logging.Logger.getLogger().addHandler(warnings);
+			string missing = Path.Combine(dir(), "missing-picture.png");
+			Pdf pdf = Pdf.fromFO(Pdf.document("<fo:block>before <fo:external-graphic src=\"url(" + missing + ")\"/> after</fo:block>"));
+			Assert.Equal(1, pdf.pageCount());
+			Assert.Contains("before after", pdf.text());
+			lock (warnings.messages)
+			{
+				Assert.Contains(warnings.messages, m => m != null && m.Contains("Could not load image") && m.Contains("missing-picture.png"));
+			}
+		}
+
+		[Fact]
+		public void PdfaDeclarationWritesItsOutputIntentAndMetadata()
+		{
+			Pdf pdf = Pdf.fromFO(root(sequence("<fo:block>archived</fo:block>"),
+				"<ibex:pdfa output-condition=\"sRGB display\" output-condition-identifier=\"sRGB\"><x:xmpmeta xmlns:x=\"adobe:ns:meta/\">"
+				+ "<rdf:RDF xmlns:rdf=\"http://www.w3.org/1999/02/22-rdf-syntax-ns#\"><rdf:Description rdf:about=\"\" xmlns:pdfaid=\"http://www.aiim.org/pdfa/ns/id/\">"
+				+ "<pdfaid:part>1</pdfaid:part><pdfaid:conformance>B</pdfaid:conformance></rdf:Description></rdf:RDF></x:xmpmeta></ibex:pdfa>"
+				+ "<ibex:properties title=\"Archive\" author=\"Jane\" subject=\"Records\" keywords=\"a, b\"/>"));
+			Assert.Matches(@"/S /GTS_PDFA1[^\]]*/OutputCondition \(sRGB display\)|/OutputCondition \(sRGB display\)[^\]]*/S /GTS_PDFA1", pdf.raw);
+			Assert.Contains("/OutputConditionIdentifier (sRGB)", pdf.raw);
+			string catalog = pdf.obj(int.Parse(Regex.Match(pdf.raw, @"/Root\s+(\d+) 0 R").Groups[1].Value));
+			string xmp = pdf.stream(Pdf.reference(catalog, "/Metadata"));
+			Assert.Contains("<pdfaid:part>1</pdfaid:part>", xmp);
+			string info = pdf.obj(int.Parse(Regex.Match(pdf.raw, @"/Info\s+(\d+) 0 R").Groups[1].Value));
+			Assert.Contains("/Author <" + utf16Hex("Jane") + ">", info);
+			Assert.Contains("/Keywords <" + utf16Hex("a, b") + ">", info);
+		}
+
+		[Fact]
+		public void PdfxColourImagesReferToAnIccProfile()
+		{
+			string folder = dir();
+			string jpeg = image(folder, "photo.jpg", ImageFormat.Jpeg);
+			string profile = Path.Combine(folder, "press.icc");
+			File.WriteAllBytes(profile, new byte[] { 0, 0, 1, 0 });
+			Pdf pdf = Pdf.fromFO(root(sequence("<fo:block><fo:external-graphic src=\"url(" + jpeg + ")\"/></fo:block>"),
+				"<ibex:pdfx color-profile-file-name=\"" + profile + "\"/>"));
+			Assert.Contains("/S /GTS_PDFX", pdf.raw);
+			string space = Regex.Match(Assert.Single(images(pdf)), @"/ColorSpace\s*\[\s*/ICCBased\s+(\d+) 0 R").Groups[1].Value;
+			Assert.Matches(@"/N 3", pdf.obj(int.Parse(space)));
+			Assert.True(pdf.stream(int.Parse(space)).Length > 100);
+		}
+
+		[Fact]
+		public void AttachmentsAreEmbeddedWithTheirContent()
+		{
+			string note = Path.Combine(dir(), "note.txt");
+			File.WriteAllText(note, "hello attachment");
+			Pdf pdf = Pdf.fromFO(root(sequence("<fo:block>attached</fo:block>"),
+				"<ibex:attachments><ibex:attachment src=\"" + note + "\" name=\"note.txt\" description=\"A note\"/></ibex:attachments>"));
+			Match spec = Regex.Match(pdf.raw, @"/EF\s*<<\s*/F\s+(\d+) 0 R");
+			Assert.Equal("hello attachment", pdf.stream(int.Parse(spec.Groups[1].Value)));
+			Assert.Contains("/UF (note.txt)", pdf.raw);
+		}
+
+		private static readonly byte[] PADDING = {
+			0x28, 0xBF, 0x4E, 0x5E, 0x4E, 0x75, 0x8A, 0x41, 0x64, 0x00, 0x4E, 0x56, 0xFF, 0xFA, 0x01, 0x08,
+			0x2E, 0x2E, 0x00, 0xB6, 0xD0, 0x68, 0x3E, 0x80, 0x2F, 0x0C, 0xA9, 0xFE, 0x64, 0x53, 0x69, 0x7A };
+
+		private static byte[] rc4(byte[] key, byte[] data)
+		{
+			byte[] s = new byte[256];
+			for (int i = 0; i < 256; i++)
+			{
+				s[i] = (byte)i;
+			}
+			for (int i = 0, j = 0; i < 256; i++)
+			{
+				j = (j + s[i] + key[i % key.Length]) & 255;
+				(s[i], s[j]) = (s[j], s[i]);
+			}
+			byte[] result = new byte[data.Length];
+			for (int n = 0, i = 0, j = 0; n < data.Length; n++)
+			{
+				i = (i + 1) & 255;
+				j = (j + s[i]) & 255;
+				(s[i], s[j]) = (s[j], s[i]);
+				result[n] = (byte)(data[n] ^ s[(s[i] + s[j]) & 255]);
+			}
+			return result;
+		}
+
+		private static byte[] hex(string h)
+		{
+			return Convert.FromHexString(Regex.Replace(h, @"\s", ""));
+		}
+
+		[Fact]
+		public void SecurityEncryptsWithRc4SoThatTheUserPasswordOpensIt()
+		{
+			Pdf pdf = Pdf.fromFO(root(sequence("<fo:block>Secret words</fo:block>"),
+				"<ibex:security user-password=\"user1\" owner-password=\"owner1\" deny-print=\"true\"/>"));
+			Assert.DoesNotContain("Secret words", pdf.text());
+			string encrypt = pdf.obj(int.Parse(Regex.Match(pdf.raw, @"/Encrypt\s+(\d+) 0 R").Groups[1].Value));
+			Assert.Contains("/Filter /Standard", encrypt);
+			Assert.Matches(@"/R 2\b", encrypt);
+			Assert.Matches(@"/V 1\b", encrypt);
+
+			// the 40 bit file key from the user password, O, P and the first file identifier (PDF 1.4, algorithm 3.2)
+			byte[] o = hex(Regex.Match(encrypt, @"/O\s*<([0-9A-Fa-f]+)>").Groups[1].Value);
+			byte[] u = hex(Regex.Match(encrypt, @"/U\s*<([0-9A-Fa-f]+)>").Groups[1].Value);
+			int p = int.Parse(Regex.Match(encrypt, @"/P (-?\d+)").Groups[1].Value);
+			byte[] id = hex(Regex.Match(pdf.raw, @"/ID\s*\[\s*<([0-9A-Fa-f]+)>").Groups[1].Value);
+			byte[] password = Encoding.ASCII.GetBytes("user1");
+			MemoryStream input = new MemoryStream();
+			input.Write(password, 0, password.Length);
+			input.Write(PADDING, 0, 32 - password.Length);
+			input.Write(o, 0, o.Length);
+			input.Write(BitConverter.GetBytes(p), 0, 4);
+			input.Write(id, 0, id.Length);
+			byte[] key = new byte[5];
+			Array.Copy(MD5.HashData(input.ToArray()), key, 5);
+
+			// a reader accepts the user password where U is the padding encrypted with that key (algorithm 3.4)
+			Assert.Equal(u, rc4(key, PADDING));
+
+			// and the page content decrypts, with the object's key, to the text
+			int page = pdf.pageObjects()[0];
+			int contents = Pdf.reference(pdf.obj(page), "/Contents");
+			byte[] objectKey = new byte[10];
+			Array.Copy(MD5.HashData(new byte[] { key[0], key[1], key[2], key[3], key[4], (byte)contents, (byte)(contents >> 8), (byte)(contents >> 16), 0, 0 }), objectKey, 10);
+			string content = Encoding.Latin1.GetString(Pdf.inflate(rc4(objectKey, pdf.rawStream(contents))));
+			Assert.Contains("Secret words", Pdf.textOf(content));
+		}
+	}
+}
