@@ -284,9 +284,13 @@ namespace ibex4.utils.creators
 				VectorImageInvocation pser = new VectorImageInvocation(
 					vi, image_ptr, pdf_tg_xobject, 0, true
 				);
+				// a vector image is drawn up from its lower left corner, as a bitmap is
+				Transform t2 = TransformationHelper.makeBorderTransform(tstack, tstack.peek().transformed_object, 0, logical_image.getHeightMps());
+				tstack.push(t2);
 				pser.setRawToScaledRatioWidth(1.0f).setRawToScaledRatioHeight(1.0f)
 				    .setScaledWidth(logical_image.getWidthMps()).setScaledHeight(logical_image.getHeightMps())
 				    .setTransform(tstack.peek());
+				tstack.pop();
 				_put_background_images_here.push_back(pser);
 			}
 			else
