@@ -203,6 +203,18 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void AnSvgBackgroundLiesInsideItsArea()
+		{
+			string file = Path.Combine(dir(), "back.svg");
+			File.WriteAllText(file, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"100\" height=\"60\"><rect width=\"100\" height=\"60\" fill=\"green\"/></svg>");
+			Pdf pdf = Pdf.fromFO(Pdf.document("<fo:block-container height=\"5cm\" background-image=\"url(" + file + ")\" background-repeat=\"no-repeat\"><fo:block>text</fo:block></fo:block-container>"));
+			// the area's top is the page height less the margin, 841.836 - 56.693; the 75 by 45 point image hangs below it
+			Match place = Regex.Match(pdf.pageContents()[0], @"1 0 0 1 ([\d.]+) ([\d.]+) cm\s*/\w+ Do");
+			Assert.True(place.Success);
+			Assert.Equal(785.14 - 45, double.Parse(place.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), 0);
+		}
+
+		[Fact]
 		public void BookmarksCarryStateColourAndStyle()
 		{
 			Pdf pdf = Pdf.fromFO(root(
