@@ -23,7 +23,7 @@ namespace ibex4.regions
 	/// areas), the footnote reference area at its bottom and the before-float reference area at its top.
 	/// FORegionBody, LimitedRegion and RegionEnd derive from it.
 	/// </summary>
-	internal class FORegion : FormattingObject, AReferenceArea, IPDFWritable, IDisposable
+	internal class FORegion : FormattingObject, AReferenceArea, IPDFWritable, IDisposable, AnObjectWithBorders
 	{
 		private string _name;
 		private eRegionType _type;
