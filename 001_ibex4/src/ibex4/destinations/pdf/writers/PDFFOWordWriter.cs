@@ -36,7 +36,7 @@ namespace ibex4.destinations.pdf.writers
 				return;
 			}
 
-			collectIdsAndIndexKeys(adapter, stack, tstack, word, add_objects);
+			base.write(adapter, stack, tstack, word, add_objects, pass_type);
 
 			Transform line_transform = tstack.peek();
 			PCDATA text = word as PCDATA;
