@@ -41,7 +41,7 @@ namespace ibex4.formatters
                 }
                 else
                 {
-                    if ( prev_block.get(eName.start_indent).getSpecifiedWithUnits().Equals( block.get( eName.start_indent).getSpecifiedWithUnits()))
+                    if ( prev_block.get(PropertyIDs.SPAN).getSpecifiedWithUnits().Equals( block.get( PropertyIDs.SPAN).getSpecifiedWithUnits()))
                     {
                         set.push_back(block);
                     }
