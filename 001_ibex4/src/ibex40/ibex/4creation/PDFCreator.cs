@@ -775,7 +775,7 @@ namespace ibex4.creation
             intermediateformat.PageSequenceContentIterator psci = rc.getIntermediateFormat().getPageSequenceContentIterator(psheader);
             psci.read();//to set the context
             ExtendedMap<string, string> atts = psci.getAttributes();
-            string name = atts.get("master-reference");
+            string name = atts == null ? null : atts.get("master-reference");
             if (name == null)
             {
                 throw new System.Exception("line " + psci.getLineNumber().ToString() + " fo:page-sequence-master has no master-reference attribute");
