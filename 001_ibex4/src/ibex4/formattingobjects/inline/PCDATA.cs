@@ -301,7 +301,7 @@ namespace ibex4.formattingobjects.inline
 			BidiTypeResolver resolver = getResolver(getRC());
 			foreach (Letter letter in m_letters)
 			{
-				if (resolver.getRequiresBidiOrShaping(letter.code_point))
+				if (resolver.getRequiresBidiOrShaping(letter.code_point) || letter.bidi_type == BidiType.R)
 				{
 					return true;
 				}
