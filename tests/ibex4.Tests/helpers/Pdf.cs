@@ -101,7 +101,7 @@ namespace ibex4.Tests.helpers
 		public static string textOf(string content)
 		{
 			StringBuilder sb = new StringBuilder();
-			foreach (Match m in Regex.Matches(content, @"\((?:\\.|[^\\)])*\)|-?\d{3,}(?=\s*\()|\]\s*TJ|Tj"))
+			foreach (Match m in Regex.Matches(content, @"\((?:\\.|[^\\)])*\)|-?\d{3,}(?:\.\d+)?(?=\s*[(<])|\]\s*TJ|Tj"))
 			{
 				string t = m.Value;
 				if (t[0] == '(')
@@ -118,6 +118,38 @@ namespace ibex4.Tests.helpers
 				}
 			}
 			return Regex.Replace(sb.ToString(), @"\s+", " ").Trim();
+		}
+
+		/// <summary>
+		/// the text shown by the hex string operands of TJ (fonts with two-byte codes, such as embedded
+		/// TrueType fonts), each code read back through the ToUnicode maps of the file, in the order written
+		/// </summary>
+		public string unicodeText(string content)
+		{
+			Dictionary<int, string> map = new Dictionary<int, string>();
+			foreach (Match block in Regex.Matches(raw + string.Join("\n", streams()), @"beginbfchar(.*?)endbfchar", RegexOptions.Singleline))
+			{
+				foreach (Match m in Regex.Matches(block.Groups[1].Value, @"<([0-9A-Fa-f]+)>\s*<([0-9A-Fa-f]+)>"))
+				{
+					map[System.Convert.ToInt32(m.Groups[1].Value, 16)] = char.ConvertFromUtf32(System.Convert.ToInt32(m.Groups[2].Value, 16));
+				}
+			}
+			StringBuilder sb = new StringBuilder();
+			foreach (Match m in Regex.Matches(content, @"<([0-9A-Fa-f]+)>|-?\d{3,}(?:\.\d+)?(?=\s*<)"))
+			{
+				if (!m.Groups[1].Success)
+				{
+					sb.Append(' ');
+					continue;
+				}
+				string hex = m.Groups[1].Value;
+				for (int i = 0; i + 4 <= hex.Length; i += 4)
+				{
+					map.TryGetValue(System.Convert.ToInt32(hex.Substring(i, 4), 16), out string u);
+					sb.Append(u ?? "?");
+				}
+			}
+			return sb.ToString();
 		}
 
 		/// <summary>the text of all pages</summary>
