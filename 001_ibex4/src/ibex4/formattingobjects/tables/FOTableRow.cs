@@ -440,6 +440,14 @@ namespace ibex4.formattingobjects.tables
 			FOTableFooter footer = table.getFooterWhichAppliesToThisRow(this);
 			return footer == null ? 0 : footer.allocation_block_progression_dimension;
 		}
+
+		/// <summary>
+		/// a page on which this row is the last one also holds the header and the footer of the table
+		/// </summary>
+		public override int getAdditionalCostIfLastElementOnPage(bool head_is_leading_part)
+		{
+			return getPrevailingHeaderHeight() + getPrevailingFooterHeight();
+		}
 		// ***************************END Header and footer****************************
 
 		public void setIsLastRowInTable(bool value)
