@@ -9,7 +9,8 @@ namespace ibex4.destinations.pdf.writers
 {
 	/// <summary>
 	/// Writes a formatted line: it moves to the line's allocation rectangle inside
-	/// the containing block's content and writes each word, space, marker, leader or
+	/// the containing block's content, then to the line's content (after the text-indent
+	/// and the side floats that intrude into the line) and writes each word, space, marker, leader or
 	/// inline graphic of the line with its own writer. The words' offsets are relative
 	/// to the line, so all the text runs of one line share the line's transform.
 	/// A line holding words that can only be resolved later (such as a citation of
@@ -43,6 +44,7 @@ namespace ibex4.destinations.pdf.writers
 				return;
 			}
 			tstack.push(TransformationHelper.makeAllocationTransform(tstack, line));
+			tstack.push(TransformationHelper.makeContentTransform(tstack, line));
 			if (add_objects && !line.getIsDeferred() && line.getContainsDeferringWords())
 			{
 				writeDeferred(adapter, tstack, line, add_objects);
@@ -51,6 +53,7 @@ namespace ibex4.destinations.pdf.writers
 			{
 				WriterFactory.writeEnumerable(adapter, stack, tstack, line, add_objects, pass_type);
 			}
+			tstack.pop();
 			tstack.pop();
 		}
 
