@@ -1,0 +1,334 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using ibex4.Tests.helpers;
+using Xunit;
+
+namespace ibex4.Tests
+{
+	/// <summary>
+	/// The main job on the structures an FO document holds: tables, lists, footnotes,
+	/// floats and markers, read back from the PDF (text and where it is placed).
+	/// Pages are A4 with 20mm margins: the body runs from x=56.69 to 538.58 and from
+	/// y=785.2 down to 56.69 in PDF points.
+	/// </summary>
+	public class StructuresTests
+	{
+		private const double BodyLeft = 56.69;
+		private const double BodyBottom = 56.69;
+		private const double Mm = 72 / 25.4;
+
+		/// <summary>a piece of text shown on a page, with the place of its baseline start</summary>
+		private class Run
+		{
+			public double x;
+			public double y;
+			public string text;
+		}
+
+		/// <summary>the text runs of a page content stream: each is moved to by cm, then Tm</summary>
+		private static List<Run> runs(string content)
+		{
+			List<Run> result = new List<Run>();
+			foreach (Match m in Regex.Matches(content,
+				@"1 0 0 1 (-?[\d.]+) (-?[\d.]+) cm\s+BT(?:(?!\bBT\b).)*?1 0 0 1 (-?[\d.]+) (-?[\d.]+) Tm(.*?)\bT[Jj]", RegexOptions.Singleline))
+			{
+				result.Add(new Run
+				{
+					x = num(m.Groups[1].Value) + num(m.Groups[3].Value),
+					y = num(m.Groups[2].Value) + num(m.Groups[4].Value),
+					text = Pdf.textOf(m.Groups[5].Value + " TJ"),
+				});
+			}
+			return result;
+		}
+
+		private static double num(string s)
+		{
+			return double.Parse(s, CultureInfo.InvariantCulture);
+		}
+
+		/// <summary>the first run on the page whose text starts with the given text</summary>
+		private static Run find(string content, string text)
+		{
+			foreach (Run r in runs(content))
+			{
+				if (r.text.StartsWith(text, StringComparison.Ordinal))
+				{
+					return r;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>the number of the page (from 0) whose text holds the given text, or -1</summary>
+		private static int pageOf(Pdf pdf, string text)
+		{
+			List<string> pages = pdf.pageContents();
+			for (int i = 0; i < pages.Count; i++)
+			{
+				if (find(pages[i], text) != null)
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		private static string cell(string text, string attributes = "")
+		{
+			return "<fo:table-cell" + attributes + "><fo:block>" + text + "</fo:block></fo:table-cell>";
+		}
+
+		private static string lorem(int times)
+		{
+			StringBuilder sb = new StringBuilder();
+			for (int i = 0; i < times; i++)
+			{
+				sb.Append("Lorem ipsum dolor sit amet, consectetur adipiscing elit, sed do eiusmod tempor incididunt ut labore. ");
+			}
+			return sb.ToString();
+		}
+
+		[Fact]
+		public void TableListAndFootnoteBecomeAPdf()
+		{
+			StringBuilder rows = new StringBuilder();
+			for (int i = 1; i <= 45; i++)
+			{
+				rows.Append("<fo:table-row>").Append(cell("Row" + i, " border=\"0.5pt solid black\" padding=\"2pt\""))
+					.Append(cell("Value" + i, " border=\"0.5pt solid black\" padding=\"2pt\"")).Append("</fo:table-row>");
+			}
+			string fo = Pdf.document(
+				"<fo:block>Anchor here<fo:footnote><fo:inline>*</fo:inline><fo:footnote-body><fo:block>FootBody text</fo:block></fo:footnote-body></fo:footnote> and on.</fo:block>"
+				+ "<fo:list-block provisional-distance-between-starts=\"15mm\" provisional-label-separation=\"3mm\">"
+				+ "<fo:list-item><fo:list-item-label end-indent=\"label-end()\"><fo:block>1.</fo:block></fo:list-item-label>"
+				+ "<fo:list-item-body start-indent=\"body-start()\"><fo:block>ItemOne</fo:block></fo:list-item-body></fo:list-item>"
+				+ "<fo:list-item><fo:list-item-label end-indent=\"label-end()\"><fo:block>2.</fo:block></fo:list-item-label>"
+				+ "<fo:list-item-body start-indent=\"body-start()\"><fo:block>ItemTwo</fo:block></fo:list-item-body></fo:list-item></fo:list-block>"
+				+ "<fo:table><fo:table-column column-width=\"50mm\"/><fo:table-column column-width=\"50mm\"/>"
+				+ "<fo:table-header><fo:table-row>" + cell("HeadCell") + cell("HeadValue") + "</fo:table-row></fo:table-header>"
+				+ "<fo:table-body>" + rows + "</fo:table-body></fo:table>");
+
+			string dir = Path.Combine(Path.GetTempPath(), "ibex-structures-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			try
+			{
+				string foFile = Path.Combine(dir, "in.fo");
+				string pdfFile = Path.Combine(dir, "out.pdf");
+				File.WriteAllText(foFile, fo);
+				new FODocument().generate(foFile, pdfFile);
+				Pdf pdf = new Pdf(File.ReadAllBytes(pdfFile));
+
+				Assert.Equal(2, pdf.pageCount());
+				List<string> pages = pdf.pageContents();
+				Assert.Equal(2, pages.Count);
+				// the header is repeated on the second page, the rows follow each other
+				Assert.NotNull(find(pages[0], "HeadCell"));
+				Assert.NotNull(find(pages[1], "HeadCell"));
+				Assert.Equal(0, pageOf(pdf, "Row1"));
+				Assert.Equal(1, pageOf(pdf, "Row45"));
+				string all = pdf.text();
+				for (int i = 1; i <= 45; i++)
+				{
+					Assert.Single(Regex.Matches(all, @"\bRow" + i + @"\b"));
+				}
+				// the list body starts at provisional-distance-between-starts from its label
+				Run label = find(pages[0], "2.");
+				Run body = find(pages[0], "ItemTwo");
+				Assert.Equal(BodyLeft, label.x, 1);
+				Assert.Equal(BodyLeft + 15 * Mm, body.x, 1);
+				// the footnote is at the foot of the page of its anchor
+				Run anchor = find(pages[0], "Anchor here");
+				Run note = find(pages[0], "FootBody text");
+				Assert.NotNull(note);
+				Assert.True(note.y < find(pages[0], "Row30").y, "footnote below the table on its page");
+				Assert.True(note.y > BodyBottom && note.y < BodyBottom + 20, "footnote at the foot: " + note.y);
+				Assert.True(anchor.y > note.y);
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
+			}
+		}
+
+		[Fact]
+		public void ColumnWidthsAreFixedThenShareTheRestInProportion()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:table><fo:table-column column-width=\"40mm\"/>"
+				+ "<fo:table-column column-width=\"proportional-column-width(1)\"/><fo:table-column column-width=\"proportional-column-width(3)\"/>"
+				+ "<fo:table-body><fo:table-row>" + cell("ColA") + cell("ColB") + cell("ColC") + "</fo:table-row>"
+				+ "<fo:table-row>" + cell("SpanAB", " number-columns-spanned=\"2\"") + cell("LastC") + "</fo:table-row></fo:table-body></fo:table>"));
+			string page = pdf.pageContents()[0];
+			double body_width = 170 * Mm;
+			double b = BodyLeft + 40 * Mm;
+			double c = b + (body_width - 40 * Mm) / 4;
+			Assert.Equal(BodyLeft, find(page, "ColA").x, 1);
+			Assert.Equal(b, find(page, "ColB").x, 1);
+			Assert.Equal(c, find(page, "ColC").x, 1);
+			Assert.Equal(BodyLeft, find(page, "SpanAB").x, 1);
+			Assert.Equal(c, find(page, "LastC").x, 1);
+		}
+
+		[Fact]
+		public void HeaderAndFooterAreRepeatedOnEachPageAndFitInTheBody()
+		{
+			StringBuilder rows = new StringBuilder();
+			for (int i = 1; i <= 60; i++)
+			{
+				rows.Append("<fo:table-row>").Append(cell("Row" + i, " padding=\"3pt\"")).Append(cell("two lines<fo:block>of text</fo:block>", " padding=\"3pt\"")).Append("</fo:table-row>");
+			}
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:table><fo:table-column column-width=\"60mm\"/><fo:table-column column-width=\"60mm\"/>"
+				+ "<fo:table-header><fo:table-row>" + cell("TopHead", " padding=\"3pt\"") + "</fo:table-row></fo:table-header>"
+				+ "<fo:table-footer><fo:table-row>" + cell("BottomFoot", " padding=\"3pt\" number-columns-spanned=\"2\"") + "</fo:table-row></fo:table-footer>"
+				+ "<fo:table-body>" + rows + "</fo:table-body></fo:table>"));
+			List<string> pages = pdf.pageContents();
+			Assert.True(pages.Count >= 3);
+			int last_row = 0;
+			foreach (string page in pages)
+			{
+				Run head = find(page, "TopHead");
+				Run foot = find(page, "BottomFoot");
+				Assert.NotNull(head);
+				Assert.NotNull(foot);
+				// the footer is the last thing of the table on the page, inside the body region
+				Assert.True(foot.y - 3 - 3 > BodyBottom, "footer inside the body: " + foot.y);
+				foreach (Run r in runs(page))
+				{
+					if (r.text.StartsWith("Row"))
+					{
+						Assert.True(r.y < head.y && r.y > foot.y);
+						Assert.Equal(last_row + 1, int.Parse(r.text.Substring(3)));
+						last_row++;
+					}
+				}
+			}
+			Assert.Equal(60, last_row);
+		}
+
+		[Fact]
+		public void RowWithKeepTogetherIsNotSplitButARowTooBigForAPageIs()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block space-after=\"200mm\">Spacer</fo:block>"
+				+ "<fo:table><fo:table-column column-width=\"100mm\"/><fo:table-body>"
+				+ "<fo:table-row keep-together.within-page=\"always\">" + cell("KeptStart " + lorem(12) + " KeptEnd") + "</fo:table-row>"
+				+ "<fo:table-row>" + cell("BigStart " + lorem(30) + " BigEnd") + "</fo:table-row>"
+				+ "</fo:table-body></fo:table>"));
+			Assert.Equal(0, pageOf(pdf, "Spacer"));
+			Assert.Equal(1, pageOf(pdf, "KeptStart"));
+			Assert.Contains("KeptEnd", Pdf.textOf(pdf.pageContents()[1]));
+			// the big row starts after the kept one and runs on over the next page
+			Assert.Equal(1, pageOf(pdf, "BigStart"));
+			Assert.Contains("BigEnd", Pdf.textOf(pdf.pageContents()[2]));
+		}
+
+		[Fact]
+		public void CellsSpanningRowsPushTheCellsOfTheRowsBelowAlong()
+		{
+			string b = " border=\"0.5pt solid black\"";
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:table><fo:table-column column-width=\"30mm\" number-columns-repeated=\"3\"/><fo:table-body>"
+				+ "<fo:table-row>" + cell("Tall", b + " number-rows-spanned=\"3\"") + cell("R1B", b) + cell("R1C", b) + "</fo:table-row>"
+				+ "<fo:table-row>" + cell("R2B", b) + cell("R2C", b) + "</fo:table-row>"
+				+ "<fo:table-row>" + cell("R3Wide", b + " number-columns-spanned=\"2\"") + "</fo:table-row>"
+				+ "<fo:table-row>" + cell("R4A", b) + cell("R4B", b) + cell("R4C", b) + "</fo:table-row>"
+				+ "</fo:table-body></fo:table>"));
+			string page = pdf.pageContents()[0];
+			Run tall = find(page, "Tall");
+			Run r1b = find(page, "R1B");
+			Run r2b = find(page, "R2B");
+			Run r2c = find(page, "R2C");
+			Run r3 = find(page, "R3Wide");
+			Run r4a = find(page, "R4A");
+			Assert.Equal(r1b.x, r2b.x, 1);
+			Assert.Equal(find(page, "R1C").x, r2c.x, 1);
+			Assert.Equal(r1b.x, r3.x, 1);
+			Assert.Equal(tall.x, r4a.x, 1);
+			Assert.Equal(find(page, "R4B").x, r1b.x, 1);
+			// the rows go down the page; the fourth row is below the spanned cell's three rows
+			Assert.True(tall.y == r1b.y && r1b.y > r2b.y && r2b.y > r3.y && r3.y > r4a.y);
+		}
+
+		[Fact]
+		public void FootnoteGoesToTheFootOfItsPageOrOnToTheNextWhenThePageIsFull()
+		{
+			string footnote(string name, int size)
+			{
+				return "<fo:footnote><fo:inline>*</fo:inline><fo:footnote-body><fo:block>" + name + " " + lorem(size) + "</fo:block></fo:footnote-body></fo:footnote>";
+			}
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block>Small" + footnote("SmallNote", 1) + " anchor.</fo:block>"
+				+ "<fo:block space-before=\"185mm\">" + lorem(6) + "</fo:block>"
+				+ "<fo:block>Big" + footnote("BigNote", 12) + " anchor on a full page.</fo:block>"
+				+ "<fo:block>" + lorem(2) + "</fo:block>"));
+			List<string> pages = pdf.pageContents();
+			Assert.Equal(2, pages.Count);
+			Run small = find(pages[0], "SmallNote");
+			Assert.NotNull(small);
+			Assert.True(small.y < find(pages[0], "Big").y, "below the text of the page");
+			Assert.Equal(0, pageOf(pdf, "Big"));
+			// no room for it under its anchor: it goes to the foot of the next page
+			Assert.Equal(1, pageOf(pdf, "BigNote"));
+			Run big = find(pages[1], "BigNote");
+			foreach (Run r in runs(pages[1]))
+			{
+				if (r.text.StartsWith("Lorem"))
+				{
+					Assert.True(r.y > big.y);
+				}
+			}
+		}
+
+		[Fact]
+		public void RetrieveMarkerShowsTheFirstAndLastMarkerStartingOnThePage()
+		{
+			StringBuilder flow = new StringBuilder();
+			for (int i = 1; i <= 12; i++)
+			{
+				flow.Append("<fo:block space-after=\"6pt\"><fo:marker marker-class-name=\"sec\">Sec" + i + "</fo:marker>Para" + i + " " + lorem(5) + "</fo:block>");
+			}
+			Pdf pdf = Pdf.fromFO("<?xml version=\"1.0\"?><fo:root xmlns:fo=\"http://www.w3.org/1999/XSL/Format\"><fo:layout-master-set>"
+				+ "<fo:simple-page-master master-name=\"p\" page-width=\"210mm\" page-height=\"297mm\" margin=\"20mm\">"
+				+ "<fo:region-body margin-top=\"15mm\"/><fo:region-before extent=\"10mm\"/></fo:simple-page-master></fo:layout-master-set>"
+				+ "<fo:page-sequence master-reference=\"p\"><fo:static-content flow-name=\"xsl-region-before\"><fo:block>"
+				+ "First <fo:retrieve-marker retrieve-class-name=\"sec\" retrieve-position=\"first-starting-within-page\"/> last "
+				+ "<fo:retrieve-marker retrieve-class-name=\"sec\" retrieve-position=\"last-starting-within-page\"/></fo:block></fo:static-content>"
+				+ "<fo:flow flow-name=\"xsl-region-body\">" + flow + "</fo:flow></fo:page-sequence></fo:root>");
+			List<string> pages = pdf.pageContents();
+			Assert.Equal(2, pages.Count);
+			for (int p = 0; p < 2; p++)
+			{
+				List<int> paras = new List<int>();
+				foreach (Run r in runs(pages[p]))
+				{
+					Match m = Regex.Match(r.text, @"^Para(\d+)");
+					if (m.Success)
+					{
+						paras.Add(int.Parse(m.Groups[1].Value));
+					}
+				}
+				Assert.NotEmpty(paras);
+				Assert.Contains("First Sec" + paras[0] + " last Sec" + paras[paras.Count - 1], Pdf.textOf(pages[p]));
+			}
+		}
+
+		[Fact]
+		public void StartFloatPushesTheLinesBesideItAlong()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block><fo:float float=\"start\"><fo:block-container width=\"40mm\"><fo:block>FloatBox</fo:block></fo:block-container></fo:float>"
+				+ "Beside the float " + lorem(4) + "</fo:block>"
+				+ "<fo:block space-before=\"30mm\">Below</fo:block>"));
+			string page = pdf.pageContents()[0];
+			Assert.Equal(BodyLeft, find(page, "FloatBox").x, 1);
+			Assert.Equal(BodyLeft + 40 * Mm, find(page, "Beside").x, 1);
+			Assert.Equal(BodyLeft, find(page, "Below").x, 1);
+		}
+	}
+}
