@@ -319,6 +319,21 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void HiddenContentKeepsItsPlaceAndCollapsedContentIsLeftOut()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block>First</fo:block><fo:block visibility=\"hidden\">HiddenText</fo:block><fo:block>Second</fo:block>"
+				+ "<fo:block visibility=\"collapse\">CollapsedText</fo:block><fo:block>Third <fo:inline visibility=\"collapse\">GoneText</fo:inline>end</fo:block>"));
+			string page = pdf.pageContents()[0];
+			string text = Pdf.textOf(page);
+			Assert.DoesNotContain("HiddenText", text);
+			Assert.DoesNotContain("CollapsedText", text);
+			Assert.DoesNotContain("GoneText", text);
+			double line = find(page, "First").y - find(page, "Second").y;
+			Assert.Equal(2 * (find(page, "Second").y - find(page, "Third").y), line, 1);
+		}
+
+		[Fact]
 		public void StartFloatPushesTheLinesBesideItAlong()
 		{
 			Pdf pdf = Pdf.fromFO(Pdf.document(

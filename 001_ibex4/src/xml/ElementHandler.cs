@@ -119,7 +119,7 @@ namespace ibex4.xml {
 			bool collapse = false;
 			if (t != null) {
 				if (attrs != null) {
-					String visible = attrs.get("visible");
+					String visible = attrs.get("visibility");
 					if (visible != null) {
 						if (visible == "collapse") {
 							// Hide the content. Only show white space.
