@@ -9,8 +9,8 @@ namespace ibex4.destinations.pdf.writers
 {
 	/// <summary>
 	/// Writes a formatted line: it moves to the line's allocation rectangle inside
-	/// the containing block's content, then to the line's content (after the
-	/// text-indent of a first line) and writes each word, space, marker, leader or
+	/// the containing block's content, then to the line's content (after the text-indent
+	/// and the side floats that intrude into the line) and writes each word, space, marker, leader or
 	/// inline graphic of the line with its own writer. The words' offsets are relative
 	/// to the line, so all the text runs of one line share the line's transform.
 	/// A line holding words that can only be resolved later (such as a citation of
