@@ -350,6 +350,10 @@ namespace ibex4.logical
 			{
 				tryAndSetBaseURI_XSL(xsl_stream);
 			}
+			else
+			{
+				setBaseURI_XSL(rc.Settings.BaseURI_XSL, false);
+			}
 
 			Assembler assembler = getRC().getAssembler();
 
@@ -414,7 +418,8 @@ namespace ibex4.logical
 							rd.XmlResolver = resolver;
 							XmlReader rxx = XmlReader.Create(xml_stream, rd);
 							doc.Load(rxx);
-							tf.Transform(new XmlNodeReader(doc), xslArgs, xsltransform);
+							using (XmlWriter xw = XmlWriter.Create(xsltransform, tf.OutputSettings))
+								tf.Transform(new XmlNodeReader(doc), xslArgs, xw, resolver);
 							xsltransform.Close();
 							xsltransform = new FileStream(newfilename, FileMode.Open, FileAccess.Read);
 
