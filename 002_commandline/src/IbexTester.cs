@@ -1130,7 +1130,8 @@ namespace Ibex
 						{
 							input.Load(reader);
 						}
-                        o.Transform(new XmlNodeReader(input), xargs, result);
+                        using (XmlWriter writer = XmlWriter.Create(result, o.OutputSettings))
+                            o.Transform(new XmlNodeReader(input), xargs, writer, resolver);
                         Logger.getLogger().info("XSLT transform completed");
                     }
                     catch (Exception t)
