@@ -970,7 +970,12 @@ namespace Ibex
 
         static void ListFonts(string pattern)
         {
-            FontDatabaseLister lister = new FontDatabaseLister(System.Console.Out, new FontFinder());
+            FontFinder finder = new FontFinder();
+            if (RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
+            {
+                finder.addSearchPath("/usr/share/fonts/truetype");
+            }
+            FontDatabaseLister lister = new FontDatabaseLister(System.Console.Out, finder);
             lister.WriteListTo(pattern);
         }
 
