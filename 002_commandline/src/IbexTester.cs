@@ -896,6 +896,7 @@ namespace Ibex
                     return millis;
                 }
 
+                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
                 if (_xslFileName != null)
                 {
                     if (_echoInputFileNames)
@@ -949,6 +950,8 @@ namespace Ibex
                     }
 
                 }
+
+                millis = watch.ElapsedMilliseconds;
 
                 if (generator.getLayoutFailed())
                 {
