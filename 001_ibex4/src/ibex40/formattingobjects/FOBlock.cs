@@ -764,6 +764,7 @@ namespace ibex4.formattingobjects
 		public void applyBidiToBlock(RenderingContext rc)
 		{
 			if (ExtendedList<IFormattedLineOrBlock>.empty(m_formatted_elements)) return;
+			if (rc.Settings.DisableBIDI) return;
 
 			bool needs_bidi = false;
 			string writing_mode = get(215).getSpecifiedWithUnits();
