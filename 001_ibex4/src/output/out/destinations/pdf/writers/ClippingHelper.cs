@@ -18,7 +18,7 @@ namespace ibex4.destinations.pdf.writers
         public static void startClipping(WriterAdapter adapter, TransformationStack tstack,
          ObjectWithAttributes writee, bool add_objects)
         {
-            if (getContentNeedsClipping(writee))
+            if (getContentNeedsClipping(writee) || !adapter.getRC().Settings.OverflowIsVisible)
             {
                 Transform t1 = tstack.peek();
                 int content_x = 0;
@@ -33,7 +33,7 @@ namespace ibex4.destinations.pdf.writers
         public static void stopClipping(WriterAdapter adapter, TransformationStack tstack,
        ObjectWithAttributes writee, bool add_objects)
         {
-            if (getContentNeedsClipping(writee))
+            if (getContentNeedsClipping(writee) || !adapter.getRC().Settings.OverflowIsVisible)
             {
                 PDFClippingRectPop clip = new PDFClippingRectPop();
                 adapter.addObject(clip, writee.z_index, add_objects);
