@@ -331,6 +331,7 @@ namespace ibex4.logical
 		{
 			ibex4.versioning.XVersion.GetEvaluation();
 			RenderingContext rc = getRC();
+			rc.getFactory().populateSharedProperties(); // initial values such as line-height normal and page-height auto read the settings now in force
 			if (output_stream != null)
 			{
 				rc.setDestinationStream(output_stream);
