@@ -129,7 +129,7 @@ namespace ibex4.logical
 
 				// generate a pdf!
 			FileStream documentStream = new FileStream (templateFileName, FileMode.Open, FileAccess.Read);
-			FileStream pdfStream = null;
+			Stream pdfStream = Stream.Null;	// no PDF is wanted: the pages are still counted
 			if (!StringHelper.empty(pdfFileName))
 			{
 				pdfStream = new FileStream (pdfFileName, FileMode.Create, FileAccess.Write);
