@@ -89,6 +89,7 @@ namespace ibex4.destinations.pdf
         public PDFDeferredLine setLine(FOLine line)
         {
             _line = line;
+            if (_line != null) _line.setDeferred(true);
             return this;
         }
 
