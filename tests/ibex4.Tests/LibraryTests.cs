@@ -265,19 +265,33 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
-		public void IntermediateFilesAreNamedByTheCallersManager()
+		public void TemporaryFilesAreNamedByTheCallersManager()
 		{
+			// more forward page citations than the catalog keeps in memory: their lines go to a swap file too
+			StringBuilder xml = new StringBuilder("<list>");
+			for (int i = 0; i < 150; i++)
+			{
+				xml.Append("<item>line ").Append(i).Append("</item>");
+			}
+			xml.Append("</list>");
+			string style = XSL_HEAD + "<xsl:template match=\"/\">"
+				+ Pdf.document("<xsl:for-each select=\"//item\"><fo:block><xsl:value-of select=\".\"/> of <fo:page-number-citation ref-id=\"end\"/></fo:block></xsl:for-each><fo:block id=\"end\">end</fo:block>").Replace("<?xml version=\"1.0\"?>", "")
+				+ "</xsl:template></xsl:stylesheet>";
 			FODocument doc = new FODocument();
 			TempFiles tf = new TempFiles();
 			doc.setTemporaryFileManager(tf);
 			doc.Settings.KeepFOFile = true;
 			MemoryStream output = new MemoryStream();
-			doc.generate(utf8("<list><item>temporary</item></list>"), utf8(xsl()), output, false);
-			Assert.Contains("temporary", new Pdf(output.ToArray()).text());
-			// the transformation result is kept under the first name given, the intermediate format under the next is removed
-			Assert.True(tf.given.Count >= 2);
+			doc.generate(utf8(xml.ToString()), utf8(style), output, false);
+			Pdf pdf = new Pdf(output.ToArray());
+			int pages = pdf.pageCount();
+			Assert.True(pages > 1);
+			Assert.Matches("line 0 of " + pages + "\\b", pdf.text());
+			Assert.Matches("line 149 of " + pages + "\\b", pdf.text());
+			// the transformation result, the intermediate format and the deferred lines; only the first is kept
+			Assert.Equal(3, tf.given.Count);
 			Assert.Equal(new[] { tf.given[0] }, Directory.GetFiles(tf.dir));
-			Assert.Contains("temporary", File.ReadAllText(tf.given[0]));
+			Assert.Contains("line 149", File.ReadAllText(tf.given[0]));
 		}
 
 		[Fact]
@@ -313,7 +327,6 @@ namespace ibex4.Tests
 			string prefix = "http://127.0.0.1:" + port + "/";
 			using HttpListener server = new HttpListener();
 			server.Prefixes.Add(prefix);
-			server.AuthenticationSchemes = AuthenticationSchemes.Basic;
 			server.Start();
 			List<string> users = new List<string>();
 			Thread serve = new Thread(() =>
@@ -323,12 +336,14 @@ namespace ibex4.Tests
 					while (server.IsListening)
 					{
 						HttpListenerContext ctx = server.GetContext();
-						HttpListenerBasicIdentity id = (HttpListenerBasicIdentity)ctx.User?.Identity;
+						string auth = ctx.Request.Headers["Authorization"];
+						string user = auth != null && auth.StartsWith("Basic ") ? Encoding.UTF8.GetString(Convert.FromBase64String(auth.Substring(6))) : null;
 						lock (users)
 						{
-							users.Add(id == null ? null : id.Name + ":" + id.Password);
+							users.Add(user);
 						}
-						if (id != null && id.Name == "user" && id.Password == "secret")
+						ctx.Response.KeepAlive = false;
+						if (user == "user:secret")
 						{
 							ctx.Response.ContentType = "image/png";
 							ctx.Response.OutputStream.Write(png, 0, png.Length);
@@ -336,6 +351,7 @@ namespace ibex4.Tests
 						else
 						{
 							ctx.Response.StatusCode = 401;
+							ctx.Response.AddHeader("WWW-Authenticate", "Basic realm=\"images\"");
 						}
 						ctx.Response.Close();
 					}
@@ -351,6 +367,7 @@ namespace ibex4.Tests
 			serve.Start();
 
 			FODocument doc = new FODocument();
+			doc.Settings.WebRequestTimeout = 20000;
 			doc.setNetworkCredentials(prefix, "user", "secret", "");
 			Pdf pdf = Pdf.fromFO(doc, Pdf.document("<fo:block><fo:external-graphic src=\"url(" + prefix + "pic.png)\"/></fo:block>"));
 			server.Stop();
