@@ -148,8 +148,8 @@ namespace ibex4.bidi {
             _map.Add('⌉', '⌈');
             _map.Add('⌊', '⌋');
             _map.Add('⌋', '⌊');
-            _map.Add('〈', '〉');
-            _map.Add('〉', '〈');
+            _map.Add('\u2329', '\u232A');
+            _map.Add('\u232A', '\u2329');
             _map.Add('❨', '❩');
             _map.Add('❩', '❨');
             _map.Add('❪', '❫');
