@@ -1,0 +1,131 @@
+using System.Collections.Generic;
+using ibex4.collections;
+using ibex4.constants;
+using ibex4.fontdatabase;
+using ibex4.formattingobjects;
+using ibex4.logging;
+using ibex4.logical;
+using ibex4.renderer;
+using ibex4.Tests.helpers;
+using ibex4.xml;
+using Xunit;
+
+namespace ibex4.Tests.rules
+{
+	/// <summary>properties: shorthands, font-family lists, conditional border widths, enumerations</summary>
+	public class PropertyTests
+	{
+		/// <summary>a block whose attributes are read into properties as the reader does it</summary>
+		private static FOBlock block(params string[] attrs)
+		{
+			FontFinder finder = new FontFinder();
+			finder.init();
+			RenderingContext rc = new FODocumentImpl_PDF(finder).getRC();
+			FOBlock b = new FOBlock(rc);
+			ExtendedMap<string, string> map = new ExtendedMap<string, string>();
+			for (int i = 0; i < attrs.Length; i += 2)
+			{
+				map[attrs[i]] = attrs[i + 1];
+			}
+			b.createProperties(new XMLContext(), map);
+			return b;
+		}
+
+		private static int mps(FOBlock b, short id)
+		{
+			return b.get(id).getMps(b);
+		}
+
+		[Fact]
+		public void MarginShorthandSetsItsFourSidesAndASideAttributeWins()
+		{
+			FOBlock b = block("margin", "10pt 20pt 30pt");
+			Assert.Equal(10000, mps(b, Ids.MARGIN_TOP));
+			Assert.Equal(20000, mps(b, Ids.MARGIN_RIGHT));
+			Assert.Equal(30000, mps(b, Ids.MARGIN_BOTTOM));
+			Assert.Equal(20000, mps(b, Ids.MARGIN_LEFT));
+
+			// a side given on its own beats the shorthand, whatever the order of the attributes
+			FOBlock c = block("margin-left", "5pt", "margin", "1in");
+			Assert.Equal(5000, mps(c, Ids.MARGIN_LEFT));
+			Assert.Equal(72000, mps(c, Ids.MARGIN_TOP));
+			Assert.Equal(72000, mps(c, Ids.MARGIN_RIGHT));
+		}
+
+		[Fact]
+		public void FontFamilyListGivesEachCharacterTheFirstFamilyThatHasIt()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block font-family=\" 'Courier' , Symbol\">ab &#x3B1;&#x3B2; cd</fo:block>"));
+			Assert.Contains("/BaseFont /Courier", pdf.raw);
+			Assert.Contains("/BaseFont /Symbol", pdf.raw);
+			Assert.DoesNotContain("/BaseFont /Helvetica", pdf.raw);
+			// Latin letters in the first family, the Greek ones (not in Courier) in the second
+			string content = string.Join(" ", pdf.pageContents());
+			Assert.Matches(@"/Courier 12 Tf[^/]*\(ab\)[^/]*/Symbol 12 Tf[^/]*/Courier 12 Tf[^/]*\(cd\)", content);
+		}
+
+		[Fact]
+		public void BorderWidthKeepsItsConditionality()
+		{
+			FOBlock b = block("border-before-width", "3pt", "border-before-width.conditionality", "retain",
+				"border-after-width", "thin",
+				"border-start-width", "2pt", "border-start-width.conditionality", "discard");
+			Assert.Equal(3000, mps(b, Ids.BORDER_BEFORE_WIDTH));
+			Assert.True(b.getRetainBeforeBorderOnSplit());
+			// thin is 1pt; conditionality not given is discard
+			Assert.Equal(1000, mps(b, Ids.BORDER_AFTER_WIDTH));
+			Assert.False(b.getRetainAfterBorderOnSplit());
+			Assert.Equal(2000, mps(b, Ids.BORDER_START_WIDTH));
+			Assert.False(b.getRetainStartBorderOnSplit());
+			Assert.Equal("retain", b.get(Ids.BORDER_BEFORE_WIDTH).get(Ids.CONDITIONALITY).getString(b));
+		}
+
+		private class Capture : Handler
+		{
+			public readonly List<string> messages = new List<string>();
+			public bool active = true;
+
+			public override void publish(LogRecord lr)
+			{
+				lock (messages)
+				{
+					if (active)
+					{
+						messages.Add(lr.ToString());
+					}
+				}
+			}
+
+			public override void close()
+			{
+				active = false;
+			}
+		}
+
+		[Fact]
+		public void EnumerationWithABadValueIsReportedAndKeepsItsInitialValue()
+		{
+			Capture capture = new Capture();
+			Logger.getLogger().addHandler(capture);
+			FOBlock bad;
+			try
+			{
+				bad = block("font-style", "slanty", "display-align", "after");
+			}
+			finally
+			{
+				capture.active = false;
+			}
+			Assert.Equal("normal", bad.get(Ids.FONT_STYLE).getString(bad));
+			Assert.Equal("after", bad.get(Ids.DISPLAY_ALIGN).getString(bad));
+			lock (capture.messages)
+			{
+				Assert.Contains(capture.messages, m => m.StartsWith("WARNING:") && m.Contains("font-style") && m.Contains("slanty"));
+				Assert.DoesNotContain(capture.messages, m => m.Contains("display-align"));
+			}
+			FOBlock good = block("font-style", "italic");
+			Assert.Equal("italic", good.get(Ids.FONT_STYLE).getString(good));
+		}
+	}
+}
