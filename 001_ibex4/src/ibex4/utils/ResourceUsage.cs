@@ -67,6 +67,9 @@ namespace ibex4.utils
 				foreach (ANamedPDFObject resource in list)
 				{
 					IHasReference referenced = resource as IHasReference;
+					// a font is numbered only when it is first referenced (as FontDictionaryFactory does)
+					if (resource is ibex4.destinations.pdf.PDFObject && ((ibex4.destinations.pdf.PDFObject)resource).getNumber() == 0)
+						((ibex4.destinations.pdf.PDFObject)resource).setNumber(rc.getNext());
 					if (referenced != null)
 						entries.addEntry(new Name(resource.getNamedPDFObjectName()), new IndirectReference(referenced));
 				}
