@@ -251,7 +251,8 @@ namespace ibex4.Tests
 		{
 			Pdf pdf = Pdf.fromFO(Pdf.document(
 				"<fo:block>E=mc<fo:inline baseline-shift=\"super\" font-size=\"8pt\">SUP</fo:inline> H<fo:inline baseline-shift=\"sub\">SUB</fo:inline>O "
-				+ "up<fo:inline baseline-shift=\"5pt\">FIVE</fo:inline> <fo:inline baseline-shift=\"super\">outer <fo:inline color=\"red\">INNER</fo:inline></fo:inline></fo:block>"));
+				+ "up<fo:inline baseline-shift=\"5pt\">FIVE</fo:inline> <fo:inline baseline-shift=\"super\">outer <fo:inline color=\"red\">INNER</fo:inline></fo:inline> "
+				+ "p<fo:inline baseline-shift=\"-3pt\"><fo:character character=\"Q\"/>/<fo:page-number/></fo:inline></fo:block>"));
 
 			List<Placed> runs = placed(pdf.pageContents()[0]);
 			float baseline = find(runs, "E=mc").baseline;
@@ -259,6 +260,7 @@ namespace ibex4.Tests
 			Assert.Equal(baseline - 6f, find(runs, "SUB").baseline, 2);
 			Assert.Equal(baseline + 5f, find(runs, "FIVE").baseline, 2);
 			Assert.Equal(baseline + 6f, find(runs, "INNER").baseline, 2);
+			Assert.Equal(baseline - 3f, find(runs, "Q/1").baseline, 2);
 		}
 
 		[Fact]

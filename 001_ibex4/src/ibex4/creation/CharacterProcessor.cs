@@ -490,18 +490,6 @@ namespace ibex4.creation
 		private static void appendNode(Run run, InlineLevelNode node)
 		{
 			node.setProperties_ZOrder_Parent(null, run.context, true);
-			// baseline-shift is not inherited: the text takes it from the innermost inline that sets it
-			if (node.getPrevailingInlines() != null)
-			{
-				foreach (FOInline inline in node.getPrevailingInlines().reversed())
-				{
-					if (inline.GetHasProperty(Ids.BASELINE_SHIFT))
-					{
-						node.appendAttributeFrom(inline, Ids.BASELINE_SHIFT);
-						break;
-					}
-				}
-			}
 			if ((run.keep_together && !run.first_node) || run.keep_next_with_previous)
 			{
 				node.createCompoundProperty("keep-with-previous.within-line", "always");

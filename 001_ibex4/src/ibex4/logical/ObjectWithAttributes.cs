@@ -490,7 +490,7 @@ namespace ibex4.logical
 				{
 					transfer_this_property = true;
 				}
-				else if (PropertyIDs.LETTER_SPACING == id && (this is InlineLevelNode))
+				else if ((PropertyIDs.LETTER_SPACING == id || Ids.BASELINE_SHIFT == id) && (this is InlineLevelNode))
 				{
 					transfer_this_property = true;
 				}
