@@ -166,7 +166,10 @@ namespace ibex4.imageloaders
 		public static Bitmap toRgbOnWhite(Bitmap bmp)
 		{
 			Bitmap rgb = new Bitmap(bmp.Width, bmp.Height, PixelFormat.Format24bppRgb);
-			rgb.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
+			if (bmp.HorizontalResolution > 0 && bmp.VerticalResolution > 0)
+			{
+				rgb.SetResolution(bmp.HorizontalResolution, bmp.VerticalResolution);
+			}
 			using (Graphics g = Graphics.FromImage(rgb))
 			{
 				g.Clear(Color.White);
