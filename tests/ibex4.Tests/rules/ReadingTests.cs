@@ -42,9 +42,16 @@ namespace ibex4.Tests.rules
 		internal static FOSimplePageMaster readMaster(string masterAttributes)
 		{
 			RenderingContext rc = read(string.Format(MasterSetFO, masterAttributes));
-			new RootReader().create(rc);
-			new MasterSetReader().create(rc);
-			return (FOSimplePageMaster)rc.getLayoutMasterSet().getPageMasters()["p"];
+			try
+			{
+				new RootReader().create(rc);
+				new MasterSetReader().create(rc);
+				return (FOSimplePageMaster)rc.getLayoutMasterSet().getPageMasters()["p"];
+			}
+			finally
+			{
+				rc.getIntermediateFormat().deleteTempFile();
+			}
 		}
 
 		[Fact]
@@ -86,6 +93,7 @@ namespace ibex4.Tests.rules
 			finally
 			{
 				it.close();
+				iform.deleteTempFile();
 			}
 			string all = string.Join(" ", events);
 			// FO elements and properties travel as ids, the others as strings; escaped text and plain text both come back
