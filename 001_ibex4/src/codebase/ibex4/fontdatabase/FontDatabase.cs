@@ -230,7 +230,7 @@ namespace ibex4.fontdatabase
 				FontList fl = m_fonts[fontName.ToLower()];
 				if (fl != null)
 				{
-					m_fonts[xmlName] = fl;
+					m_fonts[xmlName.ToLower()] = fl;
 				}
 			}
 		}
