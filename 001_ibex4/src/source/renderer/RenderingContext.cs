@@ -2217,7 +2217,7 @@ internal class RenderingContext {
       tp= font_type.type1;
     }
     FontDatabaseEntry fdbe= new FontDatabaseEntry(tp);
-    fdbe.name= font_family;
+    fdbe.name= font_family.ToLower();
     if (true_type) {
       fdbe.type= font_type.callback_truetype;
     } else {
