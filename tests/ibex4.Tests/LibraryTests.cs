@@ -53,10 +53,10 @@ namespace ibex4.Tests
 			return new MemoryStream(Encoding.UTF8.GetBytes(s));
 		}
 
-		/// <summary>an XSL that makes one block per item of the XML, then the value of parameter p and of ext:word()</summary>
-		static string xsl(string extra = "")
+		/// <summary>an XSL that makes one block per item of the XML</summary>
+		static string xsl()
 		{
-			return XSL_HEAD + extra + "<xsl:template match=\"/\">"
+			return XSL_HEAD + "<xsl:template match=\"/\">"
 				+ Pdf.document("<xsl:for-each select=\"//item\"><fo:block><xsl:value-of select=\".\"/></fo:block></xsl:for-each>").Replace("<?xml version=\"1.0\"?>", "")
 				+ "</xsl:template></xsl:stylesheet>";
 		}
@@ -190,8 +190,8 @@ namespace ibex4.Tests
 		public void FontAliasSubstitutesAFamily()
 		{
 			FODocument doc = new FODocument();
-			doc.setFontAlias("courier", "myfamily");
-			Pdf pdf = Pdf.fromFO(doc, Pdf.document("<fo:block font-family=\"myfamily\">aliased</fo:block>"));
+			doc.setFontAlias("Courier", "MyFamily");
+			Pdf pdf = Pdf.fromFO(doc, Pdf.document("<fo:block font-family=\"MyFamily\">aliased</fo:block>"));
 			Assert.Contains("/BaseFont /Courier", pdf.raw);
 		}
 
@@ -199,8 +199,8 @@ namespace ibex4.Tests
 		public void FontLoadedFromMemoryIsUsed()
 		{
 			FODocument doc = new FODocument();
-			doc.loadFontFromMemory("memfont", false, false, File.ReadAllBytes(Path.Combine(FONTS, "DejaVuSerif.ttf")));
-			Pdf pdf = Pdf.fromFO(doc, Pdf.document("<fo:block font-family=\"memfont\">in memory</fo:block>"));
+			doc.loadFontFromMemory("MemFont", false, false, File.ReadAllBytes(Path.Combine(FONTS, "DejaVuSerif.ttf")));
+			Pdf pdf = Pdf.fromFO(doc, Pdf.document("<fo:block font-family=\"MemFont\">in memory</fo:block>"));
 			Assert.Contains("DejaVuSerif", pdf.raw);
 		}
 
@@ -220,8 +220,8 @@ namespace ibex4.Tests
 			FODocument doc = new FODocument();
 			FontCallback cb = new FontCallback();
 			doc.setFontCallback(cb);
-			doc.setNonRegistryFontIdentifier("cbfont", false, false, true, "ibex:callback:mono");
-			Pdf pdf = Pdf.fromFO(doc, Pdf.document("<fo:block font-family=\"cbfont\">called back</fo:block>"));
+			doc.setNonRegistryFontIdentifier("CallbackFont", false, false, true, "ibex:callback:mono");
+			Pdf pdf = Pdf.fromFO(doc, Pdf.document("<fo:block font-family=\"CallbackFont\">called back</fo:block>"));
 			Assert.Contains("ibex:callback:mono", cb.asked);
 			Assert.Contains("DejaVuSansMono", pdf.raw);
 		}
