@@ -331,6 +331,7 @@ namespace ibex4.logical
 		{
 			ibex4.versioning.XVersion.GetEvaluation();
 			RenderingContext rc = getRC();
+			rc.getFactory().populateSharedProperties(); // initial values such as line-height normal and page-height auto read the settings now in force
 			if (output_stream != null)
 			{
 				rc.setDestinationStream(output_stream);
@@ -349,6 +350,10 @@ namespace ibex4.logical
 			if (StringHelper.empty(rc.Settings.BaseURI_XSL))
 			{
 				tryAndSetBaseURI_XSL(xsl_stream);
+			}
+			else
+			{
+				setBaseURI_XSL(rc.Settings.BaseURI_XSL, false);
 			}
 
 			Assembler assembler = getRC().getAssembler();
@@ -414,7 +419,8 @@ namespace ibex4.logical
 							rd.XmlResolver = resolver;
 							XmlReader rxx = XmlReader.Create(xml_stream, rd);
 							doc.Load(rxx);
-							tf.Transform(new XmlNodeReader(doc), xslArgs, xsltransform);
+							using (XmlWriter xw = XmlWriter.Create(xsltransform, tf.OutputSettings))
+								tf.Transform(new XmlNodeReader(doc), xslArgs, xw, resolver);
 							xsltransform.Close();
 							xsltransform = new FileStream(newfilename, FileMode.Open, FileAccess.Read);
 
