@@ -896,6 +896,7 @@ namespace Ibex
                     return millis;
                 }
 
+                System.Diagnostics.Stopwatch watch = System.Diagnostics.Stopwatch.StartNew();
                 if (_xslFileName != null)
                 {
                     if (_echoInputFileNames)
@@ -950,6 +951,8 @@ namespace Ibex
 
                 }
 
+                millis = watch.ElapsedMilliseconds;
+
                 if (generator.getLayoutFailed())
                 {
                     Console.WriteLine("Layout failed, check PDF for overflowing elements");
@@ -970,7 +973,12 @@ namespace Ibex
 
         static void ListFonts(string pattern)
         {
-            FontDatabaseLister lister = new FontDatabaseLister(System.Console.Out, new FontFinder());
+            FontFinder finder = new FontFinder();
+            if (RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
+            {
+                finder.addSearchPath("/usr/share/fonts/truetype");
+            }
+            FontDatabaseLister lister = new FontDatabaseLister(System.Console.Out, finder);
             lister.WriteListTo(pattern);
         }
 
@@ -1130,7 +1138,8 @@ namespace Ibex
 						{
 							input.Load(reader);
 						}
-                        o.Transform(new XmlNodeReader(input), xargs, result);
+                        using (XmlWriter writer = XmlWriter.Create(result, o.OutputSettings))
+                            o.Transform(new XmlNodeReader(input), xargs, writer, resolver);
                         Logger.getLogger().info("XSLT transform completed");
                     }
                     catch (Exception t)
