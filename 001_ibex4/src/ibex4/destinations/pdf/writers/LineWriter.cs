@@ -83,6 +83,12 @@ namespace ibex4.destinations.pdf.writers
 				{
 					_link_writer.addToLinkAnnotation(rc, word, tstack.peek());
 				}
+				// a page number is written again at the end, when the current page sequence is the last one: it keeps this one's format
+				FOPageSequence sequence = rc.getCurrentPageSequence();
+				if (word is FOPageNumber && !word.GetHasProperty(Ids.FORMAT) && sequence != null)
+				{
+					word.setProperty(Ids.FORMAT, sequence.get(Ids.FORMAT).getString(sequence));
+				}
 			}
 			new PDFDeferredLineWriter().write(adapter, tstack, deferred, add_objects);
 		}
