@@ -240,10 +240,13 @@ namespace ibex4.Tests
 		{
 			Pdf pdf = Pdf.fromFO(root(
 				"<fo:page-sequence master-reference=\"p\" format=\"i\"><fo:folio-prefix>A-</fo:folio-prefix><fo:flow flow-name=\"xsl-region-body\">"
-				+ "<fo:block>Front</fo:block><fo:block id=\"f2\" break-before=\"page\">Second front page</fo:block></fo:flow></fo:page-sequence>"
+				+ "<fo:block>Front page <fo:page-number/> of <fo:page-number-citation-last ref-id=\"b\"/></fo:block>"
+				+ "<fo:block id=\"f2\" break-before=\"page\">Second front page</fo:block></fo:flow></fo:page-sequence>"
 				+ sequence("<fo:block id=\"b\">Body cites <fo:page-number-citation ref-id=\"f2\"/> and <fo:page-number-citation-last ref-id=\"b\"/>.</fo:block>",
 					"initial-page-number=\"1\"")));
 			Assert.Contains("Body cites A-ii and 1", pdf.text());
+			// a page number on a line that waits for a later page keeps its own sequence's format
+			Assert.Contains("Front page A-i of 1", pdf.text());
 		}
 
 		[Fact]
