@@ -389,6 +389,26 @@ namespace ibex4.Tests
 			Assert.Contains("/UF (note.txt)", pdf.raw);
 		}
 
+		[Fact]
+		public void ViewerPreferencesScriptAndCustomPropertiesReachTheCatalogAndInfo()
+		{
+			Pdf pdf = Pdf.fromFO(root(sequence("<fo:block>declared</fo:block>"),
+				"<ibex:properties title=\"Declared\"><ibex:custom name=\"Department\" value=\"Finance\"/></ibex:properties>"
+				+ "<ibex:viewer-preferences hide-toolbar=\"true\" display-doc-title=\"true\"/>"
+				+ "<ibex:script>app.alert('hello');</ibex:script>"));
+			string catalog = pdf.obj(int.Parse(Regex.Match(pdf.raw, @"/Root\s+(\d+) 0 R").Groups[1].Value));
+			string preferences = pdf.obj(Pdf.reference(catalog, "/ViewerPreferences"));
+			Assert.Contains("/HideToolbar true", preferences);
+			Assert.Contains("/DisplayDocTitle true", preferences);
+			Assert.DoesNotContain("/FitWindow", preferences);
+			string action = pdf.obj(Pdf.reference(catalog, "/OpenAction"));
+			Assert.Contains("/S /JavaScript", action);
+			Assert.Contains("/JS (app.alert\\('hello'\\);)", action);
+			string info = pdf.obj(int.Parse(Regex.Match(pdf.raw, @"/Info\s+(\d+) 0 R").Groups[1].Value));
+			Assert.Contains("/Title <" + utf16Hex("Declared") + ">", info);
+			Assert.Contains("/Department <" + utf16Hex("Finance") + ">", info);
+		}
+
 		private static readonly byte[] PADDING = {
 			0x28, 0xBF, 0x4E, 0x5E, 0x4E, 0x75, 0x8A, 0x41, 0x64, 0x00, 0x4E, 0x56, 0xFF, 0xFA, 0x01, 0x08,
 			0x2E, 0x2E, 0x00, 0xB6, 0xD0, 0x68, 0x3E, 0x80, 0x2F, 0x0C, 0xA9, 0xFE, 0x64, 0x53, 0x69, 0x7A };
