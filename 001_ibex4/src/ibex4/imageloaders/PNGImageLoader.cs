@@ -153,6 +153,15 @@ namespace ibex4.imageloaders
 				return ret;
 			}
 
+			if (_dpiX == 0 || _dpiY == 0)
+			{
+				// no pHYs chunk: the image takes the resolution System.Drawing gives it, as where it is decoded, so its size does not hang on the encoding
+				using (Image decoded = BitmapConverter.decode(_data, 1))
+				{
+					_dpiX = decoded.HorizontalResolution;
+					_dpiY = decoded.VerticalResolution;
+				}
+			}
 			LogicalImagePNG image = new LogicalImagePNG();
 			image.setHeightPixels(_height, _dpiY);
 			image.setWidthPixels(_width, _dpiX);
