@@ -15,16 +15,27 @@ namespace ibex4.Tests
 	/// The main job for what ties a document together and what it embeds: links, bookmarks,
 	/// page-number citations, index, images, SVG, PDF/A and PDF/X, attachments and encryption.
 	/// </summary>
-	public class LinksImagesTests
+	public class LinksImagesTests : IDisposable
 	{
 		private const string FO = "xmlns:fo=\"http://www.w3.org/1999/XSL/Format\"";
 		private const string IBEX = "xmlns:ibex=\"http://www.xmlpdf.com/2003/ibex/Format\"";
 
-		private static string dir()
+		private readonly string _folder = Path.Combine(Path.GetTempPath(), "ibex-links-images-" + Guid.NewGuid().ToString("N"));
+
+		/// <summary>a new folder for the test's files, removed after the test</summary>
+		private string dir()
 		{
-			string d = Path.Combine(Path.GetTempPath(), "ibex-links-images-" + Guid.NewGuid().ToString("N"));
+			string d = Path.Combine(_folder, Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(d);
 			return d;
+		}
+
+		public void Dispose()
+		{
+			if (Directory.Exists(_folder))
+			{
+				Directory.Delete(_folder, true);
+			}
 		}
 
 		/// <summary>writes a 12x8 image, red at the top and blue below, in the given format</summary>
@@ -143,6 +154,23 @@ namespace ibex4.Tests
 			Pdf jpg = Pdf.fromFO(Pdf.document("<fo:block><fo:external-graphic src=\"url(" + jpeg + ")\"/></fo:block>"));
 			Assert.Matches(@"/Filter\s*/DCTDecode", Assert.Single(images(jpg)));
 			Assert.Equal(File.ReadAllBytes(jpeg), jpg.rawStream(int.Parse(Regex.Match(Assert.Single(images(jpg)), @"^(\d+)").Groups[1].Value)));
+		}
+
+		[Fact]
+		public void APngWithoutResolutionHasOneSizeWhetherStoredAsJpegOrNot()
+		{
+			string fo = Pdf.document("<fo:block><fo:external-graphic src=\"url(" + image(dir(), "plain.png", ImageFormat.Png) + ")\"/></fo:block>");
+			string[] sizes = new string[2];
+			for (int i = 0; i < 2; i++)
+			{
+				FODocument doc = new FODocument();
+				doc.Settings.ConvertPNGToJPEG = i == 0;
+				Pdf pdf = Pdf.fromFO(doc, fo);
+				Assert.Matches(i == 0 ? @"/Filter\s*/DCTDecode" : @"/Filter\s*/FlateDecode", Assert.Single(images(pdf)));
+				sizes[i] = Regex.Match(pdf.pageContents()[0], @"q ([\d.]+ 0 0 [\d.]+) [\d.]+ [\d.]+ cm\s*/\w+ Do").Groups[1].Value;
+			}
+			Assert.NotEqual("", sizes[0]);
+			Assert.Equal(sizes[0], sizes[1]);
 		}
 
 		[Fact]
