@@ -138,6 +138,8 @@ namespace ibex4.hyperobjects
                     string warn = 
                         block.@get(FONames.PROPERTY_IBEX_WARN_ON_OVERFLOW).
                         getSpecifiedWithUnits();
+                    if (!block.GetHasProperty(FONames.PROPERTY_IBEX_OVERFLOW_NORMALIZE_REF))
+                        continue;
                     string overflow_key = 
                     	block.@get(FONames.
 							PROPERTY_IBEX_OVERFLOW_NORMALIZE_REF).
