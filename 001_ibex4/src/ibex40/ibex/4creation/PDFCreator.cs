@@ -82,6 +82,10 @@ namespace ibex4.creation
             Catalog container = rc.getCatalog();
             if (rc.getCreatingPDFXFile())
             {
+                if (container != null)
+                {
+                    container.setupDefaultICCColorSpace(rc);
+                }
                 rc.setUsingDefaultColorProfile(false);
             }
             else if (rc.getCreatingPDFAFile())
@@ -775,7 +779,7 @@ namespace ibex4.creation
             intermediateformat.PageSequenceContentIterator psci = rc.getIntermediateFormat().getPageSequenceContentIterator(psheader);
             psci.read();//to set the context
             ExtendedMap<string, string> atts = psci.getAttributes();
-            string name = atts.get("master-reference");
+            string name = atts == null ? null : atts.get("master-reference");
             if (name == null)
             {
                 throw new System.Exception("line " + psci.getLineNumber().ToString() + " fo:page-sequence-master has no master-reference attribute");
@@ -804,6 +808,7 @@ namespace ibex4.creation
             rc.setCurrentPageSequence(page_sequence);
             xml.XMLContext xmlc = new xml.XMLContext(psci.getLineNumber());
             page_sequence.setProperties_ZOrder_Parent(atts, xmlc, true);
+            rc.recordNumberFormatForPageSequence(page_sequence.getObjectNumber(), page_sequence.get(constants.Ids.FORMAT).getString(page_sequence));
             page_sequence.setAbstractPageMaster(apm);
         }
         formattingobjects.ExtendedList<object> layoutAllRegionsInFlowRouting(
