@@ -260,18 +260,22 @@ namespace ibex4.Tests
 		{
 			string footnote(string name, int size)
 			{
-				return "<fo:footnote><fo:inline>*</fo:inline><fo:footnote-body><fo:block>" + name + " " + lorem(size) + "</fo:block></fo:footnote-body></fo:footnote>";
+				return "<fo:footnote><fo:inline>*</fo:inline><fo:footnote-body><fo:block>" + name + " " + lorem(size) + "</fo:block>"
+					+ "<fo:block>" + name + "Second block</fo:block></fo:footnote-body></fo:footnote>";
 			}
 			Pdf pdf = Pdf.fromFO(Pdf.document(
 				"<fo:block>Small" + footnote("SmallNote", 1) + " anchor.</fo:block>"
-				+ "<fo:block space-before=\"185mm\">" + lorem(6) + "</fo:block>"
+				+ "<fo:block space-before=\"170mm\">" + lorem(6) + "</fo:block>"
 				+ "<fo:block>Big" + footnote("BigNote", 12) + " anchor on a full page.</fo:block>"
-				+ "<fo:block>" + lorem(2) + "</fo:block>"));
+				+ "<fo:block>" + lorem(4) + "</fo:block>"));
 			List<string> pages = pdf.pageContents();
 			Assert.Equal(2, pages.Count);
 			Run small = find(pages[0], "SmallNote");
 			Assert.NotNull(small);
 			Assert.True(small.y < find(pages[0], "Big").y, "below the text of the page");
+			// every block of the footnote-body is there, one below the other
+			Assert.True(find(pages[0], "SmallNoteSecond").y < small.y);
+			Assert.True(find(pages[1], "BigNoteSecond").y < find(pages[1], "BigNote").y);
 			Assert.Equal(0, pageOf(pdf, "Big"));
 			// no room for it under its anchor: it goes to the foot of the next page
 			Assert.Equal(1, pageOf(pdf, "BigNote"));

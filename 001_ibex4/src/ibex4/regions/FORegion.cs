@@ -195,7 +195,7 @@ namespace ibex4.regions
 			if (_footnote_reference_area != null)
 			{
 				_footnote_reference_area.allocation_offset_left_edge = 0;
-				_footnote_reference_area.allocation_offset_top_edge = content_block_progression_dimension;
+				_footnote_reference_area.allocation_offset_top_edge = 0;
 				_footnote_reference_area.allocation_ipd = _footnote_reference_area.content_ipd = content_ipd;
 				_footnote_reference_area.allocation_block_progression_dimension = _footnote_reference_area.content_block_progression_dimension = 0;
 			}
