@@ -44,6 +44,7 @@ namespace ibex4.destinations.pdf.writers
 				return;
 			}
 			tstack.push(TransformationHelper.makeAllocationTransform(tstack, line));
+			// the words are placed in the line's content, which starts after the text-indent
 			tstack.push(TransformationHelper.makeContentTransform(tstack, line));
 			if (add_objects && !line.getIsDeferred() && line.getContainsDeferringWords())
 			{
