@@ -308,15 +308,15 @@ internal class Formatter1ColFootnotes
 										Attempt att = new Attempt();
 										att.pageSplitSolution = solutionSetNoFootnotes3.last();
 										att.footnoteSplitSolution = solutionSetForFootnotesTest.last();
-										att.footnotes_attempted = unique_orphaned_footnotes_count_to_keep;
-										att.footnotes_which_fitted = unique_orphaned_footnotes_count_to_keep;
+										att.footnotes_attempted = pending;
+										att.footnotes_which_fitted = pending;
 										att.pageSplitSolution.score_overall += att.footnoteSplitSolution.score_overall;
 										ExtendedList<int> inside_col = new ExtendedList<int>();
 										inside_col.add_range(footnote_ids_on_prior_pages);			
 										IVisitor visitor2 = new GetFootnoteIdsInsideMainReferenceArea(rc, mra, inside_col);
 										att.pageSplitSolution.accept(visitor2);
 										SolutionEvaluator.increaseFittedCountAndScoreOfSolutionWithFootnotes(att, region, inside_col, 
-											unique_orphaned_footnotes_count_to_keep, 
+											pending, 
 											footnoteReferenceArea_1_realRFA, m_master_region_height);
 										best_solution_attempts_for_each_footnotes_count.push_back(att);
 									}

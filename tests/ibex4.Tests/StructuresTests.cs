@@ -290,6 +290,34 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void FootnoteLongerThanAPageRunsOnOverTheNextPagesWithNothingLost()
+		{
+			StringBuilder note = new StringBuilder();
+			for (int i = 1; i <= 24; i++)
+			{
+				note.Append("<fo:block>Part" + i + " " + lorem(3) + "</fo:block>");
+			}
+			StringBuilder flow = new StringBuilder("<fo:block>Anchor<fo:footnote><fo:inline>*</fo:inline><fo:footnote-body>" + note + "</fo:footnote-body></fo:footnote> here.</fo:block>");
+			for (int i = 1; i <= 30; i++)
+			{
+				flow.Append("<fo:block>Body" + i + " " + lorem(2) + "</fo:block>");
+			}
+			Pdf pdf = Pdf.fromFO(Pdf.document(flow.ToString()));
+			int last_page = pageOf(pdf, "Anchor");
+			for (int i = 1; i <= 24; i++)
+			{
+				Assert.Single(Regex.Matches(pdf.text(), @"\bPart" + i + @"\b"));
+				int page = pageOf(pdf, "Part" + i + " ");
+				Assert.True(page >= last_page, "Part" + i + " on page " + page);
+				last_page = page;
+			}
+			for (int i = 1; i <= 30; i++)
+			{
+				Assert.Single(Regex.Matches(pdf.text(), @"\bBody" + i + @"\b"));
+			}
+		}
+
+		[Fact]
 		public void RetrieveMarkerShowsTheFirstAndLastMarkerStartingOnThePage()
 		{
 			StringBuilder flow = new StringBuilder();
