@@ -260,18 +260,22 @@ namespace ibex4.Tests
 		{
 			string footnote(string name, int size)
 			{
-				return "<fo:footnote><fo:inline>*</fo:inline><fo:footnote-body><fo:block>" + name + " " + lorem(size) + "</fo:block></fo:footnote-body></fo:footnote>";
+				return "<fo:footnote><fo:inline>*</fo:inline><fo:footnote-body><fo:block>" + name + " " + lorem(size) + "</fo:block>"
+					+ "<fo:block>" + name + "Second block</fo:block></fo:footnote-body></fo:footnote>";
 			}
 			Pdf pdf = Pdf.fromFO(Pdf.document(
 				"<fo:block>Small" + footnote("SmallNote", 1) + " anchor.</fo:block>"
-				+ "<fo:block space-before=\"185mm\">" + lorem(6) + "</fo:block>"
+				+ "<fo:block space-before=\"170mm\">" + lorem(6) + "</fo:block>"
 				+ "<fo:block>Big" + footnote("BigNote", 12) + " anchor on a full page.</fo:block>"
-				+ "<fo:block>" + lorem(2) + "</fo:block>"));
+				+ "<fo:block>" + lorem(4) + "</fo:block>"));
 			List<string> pages = pdf.pageContents();
 			Assert.Equal(2, pages.Count);
 			Run small = find(pages[0], "SmallNote");
 			Assert.NotNull(small);
 			Assert.True(small.y < find(pages[0], "Big").y, "below the text of the page");
+			// every block of the footnote-body is there, one below the other
+			Assert.True(find(pages[0], "SmallNoteSecond").y < small.y);
+			Assert.True(find(pages[1], "BigNoteSecond").y < find(pages[1], "BigNote").y);
 			Assert.Equal(0, pageOf(pdf, "Big"));
 			// no room for it under its anchor: it goes to the foot of the next page
 			Assert.Equal(1, pageOf(pdf, "BigNote"));
@@ -282,6 +286,34 @@ namespace ibex4.Tests
 				{
 					Assert.True(r.y > big.y);
 				}
+			}
+		}
+
+		[Fact]
+		public void FootnoteLongerThanAPageRunsOnOverTheNextPagesWithNothingLost()
+		{
+			StringBuilder note = new StringBuilder();
+			for (int i = 1; i <= 24; i++)
+			{
+				note.Append("<fo:block>Part" + i + " " + lorem(3) + "</fo:block>");
+			}
+			StringBuilder flow = new StringBuilder("<fo:block>Anchor<fo:footnote><fo:inline>*</fo:inline><fo:footnote-body>" + note + "</fo:footnote-body></fo:footnote> here.</fo:block>");
+			for (int i = 1; i <= 30; i++)
+			{
+				flow.Append("<fo:block>Body" + i + " " + lorem(2) + "</fo:block>");
+			}
+			Pdf pdf = Pdf.fromFO(Pdf.document(flow.ToString()));
+			int last_page = pageOf(pdf, "Anchor");
+			for (int i = 1; i <= 24; i++)
+			{
+				Assert.Single(Regex.Matches(pdf.text(), @"\bPart" + i + @"\b"));
+				int page = pageOf(pdf, "Part" + i + " ");
+				Assert.True(page >= last_page, "Part" + i + " on page " + page);
+				last_page = page;
+			}
+			for (int i = 1; i <= 30; i++)
+			{
+				Assert.Single(Regex.Matches(pdf.text(), @"\bBody" + i + @"\b"));
 			}
 		}
 
