@@ -271,8 +271,8 @@ namespace ibex4.logical
 			tru = tru || "true".Equals(attributes.get("deny-modify-annotations"));
 			tru = tru || "true".Equals(attributes.get("deny-print"));
 			tru = tru || "true".Equals(attributes.get("deny-print-high-resolution"));
-			tru = tru || "true".Equals(attributes.get("user-password"));
-			tru = tru || "true".Equals(attributes.get("owner-password"));
+			tru = tru || !StringHelper.empty(attributes.get("user-password"));
+			tru = tru || !StringHelper.empty(attributes.get("owner-password"));
 			m_rc.setUsing40BitEncryptor(true);
 			if (tru)
 			{
