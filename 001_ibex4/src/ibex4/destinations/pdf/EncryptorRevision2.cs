@@ -62,7 +62,7 @@ namespace ibex4.destinations.pdf
 	    }
 	    if(_ownerPassword == null)
 	    {
-		_ownerPassword = "";
+		_ownerPassword = _userPassword; // no owner password: the user password stands for it (as computeOValue has it)
 	    }
 	    string attr = attributes.get("deny-print");
 	    if(0 == "true".CompareTo(attr))

@@ -53,7 +53,7 @@ namespace ibex4.destinations.pdf
 	    }
 	    if(_owner_password == null)
 	    {
-		_owner_password = ""; 
+		_owner_password = _user_password; // no owner password: the user password stands for it (as computeOValue has it)
 	    }
 	    _deny_print = "true".Equals(attributes.get("deny-print"));
 	    _deny_print_high_resolution = "true".Equals(attributes.get("deny-print-high-resolution"));
