@@ -469,42 +469,86 @@ namespace ibex4.Tests
 			return Convert.FromHexString(Regex.Replace(h, @"\s", ""));
 		}
 
+		private static byte[] padded(string password)
+		{
+			byte[] bytes = Encoding.ASCII.GetBytes(password);
+			byte[] result = new byte[32];
+			Array.Copy(bytes, result, bytes.Length);
+			Array.Copy(PADDING, 0, result, bytes.Length, 32 - bytes.Length);
+			return result;
+		}
+
+		/// <summary>the 40 bit file key from a padded user password, O, P and the first file identifier (PDF 1.4, algorithm 3.2)</summary>
+		private static byte[] fileKey(Pdf pdf, string encrypt, byte[] paddedPassword)
+		{
+			MemoryStream input = new MemoryStream();
+			input.Write(paddedPassword, 0, 32);
+			byte[] o = hex(Regex.Match(encrypt, @"/O\s*<([0-9A-Fa-f]+)>").Groups[1].Value);
+			input.Write(o, 0, o.Length);
+			input.Write(BitConverter.GetBytes(int.Parse(Regex.Match(encrypt, @"/P (-?\d+)").Groups[1].Value)), 0, 4);
+			byte[] id = hex(Regex.Match(pdf.raw, @"/ID\s*\[\s*<([0-9A-Fa-f]+)>").Groups[1].Value);
+			input.Write(id, 0, id.Length);
+			byte[] key = new byte[5];
+			Array.Copy(MD5.HashData(input.ToArray()), key, 5);
+			return key;
+		}
+
+		/// <summary>a reader accepts a user password where U is the padding encrypted with its key (algorithm 3.4)</summary>
+		private static bool opensAsUser(Pdf pdf, string encrypt, byte[] paddedPassword)
+		{
+			byte[] u = hex(Regex.Match(encrypt, @"/U\s*<([0-9A-Fa-f]+)>").Groups[1].Value);
+			return ((System.Collections.IStructuralEquatable)u).Equals(rc4(fileKey(pdf, encrypt, paddedPassword), PADDING), System.Collections.StructuralComparisons.StructuralEqualityComparer);
+		}
+
+		/// <summary>a reader accepts an owner password where O, decrypted with its key, is a user password it accepts (algorithm 3.7)</summary>
+		private static bool opensAsOwner(Pdf pdf, string encrypt, string password)
+		{
+			byte[] key = new byte[5];
+			Array.Copy(MD5.HashData(padded(password)), key, 5);
+			byte[] o = hex(Regex.Match(encrypt, @"/O\s*<([0-9A-Fa-f]+)>").Groups[1].Value);
+			return opensAsUser(pdf, encrypt, rc4(key, o));
+		}
+
+		private static string encryptDictionary(Pdf pdf)
+		{
+			Match m = Regex.Match(pdf.raw, @"/Encrypt\s+(\d+) 0 R");
+			Assert.True(m.Success, "the file has an /Encrypt dictionary");
+			return pdf.obj(int.Parse(m.Groups[1].Value));
+		}
+
 		[Fact]
 		public void SecurityEncryptsWithRc4SoThatTheUserPasswordOpensIt()
 		{
 			Pdf pdf = Pdf.fromFO(root(sequence("<fo:block>Secret words</fo:block>"),
 				"<ibex:security user-password=\"user1\" owner-password=\"owner1\" deny-print=\"true\"/>"));
 			Assert.DoesNotContain("Secret words", pdf.text());
-			string encrypt = pdf.obj(int.Parse(Regex.Match(pdf.raw, @"/Encrypt\s+(\d+) 0 R").Groups[1].Value));
+			string encrypt = encryptDictionary(pdf);
 			Assert.Contains("/Filter /Standard", encrypt);
 			Assert.Matches(@"/R 2\b", encrypt);
 			Assert.Matches(@"/V 1\b", encrypt);
+			Assert.True(opensAsUser(pdf, encrypt, padded("user1")));
+			Assert.True(opensAsOwner(pdf, encrypt, "owner1"));
+			Assert.False(opensAsUser(pdf, encrypt, padded("")));
 
-			// the 40 bit file key from the user password, O, P and the first file identifier (PDF 1.4, algorithm 3.2)
-			byte[] o = hex(Regex.Match(encrypt, @"/O\s*<([0-9A-Fa-f]+)>").Groups[1].Value);
-			byte[] u = hex(Regex.Match(encrypt, @"/U\s*<([0-9A-Fa-f]+)>").Groups[1].Value);
-			int p = int.Parse(Regex.Match(encrypt, @"/P (-?\d+)").Groups[1].Value);
-			byte[] id = hex(Regex.Match(pdf.raw, @"/ID\s*\[\s*<([0-9A-Fa-f]+)>").Groups[1].Value);
-			byte[] password = Encoding.ASCII.GetBytes("user1");
-			MemoryStream input = new MemoryStream();
-			input.Write(password, 0, password.Length);
-			input.Write(PADDING, 0, 32 - password.Length);
-			input.Write(o, 0, o.Length);
-			input.Write(BitConverter.GetBytes(p), 0, 4);
-			input.Write(id, 0, id.Length);
-			byte[] key = new byte[5];
-			Array.Copy(MD5.HashData(input.ToArray()), key, 5);
-
-			// a reader accepts the user password where U is the padding encrypted with that key (algorithm 3.4)
-			Assert.Equal(u, rc4(key, PADDING));
-
-			// and the page content decrypts, with the object's key, to the text
-			int page = pdf.pageObjects()[0];
-			int contents = Pdf.reference(pdf.obj(page), "/Contents");
+			// the page content decrypts, with the object's key, to the text
+			byte[] key = fileKey(pdf, encrypt, padded("user1"));
+			int contents = Pdf.reference(pdf.obj(pdf.pageObjects()[0]), "/Contents");
 			byte[] objectKey = new byte[10];
 			Array.Copy(MD5.HashData(new byte[] { key[0], key[1], key[2], key[3], key[4], (byte)contents, (byte)(contents >> 8), (byte)(contents >> 16), 0, 0 }), objectKey, 10);
 			string content = Encoding.Latin1.GetString(Pdf.inflate(rc4(objectKey, pdf.rawStream(contents))));
 			Assert.Contains("Secret words", Pdf.textOf(content));
+		}
+
+		[Fact]
+		public void AUserPasswordAloneProtectsTheDocument()
+		{
+			Pdf pdf = Pdf.fromFO(root(sequence("<fo:block>Secret words</fo:block>"), "<ibex:security user-password=\"secret\"/>"));
+			string encrypt = encryptDictionary(pdf);
+			Assert.True(opensAsUser(pdf, encrypt, padded("secret")));
+			Assert.True(opensAsOwner(pdf, encrypt, "secret"));
+			// no password opens it, neither as user nor as owner
+			Assert.False(opensAsUser(pdf, encrypt, padded("")));
+			Assert.False(opensAsOwner(pdf, encrypt, ""));
 		}
 	}
 }
