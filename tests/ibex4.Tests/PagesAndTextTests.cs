@@ -335,6 +335,31 @@ namespace ibex4.Tests
 			Assert.DoesNotContain("/FontFile2", none.raw);
 		}
 
+		private static string firstLineOf(FODocument doc, string text, out int lines)
+		{
+			Pdf pdf = Pdf.fromFO(doc, Pdf.document("<fo:block font-family=\"Droid Sans Fallback\" end-indent=\"130mm\">" + text + "</fo:block>"));
+			string content = pdf.pageContents()[0];
+			lines = System.Text.RegularExpressions.Regex.Matches(content, @"\bBT\b").Count;
+			return pdf.unicodeText(content.Substring(0, content.IndexOf("ET")));
+		}
+
+		[Fact]
+		public void IdeographsBreakBetweenThemselvesAndHangulOnlyWithKoreanLineWrapping()
+		{
+			FontFinder finder = new FontFinder();
+			finder.addSearchPath("/usr/share/fonts/truetype/droid");
+			int lines;
+			firstLineOf(new FODocument(finder), "中文文本应该在表意文字之间换行这一行很长所以需要折行", out lines);
+			Assert.True(lines > 1);
+
+			// about nine syllables fit on a line: words of five break at the space, unless syllables may break
+			string hangul = "가나다라마 바사아자차 카타파하가";
+			Assert.Equal("가나다라마", firstLineOf(new FODocument(finder), hangul, out lines).Trim());
+			FODocument klw = new FODocument(finder);
+			klw.Settings.EnableKoreanLineWrapping = true;
+			Assert.StartsWith("가나다라마 바사", firstLineOf(klw, hangul, out lines));
+		}
+
 		[Fact]
 		public void RightToLeftTextIsReorderedAndMirroredByTheBidiAlgorithm()
 		{

@@ -230,7 +230,11 @@ namespace ibex4.creation
 						// a break opportunity before an ideograph, and after one
 						if (run.word_letters > 0 && getBreakBetween(run.rc, run.last_code_point, code_point))
 						{
+							// the line breaker breaks at break nodes: a zero-width space marks the opportunity
 							flushWord(run);
+							PCDATA_ZeroWidthSpace opportunity = new PCDATA_ZeroWidthSpace(rc);
+							opportunity.appendCharacter(ZERO_WIDTH_SPACE, run.resolver);
+							appendNode(run, opportunity);
 						}
 						run.word.Append(refined, i, length);
 						run.word_letters++;
