@@ -133,5 +133,12 @@ namespace ibex4.Tests.rules
 				Assert.Contains(" " + expected + " ", found);
 			}
 		}
+
+		[Fact]
+		public void SymbolFontShowsGreekLettersThroughItsOwnEncoding()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document("<fo:block font-family=\"Helvetica, Symbol\">x = \u03b1\u03b2\u03b3</fo:block>"));
+			Assert.Matches(@"/Symbol \d+ Tf[^\]]*\(abg\)", pdf.pageContents()[0]);
+		}
 	}
 }

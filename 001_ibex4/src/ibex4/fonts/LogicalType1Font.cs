@@ -43,7 +43,7 @@ namespace ibex4.fonts
 			return !_source.getIsAdobeRoman();
 		}
 
-		protected override int getCode(int code_point)
+		public override int getCode(int code_point)
 		{
 			int code = _source.translate(code_point);
 			if (code == 0 && code_point != 0)

@@ -78,7 +78,7 @@ namespace ibex4.fonts
 		}
 
 		/** @return the code of the character in this font's encoding, NO_CODE if it has none */
-		protected virtual int getCode(int code_point)
+		public virtual int getCode(int code_point)
 		{
 			if (!getIsSymbol())
 			{

@@ -497,8 +497,8 @@ namespace ibex4.formattingobjects.inline
 		/// single-byte fonts, which are written with WinAnsiEncoding) must carry a code of that
 		/// encoding: characters above 255 become their WinAnsi code (quotes, dashes, the euro
 		/// ...) or, where WinAnsi has none, the nearest ASCII character (special spaces,
-		/// hyphens, minus, primes, fraction slash). Symbol fonts have their own encoding and
-		/// are left alone.
+		/// hyphens, minus, primes, fraction slash). Symbol fonts have their own encoding: their
+		/// letters carry its code.
 		/// </summary>
 		public void translateUnicodeCharsToAscii(RenderingContext rc)
 		{
@@ -514,6 +514,16 @@ namespace ibex4.formattingobjects.inline
 					continue;
 				}
 				ILogicalFont font = rc.getFont(letter.font_handle != 0 ? letter.font_handle : word_handle);
+				if (font != null && font.getIsSymbol() && font is LogicalType1FontBase)
+				{
+					// a symbol font's letters carry the code of its own encoding (alpha is 'a' in Symbol)
+					int code = ((LogicalType1FontBase)font).getCode(letter.code_point);
+					if (code != LogicalType1FontBase.NO_CODE)
+					{
+						letter.code_point = code;
+					}
+					continue;
+				}
 				if (font == null || font.getIsUnicode() || font.getIsSymbol())
 				{
 					continue;
