@@ -361,6 +361,16 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void InlineEdgesAreDrawnAndAnInlineIdCanBeCited()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document("<fo:block>See page <fo:page-number-citation ref-id=\"x\"/>.</fo:block>"
+				+ "<fo:block break-before=\"page\">Some <fo:inline id=\"x\" border=\"1pt solid red\">bordered</fo:inline> text.</fo:block>"));
+			Assert.Contains("See page 2.", pdf.text());
+			// the inline's start and end markers stroke its four red sides
+			Assert.Equal(4, Regex.Matches(pdf.pageContents()[1], @"1 0 0 RG[^Q]* S Q").Count);
+		}
+
+		[Fact]
 		public void RightToLeftTextIsReorderedAndMirroredByTheBidiAlgorithm()
 		{
 			Pdf pdf = Pdf.fromFO(withDejaVu(), Pdf.document(

@@ -710,6 +710,7 @@ namespace ibex4.formattingobjects
         {
             ExpandLeaderAndSetAlignmentOffset(rc, content_ipd, treat_as_last_line);
             PositionWords();
+            promoteEdges();
         }
 
         public void PositionWords()
