@@ -377,5 +377,32 @@ namespace ibex4.Tests
 			Assert.Equal(BodyLeft + 40 * Mm, find(page, "Beside").x, 1);
 			Assert.Equal(BodyLeft, find(page, "Below").x, 1);
 		}
+
+		[Fact]
+		public void BeforeFloatGoesToTheTopOfTheNextPageAboveTheBodyText()
+		{
+			StringBuilder flow = new StringBuilder("<fo:block>Anchor para <fo:float float=\"before\"><fo:block>BeforeFloat text</fo:block></fo:float> after the anchor.</fo:block>");
+			for (int i = 1; i <= 30; i++)
+			{
+				flow.Append("<fo:block>Para" + i + " " + lorem(3) + "</fo:block>");
+			}
+			Pdf pdf = Pdf.fromFO(Pdf.document(flow.ToString()));
+			List<string> pages = pdf.pageContents();
+			Assert.Equal(0, pageOf(pdf, "Anchor para"));
+			Assert.Single(Regex.Matches(pdf.text(), "BeforeFloat"));
+			// not laid out at its anchor, but in the before-float area, above the body text of the page after
+			Assert.Contains("Anchor para after the anchor.", Pdf.textOf(pages[0]));
+			Assert.Equal(1, pageOf(pdf, "BeforeFloat"));
+			Run flot = find(pages[1], "BeforeFloat");
+			Assert.Equal(BodyLeft, flot.x, 1);
+			Assert.True(flot.y > 770, "at the top of the body: " + flot.y);
+			foreach (Run r in runs(pages[1]))
+			{
+				if (r.text.StartsWith("Para"))
+				{
+					Assert.True(r.y < flot.y - 10, r.text.Substring(0, 6) + " below the float: " + r.y);
+				}
+			}
+		}
 	}
 }

@@ -65,7 +65,7 @@ namespace ibex4.layout {
              * it. */
             anchor.setIsPlaced(false);
 
-            if (line==null) {
+            if (line==null || !(floatIsLeft || floatIsRight)) {
                 /* We have not placed anything yet. */
                 if (floatIsLeft || floatIsRight) {
                     placeFloat(rc, stack, ref_area, ibex_block_parent, flot,

@@ -26,8 +26,6 @@ namespace ibex4.xml.tags
 			}
 			if ("none".Equals (float_value)) {
 				generateBlockWithClass (rc, context, attrs, XSLClass.UNDEFINED);
-			} else if ("before".Equals (float_value)) {
-				generateBlockWithClass (rc, context, attrs, XSLClass.XSL_BEFORE_FLOAT);
 			} else {
 				IFloatAnchor anchor = null;
 				ObjectWithAttributes top = context.peek ();
