@@ -57,7 +57,7 @@ namespace ibex4.formattingobjects
 
 		/// <summary>
 		/// absolute-position="fixed": the container is placed relative to the region it is in
-		/// on the current page and is repeated on each page that region is on.
+		/// on the page where it occurs, once, as an absolutely positioned one is.
 		/// </summary>
 		public static void positionFixed(RenderingContext rc, AreaStack stack, FOBlockContainer bc)
 		{
