@@ -404,5 +404,19 @@ namespace ibex4.Tests
 				}
 			}
 		}
+
+		[Fact]
+		public void AbsolutelyPositionedContainerTurnsItsContentByItsReferenceOrientation()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block>Before</fo:block><fo:block-container absolute-position=\"absolute\" top=\"50mm\" left=\"50mm\" width=\"60mm\" height=\"30mm\""
+				+ " reference-orientation=\"90\"><fo:block>Turned text</fo:block></fo:block-container>"));
+			Match m = Regex.Match(pdf.pageContents()[0], @"(-?[\d.]+) (-?[\d.]+) (-?[\d.]+) (-?[\d.]+) (-?[\d.]+) (-?[\d.]+) cm\s+BT[^\]]*\[\(T\)");
+			Assert.True(m.Success);
+			// the text runs up the page from the container's bottom left corner
+			Assert.Equal("0 1 -1 0", m.Groups[1].Value + " " + m.Groups[2].Value + " " + m.Groups[3].Value + " " + m.Groups[4].Value);
+			Assert.Equal(BodyLeft + 50 * Mm, num(m.Groups[5].Value), 1);
+			Assert.Equal(785.15 - 80 * Mm, num(m.Groups[6].Value), 1);
+		}
 	}
 }

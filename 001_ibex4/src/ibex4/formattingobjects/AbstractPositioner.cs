@@ -137,6 +137,34 @@ namespace ibex4.formattingobjects
 			bc.allocation_offset_top_edge = y - parents_v;
 			bc.content_offset_left_edge = bc.getBorderAndPaddingStart();
 			bc.content_offset_top_edge = bc.getBorderAndPaddingBefore();
+
+			// reference-orientation turns the content inside the placed container, as the flow does
+			// for an unpositioned one: the content's origin moves to the corner that becomes its top
+			// left, and at 90 and 270 its inline and block sizes swap
+			int inline_size = bc.content_ipd;
+			int block_size = bc.content_block_progression_dimension;
+			bc.content_origin_offset_x = bc.content_offset_left_edge;
+			bc.content_origin_offset_y = bc.content_offset_top_edge;
+			switch (bc.getRotationDegreesChecked())
+			{
+				case 90:
+					bc.content_rotation_ccw_degrees = 90f;
+					bc.content_origin_offset_y += block_size;
+					bc.content_ipd = block_size;
+					bc.content_block_progression_dimension = inline_size;
+					break;
+				case 180:
+					bc.content_rotation_ccw_degrees = 180f;
+					bc.content_origin_offset_x += inline_size;
+					bc.content_origin_offset_y += block_size;
+					break;
+				case 270:
+					bc.content_rotation_ccw_degrees = 270f;
+					bc.content_origin_offset_x += inline_size;
+					bc.content_ipd = block_size;
+					bc.content_block_progression_dimension = inline_size;
+					break;
+			}
 		}
 
 		private static int getOffset(ObjectWithAttributes bc, short id, out bool specified)
