@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using ibex4.Tests.helpers;
@@ -315,6 +316,42 @@ namespace ibex4.Tests
 			{
 				Assert.Single(Regex.Matches(pdf.text(), @"\bBody" + i + @"\b"));
 			}
+		}
+
+		[Fact]
+		public void FootnotesInTableRowsCarriedToTheNextPageComeOutInTheOrderOfTheirAnchors()
+		{
+			StringBuilder rows = new StringBuilder();
+			int notes = 0;
+			for (int i = 1; i <= 70; i++)
+			{
+				string text = "Row" + i;
+				if (i % 6 == 0)
+				{
+					notes++;
+					text += "<fo:footnote><fo:inline>*</fo:inline><fo:footnote-body><fo:block>Note" + notes + " " + lorem(3) + "</fo:block></fo:footnote-body></fo:footnote>";
+				}
+				rows.Append("<fo:table-row>").Append(cell(text)).Append(cell("Value" + i)).Append("</fo:table-row>");
+			}
+			Pdf pdf = Pdf.fromFO(Pdf.document("<fo:table><fo:table-column column-width=\"50mm\"/><fo:table-column column-width=\"50mm\"/>"
+				+ "<fo:table-body>" + rows + "</fo:table-body></fo:table>"));
+			List<int> order = new List<int>();
+			List<string> pages = pdf.pageContents();
+			for (int p = 0; p < pages.Count; p++)
+			{
+				foreach (Run r in runs(pages[p]))
+				{
+					Match m = Regex.Match(r.text, @"^Note(\d+) ");
+					if (m.Success)
+					{
+						int n = int.Parse(m.Groups[1].Value);
+						order.Add(n);
+						Assert.True(p >= pageOf(pdf, "Row" + (n * 6)), "Note" + n + " before its anchor");
+					}
+				}
+			}
+			// the notes that do not fit on the first page are carried over, yet all keep the order of their anchors
+			Assert.Equal(Enumerable.Range(1, notes), order);
 		}
 
 		[Fact]

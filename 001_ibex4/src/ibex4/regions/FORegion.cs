@@ -434,6 +434,7 @@ namespace ibex4.regions
 		/// <summary>
 		/// Footnotes whose anchors lie neither in this region nor on an earlier page are taken from the region
 		/// and added to <paramref name="pending"/>, to be laid out on the page which receives their anchors.
+		/// Those kept are put in the order of their anchors, so footnotes carried over from an earlier page come first.
 		/// </summary>
 		public void moveFootnotesToPendingIfAnchorNotOnThisOrPriorPage(RenderingContext rc, ExtendedList<FOFootnoteBody> pending)
 		{
@@ -462,6 +463,7 @@ namespace ibex4.regions
 					pending.push_back(body);
 				}
 			}
+			kept.Sort(new CompareFootnoteBodyByNumberT());
 			_unpositioned_footnote_blocks = kept;
 		}
 
