@@ -355,6 +355,54 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void TableFooterWithRetrievedMarkerStaysAboveTheFootnotesOfItsPage()
+		{
+			string footnote(string name)
+			{
+				return "<fo:footnote><fo:inline>*</fo:inline><fo:footnote-body><fo:block>" + name + "</fo:block></fo:footnote-body></fo:footnote>";
+			}
+			StringBuilder rows = new StringBuilder();
+			for (int i = 1; i <= 69; i++)
+			{
+				rows.Append("<fo:table-row>").Append(cell("<fo:marker marker-class-name=\"sub\">Sum" + i + "</fo:marker>Row" + i))
+					.Append(cell(i == 5 || i == 50 ? "Cited" + footnote("CellNote" + i) : "v")).Append("</fo:table-row>");
+			}
+			Pdf pdf = Pdf.fromFO(Pdf.document("<fo:block>Before" + footnote("BlockNote") + "</fo:block>"
+				+ "<fo:table><fo:table-column column-width=\"60mm\"/><fo:table-column column-width=\"60mm\"/>"
+				+ "<fo:table-footer><fo:table-row>" + cell("Footer <fo:retrieve-table-marker retrieve-class-name=\"sub\" retrieve-position-within-table=\"last-ending\"/>")
+				+ "</fo:table-row></fo:table-footer><fo:table-body>" + rows + "</fo:table-body></fo:table>"));
+			List<string> pages = pdf.pageContents();
+			Assert.True(pages.Count >= 2);
+			int with_notes = 0;
+			foreach (string page in pages)
+			{
+				Run footer = find(page, "Footer");
+				Assert.NotNull(footer);
+				int last_row = 0;
+				foreach (Run r in runs(page))
+				{
+					Match m = Regex.Match(r.text, @"^Row(\d+)");
+					if (m.Success)
+					{
+						last_row = int.Parse(m.Groups[1].Value);
+					}
+				}
+				// the footer shows the marker of the last row on the page
+				Assert.Contains("Footer Sum" + last_row, Pdf.textOf(page));
+				foreach (Run r in runs(page))
+				{
+					if (r.text.Contains("Note"))
+					{
+						// a whole line (14.4pt) from the footer's baseline down to the footnote's: they do not overlap
+						Assert.True(footer.y - r.y >= 14.3, "footer at " + footer.y + " over the footnote at " + r.y);
+						with_notes++;
+					}
+				}
+			}
+			Assert.Equal(3, with_notes);
+		}
+
+		[Fact]
 		public void RetrieveMarkerShowsTheFirstAndLastMarkerStartingOnThePage()
 		{
 			StringBuilder flow = new StringBuilder();
