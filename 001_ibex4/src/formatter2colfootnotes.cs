@@ -328,7 +328,18 @@ namespace ibex4.formatters
 
 
             FootnoteReferenceArea footnote_reference_area = region.getFootnoteReferenceArea();
-            footnote_reference_area.retainOnlyFootnotesInSolution(rc, region, winner.footnotes_which_fitted, footnote_ids, pending_footnotes_go_here);
+            int footnotes_to_retain = winner == null ? 0 : winner.footnotes_which_fitted;
+            if (winner == null)
+            {
+                // no body content was left to try: as many waiting footnotes as the region holds, at least one so that they move on
+                int waiting = ExtendedList<FOFootnoteBody>.size(region.getUnpositionedFootnoteBlocks());
+                footnotes_to_retain = waiting > 0 ? 1 : 0;
+                while (footnotes_to_retain < waiting && region.getHeightOfFootnotes(footnotes_to_retain + 1) <= region.allocation_block_progression_dimension)
+                {
+                    footnotes_to_retain++;
+                }
+            }
+            footnote_reference_area.retainOnlyFootnotesInSolution(rc, region, footnotes_to_retain, footnote_ids, pending_footnotes_go_here);
             return final_layout;
         } // formatFinal
     } // Formatter2ColFootnotes

@@ -503,5 +503,24 @@ namespace ibex4.Tests
 			Assert.Equal(BodyLeft + 50 * Mm, num(m.Groups[5].Value), 1);
 			Assert.Equal(785.15 - 80 * Mm, num(m.Groups[6].Value), 1);
 		}
+
+		[Fact]
+		public void TwoColumnRegionCarriesFootnotesThatDoNotFitToAPageOfTheirOwn()
+		{
+			string lorem = string.Concat(Enumerable.Repeat("Lorem ipsum dolor sit amet, consectetur adipiscing elit, sed do eiusmod tempor. ", 14));
+			string flow = "<fo:block>Start";
+			for (int n = 1; n <= 3; n++)
+			{
+				flow += "<fo:footnote><fo:inline>[" + n + "]</fo:inline><fo:footnote-body><fo:block>Note" + n + " " + lorem + "</fo:block></fo:footnote-body></fo:footnote> and";
+			}
+			flow += " end.</fo:block>";
+			Pdf pdf = Pdf.fromFO(Pdf.document(flow, "margin=\"20mm\"", "<fo:region-body column-count=\"2\"/>"));
+			Assert.True(pdf.pageCount() >= 2);
+			string text = pdf.text();
+			for (int n = 1; n <= 3; n++)
+			{
+				Assert.Single(Regex.Matches(text, "Note" + n + " "));
+			}
+		}
 	}
 }
