@@ -155,6 +155,7 @@ namespace ibex4.regions
             ExtendedList<FOFootnoteBody> list = region.getUnpositionedFootnoteBlocks();
             if (list == null || list.empty())
             {
+                region.getFootnoteReferenceArea().clear(); // the separator laid out while measuring
                 return list;
             }
 
