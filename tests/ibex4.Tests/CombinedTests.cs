@@ -29,5 +29,17 @@ namespace ibex4.Tests
 			Assert.Matches(@" m 40 [-\d.]+ l ", pages[0]);
 			Assert.DoesNotMatch(@" m 40 [-\d.]+ l ", pages[1]);
 		}
+	
+		[Fact]
+		public void IndexRangeBeginAtTheStartOfABlockIsCited()
+		{
+			Pdf pdf = Pdf.fromFO(sequence("<fo:flow flow-name=\"xsl-region-body\">"
+				+ "<fo:block><fo:index-range-begin id=\"rb\" index-key=\"k\"/>One</fo:block>"
+				+ "<fo:block break-before=\"page\">Two<fo:index-range-end ref-id=\"rb\"/></fo:block></fo:flow>"
+				+ "</fo:page-sequence><fo:page-sequence master-reference=\"p\"><fo:flow flow-name=\"xsl-region-body\">"
+				+ "<fo:block>Pages <fo:index-page-citation-list><fo:index-key-reference ref-index-key=\"k\"/></fo:index-page-citation-list></fo:block></fo:flow>"));
+			Assert.Equal(3, pdf.pageCount());
+			Assert.Matches(@"Pages 1(, |-)2", Pdf.textOf(pdf.pageContents()[2]));
+		}
 	}
 }

@@ -31,7 +31,7 @@ namespace ibex4.layout {
             if (currentLine == null) {
                 return false;
             }
-            if (word is PCDATA_BidiControlCode) {
+            if (word is PCDATA_BidiControlCode || !word.getIsWhitespace()) {
                 return false;
             }
                     
@@ -66,6 +66,9 @@ namespace ibex4.layout {
 
             public override bool getWhitespaceTreatmentPreventsCreationOfNewLine(FOBlock block,
                                                                 InlineLevelNode word) {
+            if (!word.getIsWhitespace()) {
+                return false; // an index range begin or end is no space
+            }
             eWhitespaceTreatment wstr = block.getWhitespaceTreatment();
             switch (wstr) {
                 case eWhitespaceTreatment.preserve:
