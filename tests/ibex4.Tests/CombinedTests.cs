@@ -41,5 +41,16 @@ namespace ibex4.Tests
 			Assert.Equal(3, pdf.pageCount());
 			Assert.Matches(@"Pages 1(, |-)2", Pdf.textOf(pdf.pageContents()[2]));
 		}
+
+		[Fact]
+		public void FolioPrefixInAPageSequenceInsideAWrapper()
+		{
+			Pdf pdf = Pdf.fromFO("<?xml version=\"1.0\"?><fo:root xmlns:fo=\"http://www.w3.org/1999/XSL/Format\"><fo:layout-master-set>"
+				+ "<fo:simple-page-master master-name=\"p\" page-width=\"200pt\" page-height=\"200pt\"><fo:region-body/></fo:simple-page-master>"
+				+ "</fo:layout-master-set><fo:page-sequence-wrapper><fo:page-sequence master-reference=\"p\">"
+				+ "<fo:folio-prefix>A-</fo:folio-prefix><fo:folio-suffix>*</fo:folio-suffix><fo:flow flow-name=\"xsl-region-body\">"
+				+ "<fo:block>Page <fo:page-number/></fo:block></fo:flow></fo:page-sequence></fo:page-sequence-wrapper></fo:root>");
+			Assert.Contains("Page A-1*", pdf.text());
+		}
 	}
 }

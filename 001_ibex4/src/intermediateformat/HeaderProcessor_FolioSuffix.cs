@@ -13,7 +13,7 @@ namespace ibex4.intermediateformat
 
         public override void updateHeaderStack(IntermediateFormatHeader header, Stack headerStack, ExtendedList<object> headers)
         {
-            if (!(headerStack.Count == STACKSIZEWITHROOT + 1))
+            if (headerStack.Count < STACKSIZEWITHROOT + 1)
             {
                 throw new exceptions.IbexException("found a folio-suffix element not directly inside the a page-sequence element");
             }
