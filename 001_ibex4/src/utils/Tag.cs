@@ -244,6 +244,7 @@ namespace ibex4.xml.tags
                 {
                     flowReader.advance(rc, context, mItr, true);
                 }
+                mItr.close();
             }
         }
 

@@ -452,6 +452,7 @@ namespace ibex4.formattingobjects.tables
                 reader.advanceWithNewContext(rc, header_cell_iterator, true, stack);
                 stack.pop();
             }
+            header_cell_iterator.close();
             return retval;
         }
 

@@ -55,6 +55,7 @@ internal class RetrieveMarkerTag : Tag {
 				if (fr != null) {
 				    fr.advance(rc, context, itr, true);
 				}
+				itr.close();
 			}
 		}
 	}
