@@ -264,6 +264,15 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void BookmarkTitleOfIdeographsHasNoLineBreakMarks()
+		{
+			Pdf pdf = Pdf.fromFO(root(
+				"<fo:bookmark-tree><fo:bookmark internal-destination=\"a\"><fo:bookmark-title>\u7b2c\u4e00\u7ae0 one</fo:bookmark-title></fo:bookmark></fo:bookmark-tree>"
+				+ sequence("<fo:block id=\"a\">A</fo:block>")));
+			Assert.Contains("/Title <" + utf16Hex("\u7b2c\u4e00\u7ae0 one") + ">", pdf.raw);
+		}
+
+		[Fact]
 		public void CitationsTakeTheFormatAndFolioOfTheCitedPageSequence()
 		{
 			Pdf pdf = Pdf.fromFO(root(

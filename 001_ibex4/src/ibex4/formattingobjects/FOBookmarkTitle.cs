@@ -69,7 +69,12 @@ namespace ibex4.formattingobjects
 			StringBuilder sb = new StringBuilder();
 			foreach (InlineLevelNode child in _children)
 			{
-				if (child is PCDATA)
+				if (child is PCDATA_WordBreakBase)
+				{
+					// spaces give their text; zero-width breaks and joiners give none
+					sb.Append(((PCDATA_WordBreakBase)child).extractTextFromChildElements());
+				}
+				else if (child is PCDATA)
 				{
 					sb.Append(((PCDATA)child).getText());
 				}
