@@ -2,31 +2,11 @@ namespace ibex4.fonts.generated
 {
 	/// <summary>
 	/// Metrics of the standard PDF font Courier-Oblique (1/1000 em), from the AFM file of NimbusMonoPS-Italic,
-	/// its metric-compatible counterpart. Widths and kerning pairs are by code in WinAnsiEncoding;
+	/// its metric-compatible counterpart. Widths (the same as Courier's) and kerning pairs are by code in WinAnsiEncoding;
 	/// ascender and descender are the top of "d" and bottom of "p".
 	/// </summary>
 	internal class CourierOblique : LogicalStandardFont
 	{
-		private static readonly int[] WIDTHS = new int[]
-		{
-			0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
-			0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
-			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
-			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
-			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
-			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
-			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
-			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 0,
-			600, 0, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 0, 600, 0,
-			0, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 0, 600, 600,
-			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
-			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
-			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
-			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
-			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
-			600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600, 600,
-		};
-
 		// first code, second code, adjustment
 		private static readonly int[] KERNING_PAIRS = new int[]
 		{
@@ -41,7 +21,7 @@ namespace ibex4.fonts.generated
 			setCapHeight(563);
 			setXHeight(417);
 			setFontBBox(-161, -317, 792, 933);
-			setWidths(WIDTHS);
+			setWidths(Courier.WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}
 	}

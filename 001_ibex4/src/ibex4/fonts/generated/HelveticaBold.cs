@@ -7,7 +7,7 @@ namespace ibex4.fonts.generated
 	/// </summary>
 	internal class HelveticaBold : LogicalStandardFont
 	{
-		private static readonly int[] WIDTHS = new int[]
+		internal static readonly int[] WIDTHS = new int[]
 		{
 			0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
 			0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,

@@ -2,31 +2,11 @@ namespace ibex4.fonts.generated
 {
 	/// <summary>
 	/// Metrics of the standard PDF font Helvetica-BoldOblique (1/1000 em), from the AFM file of NimbusSans-BoldItalic,
-	/// its metric-compatible counterpart. Widths and kerning pairs are by code in WinAnsiEncoding;
+	/// its metric-compatible counterpart. Widths (the same as HelveticaBold's) and kerning pairs are by code in WinAnsiEncoding;
 	/// ascender and descender are the top of "d" and bottom of "p".
 	/// </summary>
 	internal class HelveticaBoldOblique : LogicalStandardFont
 	{
-		private static readonly int[] WIDTHS = new int[]
-		{
-			0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
-			0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
-			278, 333, 474, 556, 556, 889, 722, 238, 333, 333, 389, 584, 278, 333, 278, 278,
-			556, 556, 556, 556, 556, 556, 556, 556, 556, 556, 333, 333, 584, 584, 584, 611,
-			975, 722, 722, 722, 722, 667, 611, 778, 722, 278, 556, 722, 611, 833, 722, 778,
-			667, 778, 722, 667, 611, 722, 667, 944, 667, 667, 611, 333, 278, 333, 584, 556,
-			333, 556, 611, 556, 611, 556, 333, 611, 611, 278, 278, 556, 278, 889, 611, 611,
-			611, 611, 389, 556, 333, 611, 556, 778, 556, 556, 500, 389, 280, 389, 584, 0,
-			556, 0, 278, 556, 500, 1000, 556, 556, 333, 1000, 667, 333, 1000, 0, 611, 0,
-			0, 278, 278, 500, 500, 350, 556, 1000, 333, 1000, 556, 333, 944, 0, 500, 667,
-			278, 333, 556, 556, 556, 556, 280, 556, 333, 737, 370, 556, 584, 333, 737, 333,
-			400, 584, 333, 333, 333, 611, 556, 278, 333, 333, 365, 556, 834, 834, 834, 611,
-			722, 722, 722, 722, 722, 722, 1000, 722, 667, 667, 667, 667, 278, 278, 278, 278,
-			722, 722, 778, 778, 778, 778, 778, 584, 778, 722, 722, 722, 722, 667, 667, 611,
-			556, 556, 556, 556, 556, 556, 889, 556, 556, 556, 556, 556, 278, 278, 278, 278,
-			611, 611, 611, 611, 611, 611, 611, 584, 611, 611, 611, 611, 611, 556, 611, 556,
-		};
-
 		// first code, second code, adjustment
 		private static readonly int[] KERNING_PAIRS = new int[]
 		{
@@ -469,7 +449,7 @@ namespace ibex4.fonts.generated
 			setCapHeight(729);
 			setXHeight(540);
 			setFontBBox(-144, -309, 1196, 1073);
-			setWidths(WIDTHS);
+			setWidths(HelveticaBold.WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}
 	}

@@ -2,31 +2,11 @@ namespace ibex4.fonts.generated
 {
 	/// <summary>
 	/// Metrics of the standard PDF font Helvetica-Oblique (1/1000 em), from the AFM file of NimbusSans-Italic,
-	/// its metric-compatible counterpart. Widths and kerning pairs are by code in WinAnsiEncoding;
+	/// its metric-compatible counterpart. Widths (the same as Helvetica's) and kerning pairs are by code in WinAnsiEncoding;
 	/// ascender and descender are the top of "d" and bottom of "p".
 	/// </summary>
 	internal class HelveticaOblique : LogicalStandardFont
 	{
-		private static readonly int[] WIDTHS = new int[]
-		{
-			0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
-			0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0,
-			278, 278, 355, 556, 556, 889, 667, 191, 333, 333, 389, 584, 278, 333, 278, 278,
-			556, 556, 556, 556, 556, 556, 556, 556, 556, 556, 278, 278, 584, 584, 584, 556,
-			1015, 667, 667, 722, 722, 667, 611, 778, 722, 278, 500, 667, 556, 833, 722, 778,
-			667, 778, 722, 667, 611, 722, 667, 944, 667, 667, 611, 278, 278, 278, 469, 556,
-			333, 556, 556, 500, 556, 556, 278, 556, 556, 222, 222, 500, 222, 833, 556, 556,
-			556, 556, 333, 500, 278, 556, 500, 722, 500, 500, 500, 334, 260, 334, 584, 0,
-			556, 0, 222, 556, 333, 1000, 556, 556, 333, 1000, 667, 333, 1000, 0, 611, 0,
-			0, 222, 222, 333, 333, 350, 556, 1000, 333, 1000, 500, 333, 944, 0, 500, 667,
-			278, 333, 556, 556, 556, 556, 260, 556, 333, 737, 370, 556, 584, 333, 737, 333,
-			400, 584, 333, 333, 333, 556, 537, 278, 333, 333, 365, 556, 834, 834, 834, 611,
-			667, 667, 667, 667, 667, 667, 1000, 722, 667, 667, 667, 667, 278, 278, 278, 278,
-			722, 722, 778, 778, 778, 778, 778, 584, 778, 722, 722, 722, 722, 667, 667, 611,
-			556, 556, 556, 556, 556, 556, 889, 500, 556, 556, 556, 556, 278, 278, 278, 278,
-			556, 556, 556, 556, 556, 556, 556, 584, 611, 556, 556, 556, 556, 500, 556, 500,
-		};
-
 		// first code, second code, adjustment
 		private static readonly int[] KERNING_PAIRS = new int[]
 		{
@@ -477,7 +457,7 @@ namespace ibex4.fonts.generated
 			setCapHeight(729);
 			setXHeight(524);
 			setFontBBox(-144, -284, 1154, 1070);
-			setWidths(WIDTHS);
+			setWidths(Helvetica.WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}
 	}
