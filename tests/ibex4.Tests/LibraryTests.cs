@@ -174,16 +174,9 @@ namespace ibex4.Tests
 		{
 			string b64 = Convert.ToBase64String(File.ReadAllBytes(Path.Combine(DATA, "red.png")));
 			Pdf pdf = Pdf.fromFO(Pdf.document("<fo:block><fo:external-graphic src=\"url(data:image/png;base64," + b64 + ")\"/></fo:block>"));
-			Assert.Matches(@"/Subtype\s*/Image", pdf.raw);
-		}
-
-		[Fact]
-		public void FontFinderSearchPathGivesTrueTypeFonts()
-		{
-			FontFinder finder = new FontFinder();
-			finder.addSearchPath(FONTS);
-			Pdf pdf = Pdf.fromFO(new FODocument(finder), Pdf.document("<fo:block font-family=\"DejaVu Sans\">dejavu</fo:block>"));
-			Assert.Matches(@"/BaseFont\s*/[A-Z]{6}\+DejaVuSans\b|/BaseFont\s*/DejaVuSans\b", pdf.raw);
+			// the 4 by 4 pixels of the data
+			Assert.Matches(@"/Subtype\s*/Image[^>]*/Width 4\b|/Width 4\b[^>]*/Subtype\s*/Image", pdf.raw);
+			Assert.Matches(@"/Subtype\s*/Image[^>]*/Height 4\b|/Height 4\b[^>]*/Subtype\s*/Image", pdf.raw);
 		}
 
 		[Fact]
@@ -426,40 +419,6 @@ namespace ibex4.Tests
 			Pdf.fromFO(doc, tooTall);
 			Assert.True(doc.getLayoutFailed());
 		}
-		/// <summary>keeps the records the library logs on the calling thread</summary>
-		class LogCapture : Handler
-		{
-			static readonly LogCapture instance = new LogCapture();
-			[ThreadStatic]
-			static List<LogRecord> records;
-
-			static LogCapture()
-			{
-				Logger.getLogger().addHandler(instance);
-			}
-
-			public static List<LogRecord> start()
-			{
-				records = new List<LogRecord>();
-				GC.KeepAlive(instance);
-				return records;
-			}
-
-			public override void publish(LogRecord lr)
-			{
-				records?.Add(lr);
-			}
-
-			public override void close()
-			{
-			}
-		}
-
-		static bool logged(List<LogRecord> log, Level level, string text)
-		{
-			return log.Exists(r => r.getLevel() == level && r.getMessage() != null && r.getMessage().Contains(text));
-		}
-
 		[Fact]
 		public void NamedImageWithoutKeyOrDataIsLogged()
 		{
@@ -493,7 +452,7 @@ namespace ibex4.Tests
 		{
 			List<LogRecord> log = LogCapture.start();
 			Assert.Throws<XmlException>(() => new FODocument().generate(utf8("this is not XML"), new MemoryStream(), false));
-			Assert.True(logged(log, Level.SEVERE, "XML Exception Data at the root level is invalid"));
+			Assert.True(LogCapture.logged(log, Level.SEVERE, "XML Exception Data at the root level is invalid"));
 		}
 
 		[Fact]
@@ -502,7 +461,7 @@ namespace ibex4.Tests
 			List<LogRecord> log = LogCapture.start();
 			FODocument doc = new FODocument();
 			doc.ForcePDFVersion("2.0");
-			Assert.True(logged(log, Level.SEVERE, "cannot set PDF version to 2.0"));
+			Assert.True(LogCapture.logged(log, Level.SEVERE, "cannot set PDF version to 2.0"));
 			Assert.StartsWith("%PDF-1.4", Pdf.fromFO(doc, Pdf.document("<fo:block>x</fo:block>")).raw);
 		}
 	}

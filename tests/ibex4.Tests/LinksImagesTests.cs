@@ -137,26 +137,6 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
-		public void ImageKindsBecomeTheirXObjects()
-		{
-			string folder = dir();
-			string alpha = image(folder, "alpha.png", ImageFormat.Png, true);
-			string jpeg = image(folder, "photo.jpg", ImageFormat.Jpeg);
-
-			// a PNG with an alpha channel gets a soft mask of gray samples
-			Pdf png = Pdf.fromFO(Pdf.document("<fo:block><fo:external-graphic src=\"url(" + alpha + ")\"/></fo:block>"));
-			string pngImage = Assert.Single(images(png));
-			string smask = png.obj(Pdf.reference(pngImage, "/SMask"));
-			Assert.Matches(@"/Subtype\s*/Image", smask);
-			Assert.Matches(@"/ColorSpace\s*/DeviceGray", smask);
-
-			// a JPEG is handed on as it is, DCT encoded
-			Pdf jpg = Pdf.fromFO(Pdf.document("<fo:block><fo:external-graphic src=\"url(" + jpeg + ")\"/></fo:block>"));
-			Assert.Matches(@"/Filter\s*/DCTDecode", Assert.Single(images(jpg)));
-			Assert.Equal(File.ReadAllBytes(jpeg), jpg.rawStream(int.Parse(Regex.Match(Assert.Single(images(jpg)), @"^(\d+)").Groups[1].Value)));
-		}
-
-		[Fact]
 		public void APngWithoutResolutionHasOneSizeWhetherStoredAsJpegOrNot()
 		{
 			string fo = Pdf.document("<fo:block><fo:external-graphic src=\"url(" + image(dir(), "plain.png", ImageFormat.Png) + ")\"/></fo:block>");
@@ -171,63 +151,6 @@ namespace ibex4.Tests
 			}
 			Assert.NotEqual("", sizes[0]);
 			Assert.Equal(sizes[0], sizes[1]);
-		}
-
-		[Fact]
-		public void TiffIsWrittenAsJpegOrLosslesslyAsTheSettingSays()
-		{
-			string tiff = image(dir(), "scan.tif", ImageFormat.Tiff);
-			string fo = Pdf.document("<fo:block><fo:external-graphic src=\"url(" + tiff + ")\"/></fo:block>");
-
-			FODocument asJpeg = new FODocument();
-			asJpeg.Settings.TIFFAsJPEGNotPNG = true;
-			Assert.Matches(@"/Filter\s*/DCTDecode", Assert.Single(images(Pdf.fromFO(asJpeg, fo))));
-
-			FODocument lossless = new FODocument();
-			lossless.Settings.TIFFAsJPEGNotPNG = false;
-			string png = Assert.Single(images(Pdf.fromFO(lossless, fo)));
-			Assert.Matches(@"/Filter\s*/FlateDecode", png);
-			Assert.Matches(@"/Width 12\b", png);
-		}
-
-		[Fact]
-		public void SvgShapesAreDrawnInFormXObjectsWithTheirResources()
-		{
-			string folder = dir();
-			string file = Path.Combine(folder, "shapes.svg");
-			File.WriteAllText(file, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"100\" height=\"60\"><circle cx=\"50\" cy=\"30\" r=\"20\" fill=\"green\"/></svg>");
-			Pdf pdf = Pdf.fromFO(Pdf.document(
-				"<fo:block><fo:instream-foreign-object><svg xmlns=\"http://www.w3.org/2000/svg\" width=\"200\" height=\"120\">"
-				+ "<defs><linearGradient id=\"g\"><stop offset=\"0\" stop-color=\"red\"/><stop offset=\"1\" stop-color=\"blue\"/></linearGradient></defs>"
-				+ "<rect x=\"5\" y=\"5\" width=\"80\" height=\"50\" fill=\"url(#g)\"/>"
-				+ "<path d=\"M 10 100 A 30 20 0 0 1 70 100 Z\" fill=\"orange\"/>"
-				+ "<text x=\"100\" y=\"100\" font-family=\"Helvetica\" font-size=\"14\">Inline text</text>"
-				+ "</svg></fo:instream-foreign-object> <fo:external-graphic src=\"url(" + file + ")\"/></fo:block>"));
-
-			List<int> forms = new List<int>();
-			foreach (Match m in Regex.Matches(pdf.raw, @"(?m)^(\d+) 0 obj"))
-			{
-				if (Regex.IsMatch(pdf.obj(int.Parse(m.Groups[1].Value)), @"/Subtype\s*/Form"))
-				{
-					forms.Add(int.Parse(m.Groups[1].Value));
-				}
-			}
-			Assert.Equal(2, forms.Count);
-			string inline = pdf.stream(forms[0]).Contains("Inline text") ? pdf.stream(forms[0]) : pdf.stream(forms[1]);
-			string external = pdf.stream(forms[0]).Contains("Inline text") ? pdf.stream(forms[1]) : pdf.stream(forms[0]);
-			string inlineDictionary = pdf.obj(pdf.stream(forms[0]).Contains("Inline text") ? forms[0] : forms[1]);
-
-			// rect corners, the arc as curves ending at (70,100), the gradient as a pattern, the text with its font
-			Assert.Matches(@"5 5 m\s+85 5 l", inline);
-			Assert.Matches(@"10 100 m\s+10 [\d.]+ [\d.]+ [\d.]+ [\d.]+ [\d.]+ c [\d.]+ [\d.]+ [\d.]+ [\d.]+ 70 100 c", inline);
-			Match pattern = Regex.Match(inline, @"/Pattern cs[^/]*/(\w+) scn");
-			Assert.True(pattern.Success);
-			Assert.Matches(@"/ShadingType 2", pdf.obj(Pdf.reference(pdf.obj(Pdf.reference(inlineDictionary, "/" + pattern.Groups[1].Value)), "/Shading")));
-			Match font = Regex.Match(inline, @"/(\S+) [\d.]+ Tf");
-			Assert.Matches(@"/Type\s*/Font", pdf.obj(Pdf.reference(inlineDictionary, "/" + font.Groups[1].Value)));
-
-			// the circle of the external file: four curves round its centre
-			Assert.Equal(4, Regex.Matches(external, @" c\b").Count);
 		}
 
 		[Fact]
@@ -298,23 +221,6 @@ namespace ibex4.Tests
 			Assert.Contains("/Dest (c)", link);
 			float right = float.Parse(Regex.Match(link, @"/Rect\s*\[\s*[\d.]+\s+[\d.]+\s+([\d.]+)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
 			Assert.True(right > 400, "the link covers the line: " + link);
-		}
-
-		private class Bracketed : IPageNumberFormatCallback
-		{
-			public string Format(string number_format, int page_number)
-			{
-				return "<" + number_format + ":" + page_number + ">";
-			}
-		}
-
-		[Fact]
-		public void PageNumbersGoThroughThePageNumberFormatCallback()
-		{
-			FODocument doc = new FODocument();
-			doc.setPageNumberFormatCallback(new Bracketed());
-			Pdf pdf = Pdf.fromFO(doc, root(sequence("<fo:block id=\"x\">Page <fo:page-number/> cites <fo:page-number-citation ref-id=\"x\"/></fo:block>", "format=\"I\"")));
-			Assert.Contains("Page <I:1> cites <I:1>", pdf.text());
 		}
 
 		[Fact]

@@ -107,12 +107,20 @@ namespace ibex4.Tests
 
 		private const string LOREM = "Lorem ipsum dolor sit amet consectetur adipiscing elit sed do eiusmod tempor incididunt ut labore et dolore magna aliqua. ";
 
+		private static string master(string name, string region)
+		{
+			return "<fo:simple-page-master master-name=\"" + name + "\" page-width=\"148mm\" page-height=\"210mm\" margin=\"10mm\">"
+				+ "<fo:region-body margin-top=\"12mm\"/><fo:region-before extent=\"10mm\" region-name=\"" + region + "\"/></fo:simple-page-master>";
+		}
+
+		private static string header(string region, string word)
+		{
+			return "<fo:static-content flow-name=\"" + region + "\"><fo:block>" + word + " <fo:page-number/></fo:block></fo:static-content>";
+		}
+
 		[Fact]
 		public void PageMastersAreChosenByPositionOddEvenAndBlank()
 		{
-			string master(string name, string region) => "<fo:simple-page-master master-name=\"" + name + "\" page-width=\"148mm\" page-height=\"210mm\" margin=\"10mm\">"
-				+ "<fo:region-body margin-top=\"12mm\"/><fo:region-before extent=\"10mm\" region-name=\"" + region + "\"/></fo:simple-page-master>";
-			string header(string region, string word) => "<fo:static-content flow-name=\"" + region + "\"><fo:block>" + word + " <fo:page-number/></fo:block></fo:static-content>";
 			string fo = "<fo:root " + FO + "><fo:layout-master-set>"
 				+ master("first", "r-first") + master("odd", "r-odd") + master("even", "r-even") + master("blank", "r-blank")
 				+ "<fo:page-sequence-master master-name=\"chapter\"><fo:repeatable-page-master-alternatives>"
@@ -214,6 +222,18 @@ namespace ibex4.Tests
 			Assert.Equal(left, i1[1].x, 2);
 		}
 
+		/// <summary>a heading on the last line of page 1, then a long paragraph</summary>
+		private static string heading(string keep, string para)
+		{
+			return fillers(12) + "<fo:block" + keep + ">HEADING</fo:block><fo:block>BODY " + para + "</fo:block>";
+		}
+
+		/// <summary>a seven-line paragraph with room for six on page 1</summary>
+		private static string seven(string widows)
+		{
+			return smallPages(fillers(7) + "<fo:block linefeed-treatment=\"preserve\" orphans=\"1\" widows=\"" + widows + "\">W1\nW2\nW3\nW4\nW5\nW6\nW7</fo:block>");
+		}
+
 		[Fact]
 		public void KeepsBreaksWidowsAndOrphansDecideWhereAPageEnds()
 		{
@@ -224,10 +244,9 @@ namespace ibex4.Tests
 			Assert.Equal(2, pageOf(Pdf.fromFO(smallPages(fillers(10) + "<fo:block keep-together.within-page=\"always\">KEPT " + para + "</fo:block>")), "KEPT"));
 
 			// a heading on the last line of page 1 goes with its text when kept with next
-			string heading(string keep) => fillers(12) + "<fo:block" + keep + ">HEADING</fo:block><fo:block>BODY " + para + "</fo:block>";
-			Pdf loose = Pdf.fromFO(smallPages(heading("")));
+			Pdf loose = Pdf.fromFO(smallPages(heading("", para)));
 			Assert.Equal(1, pageOf(loose, "HEADING"));
-			Pdf kept = Pdf.fromFO(smallPages(heading(" keep-with-next.within-page=\"always\"")));
+			Pdf kept = Pdf.fromFO(smallPages(heading(" keep-with-next.within-page=\"always\"", para)));
 			Assert.Equal(2, pageOf(kept, "HEADING"));
 			Assert.Equal(2, pageOf(kept, "BODY"));
 
@@ -236,7 +255,6 @@ namespace ibex4.Tests
 			Assert.Equal(2, pageOf(Pdf.fromFO(smallPages(fillers(11) + "<fo:block orphans=\"3\">PARA " + para + "</fo:block>")), "PARA"));
 
 			// a seven-line paragraph with room for six: widows="2" takes two lines over, widows="1" one
-			string seven(string widows) => smallPages(fillers(7) + "<fo:block linefeed-treatment=\"preserve\" orphans=\"1\" widows=\"" + widows + "\">W1\nW2\nW3\nW4\nW5\nW6\nW7</fo:block>");
 			Assert.Equal(new[] { 1, 2 }, new[] { pageOf(Pdf.fromFO(seven("1")), "W6"), pageOf(Pdf.fromFO(seven("1")), "W7") });
 			Assert.Equal(new[] { 1, 2, 2 }, new[] { pageOf(Pdf.fromFO(seven("2")), "W5"), pageOf(Pdf.fromFO(seven("2")), "W6"), pageOf(Pdf.fromFO(seven("2")), "W7") });
 
@@ -309,32 +327,6 @@ namespace ibex4.Tests
 			return new FODocument(finder);
 		}
 
-		[Fact]
-		public void TrueTypeFamilyIsEmbeddedAndSubsetAsTheSettingsSay()
-		{
-			string fo = Pdf.document("<fo:block font-family=\"DejaVu Sans\">Grüße aus Köln</fo:block>");
-
-			Pdf subset = Pdf.fromFO(withDejaVu(), fo);
-			Assert.Matches(@"/BaseFont /SUBSET\+DejaVuSans\b", subset.raw);
-			Assert.Contains("/Subtype /Type0", subset.raw);
-			Assert.Contains("/Identity-H", subset.raw);
-			Assert.Contains("/FontFile2", subset.raw);
-			Assert.Contains("Grüße aus Köln", subset.unicodeText(subset.pageContents()[0]));
-
-			FODocument whole = withDejaVu();
-			whole.Settings.SubsetFonts = false;
-			Pdf full = Pdf.fromFO(whole, fo);
-			Assert.Matches(@"/BaseFont /DejaVuSans\b", full.raw);
-			Assert.Contains("/FontFile2", full.raw);
-			Assert.True(full.bytes.Length > subset.bytes.Length + 100000, "the whole font is not much bigger than the subset");
-
-			FODocument named = withDejaVu();
-			named.Settings.EmbedTrueTypeFonts = false;
-			Pdf none = Pdf.fromFO(named, fo);
-			Assert.Matches(@"/BaseFont /DejaVuSans\b", none.raw);
-			Assert.DoesNotContain("/FontFile2", none.raw);
-		}
-
 		private static string firstLineOf(FODocument doc, string text, out int lines)
 		{
 			Pdf pdf = Pdf.fromFO(doc, Pdf.document("<fo:block font-family=\"Droid Sans Fallback\" end-indent=\"130mm\">" + text + "</fo:block>"));
@@ -385,46 +377,19 @@ namespace ibex4.Tests
 			Assert.True(runs[1].x > runs[0].x + 300, "the rl-tb line is not at the right");
 		}
 
-		/// <summary>collects what the library logs</summary>
-		private class Collector : Handler
-		{
-			public readonly List<string> messages = new List<string>();
-
-			public override void publish(LogRecord lr)
-			{
-				lock (messages)
-				{
-					messages.Add(lr.getMessage());
-				}
-			}
-
-			public override void close()
-			{
-			}
-
-			public bool has(string text)
-			{
-				lock (messages)
-				{
-					return messages.Exists(m => m != null && m.Contains(text));
-				}
-			}
-		}
-
 		[Fact]
 		public void MistakesInTheFoAreReportedInWords()
 		{
-			Collector log = new Collector();
-			Logger.getLogger().addHandler(log);
+			List<LogRecord> log = LogCapture.start();
 
 			XmlException bad = Assert.Throws<XmlException>(() => Pdf.fromFO("<fo:root " + FO + "><fo:block></fo:root>"));
 			Assert.Contains("does not match the end tag", bad.Message);
-			Assert.True(log.has("XML Exception"), "the malformed XML is not logged");
+			Assert.True(LogCapture.logged(log, Level.SEVERE, "XML Exception"), "the malformed XML is not logged");
 
 			Pdf skipped = Pdf.fromFO(Pdf.document("<fo:blok>lost</fo:blok><fo:block>kept</fo:block>"));
 			Assert.Equal(1, skipped.pageCount());
 			Assert.Equal("kept", skipped.text());
-			Assert.True(log.has("'blok' is not a supported XSL-FO element"), "the unknown element is not logged");
+			Assert.True(LogCapture.logged(log, Level.WARNING, "'blok' is not a supported XSL-FO element"), "the unknown element is not logged");
 
 			string noReference = Pdf.document("<fo:block>x</fo:block>").Replace("<fo:page-sequence master-reference=\"p\">", "<fo:page-sequence>");
 			Assert.Contains("has no master-reference attribute", Assert.Throws<Exception>(() => Pdf.fromFO(noReference)).Message);

@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -29,8 +28,13 @@ namespace ibex4.Tests.commandline
 		/// <summary>the y offsets of the text blocks on the first page, from the "1 0 0 1 x y cm" that places each</summary>
 		static float[] blockTops(Pdf pdf)
 		{
-			return Regex.Matches(pdf.pageContents()[0], @"1 0 0 1 [\d.]+ ([\d.]+) cm BT")
-				.Select(m => float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+			MatchCollection places = Regex.Matches(pdf.pageContents()[0], @"1 0 0 1 [\d.]+ ([\d.]+) cm BT");
+			float[] tops = new float[places.Count];
+			for (int i = 0; i < tops.Length; i++)
+			{
+				tops[i] = float.Parse(places[i].Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
+			}
+			return tops;
 		}
 
 		/// <summary>the dictionary of the first image XObject of the file</summary>
@@ -50,7 +54,7 @@ namespace ibex4.Tests.commandline
 		public void PageLimitsHangTestAndLayoutFailure()
 		{
 			using Cli cli = new Cli();
-			cli.write("pages.fo", fo(string.Concat(Enumerable.Range(0, 6).Select(i => "<fo:block break-before=\"page\">Page " + i + "</fo:block>"))));
+			cli.write("pages.fo", fo(Pdf.numbered("<fo:block break-before=\"page\">Page ", 0, 6, "</fo:block>")));
 			cli.run("-maxpages", "2", "pages.fo", "pages.pdf");
 			Assert.Equal(2, cli.pdf("pages.pdf").pageCount());
 
@@ -112,7 +116,7 @@ namespace ibex4.Tests.commandline
 			cli.run("-lsb", "link.fo", "link.pdf");
 			Assert.Matches(@"/Border\s*\[\s*255\s+1\s+1\s*\]", cli.pdf("link.pdf").raw);
 
-			cli.write("overflow.fo", fo("<fo:block-container height=\"15mm\">" + string.Concat(Enumerable.Range(0, 10).Select(i => "<fo:block>Overflow line " + i + "</fo:block>")) + "</fo:block-container>"));
+			cli.write("overflow.fo", fo("<fo:block-container height=\"15mm\">" + Pdf.numbered("<fo:block>Overflow line ", 0, 10, "</fo:block>") + "</fo:block-container>"));
 			cli.run("overflow.fo", "visible.pdf");
 			Assert.DoesNotContain(" W n", cli.pdf("visible.pdf").pageContents()[0]);
 			cli.run("-overflow-is-hidden", "overflow.fo", "hidden.pdf");
@@ -147,7 +151,7 @@ namespace ibex4.Tests.commandline
 		{
 			using Cli cli = new Cli();
 			File.Copy(Path.Combine(AppContext.BaseDirectory, "data", "red.png"), cli.path("red.png"));
-			string words = string.Join(" ", Enumerable.Range(1, 33).Select(i => "word" + i));
+			string words = Pdf.numbered("word", 1, 33, " ");
 			cli.write("widow.fo", Pdf.document("<fo:block-container height=\"190pt\"><fo:block>Filler</fo:block></fo:block-container>"
 				+ "<fo:block font-size=\"12pt\" line-height=\"14.4pt\" widows=\"2\" orphans=\"2\"><fo:external-graphic src=\"url(red.png)\" content-height=\"8pt\"/> Image line " + words + "</fo:block>",
 				"margin=\"10mm\"").Replace("page-height=\"297mm\"", "page-height=\"100mm\""));

@@ -45,6 +45,17 @@ namespace ibex4.Tests.helpers
 				+ flow + "</fo:flow></fo:page-sequence></fo:root>";
 		}
 
+		/// <summary>before + i + after for each i from first on, count times</summary>
+		public static string numbered(string before, int first, int count, string after)
+		{
+			StringBuilder sb = new StringBuilder();
+			for (int i = first; i < first + count; i++)
+			{
+				sb.Append(before).Append(i).Append(after);
+			}
+			return sb.ToString();
+		}
+
 		public int pageCount()
 		{
 			return Regex.Matches(raw, @"/Type\s*/Page\b(?!s)").Count;

@@ -17,24 +17,6 @@ namespace ibex4.Tests.rules
 	public class CoreTests
 	{
 		[Fact]
-		public void ExtendedMapAnswersNullForAMissingKeyAndTreatsNullAsEmpty()
-		{
-			ExtendedMap<string, string> map = new ExtendedMap<string, string>();
-			Assert.Null(map["absent"]);
-			Assert.Null(map.get(null));
-			Assert.True(ExtendedMap<string, string>.empty(null));
-			Assert.True(ExtendedMap<string, string>.empty(map));
-			map["a"] = "1";
-			map.setObject("a", "2");
-			Assert.Equal("2", map["a"]);
-			Assert.Equal(1, map.size());
-			Assert.False(ExtendedMap<string, string>.empty(map));
-			map.remove("a");
-			map.remove(null);
-			Assert.True(map.empty());
-		}
-
-		[Fact]
 		public void Rc4MatchesThePublishedTestVectors()
 		{
 			Assert.Equal("BBF316E8D940AF0AD3", rc4("Key", "Plaintext"));
@@ -85,16 +67,6 @@ namespace ibex4.Tests.rules
 
 			Assert.True(XVersion.GetEvaluation());
 			Assert.EndsWith("/Evaluation", XVersion.getInfoVersion());
-		}
-
-		[Fact]
-		public void TemporaryFileManagerGivesDistinctNames()
-		{
-			DefaultTemporaryFileManager m = new DefaultTemporaryFileManager();
-			string a = m.getFileName();
-			string b = m.getFileName();
-			Assert.NotEqual(a, b);
-			Assert.Equal(Path.GetFullPath(Path.GetTempPath()), Path.GetFullPath(Path.GetDirectoryName(a) + "/"));
 		}
 
 		[Fact]

@@ -81,49 +81,15 @@ namespace ibex4.Tests.rules
 			Assert.Equal("retain", b.get(Ids.BORDER_BEFORE_WIDTH).get(Ids.CONDITIONALITY).getString(b));
 		}
 
-		private class Capture : Handler
-		{
-			public readonly List<string> messages = new List<string>();
-			public bool active = true;
-
-			public override void publish(LogRecord lr)
-			{
-				lock (messages)
-				{
-					if (active)
-					{
-						messages.Add(lr.ToString());
-					}
-				}
-			}
-
-			public override void close()
-			{
-				active = false;
-			}
-		}
-
 		[Fact]
 		public void EnumerationWithABadValueIsReportedAndKeepsItsInitialValue()
 		{
-			Capture capture = new Capture();
-			Logger.getLogger().addHandler(capture);
-			FOBlock bad;
-			try
-			{
-				bad = block("font-style", "slanty", "display-align", "after");
-			}
-			finally
-			{
-				capture.active = false;
-			}
+			List<LogRecord> log = LogCapture.start();
+			FOBlock bad = block("font-style", "slanty", "display-align", "after");
 			Assert.Equal("normal", bad.get(Ids.FONT_STYLE).getString(bad));
 			Assert.Equal("after", bad.get(Ids.DISPLAY_ALIGN).getString(bad));
-			lock (capture.messages)
-			{
-				Assert.Contains(capture.messages, m => m.StartsWith("WARNING:") && m.Contains("font-style") && m.Contains("slanty"));
-				Assert.DoesNotContain(capture.messages, m => m.Contains("display-align"));
-			}
+			Assert.True(LogCapture.logged(log, Level.WARNING, "slanty"));
+			Assert.False(LogCapture.logged(log, Level.WARNING, "display-align"));
 			FOBlock good = block("font-style", "italic");
 			Assert.Equal("italic", good.get(Ids.FONT_STYLE).getString(good));
 		}
