@@ -339,57 +339,59 @@ namespace ibex4.Tests
 			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 			probe.Stop();
 			string prefix = "http://127.0.0.1:" + port + "/";
-			using HttpListener server = new HttpListener();
-			server.Prefixes.Add(prefix);
-			server.Start();
-			List<string> users = new List<string>();
-			Thread serve = new Thread(() =>
+			using (HttpListener server = new HttpListener())
 			{
-				try
+				server.Prefixes.Add(prefix);
+				server.Start();
+				List<string> users = new List<string>();
+				Thread serve = new Thread(() =>
 				{
-					while (server.IsListening)
+					try
 					{
-						HttpListenerContext ctx = server.GetContext();
-						string auth = ctx.Request.Headers["Authorization"];
-						string user = auth != null && auth.StartsWith("Basic ") ? Encoding.UTF8.GetString(Convert.FromBase64String(auth.Substring(6))) : null;
-						lock (users)
+						while (server.IsListening)
 						{
-							users.Add(user);
+							HttpListenerContext ctx = server.GetContext();
+							string auth = ctx.Request.Headers["Authorization"];
+							string user = auth != null && auth.StartsWith("Basic ") ? Encoding.UTF8.GetString(Convert.FromBase64String(auth.Substring(6))) : null;
+							lock (users)
+							{
+								users.Add(user);
+							}
+							ctx.Response.KeepAlive = false;
+							if (user == "user:secret")
+							{
+								ctx.Response.ContentType = "image/png";
+								ctx.Response.OutputStream.Write(png, 0, png.Length);
+							}
+							else
+							{
+								ctx.Response.StatusCode = 401;
+								ctx.Response.AddHeader("WWW-Authenticate", "Basic realm=\"images\"");
+							}
+							ctx.Response.Close();
 						}
-						ctx.Response.KeepAlive = false;
-						if (user == "user:secret")
-						{
-							ctx.Response.ContentType = "image/png";
-							ctx.Response.OutputStream.Write(png, 0, png.Length);
-						}
-						else
-						{
-							ctx.Response.StatusCode = 401;
-							ctx.Response.AddHeader("WWW-Authenticate", "Basic realm=\"images\"");
-						}
-						ctx.Response.Close();
 					}
-				}
-				catch (HttpListenerException)
-				{
-				}
-				catch (ObjectDisposedException)
-				{
-				}
-			});
-			serve.IsBackground = true;
-			serve.Start();
+					catch (HttpListenerException)
+					{
+					}
+					catch (ObjectDisposedException)
+					{
+					}
+				});
+				serve.IsBackground = true;
+				serve.Start();
 
-			FODocument doc = new FODocument();
-			doc.Settings.WebRequestTimeout = 20000;
-			doc.setNetworkCredentials(prefix, "user", "secret", "");
-			Pdf pdf = Pdf.fromFO(doc, Pdf.document("<fo:block><fo:external-graphic src=\"url(" + prefix + "pic.png)\"/></fo:block>"));
-			server.Stop();
-			lock (users)
-			{
-				Assert.Contains("user:secret", users);
+				FODocument doc = new FODocument();
+				doc.Settings.WebRequestTimeout = 20000;
+				doc.setNetworkCredentials(prefix, "user", "secret", "");
+				Pdf pdf = Pdf.fromFO(doc, Pdf.document("<fo:block><fo:external-graphic src=\"url(" + prefix + "pic.png)\"/></fo:block>"));
+				server.Stop();
+				lock (users)
+				{
+					Assert.Contains("user:secret", users);
+				}
+				Assert.Matches(@"/Subtype\s*/Image", pdf.raw);
 			}
-			Assert.Matches(@"/Subtype\s*/Image", pdf.raw);
 		}
 
 		[Fact]

@@ -30,10 +30,12 @@ namespace ibex4.Tests.helpers
 
 		public static Pdf fromFO(FODocument doc, string fo)
 		{
-			using MemoryStream input = new MemoryStream(Encoding.UTF8.GetBytes(fo));
-			using MemoryStream output = new MemoryStream();
-			doc.generate(input, output, false);
-			return new Pdf(output.ToArray());
+			using (MemoryStream input = new MemoryStream(Encoding.UTF8.GetBytes(fo)))
+			using (MemoryStream output = new MemoryStream())
+			{
+				doc.generate(input, output, false);
+				return new Pdf(output.ToArray());
+			}
 		}
 
 		/// <summary>a simple A4 document whose flow holds the given FO</summary>
@@ -79,10 +81,12 @@ namespace ibex4.Tests.helpers
 				{
 					try
 					{
-						using ZLibStream z = new ZLibStream(new MemoryStream(data), CompressionMode.Decompress);
-						using MemoryStream o = new MemoryStream();
-						z.CopyTo(o);
-						data = o.ToArray();
+						using (ZLibStream z = new ZLibStream(new MemoryStream(data), CompressionMode.Decompress))
+						using (MemoryStream o = new MemoryStream())
+						{
+							z.CopyTo(o);
+							data = o.ToArray();
+						}
 					}
 					catch (InvalidDataException)
 					{
@@ -114,7 +118,7 @@ namespace ibex4.Tests.helpers
 		/// <summary>the number n of the reference "n 0 R" that follows the key (e.g. "/Outlines") in the text; 0 where there is none</summary>
 		public static int reference(string dictionary, string key)
 		{
-			Match m = Regex.Match(dictionary ?? "", Regex.Escape(key) + @"\s+(\d+) 0 R");
+			Match m = Regex.Match(dictionary != null ? dictionary : "", Regex.Escape(key) + @"\s+(\d+) 0 R");
 			return m.Success ? int.Parse(m.Groups[1].Value) : 0;
 		}
 
@@ -150,10 +154,12 @@ namespace ibex4.Tests.helpers
 
 		public static byte[] inflate(byte[] data)
 		{
-			using ZLibStream z = new ZLibStream(new MemoryStream(data), CompressionMode.Decompress);
-			using MemoryStream o = new MemoryStream();
-			z.CopyTo(o);
-			return o.ToArray();
+			using (ZLibStream z = new ZLibStream(new MemoryStream(data), CompressionMode.Decompress))
+			using (MemoryStream o = new MemoryStream())
+			{
+				z.CopyTo(o);
+				return o.ToArray();
+			}
 		}
 
 		/// <summary>the object numbers of the pages in page order, walking the page tree from the catalog</summary>
@@ -242,8 +248,8 @@ namespace ibex4.Tests.helpers
 				string hex = m.Groups[1].Value;
 				for (int i = 0; i + 4 <= hex.Length; i += 4)
 				{
-					map.TryGetValue(System.Convert.ToInt32(hex.Substring(i, 4), 16), out string u);
-					sb.Append(u ?? "?");
+					string u;
+					sb.Append(map.TryGetValue(System.Convert.ToInt32(hex.Substring(i, 4), 16), out u) ? u : "?");
 				}
 			}
 			return sb.ToString();

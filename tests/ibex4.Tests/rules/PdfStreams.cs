@@ -28,10 +28,12 @@ namespace ibex4.Tests.rules
 				System.Array.Copy(pdf.bytes, start, data, 0, length);
 				if (m.Groups[1].Value.Contains("/FlateDecode"))
 				{
-					using ZLibStream z = new ZLibStream(new MemoryStream(data), CompressionMode.Decompress);
-					using MemoryStream o = new MemoryStream();
-					z.CopyTo(o);
-					data = o.ToArray();
+					using (ZLibStream z = new ZLibStream(new MemoryStream(data), CompressionMode.Decompress))
+					using (MemoryStream o = new MemoryStream())
+					{
+						z.CopyTo(o);
+						data = o.ToArray();
+					}
 				}
 				result.Add(new Entry { dictionary = m.Groups[1].Value, data = data });
 			}

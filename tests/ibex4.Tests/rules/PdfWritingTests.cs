@@ -58,9 +58,11 @@ namespace ibex4.Tests.rules
 			int length = int.Parse(Regex.Match(m.Groups[1].Value, @"/Length (\d+)").Groups[1].Value);
 			Assert.True(length < content.Length / 4);
 			Assert.Matches(@"^\r?\nendstream\s+endobj", pdf.raw.Substring(m.Index + m.Length + length));
-			using ZLibStream z = new ZLibStream(new MemoryStream(pdf.bytes, m.Index + m.Length, length), CompressionMode.Decompress);
-			using StreamReader reader = new StreamReader(z, Encoding.Latin1);
-			Assert.Equal(content, reader.ReadToEnd());
+			using (ZLibStream z = new ZLibStream(new MemoryStream(pdf.bytes, m.Index + m.Length, length), CompressionMode.Decompress))
+			using (StreamReader reader = new StreamReader(z, Encoding.Latin1))
+			{
+				Assert.Equal(content, reader.ReadToEnd());
+			}
 		}
 
 		[Fact]
