@@ -522,5 +522,18 @@ namespace ibex4.Tests
 				Assert.Single(Regex.Matches(text, "Note" + n + " "));
 			}
 		}
+
+		[Fact]
+		public void SpannedCellWithSeparateBordersHasAnUnbrokenTopBorder()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:table table-layout=\"fixed\" width=\"100mm\" border-collapse=\"separate\" border-separation=\"4mm\">"
+				+ "<fo:table-column column-width=\"50mm\" number-columns-repeated=\"2\"/><fo:table-body><fo:table-row>"
+				+ cell("Span", " border=\"1pt solid black\" number-columns-spanned=\"2\"") + "</fo:table-row></fo:table-body></fo:table>"));
+			// the top border is stroked one piece a column, from the cell's corner: the second piece starts where the first ends
+			MatchCollection pieces = Regex.Matches(pdf.pageContents()[0], @"W n[^S]*?(-?[\d.]+) -0\.5 m (-?[\d.]+) -0\.5 l");
+			Assert.Equal(2, pieces.Count);
+			Assert.Equal(num(pieces[0].Groups[2].Value), num(pieces[1].Groups[1].Value), 1);
+		}
 	}
 }

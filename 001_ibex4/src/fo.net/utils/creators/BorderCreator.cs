@@ -108,6 +108,8 @@ namespace ibex4.utils.creators
                     if (table != null)
                     {
                         int[] colWidths = table.getColWidths();
+                        // with separate borders the cell is narrower than its columns by the separation, half at each end
+                        int half_separation = ibex4.utils.helpers.SeparationHelper.getIsSeparate(table) ? ibex4.utils.helpers.SeparationHelper.getInlineProgressionDimension(table) / 2 : 0;
 
                         if (colWidths != null)
                         {
@@ -126,6 +128,8 @@ namespace ibex4.utils.creators
                                     offset_right += colWidths[i];
                                 }
                             }
+                            offset_left = Math.Max(0, offset_left - half_separation);
+                            offset_right = Math.Max(0, offset_right - half_separation);
                         }
                     }
                 }
