@@ -464,6 +464,17 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void StartFloatAfterAForcedPageBreakIsLevelWithItsParagraph()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block>First page</fo:block><fo:block break-before=\"page\">Intro</fo:block>"
+				+ "<fo:block><fo:float float=\"start\"><fo:block-container width=\"40mm\"><fo:block>FloatBox</fo:block><fo:block>Second</fo:block></fo:block-container></fo:float>"
+				+ "Beside the float " + lorem(4) + "</fo:block>"));
+			string page = pdf.pageContents()[1];
+			Assert.Equal(find(page, "Beside").y, find(page, "FloatBox").y, 1);
+		}
+
+		[Fact]
 		public void BeforeFloatGoesToTheTopOfTheNextPageAboveTheBodyText()
 		{
 			StringBuilder flow = new StringBuilder("<fo:block>Anchor para <fo:float float=\"before\"><fo:block>BeforeFloat text</fo:block></fo:float> after the anchor.</fo:block>");

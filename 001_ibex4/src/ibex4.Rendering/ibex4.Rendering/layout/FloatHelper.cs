@@ -274,11 +274,12 @@ namespace ibex4.layout {
                 }
             }
 
-            // now that we're properly offset, we add the float to the referenced area
-            ref_area.addFloatToReferenceArea(flot);
-
             // do the layout for the layed-out float, now that it is placed properly.
             flot.positionChildBlocks(rc, fake, Int32.MaxValue, false, new Spacing(false), current_column_number_zerobased);
+
+            // now that we're properly offset, we add the float to the referenced area
+            // (after its own layout, so that its content does not avoid the float itself)
+            ref_area.addFloatToReferenceArea(flot);
 
             // now restore the content-ipd context
             inline_vc_container.rollback();
