@@ -347,8 +347,9 @@ namespace ibex4.constants {
 		public const short BORDER_AFTER_BREAK = 341;
 		public const short BORDER_START_BREAK = 342;
 		public const short BORDER_END_BREAK = 343;
+		public const short IBEX_OVERFLOW_NORMALIZE_REF = 344;
 
-		public const short MAX = 344;
+		public const short MAX = 345;
 
 		// the same ids under the names other parts of the code use
 		public const short PR_PROVISIONAL_DISTANCE_BETWEEN_STARTS = PROVISIONAL_DISTANCE_BETWEEN_STARTS;
@@ -1538,6 +1539,7 @@ namespace ibex4.constants {
 			names[BSEP_INLINE_PROGRESSION_DIRECTION] = "bsep-inline-progression-direction";
 			nameToId["ibex-warning-on-overflow"] = IBEX_WARNING_ON_OVERFLOW;
 			names[IBEX_WARNING_ON_OVERFLOW] = "ibex-warning-on-overflow";
+			nameToId["ibex:warning-on-overflow"] = IBEX_WARNING_ON_OVERFLOW;
 			nameToId["flow-map-name"] = FLOW_MAP_NAME;
 			names[FLOW_MAP_NAME] = "flow-map-name";
 			cached[FLOW_MAP_NAME] = true;
@@ -1684,6 +1686,9 @@ namespace ibex4.constants {
 			names[BORDER_START_BREAK] = "border-start-break";
 			nameToId["border-end-break"] = BORDER_END_BREAK;
 			names[BORDER_END_BREAK] = "border-end-break";
+			nameToId["ibex-overflow-normalize-ref"] = IBEX_OVERFLOW_NORMALIZE_REF;
+			names[IBEX_OVERFLOW_NORMALIZE_REF] = "ibex-overflow-normalize-ref";
+			nameToId["ibex:overflow-normalize-ref"] = IBEX_OVERFLOW_NORMALIZE_REF;
 			Type[] empty = new Type[0];
 		}
 	}

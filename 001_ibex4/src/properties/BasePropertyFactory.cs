@@ -11,22 +11,22 @@ namespace ibex4.properties {
     
     public abstract Property makeSingleSharedInstance(int id);
     
-    public bool[] relative = new bool[344];
+    public bool[] relative = new bool[345];
     public ExtendedMap<string, short> nameToId = new ExtendedMap<string, short>();
-    public bool[] inherited = new bool[344];
-    public bool[] appendEvenIfNotInherited = new bool[344];
-    public bool[] allowsInherit = new bool[344];
-    public bool[] shared = new bool[344];
-    public bool[] cached = new bool[344];
-    public string[] names = new string[344];
-    public short[] lrtb = new short[344];
-    public short[] rltb = new short[344];
-    public ConstructorInfo[] _constructors = new ConstructorInfo[344];
+    public bool[] inherited = new bool[345];
+    public bool[] appendEvenIfNotInherited = new bool[345];
+    public bool[] allowsInherit = new bool[345];
+    public bool[] shared = new bool[345];
+    public bool[] cached = new bool[345];
+    public string[] names = new string[345];
+    public short[] lrtb = new short[345];
+    public short[] rltb = new short[345];
+    public ConstructorInfo[] _constructors = new ConstructorInfo[345];
     
     /// <summary>list of shared property instances; must
     /// be initialized by calling <c>populateSharedProperties</c>
     /// after the list of constructors is available</summary>
-    protected Property[] _sharedProperties = new Property[344];
+    protected Property[] _sharedProperties = new Property[345];
     
     public BasePropertyFactory() {
       nameToId["source-document"] = 1;
@@ -1260,6 +1260,8 @@ namespace ibex4.properties {
       names[342] = "border-start-break";
       nameToId["border-end-break"] = 343;
       names[343] = "border-end-break";
+      nameToId["ibex-overflow-normalize-ref"] = 344;
+      names[344] = "ibex-overflow-normalize-ref";
       Type[] parameterTypes = new Type[]{typeof(RenderingContext)};
       
       try {
@@ -1570,6 +1572,7 @@ namespace ibex4.properties {
         _constructors[341] = typeof(generated.BorderAfterBreakProperty).GetConstructor(parameterTypes);
         _constructors[342] = typeof(generated.BorderStartBreakProperty).GetConstructor(parameterTypes);
         _constructors[343] = typeof(generated.BorderEndBreakProperty).GetConstructor(parameterTypes);
+        _constructors[344] = typeof(generated.IbexOverflowNormalizeRefProperty).GetConstructor(parameterTypes);
       
       } catch (Exception) {
       }
@@ -2799,6 +2802,10 @@ namespace ibex4.properties {
       _sharedProperties[343] = makeSingleSharedInstance(343);
       if (_sharedProperties[343] != null) {
         _sharedProperties[343].setReadOnly(true);
+      }
+      _sharedProperties[344] = makeSingleSharedInstance(344);
+      if (_sharedProperties[344] != null) {
+        _sharedProperties[344].setReadOnly(true);
       }
     }
   }

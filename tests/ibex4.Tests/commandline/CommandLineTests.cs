@@ -207,10 +207,16 @@ namespace ibex4.Tests.commandline
 			Assert.Contains("System.IO.FileNotFoundException", dumped);
 			Assert.Contains(" at ibex4.", dumped);
 
-			cli.write("in.fo", fo("<fo:block-container height=\"15mm\">" + string.Concat(Enumerable.Range(0, 10).Select(i => "<fo:block>Overflow line " + i + "</fo:block>")) + "</fo:block-container>"));
-			string overflow = cli.run("-quiet", "-logoverflow", "in.fo", "overflow.pdf");
+			string warn = " xmlns:ibex=\"http://www.xmlpdf.com/2003/ibex/Format\" ibex:warning-on-overflow=\"true\" ibex:overflow-normalize-ref=";
+			cli.write("in.fo", fo("<fo:block id=\"tall\" height=\"15mm\"" + warn + "\"tall\">" + string.Concat(Enumerable.Range(0, 10).Select(i => "<fo:block>Overflow line " + i + "</fo:block>")) + "</fo:block>"
+				+ "<fo:block id=\"fits\" height=\"2cm\"" + warn + "\"fits\">Fits</fo:block>"));
+			string overflow = cli.run("-quiet", "-logoverflow", "-logfile", "overflow.log", "in.fo", "overflow.pdf");
 			Assert.DoesNotContain("Exception", overflow);
 			Assert.Contains("Overflow line 9", cli.pdf("overflow.pdf").text());
+			string log = File.ReadAllText(cli.path("overflow.log"));
+			Assert.Matches("id=\"tall\"(?:(?!id=)[\\s\\S])*block has overflowed by", log);
+			Assert.Contains("id=\"fits\"", log);
+			Assert.DoesNotMatch("id=\"fits\"(?:(?!id=)[\\s\\S])*overflowed", log);
 		}
 
 		[Fact]

@@ -13,7 +13,6 @@ namespace ibex4.hyperobjects
 		// the components of the block-progression-dimension range
 		public const short EIA_BLOCK_PROGRESSION_DIMENSION_MAXIMUM = Ids.MAXIMUM;
 		public const short EIA_BLOCK_PROGRESSION_DIMENSION_OPTIMUM = Ids.OPTIMUM;
-		// no property of the table carries it: Ids.MAX is past the last id, so no object has it
-		public const short PROPERTY_IBEX_OVERFLOW_NORMALIZE_REF = Ids.MAX;
+		public const short PROPERTY_IBEX_OVERFLOW_NORMALIZE_REF = Ids.IBEX_OVERFLOW_NORMALIZE_REF;
 	}
 }
