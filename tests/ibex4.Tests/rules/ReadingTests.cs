@@ -150,7 +150,7 @@ namespace ibex4.Tests.rules
 			// a paragraph whose first strong character is right-to-left runs right to left
 			BidiReferenceAlgorithm auto = new BidiReferenceAlgorithm(types("\u05D0 a"), -1);
 			auto.runAlgorithm();
-			Assert.Equal(1, auto.getParagraphEmbeddingLevel());
+			Assert.Equal(new[] { 1, 1, 2 }, auto.getLevels(new[] { 3 }));
 		}
 
 		[Fact]

@@ -134,15 +134,6 @@ namespace ibex4.bidi
 		}
 
 		/// <summary>
-		/// The paragraph embedding level used.
-		/// </summary>
-		public int getParagraphEmbeddingLevel()
-		{
-			ensureRun();
-			return _paragraphEmbeddingLevel;
-		}
-
-		/// <summary>
 		/// The levels of the characters once the text is broken into lines: rule L1 sets
 		/// segment and paragraph separators, and whitespace before them or at the end of a line,
 		/// back to the paragraph level.

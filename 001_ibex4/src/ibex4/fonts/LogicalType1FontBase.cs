@@ -16,8 +16,6 @@ namespace ibex4.fonts
 		private int[] _widths = new int[256];
 		private Dictionary<int, int> _codeForUnicode;
 		private int _capHeight;
-		private int _xHeight;
-		private int[] _fontBBox = new int[4];
 
 		protected void setWidths(int[] widths)
 		{
@@ -54,27 +52,6 @@ namespace ibex4.fonts
 		protected void setCapHeight(int n)
 		{
 			_capHeight = n;
-		}
-
-		public int getXHeight()
-		{
-			return _xHeight;
-		}
-
-		protected void setXHeight(int n)
-		{
-			_xHeight = n;
-		}
-
-		/** llx, lly, urx, ury */
-		public int[] getFontBBox()
-		{
-			return _fontBBox;
-		}
-
-		protected void setFontBBox(int llx, int lly, int urx, int ury)
-		{
-			_fontBBox = new int[] { llx, lly, urx, ury };
 		}
 
 		/** @return the code of the character in this font's encoding, NO_CODE if it has none */

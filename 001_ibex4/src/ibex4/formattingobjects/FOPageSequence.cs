@@ -110,11 +110,6 @@ namespace ibex4.formattingobjects
 			_any_flows_output = value;
 		}
 
-		public bool getAnyFlowsOutput()
-		{
-			return _any_flows_output;
-		}
-
 		/// <summary>
 		/// Count of fo:flow elements read in this page sequence (XSL-FO allows one).
 		/// </summary>

@@ -19,7 +19,6 @@ namespace ibex4.imageloaders
 	{
 		public static readonly byte[] SIGNATURE = new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 };
 
-		public const int COLOR_GRAY = 0;
 		public const int COLOR_RGB = 2;
 		public const int COLOR_PALETTE = 3;
 		public const int COLOR_GRAY_ALPHA = 4;

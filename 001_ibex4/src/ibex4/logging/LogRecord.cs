@@ -37,11 +37,6 @@ namespace ibex4.logging
 			return _message;
 		}
 
-		public Exception getThrown()
-		{
-			return _thrown;
-		}
-
 		public DateTime getTime()
 		{
 			return _time;

@@ -101,7 +101,6 @@ namespace ibex4.svg
 			_rc = rc;
 			Node node = makeNode(ns, localName);
 			node.setAttributesAndInfo(info, attrs);
-			node.setLocation(line, column);
 
 			string id = node.getString("id");
 			if (id != null && id.Length > 0 && !_ids.ContainsKey(id))

@@ -53,11 +53,6 @@ namespace ibex4.destinations.pdf
 			return _height;
 		}
 
-		public FOColour getFillColor()
-		{
-			return _fill_color;
-		}
-
 		public override IPDFWriter getWriter()
 		{
 			return Writer.INSTANCE;

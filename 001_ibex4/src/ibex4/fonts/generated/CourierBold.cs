@@ -19,8 +19,6 @@ namespace ibex4.fonts.generated
 			setAscender(603);
 			setDescender(-196);
 			setCapHeight(583);
-			setXHeight(437);
-			setFontBBox(-161, -393, 761, 1007);
 			setWidths(Courier.WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}

@@ -19,8 +19,6 @@ namespace ibex4.fonts.generated
 			setAscender(603);
 			setDescender(-182);
 			setCapHeight(563);
-			setXHeight(417);
-			setFontBBox(-161, -317, 792, 933);
 			setWidths(Courier.WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}

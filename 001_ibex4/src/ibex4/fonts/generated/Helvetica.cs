@@ -471,8 +471,6 @@ namespace ibex4.fonts.generated
 			setAscender(729);
 			setDescender(-218);
 			setCapHeight(729);
-			setXHeight(524);
-			setFontBBox(-210, -299, 1032, 1075);
 			setWidths(WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}

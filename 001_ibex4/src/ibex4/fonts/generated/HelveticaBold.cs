@@ -465,8 +465,6 @@ namespace ibex4.fonts.generated
 			setAscender(729);
 			setDescender(-218);
 			setCapHeight(729);
-			setXHeight(540);
-			setFontBBox(-188, -307, 1069, 1070);
 			setWidths(WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}

@@ -447,8 +447,6 @@ namespace ibex4.fonts.generated
 			setAscender(729);
 			setDescender(-218);
 			setCapHeight(729);
-			setXHeight(540);
-			setFontBBox(-144, -309, 1196, 1073);
 			setWidths(HelveticaBold.WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}

@@ -455,8 +455,6 @@ namespace ibex4.fonts.generated
 			setAscender(729);
 			setDescender(-213);
 			setCapHeight(729);
-			setXHeight(524);
-			setFontBBox(-144, -284, 1154, 1070);
 			setWidths(Helvetica.WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}

@@ -60,8 +60,6 @@ namespace ibex4.fonts.generated
 			setAscender(1010);
 			setDescender(-293);
 			setCapHeight(673);
-			setXHeight(500);
-			setFontBBox(-180, -293, 1090, 1010);
 			setWidths(WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 			setUnicodes(UNICODES);

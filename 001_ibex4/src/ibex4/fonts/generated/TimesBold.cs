@@ -475,8 +475,6 @@ namespace ibex4.fonts.generated
 			setAscender(676);
 			setDescender(-205);
 			setCapHeight(676);
-			setXHeight(461);
-			setFontBBox(-168, -341, 1079, 1044);
 			setWidths(WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}

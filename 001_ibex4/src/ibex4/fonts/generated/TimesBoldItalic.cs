@@ -474,8 +474,6 @@ namespace ibex4.fonts.generated
 			setAscender(699);
 			setDescender(-205);
 			setCapHeight(669);
-			setXHeight(449);
-			setFontBBox(-200, -324, 1154, 972);
 			setWidths(WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}

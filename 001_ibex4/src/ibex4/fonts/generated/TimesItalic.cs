@@ -471,8 +471,6 @@ namespace ibex4.fonts.generated
 			setAscender(683);
 			setDescender(-205);
 			setCapHeight(653);
-			setXHeight(432);
-			setFontBBox(-169, -270, 1085, 951);
 			setWidths(WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}

@@ -474,8 +474,6 @@ namespace ibex4.fonts.generated
 			setAscender(683);
 			setDescender(-217);
 			setCapHeight(662);
-			setXHeight(450);
-			setFontBBox(-168, -281, 1000, 1053);
 			setWidths(WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 		}

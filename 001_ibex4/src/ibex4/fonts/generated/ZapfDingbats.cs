@@ -60,8 +60,6 @@ namespace ibex4.fonts.generated
 			setAscender(819);
 			setDescender(-144);
 			setCapHeight(691);
-			setXHeight(567);
-			setFontBBox(-1, -144, 981, 819);
 			setWidths(WIDTHS);
 			setKerningPairs(KERNING_PAIRS);
 			setUnicodes(UNICODES);

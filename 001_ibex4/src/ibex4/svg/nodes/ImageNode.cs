@@ -14,10 +14,5 @@ namespace ibex4.svg.nodes
 		{
 			return true;
 		}
-
-		public override bool getSupportsChildren()
-		{
-			return false;
-		}
 	}
 }

@@ -14,10 +14,5 @@ namespace ibex4.svg.nodes
 		{
 			return false;
 		}
-
-		public override bool getSupportsChildren()
-		{
-			return true;
-		}
 	}
 }

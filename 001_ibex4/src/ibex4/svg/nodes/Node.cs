@@ -18,8 +18,6 @@ namespace ibex4.svg.nodes
 		protected ExtendedList<object> _children = new ExtendedList<object>();
 		private Node _parent;
 		private SvgInfo _info;
-		private int _line;
-		private int _column;
 
 		/// <summary>
 		/// the element name, e.g. "rect"
@@ -77,17 +75,6 @@ namespace ibex4.svg.nodes
 					_attributes["xlink:href"] = _attributes["href"];
 				}
 			}
-		}
-
-		public void setLocation(int line, int column)
-		{
-			_line = line;
-			_column = column;
-		}
-
-		public string getLocation()
-		{
-			return "line " + _line + " column " + _column;
 		}
 
 		public SvgInfo getInfo()

@@ -9,10 +9,5 @@ namespace ibex4.svg.nodes
 		{
 			return "script";
 		}
-
-		public override bool getSupportsChildren()
-		{
-			return false;
-		}
 	}
 }

@@ -13,11 +13,6 @@ namespace ibex4.svg.nodes
 			return "stop";
 		}
 
-		public override bool getSupportsChildren()
-		{
-			return false;
-		}
-
 		public NumericProperty getOffset()
 		{
 			NumericProperty p = new NumericProperty("offset", this, 0);

@@ -12,11 +12,6 @@ namespace ibex4.svg.nodes
 			return "svg";
 		}
 
-		public override bool getSupportsChildren()
-		{
-			return true;
-		}
-
 		/// <summary>
 		/// true for the outermost svg element
 		/// </summary>

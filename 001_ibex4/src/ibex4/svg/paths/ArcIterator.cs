@@ -11,7 +11,6 @@ namespace ibex4.svg.paths
 	{
 		public const int SEG_MOVETO = 0;
 		public const int SEG_LINETO = 1;
-		public const int SEG_QUADTO = 2;
 		public const int SEG_CUBICTO = 3;
 		public const int SEG_CLOSE = 4;
 

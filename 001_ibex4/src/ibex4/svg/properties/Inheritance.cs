@@ -6,6 +6,5 @@ namespace ibex4.svg.properties
 	internal static class Inheritance
 	{
 		public const bool INHERITED = true;
-		public const bool NOT_INHERITED = false;
 	}
 }

@@ -39,21 +39,6 @@ namespace ibex4.destinations.pdf.leaderwriters
 			return new Segment(rc, start, end, thickness, color);
 		}
 
-		public XY getStartPoint()
-		{
-			return _start;
-		}
-
-		public XY getEndPoint()
-		{
-			return _end;
-		}
-
-		public int getThickness()
-		{
-			return _thickness;
-		}
-
 		public override IPDFWriter getWriter()
 		{
 			return Writer.INSTANCE;
