@@ -362,7 +362,7 @@ namespace ibex4.regions
 
 		public void setUnpositionedFootnotes(ExtendedList<FOFootnoteBody> bodies)
 		{
-			_unpositioned_footnote_blocks = bodies ?? new ExtendedList<FOFootnoteBody>();
+			_unpositioned_footnote_blocks = bodies != null ? bodies : new ExtendedList<FOFootnoteBody>();
 		}
 
 		public void addUnpositionedFootnoteBlocks(ExtendedList<FOFootnoteBody> bodies)
@@ -527,7 +527,7 @@ namespace ibex4.regions
 		/// </summary>
 		public int getHeightOfFootnotes(ExtendedList<int> footnote_ids, int count, FootnoteReferenceArea fra)
 		{
-			return measureFootnotes(fra ?? _footnote_reference_area, count, footnote_ids);
+			return measureFootnotes(fra != null ? fra : _footnote_reference_area, count, footnote_ids);
 		}
 
 		private static int heightOf(ObjectWithAttributes area)

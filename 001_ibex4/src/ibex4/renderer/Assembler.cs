@@ -85,7 +85,7 @@ namespace ibex4.renderer
 				advancePageSequence();
 			}
 
-			AbstractPageMaster apm = page_sequence.getAbstractPageMaster() ?? _rc.getCurrentAbstractPageMaster();
+			AbstractPageMaster apm = page_sequence.getAbstractPageMaster() != null ? page_sequence.getAbstractPageMaster() : _rc.getCurrentAbstractPageMaster();
 			if (apm == null)
 			{
 				throw new IbexException("the page-sequence has no page master");
@@ -203,7 +203,7 @@ namespace ibex4.renderer
 				return this;
 			}
 			_page_needs_advance = false;
-			AbstractPageMaster apm = _page_sequence == null ? null : (_page_sequence.getAbstractPageMaster() ?? _rc.getCurrentAbstractPageMaster());
+			AbstractPageMaster apm = _page_sequence == null ? null : (_page_sequence.getAbstractPageMaster() != null ? _page_sequence.getAbstractPageMaster() : _rc.getCurrentAbstractPageMaster());
 			if (apm != null)
 			{
 				apm.advancePageSequence();

@@ -550,7 +550,6 @@ namespace ibex4.svg
 		/// </summary>
 		private static void mergeSortBySpecificity(List<object> list)
 		{
-			CssMatchComparer cmp = new CssMatchComparer();
 			List<object> reversed = new List<object>(list);
 			reversed.Reverse();
 			List<KeyValuePair<int, object>> indexed = new List<KeyValuePair<int, object>>();
@@ -558,11 +557,7 @@ namespace ibex4.svg
 			{
 				indexed.Add(new KeyValuePair<int, object>(i, reversed[i]));
 			}
-			indexed.Sort((a, b) =>
-			{
-				int r = cmp.Compare(a.Value, b.Value);
-				return r != 0 ? r : a.Key.CompareTo(b.Key);
-			});
+			indexed.Sort(new IndexedCssMatchComparer());
 			list.Clear();
 			foreach (KeyValuePair<int, object> kv in indexed)
 			{

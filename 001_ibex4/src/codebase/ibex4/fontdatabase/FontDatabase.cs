@@ -483,7 +483,7 @@ namespace ibex4.fontdatabase
 			}
 			RegistryKey hklm = Registry.LocalMachine;
 			string key = getRegistryKey(false);
-			RegistryKey fonts = hklm?.OpenSubKey(key, false); // no registry off Windows
+			RegistryKey fonts = hklm != null ? hklm.OpenSubKey(key, false) : null; // no registry off Windows
 			if (fonts == null)
 			{
 				return;

@@ -127,11 +127,11 @@ namespace ibex4.destinations.pdf
 			float[] result;
 			if (cmyk)
 			{
-				result = cmykv ?? rgbToCmyk(rgb);
+				result = cmykv != null ? cmykv : rgbToCmyk(rgb);
 			}
 			else
 			{
-				result = rgb ?? cmykToRgb(cmykv);
+				result = rgb != null ? rgb : cmykToRgb(cmykv);
 			}
 
 			short modifier = colour == null ? (short)0 : colour.getModifier();

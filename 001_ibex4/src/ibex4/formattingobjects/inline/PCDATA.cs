@@ -382,7 +382,7 @@ namespace ibex4.formattingobjects.inline
 		private static BidiTypeResolver getResolver(RenderingContext rc)
 		{
 			BidiTypeResolver resolver = (rc != null) ? rc.getBidiTypeResolver() : null;
-			return resolver ?? new BidiTypeResolver();
+			return resolver != null ? resolver : new BidiTypeResolver();
 		}
 
 		/// <summary>

@@ -52,6 +52,7 @@ namespace ibex4.properties.generated
 			}
 			else if (LengthPercentage.setIfExpression(this, s))
 			{
+				return;
 			}
 			else if (s != null && int.TryParse(s.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out n))
 			{

@@ -43,9 +43,8 @@ namespace ibex4.properties.compound
                 base.setSpecified(rc, s);
                 _type = ePropertyType.expression;
             }
-            else if (LengthPercentage.setIfExpression(this, s)) { }
-            else if (LengthPercentage.setIfInherit(this, s)) { }
-            else warnBadAttribute(s, getSpecifiedWithUnits());
+            else if (!LengthPercentage.setIfExpression(this, s) && !LengthPercentage.setIfInherit(this, s))
+                warnBadAttribute(s, getSpecifiedWithUnits());
         }
 	}
 }

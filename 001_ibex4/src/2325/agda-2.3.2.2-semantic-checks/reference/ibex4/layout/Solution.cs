@@ -46,7 +46,10 @@ namespace ibex4.layout
             {
                 if (this._block_being_split != null)
                 {
-                    (this._block_being_split as IVisitable)?.accept(visitor);
+                    if (this._block_being_split is IVisitable)
+                    {
+                        ((IVisitable)this._block_being_split).accept(visitor);
+                    }
                 }
             }
             else

@@ -598,15 +598,15 @@ namespace ibex4.svg
 
 			String fill_rule = path.getFillRule();
 
-			if (rendering_text) { } // text was painted by its rendering mode (Tr), there is no path to fill or stroke
-			else if (fill)
+			// text was painted by its rendering mode (Tr), there is no path to fill or stroke
+			if (fill && !rendering_text)
 			{
 				if (fill_rule == "evenodd")
 					exec.Append(" f*");
 				else
 					exec.Append(" f");
 			}
-			else
+			else if (!rendering_text)
 			{
 				exec.Append(" S");
 			}
