@@ -178,7 +178,7 @@ namespace ibex4.Tests.commandline
 		public void LoggingGoesToTheLogFileAtTheLevelAsked()
 		{
 			using Cli cli = new Cli();
-			cli.write("in.fo", fo("<fo:block id=\"t\">Target</fo:block>"));
+			cli.write("in.fo", fo("<fo:block id=\"t\">Target</fo:block><fo:block id=\"u\" space-before=\"72pt\" margin-left=\"36pt\">Second block</fo:block>"));
 
 			string quiet = cli.run("-quiet", "-logfile", "info.log", "in.fo", "info.pdf");
 			string info = File.ReadAllText(cli.path("info.log"));
@@ -192,7 +192,11 @@ namespace ibex4.Tests.commandline
 			Assert.Contains("in.fo->echo.pdf", File.ReadAllText(cli.path("echo.log")));
 
 			cli.run("-quiet", "-logxy", "-logfile", "xy.log", "in.fo", "xy.pdf");
-			Assert.Matches("element id=\"t\" page=\"1\" x=\"\\d+\" y=\"\\d+\"", File.ReadAllText(cli.path("xy.log")));
+			// one line for each id, at its block's place: the lines and words of the block do not log it again
+			string xy = File.ReadAllText(cli.path("xy.log"));
+			Assert.Equal(2, Regex.Matches(xy, "element id=").Count);
+			Assert.Contains("element id=\"t\" page=\"1\" x=\"0\" y=\"0\"", xy);
+			Assert.Contains("element id=\"u\" page=\"1\" x=\"36000\" y=\"86400\"", xy);
 		}
 
 		[Fact]

@@ -34,6 +34,25 @@ namespace ibex4.destinations.pdf.writers
 		}
 
 		/// <summary>
+		/// Collects the ids and index keys of an inline-level area, but not an id that a word took
+		/// from the block above it when it was put on a line: that id is the block's, collected
+		/// where the block is written.
+		/// </summary>
+		public new void collectIdsAndIndexKeys(WriterAdapter adapter, AreaStack stack, TransformationStack tstack, ObjectWithAttributes word, bool add_objects)
+		{
+			ibex4.properties.Property id = word.get(Ids.ID);
+			ObjectWithAttributes above = word.getParent();
+			while (above != null && !above.getHasThisInstanceOfAProperty(id))
+			{
+				above = above.getParent();
+			}
+			if (above == null)
+			{
+				base.collectIdsAndIndexKeys(adapter, stack, tstack, word, add_objects);
+			}
+		}
+
+		/// <summary>
 		/// writes the borders in the current transform, which is at the area's corner
 		/// </summary>
 		public void writeBordersOnly(WriterAdapter adapter, AreaStack stack, TransformationStack tstack, InlineLevelNode word, bool add_objects)
