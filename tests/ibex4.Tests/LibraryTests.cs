@@ -427,7 +427,7 @@ namespace ibex4.Tests
 			Assert.True(doc.getLayoutFailed());
 		}
 		/// <summary>keeps the records the library logs on the calling thread</summary>
-		class LogCapture : Handler
+		internal class LogCapture : Handler
 		{
 			static readonly LogCapture instance = new LogCapture();
 			[ThreadStatic]

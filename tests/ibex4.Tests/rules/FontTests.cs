@@ -1,9 +1,11 @@
+using System.Collections.Generic;
 using System.Text;
 using System.Text.RegularExpressions;
 using ibex4.fontdatabase;
 using ibex4.fonts;
 using ibex4.fonts.truetype.tables;
 using ibex4.interfaces;
+using ibex4.logging;
 using ibex4.logical;
 using ibex4.renderer;
 using ibex4.Tests.helpers;
@@ -131,6 +133,30 @@ namespace ibex4.Tests.rules
 			foreach (int expected in new[] { 684, 988, 659, 636 })
 			{
 				Assert.Contains(" " + expected + " ", found);
+			}
+		}
+
+		[Fact]
+		public void BaseAnchorOffsetOfZeroIsNoAnchor()
+		{
+			// DejaVu Serif Italic has bases whose anchor offset for a mark class is 0, which is no anchor
+			List<LogRecord> log = LibraryTests.LogCapture.start();
+			FontFinder finder = new FontFinder();
+			finder.addSearchPath("/usr/share/fonts/truetype/dejavu");
+			Logger.getLogger().setLevel(Level.INFO);
+			Pdf pdf;
+			try
+			{
+				pdf = Pdf.fromFO(new FODocument(finder), Pdf.document("<fo:block font-family=\"DejaVu Serif\" font-style=\"italic\">Italic serif text with accents: \u00e9 \u00fc \u00f1 \u00e5.</fo:block>"));
+			}
+			finally
+			{
+				Logger.getLogger().setLevel(Level.WARNING);
+			}
+			Assert.Matches(@"/FontName /\w+\+DejaVuSerif\s[^>]*/ItalicAngle -11\b", pdf.raw);
+			foreach (LogRecord record in log)
+			{
+				Assert.DoesNotContain("did not handle mark array anchor format", record.getMessage());
 			}
 		}
 

@@ -1293,6 +1293,13 @@ namespace ibex4.fonts
             {
                 for (int j = 0; j < ClassCount; j++)
                 {
+                    // an offset of 0 is no anchor: the base takes no mark of that class
+                    if (baseArray.BaseRecords[i].AnchorTableOffsets[j] == 0)
+                    {
+                        baseArray.BaseRecords[i].AnchorTables[j] = new AnchorTable();
+                        baseArray.BaseRecords[i].AnchorTables[j].YCoordinate = ibex4.interfaces.FontConstants.MARK_NOT_FOUND;
+                        continue;
+                    }
                     baseArray.BaseRecords[i].AnchorTables[j] = readAnchorTable(offset + baseArray.BaseRecords[i].AnchorTableOffsets[j]);
                 }
             }
