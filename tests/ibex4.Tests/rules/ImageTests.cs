@@ -249,5 +249,40 @@ namespace ibex4.Tests.rules
 				Directory.Delete(dir, true);
 			}
 		}
+
+		private static readonly string RED = Path.Combine(AppContext.BaseDirectory, "data", "red.png");
+
+		/// <summary>the placements (w 0 0 h x y cm) of the images drawn on the page</summary>
+		private static MatchCollection draws(Pdf pdf)
+		{
+			return Regex.Matches(string.Join("\n", pdf.streams()), @"([\d.]+) 0 0 ([\d.]+) ([\d.]+) ([\d.]+) cm\s*/\w+ Do");
+		}
+
+		private static double num(Match m, int group)
+		{
+			return double.Parse(m.Groups[group].Value, System.Globalization.CultureInfo.InvariantCulture);
+		}
+
+		[Fact]
+		public void BackgroundImageOfABlockOfWordsIsDrawnOnceByTheBlock()
+		{
+			Assert.Single(draws(Pdf.fromFO(Pdf.document("<fo:block background-image=\"url(" + RED + ")\" background-repeat=\"no-repeat\">one two three four</fo:block>"))));
+		}
+
+		[Fact]
+		public void BackgroundImageAtRightBottomOrAPercentageLiesThatFarIntoTheSpaceLeft()
+		{
+			string container = "<fo:block-container height=\"100pt\" background-image=\"url(" + RED + ")\" background-repeat=\"no-repeat\" "
+				+ "background-position-horizontal=\"{0}\" background-position-vertical=\"{1}\" border=\"{2}pt solid\"><fo:block/></fo:block-container>";
+			MatchCollection m = draws(Pdf.fromFO(Pdf.document(string.Format(container, "right", "bottom", 2) + string.Format(container, "25%", "75%", 0))));
+			Assert.Equal(2, m.Count);
+			double w = num(m[0], 1), h = num(m[0], 2), left = 20 * 72 / 25.4, right = 595.276 - left, top = 841.89 - left;
+			// the first against the bottom right corner inside its border, the second a quarter across and three quarters down the space the image leaves
+			double[] expected = { right - w, top - 102, left + (right - left - w) / 4, top - 104 - (100 - h) * 3 / 4 - h };
+			for (int i = 0; i < 4; i++)
+			{
+				Assert.InRange(num(m[i / 2], 3 + i % 2), expected[i] - 0.1, expected[i] + 0.1);
+			}
+		}
 	}
 }

@@ -53,7 +53,7 @@ namespace ibex4.utils.creators
 
 			ibex4.properties.Property bid = _source.get(PropertyConstant.BACKGROUND_IMAGE);
 
-			if (bid.getIsNone())
+			if (bid.getIsNone() || (_source is PCDATA && _source.getContainingBlockLevelNode().getHasPropertyInstance(bid)))
 				have_background_image = false;
 			if (!have_background_color && !have_background_image)
 				return;
@@ -160,7 +160,7 @@ namespace ibex4.utils.creators
 			{
 				xoffset = wid / 2 - image_width / 2;
 			}
-			else if ("right".Equals(strxpos))
+			else if ("right".Equals(strxpos) || "100%".Equals(strxpos))
 			{
 				xoffset = wid - image_width;
 			}
@@ -173,7 +173,7 @@ namespace ibex4.utils.creators
 					ObjectWithAttributes inlinepdata = new PCDATA(_rc, 0.0f, _rc.getLogicalPage());
 					ObjectWithAttributes foline = new FOLine(_rc);
 					inlinepdata.setPermitInvalidHierarchy(true).setDisconnectedFromParents(true).setParent(foline);
-					foline.allocation_ipd = extra_inline_space;
+					foline.content_ipd = extra_inline_space;
 					xoffset = pbgx.getMps(inlinepdata);
 				}
 			}
@@ -185,7 +185,7 @@ namespace ibex4.utils.creators
 			{
 				yoffset = hei / 2 - image_height / 2;
 			}
-			else if ("bottom".Equals(strypos))
+			else if ("bottom".Equals(strypos) || "100%".Equals(strypos))
 			{
 				yoffset = hei - image_height;
 			}
@@ -198,7 +198,7 @@ namespace ibex4.utils.creators
 					ObjectWithAttributes inlinepdata = new PCDATA(_rc, 0.0f, _rc.getLogicalPage());
 					ObjectWithAttributes fob = new FOBlock(_rc);
 					inlinepdata.setPermitInvalidHierarchy(true).setDisconnectedFromParents(true).setParent(fob);
-					fob.allocation_ipd = extra_block_space;
+					fob.allocation_block_progression_dimension = extra_block_space;
 					yoffset = pbgy.getMps(inlinepdata);
 				}
 			}
