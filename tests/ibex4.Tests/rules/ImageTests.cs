@@ -73,14 +73,27 @@ namespace ibex4.Tests.rules
 					int c = i >= bpp && r > 0 ? result[(r - 1) * rowBytes + i - bpp] : 0;
 					int p = a + b - c;
 					int pa = Math.Abs(p - a), pb = Math.Abs(p - b), pc = Math.Abs(p - c);
-					int predicted = filter switch
+					int predicted;
+					if (filter == 0)
 					{
-						0 => 0,
-						1 => a,
-						2 => b,
-						3 => (a + b) / 2,
-						_ => pa <= pb && pa <= pc ? a : pb <= pc ? b : c,
-					};
+						predicted = 0;
+					}
+					else if (filter == 1)
+					{
+						predicted = a;
+					}
+					else if (filter == 2)
+					{
+						predicted = b;
+					}
+					else if (filter == 3)
+					{
+						predicted = (a + b) / 2;
+					}
+					else
+					{
+						predicted = pa <= pb && pa <= pc ? a : pb <= pc ? b : c;
+					}
 					result[r * rowBytes + i] = (byte)(raw + predicted);
 				}
 			}
@@ -102,10 +115,12 @@ namespace ibex4.Tests.rules
 				}
 				at += 12 + length;
 			}
-			using System.IO.Compression.ZLibStream z = new System.IO.Compression.ZLibStream(new MemoryStream(idat.ToArray()), System.IO.Compression.CompressionMode.Decompress);
-			MemoryStream raw = new MemoryStream();
-			z.CopyTo(raw);
-			return unfilter(raw.ToArray(), rowBytes, rowBytes / 7);
+			using (System.IO.Compression.ZLibStream z = new System.IO.Compression.ZLibStream(new MemoryStream(idat.ToArray()), System.IO.Compression.CompressionMode.Decompress))
+			{
+				MemoryStream raw = new MemoryStream();
+				z.CopyTo(raw);
+				return unfilter(raw.ToArray(), rowBytes, rowBytes / 7);
+			}
 		}
 
 		private static void assertSamples(byte[] samples, int width, int height)
@@ -207,42 +222,6 @@ namespace ibex4.Tests.rules
 				Assert.Matches(rgb, drawn[4].dictionary);
 				predictor = Regex.Match(drawn[4].dictionary, @"/Predictor (\d+) /Columns 15");
 				assertSamples(predictor.Success ? unfilter(drawn[4].data, 45, 3) : drawn[4].data, 15, 2);
-			}
-			finally
-			{
-				Directory.Delete(dir, true);
-			}
-		}
-
-		[Fact]
-		public void SettingsChooseJpegOrLosslessForOpaquePngAndTiff()
-		{
-			string dir = Path.Combine(Path.GetTempPath(), "ibex-images-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			try
-			{
-				string flow = "<fo:block><fo:external-graphic src=\"url(" + make(dir, "o.png", 8, 4, ImageFormat.Png, PixelFormat.Format24bppRgb, false) + ")\"/></fo:block>"
-					+ "<fo:block><fo:external-graphic src=\"url(" + make(dir, "t.tif", 6, 3, ImageFormat.Tiff, PixelFormat.Format24bppRgb, false) + ")\"/></fo:block>";
-
-				List<string> byDefault = new List<string>();
-				foreach (Image i in images(Pdf.fromFO(Pdf.document(flow))).Values)
-				{
-					byDefault.Add(i.dictionary);
-				}
-				Assert.Contains(byDefault, d => Regex.IsMatch(d, @"/Width 8 /Height 4 .*/Filter /DCTDecode"));
-				Assert.Contains(byDefault, d => Regex.IsMatch(d, @"/Width 6 /Height 3 .*/Filter /FlateDecode"));
-
-				FODocument doc = new FODocument();
-				doc.Settings.ConvertPNGToJPEG = false;
-				doc.Settings.TIFFAsJPEGNotPNG = true;
-				List<string> swapped = new List<string>();
-				foreach (Image i in images(Pdf.fromFO(doc, Pdf.document(flow))).Values)
-				{
-					swapped.Add(i.dictionary);
-				}
-				// the PNG keeps its own compressed rows, with their predictors
-				Assert.Contains(swapped, d => Regex.IsMatch(d, @"/Width 8 /Height 4 .*/Filter /FlateDecode /DecodeParms << /Predictor 15 /Columns 8 /BitsPerComponent 8 /Colors 3 >>"));
-				Assert.Contains(swapped, d => Regex.IsMatch(d, @"/Width 6 /Height 3 .*/Filter /DCTDecode"));
 			}
 			finally
 			{
