@@ -255,36 +255,15 @@ namespace ibex4.Tests
 			Assert.Matches(@"/Border \[255 1 1\]\s*/Dest \(t\)", Pdf.fromFO(doc, fo).raw);
 		}
 
-		private class Warnings : ibex4.logging.Handler
-		{
-			public readonly List<string> messages = new List<string>();
-
-			public override void publish(ibex4.logging.LogRecord lr)
-			{
-				lock (messages)
-				{
-					messages.Add(lr.getMessage());
-				}
-			}
-
-			public override void close()
-			{
-			}
-		}
-
 		[Fact]
 		public void AMissingImageIsReportedAndTheDocumentStillComesOut()
 		{
-			Warnings warnings = new Warnings();
-			ibex4.logging.Logger.getLogger().addHandler(warnings);
+			List<ibex4.logging.LogRecord> log = LogCapture.start();
 			string missing = Path.Combine(dir(), "missing-picture.png");
 			Pdf pdf = Pdf.fromFO(Pdf.document("<fo:block>before <fo:external-graphic src=\"url(" + missing + ")\"/> after</fo:block>"));
 			Assert.Equal(1, pdf.pageCount());
 			Assert.Contains("before after", pdf.text());
-			lock (warnings.messages)
-			{
-				Assert.Contains(warnings.messages, m => m != null && m.Contains("Could not load image") && m.Contains("missing-picture.png"));
-			}
+			Assert.True(LogCapture.logged(log, ibex4.logging.Level.WARNING, "Could not load image '" + missing + "'"));
 		}
 
 		[Fact]
