@@ -505,6 +505,34 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void TurnedContainersKeepTheirWidthAndHeightAndATurnedCellTakesItsRowsHeight()
+		{
+			string box = "<fo:block-container width=\"40mm\" height=\"30mm\" border=\"1pt solid red\" reference-orientation=";
+			Pdf pdf = Pdf.fromFO(Pdf.document(box + "\"90\"><fo:block>Ninety</fo:block></fo:block-container>"
+				+ box + "\"180\"><fo:block>Half</fo:block></fo:block-container>" + box + "\"270\"><fo:block>Back</fo:block></fo:block-container>"
+				+ "<fo:table table-layout=\"fixed\" width=\"120mm\"><fo:table-column column-width=\"20mm\"/><fo:table-column column-width=\"100mm\"/>"
+				+ "<fo:table-body><fo:table-row>" + cell("Turned", " reference-orientation=\"90\"") + cell(lorem(1)) + "</fo:table-row></fo:table-body></fo:table>"
+				+ "<fo:block>After the table</fo:block>"));
+			string page = pdf.pageContents()[0];
+			// the top and the left side of each red border: 40mm wide and 30mm high, borders included
+			MatchCollection tops = Regex.Matches(page, @"1 0 0 RG\s+0 -0.5 m ([\d.]+) ");
+			MatchCollection sides = Regex.Matches(page, @"1 0 0 RG\s+0.5 0 m 0.5 -([\d.]+) ");
+			Assert.Equal(3, tops.Count);
+			Assert.Equal(3, sides.Count);
+			for (int i = 0; i < 3; i++)
+			{
+				Assert.Equal(40 * Mm + 2, num(tops[i].Groups[1].Value), 1);
+				Assert.Equal(30 * Mm + 2, num(sides[i].Groups[1].Value), 1);
+			}
+			// the text turned by 90 degrees starts at the bottom of its box: its lines are 30mm long
+			Assert.Equal(785.15 - 1 - 30 * Mm, num(Regex.Match(page, @"0 1 -1 0 [\d.]+ ([\d.]+) cm").Groups[1].Value), 1);
+			// the text turned by 270 degrees starts at the top of its box, inside the border
+			Assert.Equal(785.15 - 2 * (30 * Mm + 2) - 1, num(Regex.Match(page, @"0 -1 1 0 [\d.]+ ([\d.]+) cm").Groups[1].Value), 1);
+			// the turned cell does not push the rest of the page away
+			Assert.Equal(0, pageOf(pdf, "After the table"));
+		}
+
+		[Fact]
 		public void TwoColumnRegionCarriesFootnotesThatDoNotFitToAPageOfTheirOwn()
 		{
 			string lorem = string.Concat(Enumerable.Repeat("Lorem ipsum dolor sit amet, consectetur adipiscing elit, sed do eiusmod tempor. ", 14));

@@ -3544,7 +3544,7 @@ namespace ibex4.logical
                 int diff = target - allocation_block_progression_dimension;
 			    content_block_progression_dimension = target;
 
-                if (getRotationDegrees(90, 180))
+                if (getRotationDegrees(90, 270))
                 {
                     allocation_ipd = content_block_progression_dimension + getBorderAndPaddingBlock();
                 }

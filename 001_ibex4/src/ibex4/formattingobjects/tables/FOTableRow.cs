@@ -514,6 +514,24 @@ namespace ibex4.formattingobjects.tables
 			}
 
 			recalculateOwnBlockProgressionDimension(rc);
+			foreach (FOTableCell cell in m_cells)
+			{
+				if (cell.getRotationDegrees(90, 270) && cell.getRowspan() == 1)
+				{
+					// a turned cell is as high as its row: that height is the line length of its content
+					cell.allocation_block_progression_dimension = content_block_progression_dimension - separation_bpd;
+					cell.content_ipd = cell.allocation_block_progression_dimension - cell.getBorderAndPaddingBlock();
+					if (cell.getRotationDegreesChecked() == 90)
+					{
+						cell.content_origin_offset_y = cell.getBorderAndPaddingBefore() + cell.content_ipd;
+					}
+					else
+					{
+						cell.content_origin_offset_x = cell.getBorderAndPaddingStart() + cell.content_block_progression_dimension;
+					}
+					retval = cell.positionChildBlocks(rc, stack, cell.getBlockProgressionDimensionLimit(), cell.getDiscardOverflow(rc), ((Spacing)spacing.Clone()).spawnChild(cell), current_column_number_zerobased) && retval;
+				}
+			}
 			return retval;
 		}
 
@@ -581,7 +599,7 @@ namespace ibex4.formattingobjects.tables
 			int tallest = 0;
 			foreach (FOTableCell cell in m_cells)
 			{
-				if (cell.getRowspan() == 1)
+				if (cell.getRowspan() == 1 && !cell.getRotationDegrees(90, 270))
 				{
 					cell.clearExpansionToRowSize();
 					cell.recalculateOwnBlockProgressionDimension(rc);
