@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using ibex4.Tests.helpers;
@@ -351,7 +350,11 @@ namespace ibex4.Tests
 				}
 			}
 			// the notes that do not fit on the first page are carried over, yet all keep the order of their anchors
-			Assert.Equal(Enumerable.Range(1, notes), order);
+			Assert.Equal(notes, order.Count);
+			for (int i = 0; i < notes; i++)
+			{
+				Assert.Equal(i + 1, order[i]);
+			}
 		}
 
 		[Fact]
@@ -546,7 +549,11 @@ namespace ibex4.Tests
 		[Fact]
 		public void TwoColumnRegionCarriesFootnotesThatDoNotFitToAPageOfTheirOwn()
 		{
-			string lorem = string.Concat(Enumerable.Repeat("Lorem ipsum dolor sit amet, consectetur adipiscing elit, sed do eiusmod tempor. ", 14));
+			string lorem = "";
+			for (int i = 0; i < 14; i++)
+			{
+				lorem += "Lorem ipsum dolor sit amet, consectetur adipiscing elit, sed do eiusmod tempor. ";
+			}
 			string flow = "<fo:block>Start";
 			for (int n = 1; n <= 3; n++)
 			{
