@@ -547,6 +547,32 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void TurnedAreasRightToLeftAndTurnedCellsWithoutARowHeightOfTheirOwn()
+		{
+			string turned = " reference-orientation=\"90\"";
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block-container writing-mode=\"rl-tb\" width=\"40mm\" height=\"30mm\" border=\"1pt solid red\"" + turned + "><fo:block>Leftward</fo:block></fo:block-container>"
+				+ "<fo:block>Before</fo:block><fo:table table-layout=\"fixed\" width=\"60mm\"><fo:table-column column-width=\"30mm\" number-columns-repeated=\"2\"/><fo:table-body>"
+				+ "<fo:table-row>" + cell("Third long heading", turned) + cell("Second", turned) + "</fo:table-row>"
+				+ "<fo:table-row>" + cell("Spanned", turned + " number-rows-spanned=\"2\"") + cell("row one") + "</fo:table-row>"
+				+ "<fo:table-row>" + cell("row two") + "</fo:table-row><fo:table-row>" + cell("x") + cell("row three") + "</fo:table-row>"
+				+ "</fo:table-body></fo:table><fo:block>After the tables</fo:block>"));
+			string page = pdf.pageContents()[0];
+			// right to left, the turned box is 40mm wide and 30mm high too
+			Assert.Equal(40 * Mm + 2, num(Regex.Match(page, @"1 0 0 RG\s+0 -0.5 m ([\d.]+) ").Groups[1].Value), 1);
+			Assert.Equal(30 * Mm + 2, num(Regex.Match(page, @"1 0 0 RG\s+0.5 0 m 0.5 -([\d.]+) ").Groups[1].Value), 1);
+			// a row of turned cells only is as high as its longest line, and the next row starts at its foot
+			double heading = num(Regex.Match(page, @"0 1 -1 0 [\d.]+ ([\d.]+) cm\s+BT[^\]]*\(hir").Groups[1].Value);
+			double height = find(page, "Before").y - find(page, "row one").y;
+			Assert.InRange(height, 30 * Mm, 50 * Mm);
+			// the first baseline of a line of 12pt Helvetica is 10.266pt below the line's top
+			Assert.Equal(find(page, "row one").y + 10.266, heading, 1);
+			// a turned cell spanning two rows is as high as the two rows
+			Assert.Equal(find(page, "x").y + 10.266, num(Regex.Match(page, @"0 1 -1 0 [\d.]+ ([\d.]+) cm\s+BT[^\]]*\(Spanned").Groups[1].Value), 1);
+			Assert.Equal(0, pageOf(pdf, "After the tables"));
+		}
+
+		[Fact]
 		public void TwoColumnRegionCarriesFootnotesThatDoNotFitToAPageOfTheirOwn()
 		{
 			string lorem = "";

@@ -406,13 +406,7 @@ namespace ibex4.formattingobjects
 
             if (null != m_children && m_children.size() > 0)
             {
-                int len_this_line = 0;
-                foreach (PCDATA word in m_children)
-                {
-                    float pts = word.getFontSize();
-                    int size = (int)(word.getLetterCount() * pts * 1000.0F);
-                    len_this_line += size;
-                }
+                int len_this_line = GetSumOfWords();
                 mc.contentWidth = (int)Math.Max(mc.contentWidth, len_this_line);
                 if (true == nowrap)
                 {

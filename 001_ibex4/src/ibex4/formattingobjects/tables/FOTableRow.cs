@@ -518,21 +518,38 @@ namespace ibex4.formattingobjects.tables
 			{
 				if (cell.getRotationDegrees(90, 270) && cell.getRowspan() == 1)
 				{
-					// a turned cell is as high as its row: that height is the line length of its content
-					cell.allocation_block_progression_dimension = content_block_progression_dimension - separation_bpd;
-					cell.content_ipd = cell.allocation_block_progression_dimension - cell.getBorderAndPaddingBlock();
-					if (cell.getRotationDegreesChecked() == 90)
-					{
-						cell.content_origin_offset_y = cell.getBorderAndPaddingBefore() + cell.content_ipd;
-					}
-					else
-					{
-						cell.content_origin_offset_x = cell.getBorderAndPaddingStart() + cell.content_block_progression_dimension;
-					}
-					retval = cell.positionChildBlocks(rc, stack, cell.getBlockProgressionDimensionLimit(), cell.getDiscardOverflow(rc), ((Spacing)spacing.Clone()).spawnChild(cell), current_column_number_zerobased) && retval;
+					retval = layOutTurnedCell(rc, stack, spacing, cell, content_block_progression_dimension - separation_bpd, current_column_number_zerobased) && retval;
 				}
 			}
 			return retval;
+		}
+
+		/// <summary>
+		/// a turned cell is as high as its row, or the rows it spans: that height is the line length of its content
+		/// </summary>
+		private static bool layOutTurnedCell(RenderingContext rc, AreaStack stack, Spacing spacing, FOTableCell cell, int height, int current_column_number_zerobased)
+		{
+			cell.allocation_block_progression_dimension = height;
+			cell.content_ipd = height - cell.getBorderAndPaddingBlock();
+			if (cell.getRotationDegreesChecked() == 90)
+			{
+				cell.content_origin_offset_y = cell.getBorderAndPaddingBefore() + cell.content_ipd;
+			}
+			else
+			{
+				cell.content_origin_offset_x = cell.getBorderAndPaddingStart() + cell.content_block_progression_dimension;
+			}
+			return cell.positionChildBlocks(rc, stack, cell.getBlockProgressionDimensionLimit(), cell.getDiscardOverflow(rc), ((Spacing)spacing.Clone()).spawnChild(cell), current_column_number_zerobased);
+		}
+
+		/// <summary>
+		/// the height the content of a turned cell needs: the length of its longest line, as it was laid out
+		/// </summary>
+		private static int getTurnedHeight(FOTableCell cell)
+		{
+			MinContent longest = new MinContent();
+			cell.getLengthOfLongestLineForTableAutoFormat(longest);
+			return longest.contentWidth + cell.getBorderAndPaddingBlock();
 		}
 
 		/// <summary>
@@ -597,6 +614,7 @@ namespace ibex4.formattingobjects.tables
 		{
 			int separation_bpd = getSeparationBPD();
 			int tallest = 0;
+			int turned = 0;
 			foreach (FOTableCell cell in m_cells)
 			{
 				if (cell.getRowspan() == 1 && !cell.getRotationDegrees(90, 270))
@@ -605,6 +623,15 @@ namespace ibex4.formattingobjects.tables
 					cell.recalculateOwnBlockProgressionDimension(rc);
 					tallest = Math.Max(tallest, cell.allocation_block_progression_dimension);
 				}
+				else if (cell.getRowspan() == 1)
+				{
+					turned = Math.Max(turned, getTurnedHeight(cell));
+				}
+			}
+			if (tallest == 0)
+			{
+				// a row of turned cells only is as high as its longest turned line
+				tallest = turned;
 			}
 			int bp = getBordersAndPaddingBlockProgressionDimension();
 			content_block_progression_dimension = tallest + separation_bpd;
@@ -636,7 +663,7 @@ namespace ibex4.formattingobjects.tables
 		/// the bottom of this row; the row grows when such a cell is taller than the
 		/// rows it spans
 		/// </summary>
-		public void resizeCellsFinishingInThisRow(RenderingContext rc, FOTableBody body, int row_index, ExtendedList<object> cells)
+		public void resizeCellsFinishingInThisRow(RenderingContext rc, AreaStack stack, Spacing spacing, int current_column_number_zerobased, FOTableBody body, int row_index, ExtendedList<object> cells)
 		{
 			if (cells == null || cells.empty())
 			{
@@ -654,7 +681,7 @@ namespace ibex4.formattingobjects.tables
 				int top = getTopOfRowHolding(body, row_index, cell);
 				cell.setExpansionForRowSpan(0);
 				cell.clearExpansionToRowSize();
-				int natural = cell.recalculateOwnBlockProgressionDimension(rc);
+				int natural = cell.getRotationDegrees(90, 270) ? getTurnedHeight(cell) : cell.recalculateOwnBlockProgressionDimension(rc);
 				int needed = allocation_offset_top_edge + allocation_block_progression_dimension - top - separation_bpd;
 				if (natural > needed)
 				{
@@ -686,6 +713,15 @@ namespace ibex4.formattingobjects.tables
 					int needed = allocation_offset_top_edge + allocation_block_progression_dimension - top - separation_bpd;
 					cell.setExpansionForRowSpan(Math.Max(0, needed - natural));
 					cell.recalculateOwnBlockProgressionDimension(rc);
+				}
+			}
+			foreach (object o in cells)
+			{
+				FOTableCell cell = o as FOTableCell;
+				if (cell != null && cell.getRotationDegrees(90, 270))
+				{
+					int top = getTopOfRowHolding(body, row_index, cell);
+					layOutTurnedCell(rc, stack, spacing, cell, allocation_offset_top_edge + allocation_block_progression_dimension - top - separation_bpd, current_column_number_zerobased);
 				}
 			}
 		}

@@ -322,7 +322,7 @@ namespace ibex4.formattingobjects.tables
                     if (cells_which_need_resizing != null
                         && !cells_which_need_resizing.empty())
                     {
-                        row.resizeCellsFinishingInThisRow(rc, this, ir, cells_which_need_resizing);
+                        row.resizeCellsFinishingInThisRow(rc, stack, spawn, current_column_number_zerobased, this, ir, cells_which_need_resizing);
                     }
 
 
@@ -729,8 +729,8 @@ namespace ibex4.formattingobjects.tables
 
             }
             int lastrow_index = head.size() - 1;
-            headLastRow.resizeCellsFinishingInThisRow(rc, head, lastrow_index, cellsToExpandInLastRow);
-            headLastRow.resizeCellsFinishingInThisRow(rc, head, lastrow_index, created_empty_holder_cells);
+            headLastRow.resizeCellsFinishingInThisRow(rc, stack, new Spacing(false), current_column_number, head, lastrow_index, cellsToExpandInLastRow);
+            headLastRow.resizeCellsFinishingInThisRow(rc, stack, new Spacing(false), current_column_number, head, lastrow_index, created_empty_holder_cells);
         }
 
         // 12JUN added the region. It is used to check the available space in
@@ -760,7 +760,7 @@ namespace ibex4.formattingobjects.tables
                 }
             }
             int lastrow_index = head.size() - 1;
-            headLastRow.resizeCellsFinishingInThisRow(rc, head, lastrow_index, cellsToExpandInLastRow);
+            headLastRow.resizeCellsFinishingInThisRow(rc, stack, new Spacing(false), current_column_number, head, lastrow_index, cellsToExpandInLastRow);
             // the empty holder cells are not resized here: their rowspan is set to 1 and
             // the mergeCells algorithm of P1R1 will remove the cell
         }

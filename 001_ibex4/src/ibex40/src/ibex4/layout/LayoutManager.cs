@@ -806,23 +806,25 @@ namespace ibex4.layout
 			}
 			else if (90 == rotationDegrees || 270 == rotationDegrees)
 			{
-				// rotation == 90 or 270
+				// rotation == 90 or 270: the width is the block-progression-dimension of the turned content, the height its inline-progression-dimension
 				if (inlineProgressionDimInfo.ipd_specified_by_user)
 				{
-					block.content_ipd = inlineProgressionDimInfo.requested_ipd;
-
-					block.allocation_block_progression_dimension = block.content_ipd + leftEdgeOffset + rightEdgeOffset;
-					block.allocation_ipd = referenceArea.content_ipd - indentLeft - indentRight + leftEdgeOffset + rightEdgeOffset;
-
-
-					block.content_block_progression_dimension = block.allocation_ipd - bpBefore - rightEdgeOffset;
+					block.content_block_progression_dimension = inlineProgressionDimInfo.requested_ipd;
+					block.allocation_ipd = block.content_block_progression_dimension + leftEdgeOffset + rightEdgeOffset;
 				}
 				else
 				{
 					block.allocation_ipd = referenceArea.content_ipd;
 					block.content_block_progression_dimension = referenceArea.content_ipd - indentLeft - indentRight;
+				}
 
-
+				if (block.getBlockProgressionDimensionLimit() != int.MaxValue)
+				{
+					block.content_ipd = block.getBlockProgressionDimensionLimit();
+					block.allocation_block_progression_dimension = block.content_ipd + bpBefore + bpAfter;
+				}
+				else
+				{
 					ObjectWithAttributes parentRegion = null;
 					foreach (ObjectWithAttributes check in block.getParentsToRegion().reversed())
 					{
@@ -877,7 +879,7 @@ namespace ibex4.layout
 			else if (270 == rotationDegrees)
 			{
 				block.content_origin_offset_x = indentLeft - block.allocation_offset_left_edge + block.content_block_progression_dimension;
-				block.content_origin_offset_y = -block.content_offset_top_edge - bpBefore;
+				block.content_origin_offset_y = block.content_offset_top_edge + bpBefore;
 				block.content_rotation_ccw_degrees = 270;
 			}
 		}
