@@ -478,6 +478,22 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void TableTooWideToSitBesideASideFloatStartsJustBelowIt()
+		{
+			string table = "<fo:table width=\"140mm\" table-layout=\"fixed\"><fo:table-column column-width=\"140mm\"/><fo:table-body><fo:table-row>";
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block><fo:float float=\"start\"><fo:block-container width=\"40mm\" height=\"30mm\"><fo:block>StartBox</fo:block></fo:block-container></fo:float>Para</fo:block>"
+				+ table + cell("WideOne") + "</fo:table-row></fo:table-body></fo:table>"
+				+ "<fo:block><fo:float float=\"end\"><fo:block-container width=\"40mm\" height=\"30mm\"><fo:block>EndBox</fo:block></fo:block-container></fo:float>Para</fo:block>"
+				+ table + cell("WideTwo") + "</fo:table-row></fo:table-body></fo:table>"
+				+ "<fo:block>After</fo:block>"));
+			string page = pdf.pageContents()[0];
+			Assert.Equal(find(page, "StartBox").y - 30 * Mm, find(page, "WideOne").y, 1);
+			Assert.Equal(find(page, "EndBox").y - 30 * Mm, find(page, "WideTwo").y, 1);
+			Assert.True(find(page, "After").y < find(page, "WideTwo").y);
+		}
+
+		[Fact]
 		public void BeforeFloatGoesToTheTopOfTheNextPageAboveTheBodyText()
 		{
 			StringBuilder flow = new StringBuilder("<fo:block>Anchor para <fo:float float=\"before\"><fo:block>BeforeFloat text</fo:block></fo:float> after the anchor.</fo:block>");

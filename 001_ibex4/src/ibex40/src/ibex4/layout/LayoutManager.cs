@@ -291,8 +291,9 @@ namespace ibex4.layout
 						{
 							int floatbase = sideFloat_start.getCumulativeOffsetFromReferenceAreaV(stack) + sideFloat_start.allocation_block_progression_dimension;
 
-							int block_new_start = block.getCumulativeOffsetFromReferenceAreaV(stack) - floatbase + 1;
+							int block_new_start = floatbase - block.getCumulativeOffsetFromReferenceAreaV(stack) + 1;
 
+							block.space_before += block_new_start;
 							block.allocation_offset_top_edge += block_new_start;
 						}
 					}
@@ -301,15 +302,16 @@ namespace ibex4.layout
 				// Move block across when intrusion from end
 				if (intrusion_from_end > 0)
 				{
-					if (!getBlockFitsWithSideFloat(stack, referenceArea, block, intrusion_from_end))
+					if (!getBlockFitsWithSideFloat(stack, referenceArea, block, referenceArea.content_ipd - sideFloat_end.getCumulativeOffsetFromReferenceAreaH(stack)))
 					{
 						// move block down
 						if (sideFloat_end != null)
 						{
-							int floatbase = sideFloat_end.getCumulativeOffsetFromReferenceAreaV(stack) - sideFloat_end.allocation_block_progression_dimension;
+							int floatbase = sideFloat_end.getCumulativeOffsetFromReferenceAreaV(stack) + sideFloat_end.allocation_block_progression_dimension;
 
-							int block_new_start = block.getCumulativeOffsetFromReferenceAreaV(stack) - floatbase;
+							int block_new_start = floatbase - block.getCumulativeOffsetFromReferenceAreaV(stack) + 1;
 
+							block.space_before += block_new_start;
 							block.allocation_offset_top_edge += block_new_start;
 						}
 					}
