@@ -263,5 +263,16 @@ namespace ibex4.Tests.rules
 				Assert.InRange(num(m[i / 2], 3 + i % 2), expected[i] - 0.1, expected[i] + 0.1);
 			}
 		}
+
+		[Fact]
+		public void BackgroundImageOfAnInlineIsDrawnBehindItsWords()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document("<fo:block>one <fo:inline background-image=\"url(" + RED + ")\" background-repeat=\"no-repeat\" "
+				+ "background-position-horizontal=\"right\">two three four</fo:inline> five</fo:block>"));
+			Match clip = Regex.Match(string.Join("\n", pdf.streams()), @"([\d.]+) [\d.]+ ([\d.]+) -[\d.]+ re 0 w W n");
+			Match image = draws(pdf)[0];
+			// the image at the inline's end, inside the rectangle that the inline's words fill
+			Assert.InRange(num(image, 3) + num(image, 1), num(clip, 1) + num(clip, 2) - 0.1, num(clip, 1) + num(clip, 2) + 0.1);
+		}
 	}
 }

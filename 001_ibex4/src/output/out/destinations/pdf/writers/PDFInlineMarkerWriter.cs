@@ -96,7 +96,7 @@ namespace ibex4.destinations.pdf.writers
             }
 
 
-            inline_start_or_continuation_marker.content_ipd = inline_start_or_continuation_marker.allocation_ipd;
+            inline_start_or_continuation_marker.content_ipd = inline_start_or_continuation_marker.start_marker_extended_allocation_ipd;
 
             FOInline outer_inline = inline_start_or_continuation_marker.getContainingInlineOrNull();
 
