@@ -265,14 +265,20 @@ namespace ibex4.Tests.rules
 		}
 
 		[Fact]
-		public void BackgroundImageOfAnInlineIsDrawnBehindItsWords()
+		public void BackgroundImageOfAnInlineIsDrawnBehindItsWordsOnEachOfItsLines()
 		{
 			Pdf pdf = Pdf.fromFO(Pdf.document("<fo:block>one <fo:inline background-image=\"url(" + RED + ")\" background-repeat=\"no-repeat\" "
-				+ "background-position-horizontal=\"right\">two three four</fo:inline> five</fo:block>"));
-			Match clip = Regex.Match(string.Join("\n", pdf.streams()), @"([\d.]+) [\d.]+ ([\d.]+) -[\d.]+ re 0 w W n");
-			Match image = draws(pdf)[0];
-			// the image at the inline's end, inside the rectangle that the inline's words fill
-			Assert.InRange(num(image, 3) + num(image, 1), num(clip, 1) + num(clip, 2) - 0.1, num(clip, 1) + num(clip, 2) + 0.1);
+				+ "background-position-horizontal=\"right\">two three four five six seven eight nine ten eleven twelve thirteen fourteen fifteen sixteen</fo:inline> end</fo:block>"));
+			MatchCollection clips = Regex.Matches(string.Join("\n", pdf.streams()), @"([\d.]+) [\d.]+ ([\d.]+) -[\d.]+ re 0 w W n");
+			MatchCollection images = draws(pdf);
+			// on each of the inline's two lines the image lies at the end of the rectangle that the inline's words fill
+			Assert.Equal(2, clips.Count);
+			Assert.Equal(2, images.Count);
+			for (int i = 0; i < 2; i++)
+			{
+				double end = num(clips[i], 1) + num(clips[i], 2);
+				Assert.InRange(num(images[i], 3) + num(images[i], 1), end - 0.1, end + 0.1);
+			}
 		}
 	}
 }

@@ -544,7 +544,7 @@ namespace ibex4.layout
 							edge.activated = true;
 						}
 						else {
-							if (edge.start_marker.GetHasProperty(232) || edge.start_marker.GetHasProperty(27))
+							if (edge.start_marker.GetHasProperty(232) || edge.start_marker.GetHasProperty(27) || edge.start_marker.GetHasProperty(28))
 							{
 								// suppress start border
 								edge.start_marker.setBorder_SideWidth(constants.border_side.left, 0);
