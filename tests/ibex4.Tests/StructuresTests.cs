@@ -494,6 +494,26 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void BlockBelowTwoFloatsOrClearingThemStartsBelowTheLowest()
+		{
+			// a start float lower than the end float beside the same paragraph, then a table too wide for either
+			string page = Pdf.fromFO(Pdf.document(
+				"<fo:block><fo:float float=\"start\"><fo:block-container width=\"40mm\" height=\"40mm\"><fo:block>StartBox</fo:block></fo:block-container></fo:float>"
+				+ "<fo:float float=\"end\"><fo:block-container width=\"40mm\" height=\"20mm\"><fo:block>EndBox</fo:block></fo:block-container></fo:float>Para</fo:block>"
+				+ "<fo:table width=\"140mm\" table-layout=\"fixed\"><fo:table-column column-width=\"140mm\"/><fo:table-body><fo:table-row>"
+				+ cell("WideOne") + "</fo:table-row></fo:table-body></fo:table><fo:block>After</fo:block>")).pageContents()[0];
+			Assert.Equal(find(page, "StartBox").y - 40 * Mm, find(page, "WideOne").y, 1);
+			Assert.True(find(page, "After").y < find(page, "WideOne").y);
+
+			// a short start float placed beside a taller one, then a block that clears both
+			page = Pdf.fromFO(Pdf.document(
+				"<fo:block><fo:float float=\"start\"><fo:block-container width=\"40mm\" height=\"40mm\"><fo:block>TallBox</fo:block></fo:block-container></fo:float>Para</fo:block>"
+				+ "<fo:block><fo:float float=\"start\"><fo:block-container width=\"30mm\" height=\"10mm\"><fo:block>ShortBox</fo:block></fo:block-container></fo:float>Para</fo:block>"
+				+ "<fo:block clear=\"start\">Cleared</fo:block>")).pageContents()[0];
+			Assert.Equal(find(page, "TallBox").y - 40 * Mm, find(page, "Cleared").y, 1);
+		}
+
+		[Fact]
 		public void BeforeFloatGoesToTheTopOfTheNextPageAboveTheBodyText()
 		{
 			StringBuilder flow = new StringBuilder("<fo:block>Anchor para <fo:float float=\"before\"><fo:block>BeforeFloat text</fo:block></fo:float> after the anchor.</fo:block>");

@@ -3283,7 +3283,7 @@ namespace ibex4.logical
                     }
                     else continue;
 
-                    lowest_below = flot.allocation_offset_top_edge + flot.allocation_block_progression_dimension + 1;
+                    lowest_below = Math.Max(lowest_below, flot.allocation_offset_top_edge + flot.allocation_block_progression_dimension + 1);
 
                 }
             }

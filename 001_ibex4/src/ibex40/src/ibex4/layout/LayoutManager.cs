@@ -311,8 +311,12 @@ namespace ibex4.layout
 
 							int block_new_start = floatbase - block.getCumulativeOffsetFromReferenceAreaV(stack) + 1;
 
-							block.space_before += block_new_start;
-							block.allocation_offset_top_edge += block_new_start;
+							// only down: the block may already be below a lower start float
+							if (block_new_start > 0)
+							{
+								block.space_before += block_new_start;
+								block.allocation_offset_top_edge += block_new_start;
+							}
 						}
 					}
 					else
