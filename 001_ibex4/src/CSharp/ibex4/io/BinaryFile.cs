@@ -72,7 +72,6 @@ namespace ibex4.io
         {
             byte[] bytes = { _data[pos + 1], _data[pos] };
             ushort result = System.BitConverter.ToUInt16(bytes, 0);
-            _offset += 2;
             return result;
         }
 
