@@ -305,7 +305,7 @@ class Type1PFMFile : LowLevelFile
         {
             case ANSI:
             case DEFAULT:
-                return CodePage1250.getGlyphIndex(code_point);
+                return CodePage1252.getGlyphIndex(code_point);
             case SYMBOL:
                 return CodePage42.getGlyphIndex(code_point);
             case HEBREW:
