@@ -222,7 +222,7 @@ namespace ibex4.imageloaders
 						
 					}
 
-					if (newfilename != null && newfilename.StartsWith(DATA_URL_INMEMORY_PREFIX))
+					else if (newfilename != null && newfilename.StartsWith(DATA_URL_INMEMORY_PREFIX))
 					{
 						data = lsil.loadFromMemory(rc, newfilename);
 	                }
@@ -344,7 +344,7 @@ namespace ibex4.imageloaders
 						
 					}
 
-					if (newfilename != null && newfilename.StartsWith(DATA_URL_INMEMORY_PREFIX))
+					else if (newfilename != null && newfilename.StartsWith(DATA_URL_INMEMORY_PREFIX))
 					{
 						data = lsil.loadFromMemory(rc, newfilename);
 					}
@@ -512,21 +512,22 @@ namespace ibex4.imageloaders
 			{
 				webRequest.Proxy = proxy;
 			}
-			System.Net.WebResponse response = webRequest.GetResponse();
-			Stream receiveStream = response.GetResponseStream();
-
-			_lastMimeType = response.ContentType;
-			if (_lastMimeType == null)
+			using (System.Net.WebResponse response = webRequest.GetResponse())
+			using (Stream receiveStream = response.GetResponseStream())
 			{
-				Logger.getLogger().info("mime type returned is null");
-			}
-			else
-			{
-				Logger.getLogger().info("mime type returned is \""+this._lastMimeType+"\"");
-			}
+				_lastMimeType = response.ContentType;
+				if (_lastMimeType == null)
+				{
+					Logger.getLogger().info("mime type returned is null");
+				}
+				else
+				{
+					Logger.getLogger().info("mime type returned is \""+this._lastMimeType+"\"");
+				}
 			
-			byte[] data = getBytesFromStream(receiveStream);
-			return data;
+				byte[] data = getBytesFromStream(receiveStream);
+				return data;
+			}
 		}
 
 		public byte[] loadFromResource(string url)
