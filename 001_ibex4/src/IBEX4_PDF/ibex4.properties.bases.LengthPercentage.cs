@@ -205,11 +205,13 @@ namespace ibex4.properties.bases
                 return;
             }
 
+            double number;
             if ("0".Equals(user_value))
             {
                 setPts("0pt");
             }
-            else if (setIfLength(this, user_value + "pt"))
+            else if (double.TryParse(user_value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out number)
+                && setIfLength(this, user_value + "pt"))
             {
                 warnBadAttribute(user_value, user_value + "pt");
             }
