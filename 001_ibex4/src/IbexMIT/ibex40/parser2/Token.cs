@@ -113,12 +113,23 @@ namespace ibex4.parser2
 				try {
 					chars = chars.Substring(0, chars.Length - ending.Length);
 					value = Convert.ToSingle(chars, ByteHelper.NZFormat);
-					units = eUnits.PT;
+					units = unitsForEnding(ending);
 				} catch (Exception) {
 					// because we assume the parameter no to be passed in calls to convert
 					// units to a string value in javascript
 				} // try					
 			} // endswith
+		}
+
+		private static eUnits unitsForEnding(string ending) {
+			switch (ending) {
+				case "cm": return eUnits.CM;
+				case "in": return eUnits.IN;
+				case "mm": return eUnits.MM;
+				case "pc": return eUnits.PC;
+				case "px": return eUnits.PX;
+				default: return eUnits.PT;
+			}
 		}
 		#endregion
 
@@ -138,12 +149,17 @@ namespace ibex4.parser2
 					break;
 
 				case eUnits.PC:
-					value = value / 12;
+					value = value * 12;
 					this.units = eUnits.PT;
 					break;
 
 				case eUnits.IN:
 					value = value * 72f;
+					this.units = eUnits.PT;
+					break;
+
+				case eUnits.PX:
+					value = value * 0.75f;
 					this.units = eUnits.PT;
 					break;
 
@@ -221,7 +237,7 @@ namespace ibex4.parser2
 			if ("min".Equals(str)) {
 				return new Function_Min();
 			} 
-			if (str.EndsWith("in")) {
+			if (str.EndsWith("in") && _reNumbers.getIsMatch(str.Substring(0, str.Length - "in".Length))) {
 				return new Token(eTokenType.NUMBER, eUnits.IN, str, parseToFloat(str.Substring(0, str.Length - "in".Length)));
 			} 
 			if (str.EndsWith("pc")) {					
