@@ -148,7 +148,7 @@ namespace ibex4.destinations.pdf {
 
                 char ch = (char)(l.code_point);
                 if (ch > 127) {
-                    String ss = System.Convert.ToString(ch, 8);
+                    String ss = (ch > 255) ? "000" : System.Convert.ToString(ch, 8); // no code in a single-byte font: notdef
                     sb.Append('\\').Append(ss);
                 }
                 else if (ch == '(' || ch == ')' || ch == '\\') {
