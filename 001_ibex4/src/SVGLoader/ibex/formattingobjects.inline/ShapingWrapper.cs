@@ -54,6 +54,7 @@ namespace ibex4.formattingobjects.inline
                 {
                     Logger.getLogger().warning(e.GetType().Name + " finding method implementation in IbexShaping, shaping will be disabled", e);
                     _ibexShapingInstalled = installed.no;
+                    return false;
                 }
             
             }
