@@ -87,10 +87,11 @@ namespace ibex4.svg.brushes
                 return null;
 
             specified=getGradientName(specified);
+            string cacheKey = specified + "@" + opacity;
 
-            if (info.gradients.ContainsKey(specified))
+            if (info.gradients.ContainsKey(cacheKey))
             {
-                IbexGradientBrush brush = (IbexGradientBrush)info.gradients.getObject(specified);
+                IbexGradientBrush brush = (IbexGradientBrush)info.gradients.getObject(cacheKey);
                 return brush;
             }
 
@@ -119,7 +120,7 @@ namespace ibex4.svg.brushes
                 ans.gradientTransform=grp.getTransform();
 
                 ans.opacity = opacity;
-                info.gradients.setObject(specified, ans);
+                info.gradients.setObject(cacheKey, ans);
                 return ans;
             }
             else if(gradientNode is RadialGradientNode)
@@ -128,7 +129,7 @@ namespace ibex4.svg.brushes
 
 	            GradientTransformProperty grp = gradientNode.getGradientTransformProperty();
 	            ans.gradientTransform=grp.getTransform();
-                info.gradients.setObject(specified, ans);
+                info.gradients.setObject(cacheKey, ans);
                 ans.opacity = opacity;
                 return ans;
             }
