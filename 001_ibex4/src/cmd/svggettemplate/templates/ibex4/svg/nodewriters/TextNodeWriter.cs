@@ -37,7 +37,8 @@ namespace ibex4.svg.nodewriters {
 		            new_children.push_back(child );
 		        }
 		    }
-		    children = new_children;
+		    children.clear();
+		    children.add_range( new_children );
 		}
 		
 		ExtendedList<object> expandTrefElement(
@@ -65,6 +66,8 @@ namespace ibex4.svg.nodewriters {
 
 		                        TSpanNode new_child = new TSpanNode();
 		                        new_child.append( tspan.getBuffer() );
+		                        new_child.setParent( node );
+		                        new_children.push_back( new_child );
 		                    }
 		                }
 		                found_target = true;
@@ -290,7 +293,7 @@ namespace ibex4.svg.nodewriters {
             ShapeOneLine (rc, bidi_start_embedding_level, ret);
             }
 
-            int x_offset = 0;
+            float x_offset = 0f;
             foreach ( TSpanNode node in ret ) {
                 float f = IbexGraphicsPath.MeasureTextMps(rc, node, node.getBuffer() );
                 node.setCalculatedLengthMps( f );
@@ -300,7 +303,7 @@ namespace ibex4.svg.nodewriters {
                 node.setCalculatedInsertionPoint( x + x_offset, pt.y );
 
                 SvgPoint pp = node.getInsertionPoint();
-                x_offset += (int) (len_pts / 1000f);
+                x_offset += len_pts / 1000f;
             }
 
             if ( textNode.getDirectionProperty().getString() == "rtl") {
