@@ -141,7 +141,6 @@ namespace ibex4.fontdatabase
 				{
 					ret.entry = fl.italic;
 					ret.useFakeBold = true;
-					fl.bolditalic = fl.italic;
 				}
 				else if (fl.bold != null)
 				{
@@ -154,7 +153,6 @@ namespace ibex4.fontdatabase
 					ret.entry = fl.roman;
 					ret.useFakeBold = true;
 					reportMismatch(font_name, wantedBold, wantedItalic, false, false);
-					fl.bolditalic = fl.roman;
 				}
 			}
 			else
