@@ -40,8 +40,12 @@ namespace ibex4.svg
             }
 
 
+            if (prop_list_transform.size() == 0)
+            {
+                return new SvgTransform();
+            }
             SvgTransform first_transform = (SvgTransform)prop_list_transform.getAt(0);
-            SvgMatrix transform_matrix = first_transform._matrix;
+            SvgMatrix transform_matrix = first_transform.getMatrix();
             for (int i = 1; i < prop_list_transform.size(); i++)
             {
                 first_transform = (SvgTransform)prop_list_transform.getAt(i);
@@ -62,7 +66,7 @@ namespace ibex4.svg
             string orig = str;
             //read function name between "matrix(" and first ")"
             int start_paren = str.IndexOf("(");
-            string function_name = StringHelper.sub(str, 0, start_paren);
+            string function_name = StringHelper.sub(str, 0, start_paren).Trim();
             string content = StringHelper.sub(str, start_paren + 1, str.Length - start_paren - 2);
             content = content.Trim();
             string[] arguments = RegexWrapper.getTokens(content);
