@@ -401,12 +401,17 @@ namespace ibex4.svg.paths
             }
             float xx = _x - _control_pt2.x;
             float yy = _y - _control_pt2.y;
-            _control_pt2.x = _x + xx;
-            _control_pt2.y = _y + yy;
-            m_parts.push_back(new GPCurveTo(_x, _y, x, y, _control_pt2.x, _control_pt2.y, x, y));
+            float c1x = _x + xx;
+            float c1y = _y + yy;
+            // reflected quadratic control point, then its cubic equivalent
+            float qx = _x + 1.5f * (c1x - _x);
+            float qy = _y + 1.5f * (c1y - _y);
+            float c2x = x + (2f / 3f) * (qx - x);
+            float c2y = y + (2f / 3f) * (qy - y);
+            m_parts.push_back(new GPCurveTo(_x, _y, x, y, c1x, c1y, c2x, c2y));
             _x = x;
             _y = y;
-            _control_pt2 = new SvgPoint(x, y);
+            _control_pt2 = new SvgPoint(c2x, c2y);
             return this;
         }
 
