@@ -850,7 +850,7 @@ namespace ibex4.utils.creators
                 }
 
                 path
-                    .setWidth(_left_width / 2)
+                    .setWidth(_left_width)
                     .moveTo(corners.inner_left - _left_width / 2, corners.inner_bottom + corners.radius_bottom_left)
                     .lineY(corners.inner_top - corners.radius_top_left);
             }
