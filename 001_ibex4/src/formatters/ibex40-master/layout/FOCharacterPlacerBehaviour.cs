@@ -29,7 +29,7 @@ namespace ibex4.layout {
                 case eWhitespaceTreatment.ignore_if_after_linefeed:      /* fall through i.e. ignore */
                 case eWhitespaceTreatment.ignore: {
 
-                        string special_char_tr = word.get(PropertyConstants.WHITESPACE_TREATMENT).getSpecifiedWithUnits();
+                        string special_char_tr = word.get(PropertyConstants.SUPPRESS_AT_LINE_BREAK).getSpecifiedWithUnits();
                         if ("auto".Equals(special_char_tr)) {
                             if (focharacter.getLetterCount() == 1) {
                                 Letter letter = focharacter.getLetters().first();
