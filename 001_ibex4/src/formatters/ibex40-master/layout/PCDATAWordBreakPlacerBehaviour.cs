@@ -78,7 +78,7 @@ namespace ibex4.layout {
                      /* fall through i.e. ignore */
                 case eWhitespaceTreatment.ignore: {
 
-                        string special_char_tr = word.get(PropertyConstants.WHITESPACE_TREATMENT).getSpecifiedWithUnits();
+                        string special_char_tr = word.get(PropertyConstants.SUPPRESS_AT_LINE_BREAK).getSpecifiedWithUnits();
                         if ("auto".Equals(special_char_tr)) {
                             return true;
                             }
