@@ -37,11 +37,11 @@ namespace ibex4.layout {
             AutoData adata = flot.getCalculateAutoData(rc, 0);
             int floatWidthX = adata.all_words_mps;
 
+            if (floatWidthX>max_width) {
+                floatWidthX = max_width;
+            }
             if (floatWidthX < adata.minimum_width_specified) {
                 floatWidthX = adata.minimum_width_specified;
-            }
-            else if (floatWidthX>max_width) {
-                floatWidthX = max_width;
             }
 
             if (floatWidthX == 0) {
