@@ -86,7 +86,7 @@ namespace ibex4.svg.nodes
             var a = first_point.getFinalPoint();
             var b = second_point.getFinalPoint();
             if (a == null || b == null) { logging.Logger.getLogger().info("getOrientStartAngle failed, could not get x/y for 2 points"); return 0f; }
-            return getAngleFrom2Points(b, a);
+            return getAngleFrom2Points(a, b);
         }
 
         //--------------------------------------------------------------------------------
