@@ -16,7 +16,7 @@ namespace ibex4.xml.tags
 		public override void start (RenderingContext rc, XMLContext context, ExtendedMap<string, string> attrs)
 		{
 			string float_value = "none";
-			if (attrs != null && !attrs.empty ()) {
+			if (attrs != null && attrs.@get ("float") != null) {
 				float_value = attrs.@get ("float");
 			}
 			FOStaticContent static_content = context.getContainingStaticContent ();
