@@ -328,9 +328,10 @@ namespace ibex4.formattingobjects
         public int getCountOfWhiteSpaceWords()
         {
             int n = 0;
-            foreach (PCDATA pc in m_children)
+            foreach (object o in m_children)
             {
-                if (pc.getIsWhitespace())
+                PCDATA pc = o as PCDATA;
+                if (null != pc && pc.getIsWhitespace())
                 {
                     n++;
                 }
@@ -340,9 +341,10 @@ namespace ibex4.formattingobjects
 
         public void reduceWidthOfEachSpaceWordBy(int amount)
         {
-            foreach (PCDATA pc in m_children)
+            foreach (object o in m_children)
             {
-                if (pc.getIsWhitespace())
+                PCDATA pc = o as PCDATA;
+                if (null != pc && pc.getIsWhitespace())
                 {
                     pc.reduceWidthBy(amount);
                 }
