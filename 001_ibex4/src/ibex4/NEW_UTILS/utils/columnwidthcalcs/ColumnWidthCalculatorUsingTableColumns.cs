@@ -53,7 +53,6 @@ namespace ibex4.utils.columnwidthcalcs
                             }
 
 
-                            col_num = 1;
                             colWidth = "3cm";
                         }
 
