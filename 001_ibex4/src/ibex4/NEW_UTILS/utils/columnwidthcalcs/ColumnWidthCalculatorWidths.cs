@@ -177,7 +177,7 @@ namespace ibex4.utils.columnwidthcalcs
                 var col = new FOTableColumn(rc);
                 col.setProperty(174, "1");
                 var width = Convert.ToString(fixedWidths[q] * 0.001F, ByteHelper.NZFormat);
-                col.setProperty(ids.column_width, width + "pt");
+                col.setProperty(ids.column_width, fixedWidths[q] < 0 ? "proportional-column-width(1)" : width + "pt");
                 table.addColumn(col);
             }
 
