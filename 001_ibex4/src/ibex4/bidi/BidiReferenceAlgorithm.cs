@@ -321,7 +321,7 @@ namespace ibex4.bidi
 						{
 							overflowRLECount--;
 						}
-						else if (overflowLRECount > 0 && embeddingLevel != MAX_DEPTH - 1)
+						else if (overflowLRECount > 0 && embeddingLevel != MAX_DEPTH)
 						{
 							overflowLRECount--;
 						}
