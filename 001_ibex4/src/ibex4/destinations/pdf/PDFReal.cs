@@ -31,14 +31,14 @@ public static void getBytesFromMps(RenderingContext rc, int f, int rounding) {
 	if (Math.Abs(f) < SMALLEST_SIGNIFICANT_VALUE) {
 		f = 0;
 	}
-	rc.write((int)Math.Round((f / 1000.0f), rounding));
+	rc.write((float)Math.Round((f / 1000.0f), rounding));
 }
 
 public static void getBytesFromMps(RenderingContext rc, float f, int rounding) {
 	if (Math.Abs(f) < SMALLEST_SIGNIFICANT_VALUE) {
 		f = 0;
 	}
-	rc.write((int)Math.Round((f / 1000.0f), rounding));
+	rc.write((float)Math.Round((f / 1000.0f), rounding));
 }
 
 public static void getBytes(RenderingContext rc,long f) {
