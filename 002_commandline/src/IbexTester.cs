@@ -1125,14 +1125,14 @@ namespace Ibex
                         XsltSettings xslSettings = new XsltSettings(true, true);
 						XmlReaderSettings readerSettings = new XmlReaderSettings();
 						readerSettings.DtdProcessing = DtdProcessing.Parse;
-						readerSettings.MaxCharactersFromEntities = 0;
+						readerSettings.MaxCharactersFromEntities = 10000000L;
                         Stream stream1 = new FileStream(xslFile, FileMode.Open, FileAccess.Read);
                         XmlReader reader1 = XmlReader.Create(stream1, readerSettings, xslFile);
                         o.Load(reader1, xslSettings, resolver);
                         FileStream result = new FileStream(foFile, FileMode.Create, FileAccess.Write);
                         XmlDocument input = new XmlDocument();
 						XmlReaderSettings x = new XmlReaderSettings();
-						x.MaxCharactersFromEntities = 0;
+						x.MaxCharactersFromEntities = 10000000L;
 						x.DtdProcessing = DtdProcessing.Parse;
 						using (XmlReader reader = XmlReader.Create(new FileStream(xmlFile, FileMode.Open, FileAccess.Read), x))
 						{

@@ -401,7 +401,7 @@ namespace ibex4.logical
 							XmlResolver resolver = new CustomUrlResolver(al, xsl_base_uri);
 							XsltSettings settings = new XsltSettings(true, true); // this is .net VERY DANGEROUS (XmlDocument etc can open documents)
 							XmlReaderSettings rd = new XmlReaderSettings();
-							rd.MaxCharactersFromEntities = 0;
+							rd.MaxCharactersFromEntities = 10000000L; // the framework's default limit on characters produced by entity expansion
 							rd.DtdProcessing = DtdProcessing.Parse;
 							XmlReader isr = XmlReader.Create(xsl_stream, rd, xsl_base_uri);
 							tf.Load(isr, settings, resolver);
