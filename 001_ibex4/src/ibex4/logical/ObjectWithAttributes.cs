@@ -1805,7 +1805,7 @@ namespace ibex4.logical
                 we_De_Must_Start = true;
             }
 
-            if (getHasPropertyInstance(property))
+            if (property != null && getHasPropertyInstance(property))
             {
                 we_De_Must_Start = true;
             }
@@ -2370,6 +2370,10 @@ namespace ibex4.logical
 
 		private void copyOneLevelAboveFrom(ObjectWithAttributes source, bool copyingFromNestedElements, ExtendedList<short> existing_keys)
 		{
+			if (source.m_properties == null)
+			{
+				return;
+			}
 			if (m_properties == null)
 			{
 				m_properties = new ExtendedMap<short, Property>();
@@ -3498,7 +3502,7 @@ namespace ibex4.logical
 						do_it = true;
 					}
 				}
-				if (!max.getIsAuto(this))
+				if (!do_it && !max.getIsAuto(this))
 				{
 					target = max.getMps(this);
 					if (target < content_block_progression_dimension)
@@ -4021,7 +4025,7 @@ point.ay <= this.allocation_block_progression_dimension
 	{
 		ExtendedList<ObjectWithAttributes> parents = getParentsToRegion();
 
-		int tally = this.getRotationDegreesChecked();
+		int tally = 0;
 
 		foreach (ObjectWithAttributes obj in parents)
 		{
@@ -4051,7 +4055,7 @@ point.ay <= this.allocation_block_progression_dimension
 
 	public Transform getTransformToContainingMainReferenceArea()
 	{
-		ExtendedList<ObjectWithAttributes> parents = getParentsToRegion();
+		ExtendedList<object> parents = getParentsToMainReferenceArea();
 	    TransformationStack tstack = new TransformationStack();
 	    tstack.pushIdentity(null);
 
