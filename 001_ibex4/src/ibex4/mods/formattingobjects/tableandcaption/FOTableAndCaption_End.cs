@@ -33,9 +33,9 @@ namespace ibex4.formattingobjects.tableandcaption
 
 			if (m_caption != null)
 			{
-				m_caption.end_encroachment = content_ipd - m_table.allocation_ipd;
+				m_caption.end_encroachment = content_ipd - caption_ipd;
 				positionTableOrCaption(rc, m_caption, stack, bpd_limit, discardOverflow, spacing, 0, current_column_number_zerobased);
-				m_caption.allocation_offset_left_edge += m_table.allocation_ipd;
+				m_caption.allocation_offset_left_edge += my_inline_position;
 			}
 
 			recalculateOwnBlockProgressionDimension(rc);
