@@ -434,7 +434,7 @@ namespace ibex4.stackers
 			line.baseline_before_edge=m_half_leading;
 			line.baseline_text_before_edge=baseline_relative_to_line-m_block_ascender;
 			line.baseline_after_edge=baseline_relative_to_line+m_below_baseline_dominant;
-			line.baseline_text_after_edge=baseline_relative_to_line-m_block_descender;;
+			line.baseline_text_after_edge=baseline_relative_to_line+m_block_descender;;
 			line.baseline_middle=baseline_relative_to_line-(line.baseline_after_edge-line.baseline_before_edge)/2;
 			if(!has_dominant) {
 				ExtendedList<Object> l=line.getLeaders();
@@ -502,7 +502,6 @@ namespace ibex4.stackers
 						break;
 					case Baseline.TextAfterEdge:
 						word.half_leading=0;
-						word.ascender = line_height;
 						word.allocation_offset_top_edge = line.baseline_text_after_edge - word.above_baseline;
 						break;
 					default:
