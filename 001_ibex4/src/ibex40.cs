@@ -305,16 +305,7 @@ namespace ibex4.properties.shorthand
 			setAttributeIfNotAlreadySet(rc, container, (short)70, parser.getStyle(), PrecisionLevels.FONT);
 			setAttributeIfNotAlreadySet(rc, container, (short)72, parser.getWeight(), PrecisionLevels.FONT);
 			setAttributeIfNotAlreadySet(rc, container, (short)71, parser.getVariant(), PrecisionLevels.FONT);
-			string paraLineHeight = parser.getLineHeight();
-			if (paraLineHeight != null)
-			{
-				Space lh = (Space) container.get((short)106);
-				if (lh == null)
-				{
-					lh = new LineHeightProperty(rc);
-				}
-				lh.setSpecified(rc, paraLineHeight);
-			}
+			setAttributeIfNotAlreadySet(rc, container, (short)106, parser.getLineHeight(), PrecisionLevels.FONT);
 		}
 	}
 }
@@ -405,7 +396,7 @@ namespace ibex4.fonts
 				_weight = FontWeightProperty.getDefault(rc);
 				_lineHeight = null;
 				
-				RegexWrapper regexValues = rc.getRegexWrapperFactory().make("([a-z_\u4e00-\u9fff\\.\\-A-Z0-9]+%?)|(?:\"(.*)\")|(?:'(.*)')");
+				RegexWrapper regexValues = rc.getRegexWrapperFactory().make("(/?[a-z_\u4e00-\u9fff\\.\\-A-Z0-9]+%?)|(?:\"(.*)\")|(?:'(.*)')");
 				RegexResult rest = regexValues.execute(_font);
 				System.Collections.ArrayList strings = new System.Collections.ArrayList();
 				for (int i = 0; i < rest.matchCount(); i++)
@@ -501,7 +492,7 @@ namespace ibex4.fonts
 					string s = (string) arr[i];
 					if (regexLineHeight.getIsMatch(s))
 					{
-						_lineHeight = s;
+						_lineHeight = s.Substring(1);
 					}
 					else
 					{
@@ -748,9 +739,9 @@ namespace ibex4.properties.shorthand
 		public override void  createRealProperties(RenderingContext rc, ObjectWithAttributes container, string s)
 		{
 			RegexWrapperFactory fac = rc.getRegexWrapperFactory();
-			RegexWrapper regexOnlyPercent = fac.make("^-?\\d+(\\.\\d*)?|\\.\\d+%$");
-			RegexWrapper regexTwoPercents = fac.make("-?\\d+(\\.\\d*)?|\\.\\d+%\\s+-?\\d+(\\.\\d*)?|\\.\\d+%");
-			RegexWrapper regexOnlyAbsolute = fac.make("^-?\\d+(\\.\\d*)?|\\.\\d+$|^-?\\d+(\\.\\d*)?|\\.\\d+pt$|^-?\\d+(\\.\\d*)?|\\.\\d+mm$|^-?\\d+(\\.\\d*)?|\\.\\d+in$|^-?\\d+(\\.\\d*)?|\\.\\d+cm$|^-?\\d+(\\.\\d*)?|\\.\\d+px$|^-?\\d+(\\.\\d*)?|\\.\\d+pc$");
+			RegexWrapper regexOnlyPercent = fac.make("^(?:-?\\d+(?:\\.\\d*)?|\\.\\d+)%$");
+			RegexWrapper regexTwoPercents = fac.make("^(?:-?\\d+(?:\\.\\d*)?|\\.\\d+)%\\s+(?:-?\\d+(?:\\.\\d*)?|\\.\\d+)%$");
+			RegexWrapper regexOnlyAbsolute = fac.make("^(?:-?\\d+(?:\\.\\d*)?|\\.\\d+)(?:pt|mm|in|cm|px|pc|em)?$");
 			RegexWrapper regexTwoAbsolute = fac.make("[0-9\\.]+|[0-9\\.]+pt|[0-9\\.]+mm|[0-9\\.]+cm|[0-9\\.]+pc|[0-9\\.]+px[0-9\\.]+in\\s+[0-9\\.]+|[0-9\\.]+pt|[0-9\\.]+mm|[0-9\\.]+cm|[0-9\\.]+pc|[0-9\\.]+px[0-9\\.]+in");
 			RegexWrapper regexMixAbsoluteAndPercent = fac.make("[0-9\\.]+|[0-9\\.]+pt|[0-9\\.]+mm|[0-9\\.]+cm|[0-9\\.]+pc|[0-9\\.]+px[0-9\\.]+in\\s+-?\\d+(\\.\\d*)?|\\.\\d+%");
 			RegexWrapper regexMixPercentAndAbsolute = fac.make("-?\\d+(\\.\\d*)?|\\.\\d+%\\s+[0-9\\.]+|[0-9\\.]+pt|[0-9\\.]+mm|[0-9\\.]+cm|[0-9\\.]+pc|[0-9\\.]+px[0-9\\.]+in");
