@@ -540,7 +540,7 @@ namespace ibex4.formatters
                 SubRegionConstraint col_con = new SubRegionConstraint();
                 col_con.column_number = i;
                 col_con.allocation_offset_top_edge = 0;
-                col_con.allocationBlockProgressionDimension = region.allocation_block_progression_dimension;
+                col_con.allocationBlockProgressionDimension = available_b_p_d;
                 subregion_constraints.push_back(col_con);
             }
 
@@ -585,6 +585,7 @@ namespace ibex4.formatters
                 if (ExtendedList<Object>.empty(col_overflow)) {
                     fres.terminating_break_type = col_formatting_result.terminating_break_type;
                     fres.keep_with_next_blocks_count = col_formatting_result.keep_with_next_blocks_count;
+                    stack.pop(); // pushed at "nra" stage, not "positioned-block".
                     break;
                 }
                 else if (col_formatting_result.terminating_break_type == BreakType.odd_page
@@ -596,6 +597,7 @@ namespace ibex4.formatters
                     overflow.add_range(col_overflow);
                     fres.terminating_break_type = col_formatting_result.terminating_break_type;
                     fres.keep_with_next_blocks_count = col_formatting_result.keep_with_next_blocks_count;
+                    stack.pop(); // pushed at "nra" stage, not "positioned-block".
                     break;
                 }
                 else {
@@ -610,6 +612,7 @@ namespace ibex4.formatters
                         overflow.add_range(col_overflow);
                         fres.terminating_break_type = col_formatting_result.terminating_break_type;
                         fres.keep_with_next_blocks_count = col_formatting_result.keep_with_next_blocks_count;
+                        stack.pop(); // pushed at "nra" stage, not "positioned-block".
                         break;
                     }
                 }
@@ -754,7 +757,13 @@ namespace ibex4.formatters
                         }
                     }
                     else {
-                        System.Diagnostics.Debug.Assert(false);
+                        constraint.allocationBlockProgressionDimension = ox - s_top;
+                        if (constraint.allocationBlockProgressionDimension < min_size) {
+                            constraints.remove(constraint);
+                        }
+                        else {
+                            constraints_index++;
+                        }
                     }
                 }
             }
