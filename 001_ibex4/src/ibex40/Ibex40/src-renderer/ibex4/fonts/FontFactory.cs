@@ -355,7 +355,7 @@ namespace ibex4.fonts
 
             StringBuilder sb = new StringBuilder();
             sb.Append(entry.filename).Append("-true-").Append(unicode);
-            ILogicalFont tryMe = (ILogicalFont)_truetype_fonts_by_filename[entry.filename];
+            ILogicalFont tryMe = (ILogicalFont)_truetype_fonts_by_filename[entry.filename + "#" + ttc_collection_index];
             if (tryMe != null)
             {
                 // Two different font names point to the same TTF
@@ -382,7 +382,7 @@ namespace ibex4.fonts
                     retMe.setUniqueName(sb.ToString());
                     retMe.setWindowsName(windowsName);
                     this._documentFonts[name.ToLower()] = retMe;
-                    this._truetype_fonts_by_filename[entry.filename] = retMe;
+                    this._truetype_fonts_by_filename[entry.filename + "#" + ttc_collection_index] = retMe;
                 }
             }
             catch (IbexException e)
