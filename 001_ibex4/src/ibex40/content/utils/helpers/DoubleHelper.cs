@@ -5,7 +5,7 @@ namespace ibex4.utils.helpers
 	{
 		public static double Parse(string s)
 		{
-			return double.Parse(s);
+			return double.Parse(s, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
 		public static double doubleFromObject(object obj)
