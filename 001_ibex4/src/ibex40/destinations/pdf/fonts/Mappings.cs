@@ -34,7 +34,7 @@ namespace ibex4.destinations.pdf.fonts {
             Mapping m = new Mapping();
             m.newGlyphIndex = _sortedByNewIndex.Count;
             m.originalGlyphIndex = originalGlyphIndex;
-            m.unicode = 0;
+            m.unicode = unicode;
             add(m);
         }
 
