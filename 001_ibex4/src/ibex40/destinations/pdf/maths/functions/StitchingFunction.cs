@@ -56,7 +56,7 @@ namespace ibex4.destinations.pdf.maths.functions {
 				var functions = (float)_functions.size();
 				var b = new float[(int)functions - 1];
 				for (var i = 0; i + 1 < functions; i++) {
-					b[i] = 1 / functions;
+					b[i] = (i + 1) / functions;
 				}
 				addEntry(Names.BOUNDS, new PrimitiveArrayOfFloats(b));
 			}
