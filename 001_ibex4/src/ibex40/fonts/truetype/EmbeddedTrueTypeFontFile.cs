@@ -85,10 +85,10 @@ namespace ibex4.destinations.pdf.fonts {
 				short numTables=(short)stringsOfNeededTables.Length;
 				writeShort(header,numTables);
 
-				short l2 = 3;
+				short l2 = (short)(numTables < 8 ? 2 : 3); // log2 of the largest power of 2 <= numTables (7 to 10 tables)
 
 				//entrySelector
-				short entrySelector=(short)(l2*16);
+				short entrySelector=(short)((1 << l2)*16);
 				writeShort(header,entrySelector);
 
 				//search range

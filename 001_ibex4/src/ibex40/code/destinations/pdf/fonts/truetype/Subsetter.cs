@@ -258,12 +258,11 @@ namespace ibex4.destinations.pdf.fonts
             short numTables = (short)dest_.getTableCount();
             dest_.putUShort(numTables);
 
-            short searchRange = (short)3;
+            short entrySelector = (short)(numTables < 8 ? 2 : 3); // log2 of the largest power of 2 <= numTables (6 to 9 tables)
             short multiplier = (short)16;
-            searchRange = (short)(searchRange * multiplier);
+            short searchRange = (short)((1 << entrySelector) * multiplier);
             dest_.putUShort(searchRange);
 
-            short entrySelector = (short)3;
             dest_.putUShort(entrySelector);
             short rangeShift = (short)((short)(numTables * 16) - searchRange);
             dest_.putUShort(rangeShift);
