@@ -1301,7 +1301,6 @@ namespace ibex4.formattingobjects.tables
             for (int i = 0; i < size(); i++)
             {
                 resolver.collapse(m_rows, i, null, null, true, true);
-                i++;
             }
         }
 
