@@ -283,7 +283,7 @@ namespace ibex4.creation
                 all_names.add_range(static_content_names);
                 foreach (string s in all_names)
                 {
-                    if (!ArrayHelper.contains(constants.FlowMapRegionNames.names, s))
+                    if (!ArrayHelper.contains(constants.FlowMapRegionNames.names, s) && !fm.getMapsThisFlowName(s))
                     {
                         formattingobjects.flowmaps.FOFlowAssignment flow_assignment = new formattingobjects.flowmaps.FOFlowAssignment(rc);
                         formattingobjects.flowmaps.FOFlowSourceList fl_source_list = new formattingobjects.flowmaps.FOFlowSourceList(rc);
