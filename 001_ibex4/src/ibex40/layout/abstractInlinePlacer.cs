@@ -835,10 +835,10 @@ namespace ibex4.layout
                             {
                                 if (!anchor.getIsPlaced())
                                 {
+                                    int start_reclaimed = current_line.start_encroachment;
                                     current_line.start_encroachment = 0;
-                                    current_line.allocation_ipd += current_line.start_encroachment;
                                     current_line.RecalcContentIPD();
-                                    width += current_line.start_encroachment;
+                                    width += start_reclaimed;
                                     do_again = true;
                                 }
                             }
@@ -852,10 +852,10 @@ namespace ibex4.layout
                                 {
                                     if (!anchor.getIsPlaced())
                                     {
+                                        int end_reclaimed = current_line.end_encroachment;
                                         current_line.end_encroachment = 0;
-                                        current_line.allocation_ipd += current_line.end_encroachment;
                                         current_line.RecalcContentIPD();
-                                        width += current_line.end_encroachment;
+                                        width += end_reclaimed;
                                     }
                                 }
                             }
