@@ -872,7 +872,7 @@ namespace ibex4.layout
 
 
 
-			block.allocation_offset_left_edge = RightFromParent - rightEdgeOffset;
+			block.allocation_offset_left_edge = RightFromParent - leftEdgeOffset;
 
 
 
