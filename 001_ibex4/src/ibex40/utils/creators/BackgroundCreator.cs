@@ -210,6 +210,8 @@ namespace ibex4.utils.creators
 				while (yoffset < _source.allocation_block_progression_dimension)
 				{
 					outputImage(rc, tstack, logical_image, xoffset + _left_width, yoffset + _top_width);
+					if (image_height == 0)
+						break;
 					yoffset += image_height;
 				}
 			}
@@ -219,6 +221,8 @@ namespace ibex4.utils.creators
 				while (xoffset < _source.allocation_ipd)
 				{
 					outputImage(rc, tstack, logical_image, xoffset + _left_width, yoffset + _top_width);
+					if (image_width == 0)
+						break;
 					xoffset += image_width;
 				}
 			}
