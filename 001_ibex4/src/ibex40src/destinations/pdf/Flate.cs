@@ -39,12 +39,15 @@ namespace ibex4.destinations.pdf
         public static byte[] uncompress(byte[] data)
         {
             MemoryStream temp = new MemoryStream();
-            DeflaterOutputStream defl = new DeflaterOutputStream(temp);
+            InflaterInputStream defl = new InflaterInputStream(new MemoryStream(data));
 
-            // First we write the compressed data 
-            defl.Write(data, 0, data.Length);
+            // First we read the compressed data 
+            byte[] buffer = new byte[4096];
+            int count;
+            while ((count = defl.Read(buffer, 0, buffer.Length)) > 0)
+                temp.Write(buffer, 0, count);
 
-            // Then, flush the OutputStream (it's optional but i think it's safer to do it)
+            // Then, flush the stream (it's optional but i think it's safer to do it)
             defl.Flush();
 
             // Close it
