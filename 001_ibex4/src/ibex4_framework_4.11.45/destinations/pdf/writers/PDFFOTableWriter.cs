@@ -260,11 +260,11 @@ namespace ibex4.destinations.pdf.writers
                         if (row + rowspan < all_rows.size()) cell.setCellBelow(row_offset, cells[row + rowspan, column]);
                     }
                     if (column == cell.getColumnNumberLowestZeroBased())
-                        if (column + 1 < highest_column_number)
+                        if (column - 1 >= 0)
                         {
-                            FOTableCell neighbour = cells[row, column + 1];
+                            FOTableCell neighbour = cells[row, column - 1];
                             if (null != neighbour)
-                                if (cell.getColumnNumberLowestZeroBased() + 1 == neighbour.getColumnNumberHighestZeroBased()) cell.setCellOnRight(neighbour); // only difference with the LR version is in this cell
+                                if (cell.getColumnNumberLowestZeroBased() - 1 == neighbour.getColumnNumberHighestZeroBased()) cell.setCellOnRight(neighbour); // only difference with the LR version is in this cell
                         }
                 }
             }
