@@ -347,7 +347,7 @@ namespace ibex4.formattingobjects
         private void setInlineProgressionDimensionIfSpecified_Optimum(bool is_absolutely_positioned, ibex4.properties.Property opt_prop)
         {
             int spec_opt = opt_prop.getMps(this);
-            spec_opt += getBorderAndPaddingBlock();
+            spec_opt += getBorderAndPaddingInline();
             if (this.allocation_ipd < spec_opt) {
                 spec_opt = this.getMaxWidthFitsWithinParentWidth(is_absolutely_positioned, spec_opt);
                 int difference = spec_opt - this.allocation_ipd;
@@ -358,7 +358,7 @@ namespace ibex4.formattingobjects
         private void setInlineProgressionDimensionIfSpecified_Minimum(bool is_absolutely_positioned, ibex4.properties.Property opt_prop)
         {
             int spec_opt = opt_prop.getMps(this);
-            spec_opt += getBorderAndPaddingBlock();
+            spec_opt += getBorderAndPaddingInline();
             if (this.allocation_ipd < spec_opt) {
                 spec_opt = this.getMaxWidthFitsWithinParentWidth(is_absolutely_positioned, spec_opt);
                 int difference = spec_opt - this.allocation_ipd;
