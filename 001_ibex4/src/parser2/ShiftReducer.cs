@@ -102,7 +102,7 @@ namespace ibex4.parser2 {
 			// value="auto" ?
 			// it means set the width to zero ...
 			//
-			if ("auto".Equals(newvalue)) {
+			if ("auto".Equals(newvalue) && !(prop is StringProperty)) {
 				ptsval = 0;
 				newvalue = "0pt";
 			}
