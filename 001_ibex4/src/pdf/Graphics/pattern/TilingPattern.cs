@@ -25,9 +25,9 @@ namespace ibex4.destinations.pdf.maths.patterns {
 			}
 
 
-		// type is always 2
+		// type is always 1
 		protected override void addChildEntries(RenderingContext rc) {
-			addEntry(Names.PATTERN_TYPE, new PrimitiveInteger(2));
+			addEntry(Names.PATTERN_TYPE, new PrimitiveInteger(1));
 			addEntry(Names.PAINT_TYPE, new PrimitiveInteger(_paintType));
 			addEntry(Names.TILING_TYPE, new PrimitiveInteger(_tilingType));
 			if (_bbox != null)
