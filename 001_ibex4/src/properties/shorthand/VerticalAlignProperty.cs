@@ -113,9 +113,9 @@ namespace ibex4.properties.shorthand
 			{
 				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT, "baseline", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT_SHIFT, s,
+				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT_SHIFT, "auto",
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BASELINE_SHIFT, "super",
+				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BASELINE_SHIFT, s,
 					PrecisionLevels.VERTICAL_ALIGN);
 				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.DOMINANT_BASELINE, "auto",
 					PrecisionLevels.VERTICAL_ALIGN);
