@@ -45,7 +45,7 @@ namespace ibex4.properties.shorthand
 				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.LINE_WRAP, "no-wrap", 
 					PrecisionLevels.WHITE_SPACE);
 			}
-			else if ("no-wrap".Equals(white_space))
+			else if ("nowrap".Equals(white_space) || "no-wrap".Equals(white_space))
 			{
 				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.TREAT_AS_SPACE, "treat-as-space", 
 					PrecisionLevels.WHITE_SPACE);
