@@ -363,9 +363,15 @@ namespace ibex4.parser2
 					shift();
 					return;
 				}
-				else if (o1.precedence > o2.precedence)
+				else if (o1.precedence >= o2.precedence)
 				{
 					reduce(false);
+					while (!_operators.empty()
+						&& (_operators.peek().classification == eOperatrClassifictn.infix || _operators.peek().classification == eOperatrClassifictn.prefix)
+						&& _operators.peek().precedence >= o2.precedence)
+					{
+						reduce(false);
+					}
 					shift();
 					return;
 				}
@@ -452,6 +458,7 @@ namespace ibex4.parser2
 					{
 						switch (_current.type)
 						{
+							case eTokenType.NUMBER:
 							case eTokenType.STRING:
 							case eTokenType.IDENTIFIER:
 							{
