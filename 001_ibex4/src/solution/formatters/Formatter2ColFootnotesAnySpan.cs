@@ -77,7 +77,7 @@ namespace ibex4.formatters
             ExtendedList<BlockLevelNode> to_keep = blocks;
             foreach (BlockLevelNode block in to_keep)
             {
-                if (block.getCumulativeOffsetFromRegionV(null) < long_region.allocation_ipd)
+                if (block.getCumulativeOffsetFromRegionV(null) < long_region.allocation_block_progression_dimension)
                 {
                     BlockLevelNode before = (BlockLevelNode)block.Clone();
                     before.setParent(nfra);
