@@ -473,8 +473,8 @@ namespace ibex4.formatters
 			if (avail != avail_b_p_d)
 			{
 				sol_set.clear();
-                bool isFirstAttempt = true;
-                bool isLastAttempt = true;
+                bool isFirstAttempt = at_top_of_page;
+                bool isLastAttempt = at_top_of_column;
                 result = CreateSolutions(rc, stack, avail, sol_set, isFirstAttempt, isLastAttempt, current_column_number, ignore_keeps);
 			}
 
