@@ -32,17 +32,57 @@ namespace ibex4.svg.paths
 
         public override void getContainingRect(SvgPoint top_left, SvgPoint bottom_right, bool first)
         {
-            var left = (float)Math.Min(start_x, end.x);
-            var width = (float)Math.Abs(start_x - end.x);
+            float left, right, top, bottom;
+            curveExtent(start_x, x1, x2, end.x, out left, out right);
+            float width = right - left;
 
-            var top = (float)Math.Min(start_y, end.y);
-            var height = (float)Math.Abs(start_y - end.y);
+            curveExtent(start_y, y1, y2, end.y, out top, out bottom);
+            float height = bottom - top;
 
             if (first) { top_left.x = left; top_left.y = top; bottom_right.x = left + width; bottom_right.y = top + height; }
             else
             {
                 top_left.x = (float)Math.Min(top_left.x, left); top_left.y = (float)Math.Min(top_left.y, top);
                 bottom_right.x = (float)Math.Max(bottom_right.x, left + width); bottom_right.y = (float)Math.Max(bottom_right.y, top + height);
+            }
+        }
+
+        private static void curveExtent(float p0, float p1, float p2, float p3, out float min, out float max)
+        {
+            min = Math.Min(p0, p3);
+            max = Math.Max(p0, p3);
+            // the curve turns where its derivative 3 (a t^2 + b t + c) is zero; -1 marks no turn
+            double a = -p0 + 3.0 * p1 - 3.0 * p2 + p3;
+            double b = 2.0 * (p0 - 2.0 * p1 + p2);
+            double c = p1 - p0;
+            double[] roots = new double[] { -1.0, -1.0 };
+            if (Math.Abs(a) < 1e-12)
+            {
+                if (Math.Abs(b) >= 1e-12)
+                {
+                    roots[0] = -c / b;
+                }
+            }
+            else
+            {
+                double disc = b * b - 4.0 * a * c;
+                if (disc >= 0)
+                {
+                    double s = Math.Sqrt(disc);
+                    roots[0] = (-b + s) / (2.0 * a);
+                    roots[1] = (-b - s) / (2.0 * a);
+                }
+            }
+            foreach (double t in roots)
+            {
+                if (t <= 0 || t >= 1)
+                {
+                    continue;
+                }
+                double u = 1 - t;
+                float v = (float)(u * u * u * p0 + 3 * u * u * t * p1 + 3 * u * t * t * p2 + t * t * t * p3);
+                min = Math.Min(min, v);
+                max = Math.Max(max, v);
             }
         }
 
