@@ -734,7 +734,7 @@ namespace ibex4.svg
 			appendPointsCircleQuarterScaled(exec, new SvgPoint(radius, 0), new SvgPoint(0, -radius), radius, true, true, x_scale, 1.0f);
 		}
 
-		private ArcParameters GetCalculatedArcValues(GPEllipticArcTo curve)
+		internal static ArcParameters GetCalculatedArcValues(GPEllipticArcTo curve)
 		{
 			ArcParameters ret = new ArcParameters();
 			SvgPoint p1 = curve.start;
