@@ -1475,19 +1475,24 @@ namespace ibex4.fonts
                 {
 
                     int here = m_offset;
-                    int posFormat = readUnsignedShort();
-                    if (posFormat != 1)
+                    for (int st = 0; st < subtable_count[i]; st++)
                     {
-                        Logger.getLogger().info("error reading lookup table 9 from font");
-                        return;
-                    }
-                    int extensionLookupType = readUnsignedShort();
-                    long extensionOffset = readLong();
-                    if (extensionLookupType == 4)
-                    {
-                        int[] tmp = new int[1];
-                        tmp[0] = 0;
-                        readGPOSLookupTable((int)(here + extensionOffset), 1, tmp);
+                        int ext_start = actual_offset + subtable_offsets[st];
+                        m_offset = ext_start;
+                        int posFormat = readUnsignedShort();
+                        if (posFormat != 1)
+                        {
+                            Logger.getLogger().info("error reading lookup table 9 from font");
+                            continue;
+                        }
+                        int extensionLookupType = readUnsignedShort();
+                        long extensionOffset = readLong();
+                        if (extensionLookupType == 4)
+                        {
+                            int[] tmp = new int[1];
+                            tmp[0] = 0;
+                            readGPOSLookupTable((int)(ext_start + extensionOffset), 1, tmp);
+                        }
                     }
                     m_offset = here;
 
