@@ -23,7 +23,7 @@ namespace ibex4.svg.nodewriters
                     string temp = "";
                     foreach (char c in segment)
                     {
-                        if (c == ' ' || c == ',') { if (temp.Length > 0) { temp_list.Add(temp); temp = ""; } }
+                        if (char.IsWhiteSpace(c) || c == ',') { if (temp.Length > 0) { temp_list.Add(temp); temp = ""; } }
                         else if (c >= '0' && c <= '9') { temp += c; }
                         else if (c == '-')
                         {

@@ -14,7 +14,7 @@ namespace ibex4.svg.nodewriters
 		void AdvanceCommaOrWS( ref int pos)
 		{
 		// When the command is soon followed by a whitespace or comma, but that whitespace or comma is not directly after the 'M' or 'L' letter
-			while(pos < args.Length && (args[pos] == ',' || args[pos] == ' ') ) { 
+			while(pos < args.Length && (args[pos] == ',' || char.IsWhiteSpace(args[pos])) ) { 
 				pos ++;
 			}
 		}
