@@ -127,14 +127,6 @@ namespace ibex4.svg.nodewriters
 			transforms_pushed += rend.setOuterSize( out_rect);
 
 			transforms_pushed += rend.translateTransform( translate_to_0);
-			transforms_pushed += rend.scaleTransform( scale);
-
-			transforms_pushed += rend.translateTransform( translate_2);
-			transforms_pushed += rend.scaleTransform( scale_2);
-
-			transforms_pushed += rend.translateTransform( new SvgPoint( -vb.min_x, -vb.min_y));
-
-
 
 			{
 				string overflow = svg.getString("overflow","visible");
@@ -155,6 +147,12 @@ namespace ibex4.svg.nodewriters
 					transforms_pushed += rend.pushClip( clip.getRect());
 				}
 			}
+
+			transforms_pushed += rend.scaleTransform( scale);
+			transforms_pushed += rend.translateTransform( translate_2);
+			transforms_pushed += rend.scaleTransform( scale_2);
+
+			transforms_pushed += rend.translateTransform( new SvgPoint( -vb.min_x, -vb.min_y));
 
 			NodeWriterFactory.write(rend, svg.getChildren(), z_index, first_pass);
 
@@ -232,7 +230,6 @@ namespace ibex4.svg.nodewriters
 			transforms_pushed += rend.setOuterSize( out_rect);
 
 			transforms_pushed += rend.translateTransform( translate_to_0);
-			transforms_pushed += rend.scaleTransform( scale);
 
 
 
@@ -256,6 +253,8 @@ namespace ibex4.svg.nodewriters
 					transforms_pushed += rend.pushClip( clip.getRect());
 				}
 			}
+
+			transforms_pushed += rend.scaleTransform( scale);
 
 			NodeWriterFactory.write(rend, svg.getChildren(), z_index, first_pass);
 
@@ -322,6 +321,7 @@ namespace ibex4.svg.nodewriters
                     transforms_pushed += rend.pushClip(clip.getRect());
                 }
 			}
+			transforms_pushed += rend.translateTransform( new SvgPoint( x,y));
 			transforms_pushed += rend.translateTransform(translate);
 			transforms_pushed += rend.scaleTransform(scale);
 
