@@ -202,7 +202,7 @@ namespace ibex4.xml.tags
              * implemented here top have I.E. compatible semantics
              */
 
-            String markerClassNameToSearchFor = attrs.get(Ids.names[(int)Ids.Ids_retrieve_class_name]);
+            String markerClassNameToSearchFor = attrs != null ? attrs.get(Ids.names[(int)Ids.Ids_retrieve_class_name]) : null;
             if (StringHelper.empty(markerClassNameToSearchFor))
             {
                 Logger.getLogger().info("retrieve-table-marker has no retrieve-class-name attribute");
