@@ -169,15 +169,15 @@ namespace Ibex
 				    else if ("-transform".Equals(args[i]))
                     {
 				       Hashtable extensionObjects = new Hashtable();
-				        if (args.Length < 4)
+				        if (args.Length < i + 4)
 						{
 							usage();
 							return;
 						}
 						// Look for optional XSLT params pass as Hashtable to the transform extension:
-						if (args.Length > 4)
+						if (args.Length > i + 4)
 						{
-							for (int yy=4; yy<args.Length; yy++)
+							for (int yy=i + 4; yy<args.Length; yy++)
 							{
 								string param = args[yy];
 								if (param != null) {
