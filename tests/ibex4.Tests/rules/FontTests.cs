@@ -125,6 +125,14 @@ namespace ibex4.Tests.rules
 			file.readHmtx(file.getHorizontalHeaderTable());
 			file.readLoca();
 			Assert.True(file.getNumberOfGlyphs() < 20);
+			// its table directory: searchRange = 16 * the largest power of 2 not above numTables, entrySelector its exponent
+			int numTables = (fontFile.data[4] << 8) | fontFile.data[5];
+			int searchRange = (fontFile.data[6] << 8) | fontFile.data[7];
+			int entrySelector = (fontFile.data[8] << 8) | fontFile.data[9];
+			int rangeShift = (fontFile.data[10] << 8) | fontFile.data[11];
+			Assert.Equal(16 << entrySelector, searchRange);
+			Assert.True(searchRange <= numTables * 16 && numTables * 16 < searchRange * 2, "searchRange " + searchRange + " for " + numTables + " tables");
+			Assert.Equal(numTables * 16 - searchRange, rangeShift);
 			string found = " ";
 			foreach (GlyphMetric m in file.getMetrics())
 			{
@@ -162,6 +170,21 @@ namespace ibex4.Tests.rules
 		{
 			Pdf pdf = Pdf.fromFO(Pdf.document("<fo:block font-family=\"Helvetica, Symbol\">x = \u03b1\u03b2\u03b3</fo:block>"));
 			Assert.Matches(@"/Symbol \d+ Tf[^\]]*\(abg\)", pdf.pageContents()[0]);
+
+			// a character that no font has is one escape (notdef) in a standard font: the digits after it stay text
+			pdf = Pdf.fromFO(Pdf.document("<fo:block font-family=\"Helvetica\">x\ue00012</fo:block>"));
+			Assert.Matches(@"\(x\\[0-7]{3}12\)", pdf.pageContents()[0]);
+		}
+
+		[Fact]
+		public void MissingBoldItalicIsMadeBoldEachTimeItIsAsked()
+		{
+			// Droid Sans Fallback has only a regular face: bold italic is drawn bolder, asked as italic and again as oblique
+			FontFinder finder = new FontFinder();
+			finder.addSearchPath("/usr/share/fonts/truetype/droid");
+			Pdf pdf = Pdf.fromFO(new FODocument(finder), Pdf.document("<fo:block font-family=\"Droid Sans Fallback\" font-weight=\"bold\" font-style=\"italic\">One</fo:block>"
+				+ "<fo:block font-family=\"Droid Sans Fallback\" font-weight=\"bold\" font-style=\"oblique\">Two</fo:block>"));
+			Assert.Equal(2, Regex.Matches(pdf.pageContents()[0], @" 2 Tr\b").Count);
 		}
 	}
 }
