@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.Text.RegularExpressions;
 using ibex4.collections;
 using ibex4.constants;
 using ibex4.fontdatabase;
@@ -50,6 +52,37 @@ namespace ibex4.Tests.rules
 			Assert.Equal(5000, mps(c, Ids.MARGIN_LEFT));
 			Assert.Equal(72000, mps(c, Ids.MARGIN_TOP));
 			Assert.Equal(72000, mps(c, Ids.MARGIN_RIGHT));
+		}
+
+		[Fact]
+		public void FontShorthandSetsFamilyAndLineHeightOfItsOwnBlockOnly()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block font=\"12pt/30pt Times\">First</fo:block><fo:block>Second</fo:block><fo:block>Third</fo:block>"));
+			string content = pdf.pageContents()[0];
+			Assert.Contains("/Times-Roman 12 Tf", content);
+			// the block with the shorthand is 30pt high; the blocks after it keep the normal 1.2 x 12pt
+			MatchCollection tops = Regex.Matches(content, @"1 0 0 1 [-\d.]+ ([-\d.]+) cm BT");
+			Assert.Equal(3, tops.Count);
+			Assert.Equal(30, top(tops, 0) - top(tops, 1), 2);
+			Assert.Equal(14.4, top(tops, 1) - top(tops, 2), 2);
+		}
+
+		private static double top(MatchCollection tops, int i)
+		{
+			return double.Parse(tops[i].Groups[1].Value, CultureInfo.InvariantCulture);
+		}
+
+		[Fact]
+		public void LengthExpressionsFollowPrecedenceAndUnits()
+		{
+			// times before minus and plus, which go left to right; also with a unary minus under the times
+			Assert.Equal(5000, mps(block("margin-left", "10pt - 2pt * 3 + 1pt"), Ids.MARGIN_LEFT));
+			Assert.Equal(4000, mps(block("margin-left", "2 * -3pt + 10pt"), Ids.MARGIN_LEFT));
+			// a pica is 12 points
+			Assert.Equal(13000, mps(block("margin-left", "1pc + 1pt"), Ids.MARGIN_LEFT));
+			// a value that is neither a length nor a number falls back to zero
+			Assert.Equal(0, mps(block("margin-left", "abc"), Ids.MARGIN_LEFT));
 		}
 
 		[Fact]
