@@ -282,6 +282,22 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void AlignmentBaselineTextAfterEdgePutsTheTextOnTheEdgeBelowTheBaseline()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block>Big <fo:character character=\"A\" font-size=\"8pt\" alignment-baseline=\"text-after-edge\"/> "
+				+ "<fo:character character=\"C\" font-size=\"8pt\" alignment-baseline=\"after-edge\"/> end</fo:block>"
+				+ "<fo:block>NEXT</fo:block>"));
+
+			List<Placed> runs = placed(pdf.pageContents()[0]);
+			float baseline = find(runs, "Big").baseline;
+			// on a line of one font the text-after-edge is the after-edge, the font's descender below the baseline
+			Assert.Equal(find(runs, "C").baseline, find(runs, "A").baseline, 2);
+			Assert.InRange(find(runs, "A").baseline, baseline - 4f, baseline - 1f);
+			Assert.True(find(runs, "A").baseline > find(runs, "NEXT").baseline + 8f, "the text is drawn in the next line");
+		}
+
+		[Fact]
 		public void BlocksAfterASpanAllBlockFlowInTheColumns()
 		{
 			StringBuilder flow = new StringBuilder("<fo:block span=\"all\">TITLE</fo:block>");

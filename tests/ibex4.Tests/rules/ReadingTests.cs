@@ -191,6 +191,16 @@ namespace ibex4.Tests.rules
 			Assert.Matches(@"\(x\)\s*-834\s*\(y\)", lines[3]);
 			// two spaces and the linefeed turned into a third
 			Assert.Matches(@"\(p\)\s*-834\s*\(q\)", lines[4]);
+
+			// a space character that would start a line is left out, unless suppress-at-line-break retains it
+			Pdf characters = Pdf.fromFO(Pdf.document(
+				"<fo:block white-space-treatment=\"ignore\"><fo:character character=\" \"/>lead</fo:block>"
+				+ "<fo:block white-space-treatment=\"ignore\"><fo:character character=\" \" suppress-at-line-break=\"retain\"/>kept</fo:block>"));
+			MatchCollection runs = Regex.Matches(characters.pageContents()[0], @"\[(.*?)\]\s*TJ");
+			Assert.Equal(2, runs.Count);
+			Assert.Equal("lead", Pdf.textOf(runs[0].Value));
+			Assert.StartsWith("(l", runs[0].Groups[1].Value);
+			Assert.StartsWith("( )", runs[1].Groups[1].Value);
 		}
 	}
 }
