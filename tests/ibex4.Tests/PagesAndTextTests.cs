@@ -391,6 +391,12 @@ namespace ibex4.Tests
 			Assert.Equal("end (םולש)", pdf.unicodeText(runs[1].tj));
 			// a right-to-left paragraph starts at the end edge
 			Assert.True(runs[1].x > runs[0].x + 300, "the rl-tb line is not at the right");
+
+			// borders of different widths at its start and end do not move a right-to-left line off the end edge
+			string sides = " border-start-width=\"20pt\" border-start-style=\"solid\" border-end-width=\"2pt\" border-end-style=\"solid\"";
+			runs = placed(Pdf.fromFO(Pdf.document("<fo:block writing-mode=\"rl-tb\">Same words</fo:block>"
+				+ "<fo:block writing-mode=\"rl-tb\"" + sides + ">Same words</fo:block>")).pageContents()[0]);
+			Assert.Equal(runs[0].x, runs[1].x, 1);
 		}
 
 		[Fact]

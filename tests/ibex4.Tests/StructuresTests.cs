@@ -541,6 +541,15 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void ContainerShorterThanItsMinimumHeightGrowsToTheMinimumNotTheMaximum()
+		{
+			string page = Pdf.fromFO(Pdf.document(
+				"<fo:block-container block-progression-dimension.minimum=\"30mm\" block-progression-dimension.maximum=\"80mm\">"
+				+ "<fo:block>Short</fo:block></fo:block-container><fo:block>Below</fo:block>")).pageContents()[0];
+			Assert.Equal(30 * Mm, find(page, "Short").y - find(page, "Below").y, 1);
+		}
+
+		[Fact]
 		public void AbsolutelyPositionedContainerTurnsItsContentByItsReferenceOrientation()
 		{
 			Pdf pdf = Pdf.fromFO(Pdf.document(
