@@ -652,5 +652,41 @@ namespace ibex4.Tests
 			Assert.Equal(2, pieces.Count);
 			Assert.Equal(num(pieces[0].Groups[2].Value), num(pieces[1].Groups[1].Value), 1);
 		}
+
+		[Fact]
+		public void CollapsedTableWithAHeaderOfMoreThanThirtyRowsKeepsEveryRow()
+		{
+			StringBuilder rows = new StringBuilder();
+			for (int i = 1; i <= 32; i++)
+			{
+				rows.Append("<fo:table-row>").Append(cell("Head" + i, " border=\"0.5pt solid black\"")).Append("</fo:table-row>");
+			}
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:table table-layout=\"fixed\" width=\"100mm\" border-collapse=\"collapse\"><fo:table-column column-width=\"100mm\"/>"
+				+ "<fo:table-header>" + rows + "</fo:table-header>"
+				+ "<fo:table-body><fo:table-row>" + cell("BodyRow", " border=\"0.5pt solid black\"") + "</fo:table-row></fo:table-body></fo:table>"));
+			// the header's borders are resolved thirty rows at a time: every row of it and the body are there
+			string text = pdf.text();
+			for (int i = 1; i <= 32; i++)
+			{
+				Assert.Single(Regex.Matches(text, @"\bHead" + i + @"\b"));
+			}
+			Assert.Contains("BodyRow", text);
+		}
+
+		[Fact]
+		public void RoundedBorderIsStrokedAtTheWidthOfItsSides()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block xmlns:ibex=\"http://www.xmlpdf.com/2003/ibex/Format\" border=\"4pt solid red\" padding=\"6pt\" ibex:radius-top-left=\"10pt\" "
+				+ "ibex:radius-top-right=\"10pt\" ibex:radius-bottom-left=\"10pt\" ibex:radius-bottom-right=\"10pt\">Rounded</fo:block>"));
+			// all four sides and corners are one 4pt wide path: the left side is not drawn thinner
+			MatchCollection widths = Regex.Matches(pdf.pageContents()[0], @"(?<![\d.])([\d.]+) w\b");
+			Assert.NotEmpty(widths);
+			foreach (Match w in widths)
+			{
+				Assert.Equal(4, num(w.Groups[1].Value), 3);
+			}
+		}
 	}
 }

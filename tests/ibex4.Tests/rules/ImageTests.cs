@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using ibex4.Tests.helpers;
 using Xunit;
 
@@ -261,6 +262,30 @@ namespace ibex4.Tests.rules
 			for (int i = 0; i < 4; i++)
 			{
 				Assert.InRange(num(m[i / 2], 3 + i % 2), expected[i] - 0.1, expected[i] + 0.1);
+			}
+		}
+
+		[Fact]
+		public void BackgroundImageOfNoWidthOrHeightRepeatedThatWayIsDrawnOnce()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "ibex-images-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			try
+			{
+				string wide = Path.Combine(dir, "wide.svg");
+				string tall = Path.Combine(dir, "tall.svg");
+				File.WriteAllText(wide, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"0.0001\" height=\"10\"/>");
+				File.WriteAllText(tall, "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"10\" height=\"0.0001\"/>");
+				string fo = Pdf.document("<fo:block background-image=\"url(" + wide + ")\" background-repeat=\"repeat-x\">no width</fo:block>"
+					+ "<fo:block background-image=\"url(" + tall + ")\" background-repeat=\"repeat-y\">no height</fo:block>");
+				// an image that does not advance the tiling is drawn once, and formatting ends
+				Task<Pdf> run = Task.Run(() => Pdf.fromFO(fo));
+				Assert.True(run.Wait(60000), "formatting did not end");
+				Assert.Equal(2, draws(run.Result).Count);
+			}
+			finally
+			{
+				Directory.Delete(dir, true);
 			}
 		}
 
