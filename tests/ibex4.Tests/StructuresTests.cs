@@ -403,6 +403,12 @@ namespace ibex4.Tests
 				}
 			}
 			Assert.Equal(3, with_notes);
+
+			// a retrieve-table-marker without a class name retrieves nothing, and the table is still written
+			Pdf unnamed = Pdf.fromFO(Pdf.document("<fo:table><fo:table-header><fo:table-row>" + cell("Head <fo:retrieve-table-marker/>")
+				+ "</fo:table-row></fo:table-header><fo:table-body><fo:table-row>" + cell("Body") + "</fo:table-row></fo:table-body></fo:table>"));
+			Assert.Contains("Head", unnamed.text());
+			Assert.Contains("Body", unnamed.text());
 		}
 
 		[Fact]

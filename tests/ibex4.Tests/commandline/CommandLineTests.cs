@@ -90,6 +90,13 @@ namespace ibex4.Tests.commandline
 				Assert.Contains("Included From document", written.InnerText);
 				Assert.False(File.Exists(cli.path("out.pdf")));
 
+				// after another option the file names and parameters are read from after -transform
+				cli.run("-quiet", "-transform", cli.path("in.xml"), cli.path("xsl/main.xsl"), cli.path("later.fo"), "who=Q");
+				XmlDocument later = new XmlDocument();
+				later.Load(cli.path("later.fo"));
+				Assert.Contains("Hello XML to Q-none", later.InnerText);
+				Assert.Contains("[options] fo-file [pdf-file]", cli.run("-quiet", "-transform", cli.path("in.xml"), cli.path("xsl/main.xsl")));
+
 				string usage = cli.run("-transform", cli.path("in.xml"), cli.path("xsl/main.xsl"), cli.path("bad.fo"), "whoT");
 				Assert.Contains("[options] fo-file [pdf-file]", usage);
 				Assert.False(File.Exists(cli.path("bad.fo")));
