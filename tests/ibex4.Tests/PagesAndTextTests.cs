@@ -282,6 +282,22 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void AlignmentBaselineTextAfterEdgePutsTheTextOnTheEdgeBelowTheBaseline()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block>Big <fo:character character=\"A\" font-size=\"8pt\" alignment-baseline=\"text-after-edge\"/> "
+				+ "<fo:character character=\"C\" font-size=\"8pt\" alignment-baseline=\"after-edge\"/> end</fo:block>"
+				+ "<fo:block>NEXT</fo:block>"));
+
+			List<Placed> runs = placed(pdf.pageContents()[0]);
+			float baseline = find(runs, "Big").baseline;
+			// on a line of one font the text-after-edge is the after-edge, the font's descender below the baseline
+			Assert.Equal(find(runs, "C").baseline, find(runs, "A").baseline, 2);
+			Assert.InRange(find(runs, "A").baseline, baseline - 4f, baseline - 1f);
+			Assert.True(find(runs, "A").baseline > find(runs, "NEXT").baseline + 8f, "the text is drawn in the next line");
+		}
+
+		[Fact]
 		public void BlocksAfterASpanAllBlockFlowInTheColumns()
 		{
 			StringBuilder flow = new StringBuilder("<fo:block span=\"all\">TITLE</fo:block>");
@@ -375,6 +391,12 @@ namespace ibex4.Tests
 			Assert.Equal("end (םולש)", pdf.unicodeText(runs[1].tj));
 			// a right-to-left paragraph starts at the end edge
 			Assert.True(runs[1].x > runs[0].x + 300, "the rl-tb line is not at the right");
+
+			// borders of different widths at its start and end do not move a right-to-left line off the end edge
+			string sides = " border-start-width=\"20pt\" border-start-style=\"solid\" border-end-width=\"2pt\" border-end-style=\"solid\"";
+			runs = placed(Pdf.fromFO(Pdf.document("<fo:block writing-mode=\"rl-tb\">Same words</fo:block>"
+				+ "<fo:block writing-mode=\"rl-tb\"" + sides + ">Same words</fo:block>")).pageContents()[0]);
+			Assert.Equal(runs[0].x, runs[1].x, 1);
 		}
 
 		[Fact]

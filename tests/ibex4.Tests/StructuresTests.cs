@@ -403,6 +403,12 @@ namespace ibex4.Tests
 				}
 			}
 			Assert.Equal(3, with_notes);
+
+			// a retrieve-table-marker without a class name retrieves nothing, and the table is still written
+			Pdf unnamed = Pdf.fromFO(Pdf.document("<fo:table><fo:table-header><fo:table-row>" + cell("Head <fo:retrieve-table-marker/>")
+				+ "</fo:table-row></fo:table-header><fo:table-body><fo:table-row>" + cell("Body") + "</fo:table-row></fo:table-body></fo:table>"));
+			Assert.Contains("Head", unnamed.text());
+			Assert.Contains("Body", unnamed.text());
 		}
 
 		[Fact]
@@ -541,6 +547,15 @@ namespace ibex4.Tests
 		}
 
 		[Fact]
+		public void ContainerShorterThanItsMinimumHeightGrowsToTheMinimumNotTheMaximum()
+		{
+			string page = Pdf.fromFO(Pdf.document(
+				"<fo:block-container block-progression-dimension.minimum=\"30mm\" block-progression-dimension.maximum=\"80mm\">"
+				+ "<fo:block>Short</fo:block></fo:block-container><fo:block>Below</fo:block>")).pageContents()[0];
+			Assert.Equal(30 * Mm, find(page, "Short").y - find(page, "Below").y, 1);
+		}
+
+		[Fact]
 		public void AbsolutelyPositionedContainerTurnsItsContentByItsReferenceOrientation()
 		{
 			Pdf pdf = Pdf.fromFO(Pdf.document(
@@ -642,6 +657,42 @@ namespace ibex4.Tests
 			MatchCollection pieces = Regex.Matches(pdf.pageContents()[0], @"W n[^S]*?(-?[\d.]+) -0\.5 m (-?[\d.]+) -0\.5 l");
 			Assert.Equal(2, pieces.Count);
 			Assert.Equal(num(pieces[0].Groups[2].Value), num(pieces[1].Groups[1].Value), 1);
+		}
+
+		[Fact]
+		public void CollapsedTableWithAHeaderOfMoreThanThirtyRowsKeepsEveryRow()
+		{
+			StringBuilder rows = new StringBuilder();
+			for (int i = 1; i <= 32; i++)
+			{
+				rows.Append("<fo:table-row>").Append(cell("Head" + i, " border=\"0.5pt solid black\"")).Append("</fo:table-row>");
+			}
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:table table-layout=\"fixed\" width=\"100mm\" border-collapse=\"collapse\"><fo:table-column column-width=\"100mm\"/>"
+				+ "<fo:table-header>" + rows + "</fo:table-header>"
+				+ "<fo:table-body><fo:table-row>" + cell("BodyRow", " border=\"0.5pt solid black\"") + "</fo:table-row></fo:table-body></fo:table>"));
+			// the header's borders are resolved thirty rows at a time: every row of it and the body are there
+			string text = pdf.text();
+			for (int i = 1; i <= 32; i++)
+			{
+				Assert.Single(Regex.Matches(text, @"\bHead" + i + @"\b"));
+			}
+			Assert.Contains("BodyRow", text);
+		}
+
+		[Fact]
+		public void RoundedBorderIsStrokedAtTheWidthOfItsSides()
+		{
+			Pdf pdf = Pdf.fromFO(Pdf.document(
+				"<fo:block xmlns:ibex=\"http://www.xmlpdf.com/2003/ibex/Format\" border=\"4pt solid red\" padding=\"6pt\" ibex:radius-top-left=\"10pt\" "
+				+ "ibex:radius-top-right=\"10pt\" ibex:radius-bottom-left=\"10pt\" ibex:radius-bottom-right=\"10pt\">Rounded</fo:block>"));
+			// all four sides and corners are one 4pt wide path: the left side is not drawn thinner
+			MatchCollection widths = Regex.Matches(pdf.pageContents()[0], @"(?<![\d.])([\d.]+) w\b");
+			Assert.NotEmpty(widths);
+			foreach (Match w in widths)
+			{
+				Assert.Equal(4, num(w.Groups[1].Value), 3);
+			}
 		}
 	}
 }
