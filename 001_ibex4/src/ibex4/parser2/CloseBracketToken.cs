@@ -4,7 +4,7 @@ namespace ibex4.parser2
 {
 	class CloseBracketToken: Operator
 	{
-		public CloseBracketToken(): base(eTokenType.CLOSE_BRACKET, eOperatrClassifictn.confix_or_function_close, 1, ")")
+		public CloseBracketToken(): base(eTokenType.CLOSE_BRACKET, eOperatorClassification.confix_or_function_close, 1, ")")
 		{
 		}
 	}

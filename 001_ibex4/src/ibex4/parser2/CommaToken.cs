@@ -4,7 +4,7 @@ namespace ibex4.parser2
 {
 	class CommaToken: Operator
 	{
-		public CommaToken(): base(eTokenType.COMMA, eOperatrClassifictn.comma, 17, ",")
+		public CommaToken(): base(eTokenType.COMMA, eOperatorClassification.comma, 17, ",")
 		{
 		}
 	}

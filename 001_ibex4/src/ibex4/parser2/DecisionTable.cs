@@ -20,16 +20,16 @@ namespace ibex4.parser2 {
         }
 		#endregion
 
-        #region void set(eOperatrClassifictn dim1, eOperatrClassifictn dim2, eDecision value)
+        #region void set(eOperatorClassification dim1, eOperatorClassification dim2, eDecision value)
 
-        public void set(eOperatrClassifictn dim1, eOperatrClassifictn dim2, eDecision value) {
+        public void set(eOperatorClassification dim1, eOperatorClassification dim2, eDecision value) {
             _values[(int)dim1, (int)dim2] = (int)value;
         }
 		#endregion
 
-        #region eDecision get(eOperatrClassifictn dim1, eOperatrClassifictn dim2)
+        #region eDecision get(eOperatorClassification dim1, eOperatorClassification dim2)
 
-        public eDecision get(eOperatrClassifictn dim1, eOperatrClassifictn dim2) {
+        public eDecision get(eOperatorClassification dim1, eOperatorClassification dim2) {
             return (eDecision)_values[(int)dim1, (int)dim2];
         }
 		#endregion

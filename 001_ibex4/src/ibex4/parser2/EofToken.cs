@@ -4,7 +4,7 @@ namespace ibex4.parser2
 {
 	class EofToken: Operator
 	{
-		public EofToken(): base(eTokenType.EOF, eOperatrClassifictn.end_of_input, 1, "eof")
+		public EofToken(): base(eTokenType.EOF, eOperatorClassification.end_of_input, 1, "eof")
 		{
 		}
 	}

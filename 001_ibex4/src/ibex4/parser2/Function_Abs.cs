@@ -2,7 +2,7 @@ namespace ibex4.parser2
 {
 	class Function_Abs: Operator
 	{
-		public Function_Abs(): base(eTokenType.FN, eOperatrClassifictn.prefix, 17, "abs")
+		public Function_Abs(): base(eTokenType.FN, eOperatorClassification.prefix, 17, "abs")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

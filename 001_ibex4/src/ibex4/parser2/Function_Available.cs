@@ -8,7 +8,7 @@ namespace ibex4.parser2
 {
 	class Function_Available: Operator
 	{
-		public Function_Available(): base(eTokenType.FN_AVAILABLE, eOperatrClassifictn.prefix, 21, "available")
+		public Function_Available(): base(eTokenType.FN_AVAILABLE, eOperatorClassification.prefix, 21, "available")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

@@ -11,7 +11,7 @@ namespace ibex4.parser2
 {
 	class Function_BodyStart: Operator
 	{
-		public Function_BodyStart(): base(eTokenType.FN_BODY_START, eOperatrClassifictn.prefix, 21, "body-start")
+		public Function_BodyStart(): base(eTokenType.FN_BODY_START, eOperatorClassification.prefix, 21, "body-start")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

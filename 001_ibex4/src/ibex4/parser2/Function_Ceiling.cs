@@ -9,7 +9,7 @@ namespace ibex4.parser2
 {
 	class Function_Ceiling: Operator
 	{
-		public Function_Ceiling(): base(eTokenType.FN, eOperatrClassifictn.prefix, 17, "ceiling")
+		public Function_Ceiling(): base(eTokenType.FN, eOperatorClassification.prefix, 17, "ceiling")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

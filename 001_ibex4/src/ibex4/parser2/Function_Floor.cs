@@ -9,7 +9,7 @@ namespace ibex4.parser2
 {
 	class Function_Floor: Operator
 	{
-		public Function_Floor(): base(eTokenType.FN, eOperatrClassifictn.prefix, 17, "floor")
+		public Function_Floor(): base(eTokenType.FN, eOperatorClassification.prefix, 17, "floor")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

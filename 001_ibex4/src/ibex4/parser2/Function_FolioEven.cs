@@ -8,7 +8,7 @@ namespace ibex4.parser2
 {
 	class Function_FolioEven : Operator
 	{
-		public Function_FolioEven() : base(eTokenType.FN_FOLIO_EVEN, eOperatrClassifictn.prefix, 21, "folio-even")
+		public Function_FolioEven() : base(eTokenType.FN_FOLIO_EVEN, eOperatorClassification.prefix, 21, "folio-even")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

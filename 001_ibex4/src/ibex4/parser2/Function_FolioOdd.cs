@@ -8,7 +8,7 @@ namespace ibex4.parser2
 {
 	class Function_FolioOdd : Operator
 	{
-		public Function_FolioOdd() : base(eTokenType.FN_FOLIO_ODD, eOperatrClassifictn.prefix, 21, "folio-odd")
+		public Function_FolioOdd() : base(eTokenType.FN_FOLIO_ODD, eOperatorClassification.prefix, 21, "folio-odd")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

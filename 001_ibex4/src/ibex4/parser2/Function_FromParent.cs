@@ -12,7 +12,7 @@ namespace ibex4.parser2
     { 
 
         public Function_FromParent_NoArgs()
-            : base(eTokenType.FN_FROM_PARENT, eOperatrClassifictn.infix, MathPrecedence.FO_FUNC, "from-parent")
+            : base(eTokenType.FN_FROM_PARENT, eOperatorClassification.infix, MathPrecedence.FO_FUNC, "from-parent")
         {
         }
 
@@ -40,7 +40,7 @@ namespace ibex4.parser2
     {
 
         public Function_FromParent_OneArg() 
-            : base(eTokenType.FN_FROM_PARENT, eOperatrClassifictn.infix, MathPrecedence.FO_FUNC, "from-parent")
+            : base(eTokenType.FN_FROM_PARENT, eOperatorClassification.infix, MathPrecedence.FO_FUNC, "from-parent")
         {
         }
 
@@ -85,7 +85,7 @@ namespace ibex4.parser2
     {
 
         public Function_FromNearestSpecifiedValue_NoArgs()
-            : base(eTokenType.FN, eOperatrClassifictn.infix, MathPrecedence.FO_FUNC, "from-nearest-specified-value")
+            : base(eTokenType.FN, eOperatorClassification.infix, MathPrecedence.FO_FUNC, "from-nearest-specified-value")
         {
         }
 
@@ -114,7 +114,7 @@ namespace ibex4.parser2
     {
 
         public Function_FromNearestSpecifiedValue_OneArg() 
-            : base(eTokenType.FN, eOperatrClassifictn.infix, MathPrecedence.FO_FUNC, "from-nearest-specified-value")
+            : base(eTokenType.FN, eOperatorClassification.infix, MathPrecedence.FO_FUNC, "from-nearest-specified-value")
         {
         }
 

@@ -13,7 +13,7 @@ namespace ibex4.parser2
 {
 	class Function_FromTableColumn_OneArg : Operator
 	{
-		public Function_FromTableColumn_OneArg() : base(eTokenType.FN, eOperatrClassifictn.prefix, 21, "from-table-column")
+		public Function_FromTableColumn_OneArg() : base(eTokenType.FN, eOperatorClassification.prefix, 21, "from-table-column")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

@@ -11,7 +11,7 @@ namespace ibex4.parser2
 {
 	class Function_InheritedPropertyValue_NoArgs : Operator
 	{
-		public Function_InheritedPropertyValue_NoArgs() : base(eTokenType.FN, eOperatrClassifictn.prefix, 21, "inherited-property-value")
+		public Function_InheritedPropertyValue_NoArgs() : base(eTokenType.FN, eOperatorClassification.prefix, 21, "inherited-property-value")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

@@ -11,7 +11,7 @@ namespace ibex4.parser2
 {
 	class Function_LabelEnd: Operator
 	{
-		public Function_LabelEnd(): base(eTokenType.FN_LABEL_END, eOperatrClassifictn.prefix, 21, "label-end")
+		public Function_LabelEnd(): base(eTokenType.FN_LABEL_END, eOperatorClassification.prefix, 21, "label-end")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

@@ -9,7 +9,7 @@ namespace ibex4.parser2
 {
 	class Function_Max: Operator
 	{
-		public Function_Max(): base(eTokenType.FN, eOperatrClassifictn.function_open, 17, "max")
+		public Function_Max(): base(eTokenType.FN, eOperatorClassification.function_open, 17, "max")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

@@ -4,7 +4,7 @@ namespace ibex4.parser2
 {
 	class Function_Min: Operator
 	{
-		public Function_Min() : base(eTokenType.FN_MIN, eOperatrClassifictn.infix, 17, "min")
+		public Function_Min() : base(eTokenType.FN_MIN, eOperatorClassification.infix, 17, "min")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

@@ -9,7 +9,7 @@ namespace ibex4.parser2
 {
 	class Function_Round: Operator
 	{
-		public Function_Round(): base(eTokenType.FN_ROUND, eOperatrClassifictn.prefix, 17, "round")
+		public Function_Round(): base(eTokenType.FN_ROUND, eOperatorClassification.prefix, 17, "round")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

@@ -4,7 +4,7 @@ namespace ibex4.parser2
 {
 	class OpenBracketToken: Operator
 	{
-		public OpenBracketToken() : base(eTokenType.OPEN_BRACKET, eOperatrClassifictn.confix_open, 1, "(")
+		public OpenBracketToken() : base(eTokenType.OPEN_BRACKET, eOperatorClassification.confix_open, 1, "(")
 		{
 		}
 	}

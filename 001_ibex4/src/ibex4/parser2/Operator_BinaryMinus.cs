@@ -5,7 +5,7 @@ namespace ibex4.parser2
 {
 	class Operator_BinaryMinus: Operator
 	{
-		public Operator_BinaryMinus() : base(eTokenType.INFIX_MINUS, eOperatrClassifictn.infix, 4, "-")
+		public Operator_BinaryMinus() : base(eTokenType.INFIX_MINUS, eOperatorClassification.infix, 4, "-")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

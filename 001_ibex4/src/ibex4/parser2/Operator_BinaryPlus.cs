@@ -5,7 +5,7 @@ namespace ibex4.parser2
 {
 	class Operator_BinaryPlus: Operator
 	{
-		public Operator_BinaryPlus() : base(eTokenType.PLUS, eOperatrClassifictn.infix, 4, "+")
+		public Operator_BinaryPlus() : base(eTokenType.PLUS, eOperatorClassification.infix, 4, "+")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

@@ -6,7 +6,7 @@ namespace ibex4.parser2
 	class Operator_Divide: Operator
 	{
 		// X div Y
-		public Operator_Divide() : base(eTokenType.DIVIDE, eOperatrClassifictn.infix, 11, "div")
+		public Operator_Divide() : base(eTokenType.DIVIDE, eOperatorClassification.infix, 11, "div")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

@@ -3,7 +3,7 @@ namespace ibex4.parser2
 {
 	class Operator_Times: Operator
 	{
-		public Operator_Times() : base(eTokenType.TIMES, eOperatrClassifictn.infix, 11, "*")
+		public Operator_Times() : base(eTokenType.TIMES, eOperatorClassification.infix, 11, "*")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

@@ -2,7 +2,7 @@ namespace ibex4.parser2
 {
 	class Operator_UnaryMinus: Operator
 	{
-		public Operator_UnaryMinus() : base(eTokenType.UNARY_MINUS, eOperatrClassifictn.prefix, 4, "-")
+		public Operator_UnaryMinus() : base(eTokenType.UNARY_MINUS, eOperatorClassification.prefix, 4, "-")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

@@ -4,7 +4,7 @@ namespace ibex4.parser2
 {
 	class Operator_UnaryPlus: Operator
 	{
-		public Operator_UnaryPlus() : base(eTokenType.PLUS, eOperatrClassifictn.prefix, 4, "+")
+		public Operator_UnaryPlus() : base(eTokenType.PLUS, eOperatorClassification.prefix, 4, "+")
 		{
 		}
 		public override void evaluate(ShiftReduceParser parser, OperandStack operands)

@@ -65,63 +65,63 @@ namespace ibex4.parser2
 				}
 
 				/* prefix */
-				_static_decision_table.set(eOperatrClassifictn.prefix, eOperatrClassifictn.prefix, 					eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.prefix, eOperatrClassifictn.postfix, 				eDecision.oops);
-				_static_decision_table.set(eOperatrClassifictn.prefix, eOperatrClassifictn.infix, 					eDecision.oops);
-				_static_decision_table.set(eOperatrClassifictn.prefix, eOperatrClassifictn.confix_open, 			eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.prefix, eOperatrClassifictn.confix_or_function_close,eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.prefix, eOperatrClassifictn.function_open, 			eDecision.oops);
-				_static_decision_table.set(eOperatrClassifictn.prefix, eOperatrClassifictn.end_of_input, 			eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.prefix, eOperatrClassifictn.comma, 					eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.prefix, eOperatorClassification.prefix, 					eDecision.push);
+				_static_decision_table.set(eOperatorClassification.prefix, eOperatorClassification.postfix, 				eDecision.oops);
+				_static_decision_table.set(eOperatorClassification.prefix, eOperatorClassification.infix, 					eDecision.oops);
+				_static_decision_table.set(eOperatorClassification.prefix, eOperatorClassification.confix_open, 			eDecision.push);
+				_static_decision_table.set(eOperatorClassification.prefix, eOperatorClassification.confix_or_function_close,eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.prefix, eOperatorClassification.function_open, 			eDecision.oops);
+				_static_decision_table.set(eOperatorClassification.prefix, eOperatorClassification.end_of_input, 			eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.prefix, eOperatorClassification.comma, 					eDecision.operate);
 				/* postfix */
-				_static_decision_table.set(eOperatrClassifictn.postfix, eOperatrClassifictn.postfix, 				eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.postfix, eOperatrClassifictn.infix, 					eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.postfix, eOperatrClassifictn.confix_or_function_close,eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.postfix, eOperatrClassifictn.function_open, 		eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.postfix, eOperatrClassifictn.end_of_input, 			eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.postfix, eOperatrClassifictn.comma, 					eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.postfix, eOperatorClassification.postfix, 				eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.postfix, eOperatorClassification.infix, 					eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.postfix, eOperatorClassification.confix_or_function_close,eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.postfix, eOperatorClassification.function_open, 		eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.postfix, eOperatorClassification.end_of_input, 			eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.postfix, eOperatorClassification.comma, 					eDecision.operate);
 				/* infix */
-				_static_decision_table.set(eOperatrClassifictn.infix, eOperatrClassifictn.prefix, 					eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.infix, eOperatrClassifictn.postfix, 					eDecision.oops);
-				_static_decision_table.set(eOperatrClassifictn.infix, eOperatrClassifictn.infix, 					eDecision.oops_associativity);
-				_static_decision_table.set(eOperatrClassifictn.infix, eOperatrClassifictn.confix_open, 				eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.infix, eOperatrClassifictn.confix_or_function_close, eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.infix, eOperatrClassifictn.function_open, 			eDecision.oops);
-				_static_decision_table.set(eOperatrClassifictn.infix, eOperatrClassifictn.end_of_input, 			eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.infix, eOperatrClassifictn.comma, 					eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.infix, eOperatorClassification.prefix, 					eDecision.push);
+				_static_decision_table.set(eOperatorClassification.infix, eOperatorClassification.postfix, 					eDecision.oops);
+				_static_decision_table.set(eOperatorClassification.infix, eOperatorClassification.infix, 					eDecision.oops_associativity);
+				_static_decision_table.set(eOperatorClassification.infix, eOperatorClassification.confix_open, 				eDecision.push);
+				_static_decision_table.set(eOperatorClassification.infix, eOperatorClassification.confix_or_function_close, eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.infix, eOperatorClassification.function_open, 			eDecision.oops);
+				_static_decision_table.set(eOperatorClassification.infix, eOperatorClassification.end_of_input, 			eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.infix, eOperatorClassification.comma, 					eDecision.operate);
 				/* confix open */
-				_static_decision_table.set(eOperatrClassifictn.confix_open, eOperatrClassifictn.prefix, 			eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.confix_open, eOperatrClassifictn.postfix, 			eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.confix_open, eOperatrClassifictn.infix, 			eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.confix_open, eOperatrClassifictn.confix_open, 		eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.confix_open, eOperatrClassifictn.confix_or_function_close, eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.confix_open, eOperatrClassifictn.function_open, 	eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.confix_open, eOperatrClassifictn.end_of_input, 		eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.confix_open, eOperatrClassifictn.comma, 			eDecision.discard);
+				_static_decision_table.set(eOperatorClassification.confix_open, eOperatorClassification.prefix, 			eDecision.push);
+				_static_decision_table.set(eOperatorClassification.confix_open, eOperatorClassification.postfix, 			eDecision.push);
+				_static_decision_table.set(eOperatorClassification.confix_open, eOperatorClassification.infix, 			eDecision.push);
+				_static_decision_table.set(eOperatorClassification.confix_open, eOperatorClassification.confix_open, 		eDecision.push);
+				_static_decision_table.set(eOperatorClassification.confix_open, eOperatorClassification.confix_or_function_close, eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.confix_open, eOperatorClassification.function_open, 	eDecision.push);
+				_static_decision_table.set(eOperatorClassification.confix_open, eOperatorClassification.end_of_input, 		eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.confix_open, eOperatorClassification.comma, 			eDecision.discard);
 				/* confix or function close */
-				_static_decision_table.set(eOperatrClassifictn.confix_or_function_close, eOperatrClassifictn.prefix, 		eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.confix_or_function_close, eOperatrClassifictn.postfix, 		eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.confix_or_function_close, eOperatrClassifictn.infix, 		eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.confix_or_function_close, eOperatrClassifictn.confix_open, 	eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.confix_or_function_close, eOperatrClassifictn.confix_or_function_close, 	eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.confix_or_function_close, eOperatrClassifictn.function_open, 	eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.confix_or_function_close, eOperatrClassifictn.end_of_input,		eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.confix_or_function_close, eOperatorClassification.prefix, 		eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.confix_or_function_close, eOperatorClassification.postfix, 		eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.confix_or_function_close, eOperatorClassification.infix, 		eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.confix_or_function_close, eOperatorClassification.confix_open, 	eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.confix_or_function_close, eOperatorClassification.confix_or_function_close, 	eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.confix_or_function_close, eOperatorClassification.function_open, 	eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.confix_or_function_close, eOperatorClassification.end_of_input,		eDecision.operate);
 				/* function open */
-				_static_decision_table.set(eOperatrClassifictn.function_open, eOperatrClassifictn.prefix, 			eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.function_open, eOperatrClassifictn.postfix, 			eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.function_open, eOperatrClassifictn.infix, 			eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.function_open, eOperatrClassifictn.confix_open, 		eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.function_open, eOperatrClassifictn.confix_or_function_close, 	eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.function_open, eOperatrClassifictn.function_open, 	eDecision.push);
-				_static_decision_table.set(eOperatrClassifictn.function_open, eOperatrClassifictn.end_of_input, 	eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.function_open, eOperatorClassification.prefix, 			eDecision.push);
+				_static_decision_table.set(eOperatorClassification.function_open, eOperatorClassification.postfix, 			eDecision.push);
+				_static_decision_table.set(eOperatorClassification.function_open, eOperatorClassification.infix, 			eDecision.push);
+				_static_decision_table.set(eOperatorClassification.function_open, eOperatorClassification.confix_open, 		eDecision.push);
+				_static_decision_table.set(eOperatorClassification.function_open, eOperatorClassification.confix_or_function_close, 	eDecision.push);
+				_static_decision_table.set(eOperatorClassification.function_open, eOperatorClassification.function_open, 	eDecision.push);
+				_static_decision_table.set(eOperatorClassification.function_open, eOperatorClassification.end_of_input, 	eDecision.operate);
 				/* comma */
-				_static_decision_table.set(eOperatrClassifictn.comma, eOperatrClassifictn.prefix, 					eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.comma, eOperatrClassifictn.postfix, 					eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.comma, eOperatrClassifictn.infix,					eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.comma, eOperatrClassifictn.confix_open, 				eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.comma, eOperatrClassifictn.confix_or_function_close, eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.comma, eOperatrClassifictn.function_open, 			eDecision.operate);
-				_static_decision_table.set(eOperatrClassifictn.comma, eOperatrClassifictn.end_of_input, 			eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.comma, eOperatorClassification.prefix, 					eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.comma, eOperatorClassification.postfix, 					eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.comma, eOperatorClassification.infix,					eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.comma, eOperatorClassification.confix_open, 				eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.comma, eOperatorClassification.confix_or_function_close, eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.comma, eOperatorClassification.function_open, 			eDecision.operate);
+				_static_decision_table.set(eOperatorClassification.comma, eOperatorClassification.end_of_input, 			eDecision.operate);
 			}
 		}
 
@@ -299,7 +299,7 @@ namespace ibex4.parser2
 					}
 				}
 			}
-			if (op.classification == eOperatrClassifictn.end_of_input)
+			if (op.classification == eOperatorClassification.end_of_input)
 			{
 				return;
 			}
@@ -313,7 +313,7 @@ namespace ibex4.parser2
 			while (!(_operators.peek() is OpenBracketToken))
 			{
 				op = _operators.pop();
-				if (op.classification == eOperatrClassifictn.end_of_input)
+				if (op.classification == eOperatorClassification.end_of_input)
 				{
 					return;
 				}
@@ -342,7 +342,7 @@ namespace ibex4.parser2
 		private void precedenceAssociativity_Comma()
 		{
 			Operator o1 = _operators.peek();
-			if (o1.classification == eOperatrClassifictn.infix)
+			if (o1.classification == eOperatorClassification.infix)
 			{
 				reduce(false);
 			}
@@ -367,7 +367,7 @@ namespace ibex4.parser2
 				{
 					reduce(false);
 					while (!_operators.empty()
-						&& (_operators.peek().classification == eOperatrClassifictn.infix || _operators.peek().classification == eOperatrClassifictn.prefix)
+						&& (_operators.peek().classification == eOperatorClassification.infix || _operators.peek().classification == eOperatorClassification.prefix)
 						&& _operators.peek().precedence >= o2.precedence)
 					{
 						reduce(false);
@@ -481,8 +481,8 @@ namespace ibex4.parser2
 						{
 							Operator op = _operators.peek();
 							Operator _current_operator = (Operator)_current;
-							eOperatrClassifictn op_classf = op.classification;
-							eOperatrClassifictn _current_operator_classf = _current_operator.classification;
+							eOperatorClassification op_classf = op.classification;
+							eOperatorClassification _current_operator_classf = _current_operator.classification;
 							eDecision decision = _static_decision_table.get(op_classf, _current_operator_classf);
 							if (decision == eDecision.undefined)
 							{
@@ -525,7 +525,7 @@ namespace ibex4.parser2
 							if (_current is Operator)
 							{
 								Operator opr = (Operator)_current;
-								if (opr.classification == eOperatrClassifictn.infix || opr.classification == eOperatrClassifictn.function_open)
+								if (opr.classification == eOperatorClassification.infix || opr.classification == eOperatorClassification.function_open)
 								{
 									_state = eStates.pre_operand;
 								}

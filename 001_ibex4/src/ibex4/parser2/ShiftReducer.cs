@@ -69,12 +69,12 @@ namespace ibex4.parser2 {
 
     internal abstract class Operator : Token {
 		
-        public eOperatrClassifictn classification;
+        public eOperatorClassification classification;
         public int precedence;
 
-        #region constructor Operator(eTokenType intype, eOperatrClassifictn classif, int aprecedence, string text)
+        #region constructor Operator(eTokenType intype, eOperatorClassification classif, int aprecedence, string text)
 
-        public Operator(eTokenType intype, eOperatrClassifictn classif, int aprecedence, string text) : base(intype, text) {
+        public Operator(eTokenType intype, eOperatorClassification classif, int aprecedence, string text) : base(intype, text) {
             this.classification = classif;
             this.precedence = aprecedence;
         }

@@ -2,7 +2,7 @@ using ibex4.logical;
 
 namespace ibex4.parser2 {
     internal abstract class TokenWithIdEvaluation : Operator {
-        public TokenWithIdEvaluation(eTokenType intype, eOperatrClassifictn classif, int aprecedence, string text) : base(intype, classif, aprecedence, text) { }
+        public TokenWithIdEvaluation(eTokenType intype, eOperatorClassification classif, int aprecedence, string text) : base(intype, classif, aprecedence, text) { }
         protected void evaluateSpecifiedId(ShiftReduceParser parser, OperandStack operands, short id, bool use_parent_where_attribute_exists) {
             logical.ObjectWithAttributes containerTry = (logical.ObjectWithAttributes)parser.getContainer();
             if (containerTry == null) {

@@ -1,6 +1,6 @@
 namespace ibex4.parser2
 {
-    internal enum eOperatrClassifictn
+    internal enum eOperatorClassification
     {
         undefined = 0,
         prefix,
