@@ -58,7 +58,7 @@ namespace ibex4.fonts
 			// =============================================================================================
 
 			RenderingContext rc = source.getRC();
-			string family = source.get((short)64).getString(source);
+			string family = source.get(Ids.FONT_FAMILY).getString(source);
 
 			ExtendedList<object> fonts = new ExtendedList<object>();
 
@@ -138,8 +138,8 @@ namespace ibex4.fonts
                 }
             }
 
-			String weight = source.get((short)72).getString(source);
-			String style = source.get((short)70).getString(source);
+			String weight = source.get(Ids.FONT_WEIGHT).getString(source);
+			String style = source.get(Ids.FONT_STYLE).getString(source);
 			string combined = font_name + "+" + weight + "+" + style;
 			string windowsName = font_name;
 			combined = combined.ToLower();

@@ -220,10 +220,10 @@ namespace ibex4.formatters
 						// keep-specific
 						if (i + 1 == blocks.size())
 						{
-							String keepSpec = block.get((short)86).get(288).getSpecifiedWithUnits();
+							String keepSpec = block.get(Ids.SPACE_AFTER).get(Ids.CONDITIONALITY).getSpecifiedWithUnits();
 							if ("retain".Equals(keepSpec))
 							{
-								block.space_after = block.get((short)86).get(287).getMps(block);
+								block.space_after = block.get(Ids.SPACE_AFTER).get(Ids.OPTIMUM).getMps(block);
 							}
 						}
 

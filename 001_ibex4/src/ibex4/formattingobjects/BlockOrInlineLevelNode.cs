@@ -44,9 +44,9 @@ namespace ibex4.formattingobjects
             if (_block_p_d_limit_set) return _block_p_d_limit;
             _block_p_d_limit = int.MaxValue;
             if (!getHeightPropertyAppliesToThisElement()) return _block_p_d_limit;
-            if (GetHasProperty(98))
+            if (GetHasProperty(Ids.BLOCK_PROGRESSION_DIMENSION))
             {
-                Property height = get((short)98).get(286);
+                Property height = get(Ids.BLOCK_PROGRESSION_DIMENSION).get(Ids.MAXIMUM);
 
                 if (!height.getIsAuto(this))
                 {
@@ -63,9 +63,9 @@ namespace ibex4.formattingobjects
         public bool getDiscardOverflow(RenderingContext rc)
         {
             bool discard = !rc.Settings.OverflowIsVisible;
-            if (GetHasProperty(140))
+            if (GetHasProperty(Ids.OVERFLOW))
             {
-                string overflow = get((short)140).getString(this);
+                string overflow = get(Ids.OVERFLOW).getString(this);
                 if ("hidden".Equals(overflow))
                 {
                     discard = true;
@@ -79,7 +79,7 @@ namespace ibex4.formattingobjects
         protected bool checkForSpecifiedWidths(AutoData data)
         {
             Property width = null;
-            if (GetHasProperty(101)) width = get((short)101).get(287);
+            if (GetHasProperty(Ids.INLINE_PROGRESSION_DIMENSION)) width = get(Ids.INLINE_PROGRESSION_DIMENSION).get(Ids.OPTIMUM);
 
             if (width != null && !(width.getIsAuto(this)))
             {

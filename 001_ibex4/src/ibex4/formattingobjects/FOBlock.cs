@@ -270,7 +270,7 @@ namespace ibex4.formattingobjects
 		public override void updateAfterAttributesSet()
 	   {
 			_linefeed_treatment = eLinefeedTreatment.treat_as_space;
-			string s = get(109).getString(this);
+			string s = get(Ids.LINEFEED_TREATMENT).getString(this);
 			if ("ignore".Equals(s)) {
 				_linefeed_treatment = eLinefeedTreatment.ignore;
 			} else if ("preserve".Equals(s)) {
@@ -279,7 +279,7 @@ namespace ibex4.formattingobjects
 				Logger.getLogger().warning("treat-as-zero-width-space is not supported");
 			}
 			_whitespace_treatment = eWhitespaceTreatment.ignore_if_surrounding_linefeed;
-			s = get(110).getString(this);
+			s = get(Ids.WHITE_SPACE_TREATMENT).getString(this);
 			if ("ignore".Equals(s)) {
 				_whitespace_treatment = eWhitespaceTreatment.ignore;
 			} else if ("preserve".Equals(s)) {
@@ -290,7 +290,7 @@ namespace ibex4.formattingobjects
 				_whitespace_treatment = eWhitespaceTreatment.ignore_if_after_linefeed;
 			}
 			_collapseWhitespace = eWhitespaceCollapse.collapse;
-			s = get(114).getString(this);
+			s = get(Ids.WHITE_SPACE_COLLAPSE).getString(this);
 			if ("false".Equals(s)) {
 				_collapseWhitespace = eWhitespaceCollapse.preserve;
 			}			
@@ -577,7 +577,7 @@ namespace ibex4.formattingobjects
 					return false;
 				}
 
-			   int w=get(138).getInteger(this);
+			   int w=get(Ids.WIDOWS).getInteger(this);
 			   if (w==0) {
 					return false;
 			   }
@@ -675,7 +675,7 @@ namespace ibex4.formattingobjects
 		   
 		   this._active_line=null;
 
-		   if (GetHasProperty(105) == true) {
+		   if (GetHasProperty(Ids.LAST_LINE_END_INDENT) == true) {
 				fixLastLineEndIndent(rc);
 		   }
 		   alignAndSpaceOutLastLineOfPara(rc,stack);
@@ -693,9 +693,9 @@ namespace ibex4.formattingobjects
 
 		private   void fixLastLineEndIndent(RenderingContext rc)
 		{
-			if (GetHasProperty(105) == false) return;
+			if (GetHasProperty(Ids.LAST_LINE_END_INDENT) == false) return;
 
-			int val = get(105).getMps(this);
+			int val = get(Ids.LAST_LINE_END_INDENT).getMps(this);
 			if (val >= 0) return;
 			// (as this adjusts fo:line content - not the fo:block itself)
 			if (ExtendedList<IFormattedLineOrBlock>.size(m_formatted_elements) < 2) return;
@@ -729,7 +729,7 @@ namespace ibex4.formattingobjects
 				return result;
 			}
 
-			bool no_wrap = "no-wrap".Equals(get(115).getSpecifiedWithUnits());
+			bool no_wrap = "no-wrap".Equals(get(Ids.WRAP_OPTION).getSpecifiedWithUnits());
 			foreach (BlockOrInlineLevelNode child in _children) {
 				if (child is InlineLevelNode) {
 					AutoData child_data = child.getCalculateAutoDataImpl(rc, depth);
@@ -767,7 +767,7 @@ namespace ibex4.formattingobjects
 			if (rc.Settings.DisableBIDI) return;
 
 			bool needs_bidi = false;
-			string writing_mode = get(215).getSpecifiedWithUnits();
+			string writing_mode = get(Ids.WRITING_MODE).getSpecifiedWithUnits();
 			if (!writing_mode.Equals("lr-tb")) {
 				needs_bidi = true;
 			} else {

@@ -95,7 +95,7 @@ namespace ibex4.formattingobjects
 			//  -section 7.10"
 			
 			// specified meaning raw language value.
-			String type = (get(3)).getSpecifiedWithUnits();
+			String type = (get(Ids.ABSOLUTE_POSITION)).getSpecifiedWithUnits();
 			
 			if ("absolute".Equals(type)) {
 				
@@ -141,8 +141,8 @@ namespace ibex4.formattingobjects
 		 */
 		
 		public void placeBlockNotPositionedByUserButRotated(RenderingContext rc, AreaStack stack) {
-			if (GetHasProperty(141)){
-				String reltype = (get(141)).getSpecifiedWithUnits();
+			if (GetHasProperty(Ids.REFERENCE_ORIENTATION)){
+				String reltype = (get(Ids.REFERENCE_ORIENTATION)).getSpecifiedWithUnits();
 				
 				if (!"0".Equals(reltype)) {
 					AbstractPositioner.positionAbsolute(stack, this, false, false);
@@ -178,7 +178,7 @@ namespace ibex4.formattingobjects
 				if (contentSize > allocation_block_progression_dimension) {
 					// we're overflowing
 					
-					String overflow = (get(140)).getSpecifiedWithUnits();
+					String overflow = (get(Ids.OVERFLOW)).getSpecifiedWithUnits();
 					
 					if ("hidden".Equals(overflow)) {
 						int contentExtent=allocation_block_progression_dimension-content_block_progression_dimension;

@@ -3,6 +3,7 @@ using ibex4.exceptions;
 using ibex4.logical;
 using ibex4.renderer;
 using ibex4.formattingobjects.flowmaps;
+using ibex4.constants;
 
 namespace ibex4.formattingobjects
 {
@@ -42,7 +43,7 @@ namespace ibex4.formattingobjects
 
         public void addFlowMap(FOFlowMap flowmap)
         {
-            string key = flowmap.@get((short)296).getString(flowmap);
+            string key = flowmap.@get(Ids.FLOW_MAP_NAME).getString(flowmap);
             if (key == null)
             {
                 throw new IbexException("fo:flow-map has no flow-map-name");

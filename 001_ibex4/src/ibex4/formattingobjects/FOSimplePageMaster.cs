@@ -7,6 +7,7 @@ using ibex4.renderer;
 using ibex4.utils.helpers;
 using ibex4.collections;
 using ibex4.logging;
+using ibex4.constants;
 
 namespace ibex4.formattingobjects
 {
@@ -18,7 +19,7 @@ namespace ibex4.formattingobjects
 
         public void addRegion(int index, RegionTemplateInPageMaster region)
         {
-            Property prop = region.@get((short)190);
+            Property prop = region.@get(Ids.REGION_NAME);
             var key = prop.getString(region);
             if (_regionsByName.ContainsKey(key))
             {
@@ -63,7 +64,7 @@ namespace ibex4.formattingobjects
         public override ExtendedList<object> getAllSinglePageMasterNames()
         {
             ExtendedList<object> result = new ExtendedList<object>();
-            var master_name = @get((short)181).getSpecifiedWithUnits();
+            var master_name = @get(Ids.MASTER_NAME).getSpecifiedWithUnits();
             if (!StringHelper.empty(master_name))
             {
                 result.push_back(master_name);

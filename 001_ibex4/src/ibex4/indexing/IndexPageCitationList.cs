@@ -8,6 +8,7 @@ using ibex4.interfaces;
 
 using System.Collections; // for a non linq sort
 using System.Collections.Generic;
+using ibex4.constants;
 
 namespace ibex4.indexing
 {
@@ -47,7 +48,7 @@ namespace ibex4.indexing
             
         }
         public void StepB_MergeSequentialPageNumbers (FOIndexPageCitationList fo) {
-            String merge_ranges = fo.@get(231).getSpecifiedWithUnits();
+            String merge_ranges = fo.@get(Ids.MERGE_RANGES_ACROSS_INDEX_KEY_REFERENCES).getSpecifiedWithUnits();
             bool merge_ranges_option_on = "merge".Equals(merge_ranges);
             ExtendedMap<Object, Object> map = new ExtendedMap<Object, Object>();
             foreach (CitedPage page in _merged_page_references) {

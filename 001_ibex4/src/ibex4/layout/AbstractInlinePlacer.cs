@@ -32,7 +32,7 @@ namespace ibex4.layout
         }
         public static void updateFontSize(RenderingContext rc, InlineLevelNode node)
 		{
-			Property p = node.get((short)66);
+			Property p = node.get(Ids.FONT_SIZE);
 			float size = p.getPts(node);
 			int handle = -1;
 			handle = rc.getFontHandle(node, handle);
@@ -44,43 +44,43 @@ namespace ibex4.layout
 
         private void applySpaceStart(InlineLevelNode dest, ObjectWithAttributes source)
         {
-            if (source.GetHasProperty(90))
+            if (source.GetHasProperty(Ids.SPACE_START))
             {
-                dest.inline_raw_space_start = source.get((short)90).get(287).getMps(source);
+                dest.inline_raw_space_start = source.get(Ids.SPACE_START).get(Ids.OPTIMUM).getMps(source);
                 if (dest.inline_raw_space_start != 0)
                 {
-                    SpaceStartProperty t = (SpaceStartProperty)source.get((short)90);
-                    Property p = t.get(288);
+                    SpaceStartProperty t = (SpaceStartProperty)source.get(Ids.SPACE_START);
+                    Property p = t.get(Ids.CONDITIONALITY);
                     if ("retain".Equals(p.getSpecifiedWithUnits()))
                     {
                         dest.inline_retain_space_start = true;
                     }
                 }
             }
-            else if (source.GetHasProperty(83))
+            else if (source.GetHasProperty(Ids.MARGIN_LEFT))
             {
-                dest.inline_raw_space_start = source.get((short)83).getMps(source);
+                dest.inline_raw_space_start = source.get(Ids.MARGIN_LEFT).getMps(source);
                 dest.inline_retain_space_start = true;
             }
         }
         private void applySpaceEndFromPrevWord(InlineLevelNode dest, ObjectWithAttributes prev)
         {
-            if (prev.GetHasProperty(89))
+            if (prev.GetHasProperty(Ids.SPACE_END))
             {
-                dest.inline_raw_space_start = prev.get((short)89).get(287).getMps(prev);
+                dest.inline_raw_space_start = prev.get(Ids.SPACE_END).get(Ids.OPTIMUM).getMps(prev);
                 if (dest.inline_raw_space_start != 0)
                 {
-                    SpaceEndProperty t = (SpaceEndProperty)prev.get((short)89);
-                    Property p = t.get(288);
+                    SpaceEndProperty t = (SpaceEndProperty)prev.get(Ids.SPACE_END);
+                    Property p = t.get(Ids.CONDITIONALITY);
                     if ("retain".Equals(p.getSpecifiedWithUnits()))
                     {
                         dest.inline_retain_space_start = true;
                     }
                 }
             }
-            else if (prev.GetHasProperty(84))
+            else if (prev.GetHasProperty(Ids.MARGIN_RIGHT))
             {
-                dest.inline_raw_space_start = prev.get((short)84).getMps(prev);
+                dest.inline_raw_space_start = prev.get(Ids.MARGIN_RIGHT).getMps(prev);
                 dest.inline_retain_space_start = true;
             }
         }
@@ -142,9 +142,9 @@ namespace ibex4.layout
         protected eWrap getNoWrap(AreaStack stack, FOBlock block)
         {
             eWrap noWrap = eWrap.wrap;
-            if ("no-wrap".Equals(block.get((short)115).getString(block)))
+            if ("no-wrap".Equals(block.get(Ids.WRAP_OPTION).getString(block)))
             {
-                string overflow = block.get((short)140).getString(block);
+                string overflow = block.get(Ids.OVERFLOW).getString(block);
                 if ("visible".Equals(overflow))
                 {
                     noWrap = eWrap.no_wrap_visible;
@@ -320,12 +320,12 @@ namespace ibex4.layout
 			FOLine line = new FOLine(rc);
 			line.setParent(block);
 			line.z_index = block.z_index;
-			int bea = block.get((short)105).getMps(block);
+			int bea = block.get(Ids.LAST_LINE_END_INDENT).getMps(block);
 			line.setBlockLastLineEndIndent(bea);    // last line end indent
 													// first line
 			if (block.getFormattedLinesAndBlocksCount() == 0)
 			{
-				int text_indent = block.get((short)113).getMps(block);
+				int text_indent = block.get(Ids.TEXT_INDENT).getMps(block);
 				if (block.getHasBeenSplit() && !block.getIsLeadingPart())
 				{
 					text_indent = 0;
@@ -544,7 +544,7 @@ namespace ibex4.layout
 							edge.activated = true;
 						}
 						else {
-							if (edge.start_marker.GetHasProperty(232) || edge.start_marker.GetHasProperty(27) || edge.start_marker.GetHasProperty(28))
+							if (edge.start_marker.GetHasProperty(Ids.BACKGROUND) || edge.start_marker.GetHasProperty(Ids.BACKGROUND_COLOR) || edge.start_marker.GetHasProperty(Ids.BACKGROUND_IMAGE))
 							{
 								// suppress start border
 								edge.start_marker.setBorder_SideWidth(constants.border_side.left, 0);
@@ -807,7 +807,7 @@ namespace ibex4.layout
                 }
                 if (force_width > width)
                 {
-                    int endIndent = containintBlockForWordWrap.get((short)105).getMps(containintBlockForWordWrap);
+                    int endIndent = containintBlockForWordWrap.get(Ids.LAST_LINE_END_INDENT).getMps(containintBlockForWordWrap);
                     if (endIndent <= 0)
                     {
                         if (force_width <= (width + endIndent))

@@ -134,7 +134,7 @@ namespace ibex4.layout {
                      * move the float's ccet to min line_height */
                     LineHeightProperty lhProp =
                         (LineHeightProperty)line.get(PropertyConstants.LINE_HEIGHT);
-                    int line_height = lhProp.get(287).getMps(line);
+                    int line_height = lhProp.get(Ids.OPTIMUM).getMps(line);
                     int line_ccet = line.getCumulativeOffsetFromReferenceAreaV(null) +
                                                line_height;
                     int float_ccet = flot.getCumulativeOffsetFromReferenceAreaV(null);

@@ -36,11 +36,11 @@ namespace ibex4.layout {
         private void applySpaceStart(InlineLevelNode start_marker, int space_start, FOInline inline) {
             start_marker.inline_raw_space_start = space_start;
             SpaceStartProperty spaceStart = (SpaceStartProperty)inline.get(PropertyConstants.SPACE_START);
-            Property curr_val = spaceStart.get(288);
+            Property curr_val = spaceStart.get(Ids.CONDITIONALITY);
             if ("retain".Equals(curr_val.getSpecifiedWithUnits())) {
                 start_marker.inline_retain_space_start = true;
             }
-            curr_val = spaceStart.get(189);
+            curr_val = spaceStart.get(Ids.PRECEDENCE);
             if ("force".Equals(curr_val.getSpecifiedWithUnits())) {
                 start_marker.inline_retain_space_start = true;
             }
@@ -49,11 +49,11 @@ namespace ibex4.layout {
         private void applySpaceEnd(InlineLevelNode end_marker, int space_end, FOInline inline) {
             end_marker.inline_raw_space_end = space_end;
             SpaceEndProperty spaceEnd = (SpaceEndProperty)inline.get(PropertyConstants.SPACE_END);
-            Property curr_val = spaceEnd.get(288);
+            Property curr_val = spaceEnd.get(Ids.CONDITIONALITY);
             if ("retain".Equals(curr_val.getSpecifiedWithUnits())) {
                 end_marker.inline_retain_space_end = true;
             }
-            curr_val = spaceEnd.get(189);
+            curr_val = spaceEnd.get(Ids.PRECEDENCE);
             if ("force".Equals(curr_val.getSpecifiedWithUnits())) {
                 end_marker.inline_retain_space_end = true;
             }

@@ -46,7 +46,7 @@ namespace ibex4.layout
 				//** it will happen that the reduction will happen at the first possible moment,
 				//** i.e. as soon as there is not enough room.
 								
-				Property max_length_prop = fo_leader.@get ((short)146).@get (285);
+				Property max_length_prop = fo_leader.@get (Ids.LEADER_LENGTH).@get (Ids.MINIMUM);
 
 				int max = 0;
 				if (!max_length_prop.getIsAuto (fo_leader)) {

@@ -40,7 +40,7 @@ namespace ibex4.layout
 		{
 			var fopcd = (PCDATA)abs;
 
-			string hyphenate_string = fopcd.@get ((short)76).getSpecifiedWithUnits ();
+			string hyphenate_string = fopcd.@get (Ids.HYPHENATE).getSpecifiedWithUnits ();
 			HyphenCounts hyphen_counts = HyphenCounts.ZERO;
 			if ("true".Equals (hyphenate_string)) {
 				hyphen_counts = fopcd.getHyphenCounts ();

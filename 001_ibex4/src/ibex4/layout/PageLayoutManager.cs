@@ -8,6 +8,7 @@ using ibex4.renderer;
 using ibex4.formatters;
 using ibex4.utils.columnwidthcalcs;
 using ibex4.utils.helpers;
+using ibex4.constants;
 
 namespace ibex4.layout {
 internal class PageLayoutManager {
@@ -120,7 +121,7 @@ internal class PageLayoutManager {
         if(container != null && container.getCompletelyLoaded()) {
             BlockLevelNode child1;
             child1 = children.last();
-            if(child1.GetHasProperty(132)) {
+            if(child1.GetHasProperty(Ids.BREAK_AFTER)) {
                 child1.setPropertyToNull(132);
             }
         }

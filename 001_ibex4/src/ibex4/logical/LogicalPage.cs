@@ -140,7 +140,7 @@ namespace ibex4.logical
             int regionCount = 1;
             if (master != null)
             {
-                regionCount = (int)master.get(174).getInteger(master);
+                regionCount = (int)master.get(Ids.COLUMN_COUNT).getInteger(master);
             }
             FORegion _FORegion = null;
             if (limited)
@@ -160,7 +160,7 @@ namespace ibex4.logical
             }
             else
             {
-                int gap = master.get(175).getMps(this);
+                int gap = master.get(Ids.COLUMN_GAP).getMps(this);
                 _FORegion = new FORegionBody(rc, name, type, regionCount);
                 _FORegion.setGap(gap);
             }
@@ -171,9 +171,9 @@ namespace ibex4.logical
 
         public LogicalPage setupViewportReferenceAreas(FOPageSequence ps, FOSimplePageMaster master)
         {
-            this._single_page_master_name = master.get(181).getString(master);
-            int h = master.get(186).getMps(this);
-            int w = master.get(188).getMps(this);
+            this._single_page_master_name = master.get(Ids.MASTER_NAME).getString(master);
+            int h = master.get(Ids.PAGE_HEIGHT).getMps(this);
+            int w = master.get(Ids.PAGE_WIDTH).getMps(this);
             this.nonrotateablearea.height = h;
             this.nonrotateablearea.width = w;
             if (this.nonrotateablearea.height <= 0)
@@ -194,10 +194,10 @@ namespace ibex4.logical
             this._page_viewport_area.content_block_progression_dimension = this.nonrotateablearea.height;
             this._page_viewport_area.allocation_offset_top_edge = -this.nonrotateablearea.height;
             this._page_viewport_area.allocation_offset_left_edge = 0;
-            this._margin_left = master.get(83).getMps(this);
-            this._margin_right = master.get(84).getMps(this);
-            this._margin_top = master.get(81).getMps(this);
-            this._margin_bottom = master.get(82).getMps(this);
+            this._margin_left = master.get(Ids.MARGIN_LEFT).getMps(this);
+            this._margin_right = master.get(Ids.MARGIN_RIGHT).getMps(this);
+            this._margin_top = master.get(Ids.MARGIN_TOP).getMps(this);
+            this._margin_bottom = master.get(Ids.MARGIN_BOTTOM).getMps(this);
             this._page_reference_area.appendAttributesFrom(ps).appendAttributeFrom(master, 141);
             this._page_reference_area.calcTraits();
             this._page_reference_area.allocation_offset_left_edge = this._margin_left;
@@ -365,11 +365,11 @@ namespace ibex4.logical
             {
                 foreach (RegionTemplateInPageMaster reg_templ in _regions)
                 {
-                    int left = reg_templ.get(83).getMps(this);
-                    int right = reg_templ.get(84).getMps(this);
-                    int top = reg_templ.get(81).getMps(this);
-                    int bottom = reg_templ.get(82).getMps(this);
-                    string name = reg_templ.get(190).getString(reg_templ);
+                    int left = reg_templ.get(Ids.MARGIN_LEFT).getMps(this);
+                    int right = reg_templ.get(Ids.MARGIN_RIGHT).getMps(this);
+                    int top = reg_templ.get(Ids.MARGIN_TOP).getMps(this);
+                    int bottom = reg_templ.get(Ids.MARGIN_BOTTOM).getMps(this);
+                    string name = reg_templ.get(Ids.REGION_NAME).getString(reg_templ);
                     FORegion _FORegion = this.createRegion(rc, false, name, reg_templ, eRegionType.body);
                     _FORegion.setExists(true).appendAttributesFrom(reg_templ).calcTraits();
                     this._used_regions.push_back(_FORegion);

@@ -417,7 +417,7 @@ namespace ibex4.logical
 				{
 					m_properties = new ExtendedMap<short, Property>();
 				}
-				m_properties[(short) 169] = page_sequence_of_calling_element.get((short) 169);
+				m_properties[Ids.FORMAT] = page_sequence_of_calling_element.get(Ids.FORMAT);
 			}
 		}
 
@@ -4667,13 +4667,13 @@ point.ay <= this.allocation_block_progression_dimension
 	        bool doesRTL = !getRTL();
 			if (doesRTL)
 			{
-				border_left_style = Styles.translate(get((short) 51, (short)PropertyIDs.BORDER_START_STYLE).getString(this));
-				border_right_style = Styles.translate(get((short) 54, (short)PropertyIDs.BORDER_END_STYLE).getString(this));
+				border_left_style = Styles.translate(get(Ids.BORDER_LEFT_STYLE, (short)PropertyIDs.BORDER_START_STYLE).getString(this));
+				border_right_style = Styles.translate(get(Ids.BORDER_RIGHT_STYLE, (short)PropertyIDs.BORDER_END_STYLE).getString(this));
 			}
 			else
 			{
-				border_left_style = Styles.translate(get((short) 51, (short)PropertyIDs.BORDER_END_STYLE).getString(this));
-				border_right_style = Styles.translate(get((short) 54, (short)PropertyIDs.BORDER_START_STYLE).getString(this));
+				border_left_style = Styles.translate(get(Ids.BORDER_LEFT_STYLE, (short)PropertyIDs.BORDER_END_STYLE).getString(this));
+				border_right_style = Styles.translate(get(Ids.BORDER_RIGHT_STYLE, (short)PropertyIDs.BORDER_START_STYLE).getString(this));
 			}
 
             if (getHasBeenSplit())
@@ -4732,11 +4732,11 @@ point.ay <= this.allocation_block_progression_dimension
 			{
 				if (doesRTL)
 				{
-					width_left = get((short) 52, (short)PropertyIDs.BORDER_START_WIDTH).getMps(this);
+					width_left = get(Ids.BORDER_LEFT_WIDTH, (short)PropertyIDs.BORDER_START_WIDTH).getMps(this);
 				}
 				else
 				{
-					width_left = get((short) 52, (short)PropertyIDs.BORDER_END_WIDTH).getMps(this);
+					width_left = get(Ids.BORDER_LEFT_WIDTH, (short)PropertyIDs.BORDER_END_WIDTH).getMps(this);
 				}
 				if (width_left > 0 && width_left < settings.MinimumBorderWidthMilliPts)
 				{
@@ -4747,11 +4747,11 @@ point.ay <= this.allocation_block_progression_dimension
 			{
 				if (doesRTL)
 				{
-					width_right = get((short) 55, (short)PropertyIDs.BORDER_END_WIDTH).getMps(this);
+					width_right = get(Ids.BORDER_RIGHT_WIDTH, (short)PropertyIDs.BORDER_END_WIDTH).getMps(this);
 				}
 				else
 				{
-					width_right = get((short) 55, (short)PropertyIDs.BORDER_START_WIDTH).getMps(this);
+					width_right = get(Ids.BORDER_RIGHT_WIDTH, (short)PropertyIDs.BORDER_START_WIDTH).getMps(this);
 				}
 				if (width_right > 0 && width_right < settings.MinimumBorderWidthMilliPts)
 				{
@@ -4788,13 +4788,13 @@ point.ay <= this.allocation_block_progression_dimension
 
 			if (doesRTL)
 			{
-				color_left = get((short) 50, (short)PropertyIDs.BORDER_START_COLOR).getColor(this);
-				color_right = get((short) 53, (short)PropertyIDs.BORDER_END_COLOR).getColor(this);
+				color_left = get(Ids.BORDER_LEFT_COLOR, (short)PropertyIDs.BORDER_START_COLOR).getColor(this);
+				color_right = get(Ids.BORDER_RIGHT_COLOR, (short)PropertyIDs.BORDER_END_COLOR).getColor(this);
 			}
 			else
 			{
-				color_left = get((short) 50, (short)PropertyIDs.BORDER_END_COLOR).getColor(this);
-				color_right = get((short) 53, (short)PropertyIDs.BORDER_START_COLOR).getColor(this);
+				color_left = get(Ids.BORDER_LEFT_COLOR, (short)PropertyIDs.BORDER_END_COLOR).getColor(this);
+				color_right = get(Ids.BORDER_RIGHT_COLOR, (short)PropertyIDs.BORDER_START_COLOR).getColor(this);
 			}
 
 			for (int col_num = low_col_num; col_num <= high_col_num; col_num++)

@@ -501,7 +501,7 @@ namespace ibex4.properties {
                                             }
                                         case ePercentRefersTo.line_height: {
                                                 //MPS MILLIPOINTS 
-                                                priorMps = theObjectWhichHasSpecifiedAValueForThisProperty.get((short)106).get(287).getMps(theObjectWhichHasSpecifiedAValueForThisProperty);
+                                                priorMps = theObjectWhichHasSpecifiedAValueForThisProperty.get(Ids.LINE_HEIGHT).get(Ids.OPTIMUM).getMps(theObjectWhichHasSpecifiedAValueForThisProperty);
                                                 break;
                                             }
 

@@ -3,6 +3,7 @@ using ibex4.logging;
 using ibex4.formattingobjects;
 using ibex4.logical;
 using ibex4.renderer;
+using ibex4.constants;
 
 namespace ibex4.renderer {
 
@@ -53,10 +54,10 @@ internal class ChangeBarGeneration {
 			return;
 		}
 		//get id attribute
-		string id = end.get((short)318).getSpecifiedWithUnits();
+		string id = end.get(Ids.CHANGE_BAR_CLASS).getSpecifiedWithUnits();
 		for (int x=_bars.size()-1; x >=0; x--) {
 			ChangeBar cb = (ChangeBar)_bars.getAt(x);
-			string id2 = cb.get((short)318).getSpecifiedWithUnits();
+			string id2 = cb.get(Ids.CHANGE_BAR_CLASS).getSpecifiedWithUnits();
 			if (id.Equals(id2)) {
 				_bars.remove(cb);
 				break;

@@ -1005,10 +1005,10 @@ internal class RenderingContext {
     if (0 == this.m_fallbackFontHandle) {
       FontFactory ff= this.getDocument().getFontFactory();
       ObjectWithAttributes node= new FOBlock(this);
-      node.addProperty(64,this._factory.make(64,"helvetica",(int)PrecisionLevels.NOT_FROM_SHORTHAND));   // font-family
-      node.addProperty(66,this._factory.make(66,"12pt",(int)PrecisionLevels.NOT_FROM_SHORTHAND));        // font-size
-      node.addProperty(72,this._factory.make(72,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));      // font-style
-      node.addProperty(70,this._factory.make(70,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));      // font-weight
+      node.addProperty(Ids.FONT_FAMILY,this._factory.make(64,"helvetica",(int)PrecisionLevels.NOT_FROM_SHORTHAND));   // font-family
+      node.addProperty(Ids.FONT_SIZE,this._factory.make(66,"12pt",(int)PrecisionLevels.NOT_FROM_SHORTHAND));        // font-size
+      node.addProperty(Ids.FONT_WEIGHT,this._factory.make(72,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));      // font-style
+      node.addProperty(Ids.FONT_STYLE,this._factory.make(70,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));      // font-weight
       this.m_fallbackFontHandle= this.getFontHandle(node);
     }
     return this.m_fallbackFontHandle;
@@ -1018,10 +1018,10 @@ internal class RenderingContext {
     if (null == this._sig) {
       FontFactory ff= this.getDocument().getFontFactory();
       ObjectWithAttributes node= new FOBlock(this);
-      node.addProperty(64,this._factory.make(64,"helvetica",(int)PrecisionLevels.NOT_FROM_SHORTHAND));   // font-family
-      node.addProperty(66,this._factory.make(66,"12pt",(int)PrecisionLevels.NOT_FROM_SHORTHAND));        // font-size
-      node.addProperty(72,this._factory.make(72,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));      // font-style
-      node.addProperty(70,this._factory.make(70,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));      // font-weight
+      node.addProperty(Ids.FONT_FAMILY,this._factory.make(64,"helvetica",(int)PrecisionLevels.NOT_FROM_SHORTHAND));   // font-family
+      node.addProperty(Ids.FONT_SIZE,this._factory.make(66,"12pt",(int)PrecisionLevels.NOT_FROM_SHORTHAND));        // font-size
+      node.addProperty(Ids.FONT_WEIGHT,this._factory.make(72,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));      // font-style
+      node.addProperty(Ids.FONT_STYLE,this._factory.make(70,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));      // font-weight
       ILogicalFont lf= ff.getFont(node,-1);
       this._sig= new PDFSignatureField(this,lf);
       this._sig.setNumberIfZero(this);
@@ -1629,7 +1629,7 @@ internal class RenderingContext {
   /// <param name="index_range_end"></param>
   public void addIndexRangeEnd(BlockOrInlineLevelNode index_range_end
     ,int page_number_logical,int page_number_physical) {
-    string refid= index_range_end.get(220).getSpecifiedWithUnits();   // ref-id
+    string refid= index_range_end.get(Ids.REF_ID).getSpecifiedWithUnits();   // ref-id
     if (StringHelper.empty(refid)) {
       Logger.getLogger().info("index-range-end element has empty or missing ref-id attribute");
       return;
@@ -1719,7 +1719,7 @@ internal class RenderingContext {
         );
       return;
     }
-    string class_name= end.get(318).getSpecifiedWithUnits();   // change-bar-class
+    string class_name= end.get(Ids.CHANGE_BAR_CLASS).getSpecifiedWithUnits();   // change-bar-class
     if (StringHelper.empty(class_name)) {
       Logger.getLogger().warning("found a change-bar-end at "
         + end.getXMLLocation() + " with missing or empty change-bar-class");
@@ -1961,7 +1961,7 @@ internal class RenderingContext {
     if (null == source) {
       return null;
     }
-    bool name= source.GetHasProperty(275);   // counter-name
+    bool name= source.GetHasProperty(Ids.COUNTER_NAME);   // counter-name
     string counter_name;
     if (!name) {
       Logger.getLogger().warning("ibex:custom-counter element is missing the counter-name attribute");
@@ -1970,25 +1970,25 @@ internal class RenderingContext {
     if (null == _custom_numbers) {
       _custom_numbers= new ExtendedMap<object,object>();
     }
-    counter_name= source.get(275).getString(source);
+    counter_name= source.get(Ids.COUNTER_NAME).getString(source);
     CustomNumber custom_number= (CustomNumber)_custom_numbers.getObject(counter_name);
     if (null == custom_number) {
       Logger.getLogger().info("creating custom number " + counter_name);
       custom_number= new CustomNumber();
       _custom_numbers.Add(counter_name,custom_number);
       try {
-        if (source.GetHasProperty(278)) {   // counter-value
-          int value= source.get(278).getInteger(source);
+        if (source.GetHasProperty(Ids.COUNTER_INITIAL_VALUE)) {   // counter-value
+          int value= source.get(Ids.COUNTER_INITIAL_VALUE).getInteger(source);
           custom_number.value= value;
         }
-        if (source.GetHasProperty(276)) {   // counter-post-increment
-          string yes_no= source.get(276).getString(source);
+        if (source.GetHasProperty(Ids.COUNTER_POST_INCREMENT)) {   // counter-post-increment
+          string yes_no= source.get(Ids.COUNTER_POST_INCREMENT).getString(source);
           if ("true".Equals(yes_no)) {
             custom_number.post_increment= true;
           }
         }
-        if (source.GetHasProperty(277)) {   // counter-pre-increment
-          string yes_no= source.get(277).getString(source);
+        if (source.GetHasProperty(Ids.COUNTER_PRE_INCREMENT)) {   // counter-pre-increment
+          string yes_no= source.get(Ids.COUNTER_PRE_INCREMENT).getString(source);
           if ("true".Equals(yes_no)) {
             custom_number.pre_increment= true;
           }
@@ -2026,7 +2026,7 @@ internal class RenderingContext {
   } // clearChangeBarBlockLists
 
   public void addMarkerOccurrence(ObjectWithAttributes container,FOMarker marker,int page_number) {
-    string marker_class= marker.get(163).getSpecifiedWithUnits();   // marker-class-name
+    string marker_class= marker.get(Ids.MARKER_CLASS_NAME).getSpecifiedWithUnits();   // marker-class-name
     if (StringHelper.empty(marker_class)) {
       return;
     }

@@ -48,14 +48,14 @@ namespace ibex4.stackers
 
 		private void calculateAscenderAndOtherMembers(FOBlock block, FOLine line) {
             m_block_font = m_rc.getFontFactory().getFont(block,-1);
-			float pfontsz = block.get((short)66).getPts(block);
+			float pfontsz = block.get(Ids.FONT_SIZE).getPts(block);
 			m_block_font_size = (int)(pfontsz * 1000);
 			m_block_ascender = (int)(m_block_font.getAscender() * pfontsz);
 			m_block_descender = (int)(-(m_block_font.getDescender() * pfontsz));
 
 			int natural_line_height = m_block_ascender + m_block_descender;
-			LineHeightProperty lineheightP = (LineHeightProperty)block.get((short)106);
-			SpaceOptimumProperty lineheight = (SpaceOptimumProperty)lineheightP.get(287);
+			LineHeightProperty lineheightP = (LineHeightProperty)block.get(Ids.LINE_HEIGHT);
+			SpaceOptimumProperty lineheight = (SpaceOptimumProperty)lineheightP.get(Ids.OPTIMUM);
 			m_line_height = lineheight.getMps(block);
 			int pleading = m_line_height - natural_line_height;
 			pleading = (pleading >= 0 || !m_rc.Settings.DisableNegativeLeading) ? pleading : 0;
@@ -158,7 +158,7 @@ namespace ibex4.stackers
 
             ExtendedList<Object>                    foTextBefore = new ExtendedList<object>();
 			foreach(InlineLevelNode p in line) {
-                String a = p.get((short)107).getString(p);
+                String a = p.get(Ids.LINE_HEIGHT_SHIFT_ADJUSTMENT).getString(p);
 				p.baselineShiftIncreasesLineHeight=true;
 				if("disregard-shifts".Equals(a)) {
 					p.baselineShiftIncreasesLineHeight=false;
@@ -365,7 +365,7 @@ namespace ibex4.stackers
 	                }
 					word.baseline_shift = calculateBaselineShift(word,m_block_font,fsz);
 					
-					string block_progression_dimension_value = word.get((short)107).getString(word);
+					string block_progression_dimension_value = word.get(Ids.LINE_HEIGHT_SHIFT_ADJUSTMENT).getString(word);
 
 					Baseline alignment = word.getAlignmentBaseline();
 					
@@ -523,7 +523,7 @@ namespace ibex4.stackers
 		}
 
         public static int calculateBaselineShift(ObjectWithAttributes word, ILogicalFontRO font, float fontSize) {
-			BaselineShiftProperty shiftP=(BaselineShiftProperty)word.get((short)94);
+			BaselineShiftProperty shiftP=(BaselineShiftProperty)word.get(Ids.BASELINE_SHIFT);
 			eBaselineShift b=shiftP.getShift();
 
 			//Get baseline shift from properties
@@ -531,17 +531,17 @@ namespace ibex4.stackers
 			bool scale_by_fontSize=false;
 			switch (b) {
 				case eBaselineShift.baseline:
-					shift = word.get((short)94).getMps(word);
+					shift = word.get(Ids.BASELINE_SHIFT).getMps(word);
 					break;
 				case eBaselineShift.subscript:
-					shift = word.get((short)94).getMps(word);
+					shift = word.get(Ids.BASELINE_SHIFT).getMps(word);
 					break;
 				case eBaselineShift.superscript:
-					shift = word.get((short)94).getMps(word);
+					shift = word.get(Ids.BASELINE_SHIFT).getMps(word);
 					break;
 				case eBaselineShift.length:
 				default:
-					shift = word.get((short)94).getMps(word);
+					shift = word.get(Ids.BASELINE_SHIFT).getMps(word);
 					break;
 			}
 			if(scale_by_fontSize) {

@@ -9,6 +9,7 @@ using ibex4.formattingobjects.tables;
 using ibex4.formattingobjects;
 using ibex4.formattingobjects.inline;
 using ibex4.renderer;
+using ibex4.constants;
 
 namespace ibex4.visitors {
 //break after promotion:
@@ -36,14 +37,14 @@ public override bool getIsaBreakFindingVisitor() {
 
 public override void pop() {
 	ObjectWithAttributes o = peek();
-	if (o.GetHasProperty(132)) {
-		string value = o.get((short)132).getSpecifiedWithUnits();
+	if (o.GetHasProperty(Ids.BREAK_AFTER)) {
+		string value = o.get(Ids.BREAK_AFTER).getSpecifiedWithUnits();
 		ObjectWithAttributes parent = o.getParent();
 		if (parent != null) {
 			if (parent.getCompletelyLoaded()) {
 				if (parent.getShouldBreakAfterOnThisObjectBePromoted(o)) {
 					o.setPropertyToNull(132);
-					parent.setProperty((short)132, value);
+					parent.setProperty(Ids.BREAK_AFTER, value);
 				}
 			}
 		}

@@ -36,10 +36,10 @@ public override void visit(ObjectWithAttributes target) {
 		return;
 	}
 	if (target is BlockLevelNode) {
-		if (target.GetHasProperty(101)) {
-			InlineProgressionDimensionProperty p = (InlineProgressionDimensionProperty)target.get((short)101);
-			Property min = p.get(285);
-			Property max = p.get(287);
+		if (target.GetHasProperty(Ids.INLINE_PROGRESSION_DIMENSION)) {
+			InlineProgressionDimensionProperty p = (InlineProgressionDimensionProperty)target.get(Ids.INLINE_PROGRESSION_DIMENSION);
+			Property min = p.get(Ids.MINIMUM);
+			Property max = p.get(Ids.OPTIMUM);
 			if (!min.getIsAuto(target)) {
 				int mps = min.getMps(target);
 				_min_width = Math.Max(mps, _min_width);
@@ -55,8 +55,8 @@ public override void visit(ObjectWithAttributes target) {
 			if (!ExtendedList<object>.empty(list)) {
 				int sum = 0;
 				foreach(FOTableColumn c in list) {
-					if (c.GetHasProperty(199)) {
-						sum += c.get((short)199).getMps(target);
+					if (c.GetHasProperty(Ids.COLUMN_WIDTH)) {
+						sum += c.get(Ids.COLUMN_WIDTH).getMps(target);
 					}
 				}
 				_min_width = Math.Max(_min_width, sum);

@@ -8,6 +8,7 @@ using ibex4.logical;
 using ibex4.properties;
 using ibex4.regions;
 using ibex4.renderer;
+using ibex4.constants;
 
 namespace ibex4.visitors
 {
@@ -49,7 +50,7 @@ namespace ibex4.visitors
 
                         if (m_keepTogetherCollection != null)
                         {
-                            Property prop = anchor.get(317);
+                            Property prop = anchor.get(Ids.IBEX_KEEP_WITH_BODY);
                             if (prop != null)
                             {
                                 string val = prop.getString(anchor);

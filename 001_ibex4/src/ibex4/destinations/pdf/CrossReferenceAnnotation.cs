@@ -22,10 +22,10 @@ namespace ibex4.destinations.pdf
         {
             if (source != null)
             {
-                if (source.GetHasProperty((short)155))
+                if (source.GetHasProperty(Ids.INTERNAL_DESTINATION))
                 {
                     _internal_destination_property_exists = true;
-                    _internal_destination = source.@get((short)155).getString(source);
+                    _internal_destination = source.@get(Ids.INTERNAL_DESTINATION).getString(source);
                 }
             }
         }

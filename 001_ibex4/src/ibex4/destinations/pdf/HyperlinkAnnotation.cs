@@ -9,6 +9,7 @@ using ibex4.renderer;
 using System;
 
 using ibex4.destinations.pdf.primitives;
+using ibex4.constants;
 
 namespace ibex4.destinations.pdf
 {
@@ -37,11 +38,11 @@ namespace ibex4.destinations.pdf
             {
                 _inside_basic_link = true;
                 var linkable = source;
-                string destination_text = linkable.@get((short)154).getString((ibex4.logical.ObjectWithAttributes)linkable);
+                string destination_text = linkable.@get(Ids.EXTERNAL_DESTINATION).getString((ibex4.logical.ObjectWithAttributes)linkable);
                 if (destination_text == null)
                 {
                     var linkable2 = source;
-                    destination_text = linkable2.@get((short)155).getString(linkable2);
+                    destination_text = linkable2.@get(Ids.INTERNAL_DESTINATION).getString(linkable2);
                 }
                 if (destination_text != null)
                 {
@@ -57,11 +58,11 @@ namespace ibex4.destinations.pdf
             if (source.getInsideABasicLink())
             {
                 _inside_basic_link = true;
-                string destination_text = source.@get((short)154).getString((ibex4.logical.ObjectWithAttributes)source);
+                string destination_text = source.@get(Ids.EXTERNAL_DESTINATION).getString((ibex4.logical.ObjectWithAttributes)source);
                 if (destination_text == null)
                 {
                     var linkable2 = source;
-                    destination_text = linkable2.@get((short)155).getString(source);
+                    destination_text = linkable2.@get(Ids.INTERNAL_DESTINATION).getString(source);
                 }
                 if (destination_text != null)
                 {

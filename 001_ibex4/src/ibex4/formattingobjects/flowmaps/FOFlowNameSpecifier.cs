@@ -1,12 +1,13 @@
 using ibex4.formattingobjects;
 using ibex4.renderer;
+using ibex4.constants;
 
 namespace ibex4.formattingobjects.flowmaps {
 internal class FOFlowNameSpecifier : FormattingObject {
     public FOFlowNameSpecifier(RenderingContext rc) : base(rc) {
     }
     public FOFlowNameSpecifier(RenderingContext rc, string flowName) : base(rc) {
-        this.setProperty(297, flowName);
+        this.setProperty(Ids.FLOW_NAME_REFERENCE, flowName);
     }
 }
 }

@@ -1,5 +1,6 @@
 using ibex4.formattingobjects;
 using ibex4.renderer;
+using ibex4.constants;
 
 
 namespace ibex4.formattingobjects.flowmaps {
@@ -19,7 +20,7 @@ internal class FOFlowSourceList : FormattingObject {
         }
         foreach(FOFlowNameSpecifier fns in _flowNameSpecifiers) {
             string fn;
-            fn = fns.get(297).getSpecifiedWithUnits();
+            fn = fns.get(Ids.FLOW_NAME_REFERENCE).getSpecifiedWithUnits();
             if(flow_name.Equals(fn)) {
                 return true;
             }

@@ -39,13 +39,13 @@ namespace ibex4.formattingobjects.inline
 		{
 			string number_format = "1";
 
-			if (GetHasProperty(169))
-				number_format = get(169).getString(this);
+			if (GetHasProperty(Ids.FORMAT))
+				number_format = get(Ids.FORMAT).getString(this);
 			else
 			{
 				FOPageSequence fos = getContainingPageSequence();
 				if (fos != null)
-					number_format = fos.get(169).getString(fos);
+					number_format = fos.get(Ids.FORMAT).getString(fos);
 			}
 			string smode = IntHelper.formatNumberMaybeRoman(rc, number_format, number);
 			setTextFromNumber(smode);

@@ -71,10 +71,10 @@ namespace ibex4.formattingobjects.inline
 
         private void applyViewportHeightConstraints(SizingMPS_Height viewport_height)
         {
-            Property content_height = @get(98);
-            Property content_height_optimum = content_height.@get(287);
-            Property content_height_minimum = content_height.@get(285);
-            Property content_height_maximum = content_height.@get(286);
+            Property content_height = @get(Ids.BLOCK_PROGRESSION_DIMENSION);
+            Property content_height_optimum = content_height.@get(Ids.OPTIMUM);
+            Property content_height_minimum = content_height.@get(Ids.MINIMUM);
+            Property content_height_maximum = content_height.@get(Ids.MAXIMUM);
             if (!content_height_optimum.getIsAuto(this))
             {
                 int new_optimum = content_height_optimum.getMps(this);
@@ -102,10 +102,10 @@ namespace ibex4.formattingobjects.inline
 
         private void applyViewportWidthConstraints(SizingMPS viewport_width)
         {
-            Property content_width = @get(101);
-            Property content_width_optimum = content_width.@get(287);
-            Property content_width_minimum = content_width.@get(285);
-            Property content_width_maximum = content_width.@get(286);
+            Property content_width = @get(Ids.INLINE_PROGRESSION_DIMENSION);
+            Property content_width_optimum = content_width.@get(Ids.OPTIMUM);
+            Property content_width_minimum = content_width.@get(Ids.MINIMUM);
+            Property content_width_maximum = content_width.@get(Ids.MAXIMUM);
             if (!content_width_optimum.getIsAuto(this))
             {
                 int new_optimum = content_width_optimum.getMps(this);
@@ -141,7 +141,7 @@ namespace ibex4.formattingobjects.inline
                 inverse of the multiplier here is also an integer, and that all the
                 rounding here will work out OK.
             */
-            Property content_height = @get(99);
+            Property content_height = @get(Ids.CONTENT_HEIGHT);
             if (content_height.getIsAuto(this)) return;
             if (content_height.getIsAScalingConstant())
             {
@@ -214,7 +214,7 @@ namespace ibex4.formattingobjects.inline
             bool uniform)
         {
             /*see applyImageHeightConstraints re the rounding here */
-            Property content_width = @get(100);
+            Property content_width = @get(Ids.CONTENT_WIDTH);
             if (content_width.getIsAuto(this)) return;
             if (content_width.getIsAScalingConstant())
             {
@@ -322,10 +322,10 @@ namespace ibex4.formattingobjects.inline
                 {
                     bp_adjustments += o2.getBorderAndPaddingBlock();
                     fo_region_height -= o2.getBorderAndPaddingBlock();
-                    if (o2.GetHasProperty(98))
+                    if (o2.GetHasProperty(Ids.BLOCK_PROGRESSION_DIMENSION))
                     {
-                        BlockProgressionDimensionProperty fo_height = (BlockProgressionDimensionProperty)o2.@get(98);
-                        Property fo_height_optimum = fo_height.@get(287);
+                        BlockProgressionDimensionProperty fo_height = (BlockProgressionDimensionProperty)o2.@get(Ids.BLOCK_PROGRESSION_DIMENSION);
+                        Property fo_height_optimum = fo_height.@get(Ids.OPTIMUM);
                         if (!fo_height_optimum.getIsAuto(o2))
                         {
                             int adjusted = fo_height_optimum.getMps(o2);
@@ -343,20 +343,20 @@ namespace ibex4.formattingobjects.inline
             }
 
 
-            string content_type = @get(102).getSpecifiedWithUnits();
+            string content_type = @get(Ids.SCALING).getSpecifiedWithUnits();
             bool uniform = "uniform".Equals(content_type);
-            Property content_width = @get(100);
-            Property content_height = @get(99);
+            Property content_width = @get(Ids.CONTENT_WIDTH);
+            Property content_height = @get(Ids.CONTENT_HEIGHT);
 
             // viewport width constraints
-            Property content_width_optimum = @get(101).@get(287);
-            Property content_width_maximum = @get(101).@get(286);
-            Property content_width_minimum = @get(101).@get(285);
+            Property content_width_optimum = @get(Ids.INLINE_PROGRESSION_DIMENSION).@get(Ids.OPTIMUM);
+            Property content_width_maximum = @get(Ids.INLINE_PROGRESSION_DIMENSION).@get(Ids.MAXIMUM);
+            Property content_width_minimum = @get(Ids.INLINE_PROGRESSION_DIMENSION).@get(Ids.MINIMUM);
 
             // viewport height constraints
-            Property content_height_optimum = @get(98).@get(287);
-            Property content_height_minimum = @get(98).@get(285);
-            Property content_height_maximum = @get(98).@get(286);
+            Property content_height_optimum = @get(Ids.BLOCK_PROGRESSION_DIMENSION).@get(Ids.OPTIMUM);
+            Property content_height_minimum = @get(Ids.BLOCK_PROGRESSION_DIMENSION).@get(Ids.MINIMUM);
+            Property content_height_maximum = @get(Ids.BLOCK_PROGRESSION_DIMENSION).@get(Ids.MAXIMUM);
             if (content_height.getIsAScalingConstant())
             {
                 applyViewportHeightConstraints(viewport_height);
@@ -498,7 +498,7 @@ namespace ibex4.formattingobjects.inline
 
             if (y_free > 0)
             {
-                string vertical_alignment = @get(95).getString(this);
+                string vertical_alignment = @get(Ids.DISPLAY_ALIGN).getString(this);
                 if ("center".Equals(vertical_alignment))
                 {
                     image_offset_before_edge += (y_free / 2);
@@ -544,7 +544,7 @@ namespace ibex4.formattingobjects.inline
         public override int recalculateBlockProgressionDimension()
         {
             // Will return the *computed* BPD
-            Property height = @get(98).@get(285);
+            Property height = @get(Ids.BLOCK_PROGRESSION_DIMENSION).@get(Ids.MINIMUM);
 
             if (!height.getIsAuto(this))
             {

@@ -83,7 +83,7 @@ namespace ibex4.formattingobjects.inline
 
         public Baseline getAlignmentBaseline()
         {
-            string alignment_baseline = @get(93).getString(this);
+            string alignment_baseline = @get(Ids.ALIGNMENT_BASELINE).getString(this);
             if ("before-edge".Equals(alignment_baseline))
             {
                 return Baseline.BeforeEdge;
@@ -111,7 +111,7 @@ namespace ibex4.formattingobjects.inline
 
         public virtual int recalculateBlockProgressionDimension()
         {
-            allocation_block_progression_dimension = @get(66).getMps(this);
+            allocation_block_progression_dimension = @get(Ids.FONT_SIZE).getMps(this);
             return allocation_block_progression_dimension;
         }
 
@@ -175,7 +175,7 @@ namespace ibex4.formattingobjects.inline
 
         public virtual bool getRenderEvenIfEmpty()
         {
-            if (GetHasProperty(217))
+            if (GetHasProperty(Ids.ID))
             {
                 return true;
             }
@@ -202,12 +202,12 @@ namespace ibex4.formattingobjects.inline
         public void getOwnBackgroundFromNested()
         {
             if (m_prevailingInlines == null) return;
-            if (GetHasProperty(27)) return;
+            if (GetHasProperty(Ids.BACKGROUND_COLOR)) return;
             foreach (FOInline fo_inline in m_prevailingInlines.reversed())
             {
-                if (fo_inline.GetHasProperty(27))
+                if (fo_inline.GetHasProperty(Ids.BACKGROUND_COLOR))
                 {
-                    this.setAttribute(27, fo_inline.@get(27).getColor(fo_inline));
+                    this.setAttribute(Ids.BACKGROUND_COLOR, fo_inline.@get(Ids.BACKGROUND_COLOR).getColor(fo_inline));
                     calcBackgroundTraits();
                     break;
                 }

@@ -2,6 +2,7 @@ using System;
 using ibex4.utils.columnwidthcalcs;
 using ibex4.interfaces;
 using ibex4.renderer;
+using ibex4.constants;
 namespace ibex4.formattingobjects.inline
 {
   abstract class InlineMarker : InlineLevelNode
@@ -25,9 +26,9 @@ namespace ibex4.formattingobjects.inline
       }
       else
       {
-        if (this._owner != null && this._owner.GetHasProperty((short) 40))
+        if (this._owner != null && this._owner.GetHasProperty(Ids.BORDER_START_WIDTH))
         {
-          string specifiedWithUnits = this._owner.get((short) 40).get((short) 288).getSpecifiedWithUnits();
+          string specifiedWithUnits = this._owner.get(Ids.BORDER_START_WIDTH).get(Ids.CONDITIONALITY).getSpecifiedWithUnits();
           if ("retain".Equals(specifiedWithUnits))
             this._retain_start_border = true;
         }
@@ -38,9 +39,9 @@ namespace ibex4.formattingobjects.inline
       }
       else
       {
-        if (this._owner == null || !this._owner.GetHasProperty((short) 43))
+        if (this._owner == null || !this._owner.GetHasProperty(Ids.BORDER_END_WIDTH))
           return;
-        string specifiedWithUnits = this._owner.get((short) 43).get((short) 288).getSpecifiedWithUnits();
+        string specifiedWithUnits = this._owner.get(Ids.BORDER_END_WIDTH).get(Ids.CONDITIONALITY).getSpecifiedWithUnits();
         if ("retain".Equals(specifiedWithUnits))
           this._retain_end_border = true;
       }
@@ -85,31 +86,31 @@ namespace ibex4.formattingobjects.inline
     }
     public InlineMarker removeSpaceStartAttributes()
     {
-      if (this.GetHasProperty((short) 90))
+      if (this.GetHasProperty(Ids.SPACE_START))
         this.setPropertyToNull((short) 90);
-      if (this.GetHasProperty((short) 83))
+      if (this.GetHasProperty(Ids.MARGIN_LEFT))
         this.setPropertyToNull((short) 83);
-      if (this.GetHasProperty((short) 62))
+      if (this.GetHasProperty(Ids.PADDING_LEFT))
         this.setPropertyToNull((short) 62);
       return this;
     }
     public InlineMarker removeSpaceEndAttributes()
     {
-      if (this.GetHasProperty((short) 89))
+      if (this.GetHasProperty(Ids.SPACE_END))
         this.setPropertyToNull((short) 89);
-      if (this.GetHasProperty((short) 84))
+      if (this.GetHasProperty(Ids.MARGIN_RIGHT))
         this.setPropertyToNull((short) 84);
-      if (this.GetHasProperty((short) 63))
+      if (this.GetHasProperty(Ids.PADDING_RIGHT))
         this.setPropertyToNull((short) 63);
       return this;
     }
     public InlineMarker convertInlinePaddingLeftToMarkerSpaceAfter()
     {
-      if (this.GetHasProperty((short) 62))
+      if (this.GetHasProperty(Ids.PADDING_LEFT))
       {
-        this.setProperty((short) 89, this.get((short) 62).getSpecifiedWithUnits());
-        global::ibex4.properties.generated.SpaceEndProperty spaceEndProperty = (global::ibex4.properties.generated.SpaceEndProperty) (object) this.get((short) 89);
-        global::ibex4.properties.generated.SpaceRetainProperty retainProperty = (global::ibex4.properties.generated.SpaceRetainProperty) (object) spaceEndProperty.get((short) 288);
+        this.setProperty(Ids.SPACE_END, this.get(Ids.PADDING_LEFT).getSpecifiedWithUnits());
+        global::ibex4.properties.generated.SpaceEndProperty spaceEndProperty = (global::ibex4.properties.generated.SpaceEndProperty) (object) this.get(Ids.SPACE_END);
+        global::ibex4.properties.generated.SpaceRetainProperty retainProperty = (global::ibex4.properties.generated.SpaceRetainProperty) (object) spaceEndProperty.get(Ids.CONDITIONALITY);
         retainProperty.set(global::ibex4.constants.ePropertyType.strng, "retain");
         this.setPropertyToNull((short) 62);
       }
@@ -117,11 +118,11 @@ namespace ibex4.formattingobjects.inline
     }
     public InlineMarker convertInlinePaddingRightToMarkerSpaceBefore()
     {
-      if (this.GetHasProperty((short) 63))
+      if (this.GetHasProperty(Ids.PADDING_RIGHT))
       {
-        this.setProperty((short) 90, this.get((short) 63).getSpecifiedWithUnits());
-        global::ibex4.properties.generated.SpaceStartProperty spaceStartProperty = (global::ibex4.properties.generated.SpaceStartProperty) (object) this.get((short) 90);
-        global::ibex4.properties.generated.SpaceRetainProperty retainProperty = (global::ibex4.properties.generated.SpaceRetainProperty) (object) spaceStartProperty.get((short) 288);
+        this.setProperty(Ids.SPACE_START, this.get(Ids.PADDING_RIGHT).getSpecifiedWithUnits());
+        global::ibex4.properties.generated.SpaceStartProperty spaceStartProperty = (global::ibex4.properties.generated.SpaceStartProperty) (object) this.get(Ids.SPACE_START);
+        global::ibex4.properties.generated.SpaceRetainProperty retainProperty = (global::ibex4.properties.generated.SpaceRetainProperty) (object) spaceStartProperty.get(Ids.CONDITIONALITY);
         retainProperty.set(global::ibex4.constants.ePropertyType.strng, "retain");
         this.setPropertyToNull((short) 63);
       }

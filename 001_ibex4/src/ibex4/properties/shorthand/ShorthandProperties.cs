@@ -300,12 +300,12 @@ namespace ibex4.properties.shorthand
 			FontParser parser = rc.getFontParser();
 			parser.parseFontAttribute(rc, font);
 			
-			setAttributeIfNotAlreadySet(rc, container, (short)64, parser.getFamily(), PrecisionLevels.FONT);
-			setAttributeIfNotAlreadySet(rc, container, (short)66, parser.getSize(), PrecisionLevels.FONT);
-			setAttributeIfNotAlreadySet(rc, container, (short)70, parser.getStyle(), PrecisionLevels.FONT);
-			setAttributeIfNotAlreadySet(rc, container, (short)72, parser.getWeight(), PrecisionLevels.FONT);
-			setAttributeIfNotAlreadySet(rc, container, (short)71, parser.getVariant(), PrecisionLevels.FONT);
-			setAttributeIfNotAlreadySet(rc, container, (short)106, parser.getLineHeight(), PrecisionLevels.FONT);
+			setAttributeIfNotAlreadySet(rc, container, Ids.FONT_FAMILY, parser.getFamily(), PrecisionLevels.FONT);
+			setAttributeIfNotAlreadySet(rc, container, Ids.FONT_SIZE, parser.getSize(), PrecisionLevels.FONT);
+			setAttributeIfNotAlreadySet(rc, container, Ids.FONT_STYLE, parser.getStyle(), PrecisionLevels.FONT);
+			setAttributeIfNotAlreadySet(rc, container, Ids.FONT_WEIGHT, parser.getWeight(), PrecisionLevels.FONT);
+			setAttributeIfNotAlreadySet(rc, container, Ids.FONT_VARIANT, parser.getVariant(), PrecisionLevels.FONT);
+			setAttributeIfNotAlreadySet(rc, container, Ids.LINE_HEIGHT, parser.getLineHeight(), PrecisionLevels.FONT);
 		}
 	}
 }
@@ -682,7 +682,7 @@ namespace ibex4.properties.shorthand
 					string res = regexHex.execute(s2).value(0, 0);
 					if (res != null)
 					{
-						setAttributeIfNotAlreadySet(rc, container, (short)27, res, PrecisionLevels.BACKGROUND);
+						setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_COLOR, res, PrecisionLevels.BACKGROUND);
 					}
 				}
 				else if (regexRGB.getIsMatch(s2))
@@ -690,7 +690,7 @@ namespace ibex4.properties.shorthand
 					string res = regexRGB.execute(s2).value(0, 0);
 					if (res != null)
 					{
-						setAttributeIfNotAlreadySet(rc, container, (short)27, res, PrecisionLevels.BACKGROUND);
+						setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_COLOR, res, PrecisionLevels.BACKGROUND);
 					}
 				}
 				else if (regexRepeat.getIsMatch(s2))
@@ -698,7 +698,7 @@ namespace ibex4.properties.shorthand
 					string res = regexRepeat.execute(s2).value(0, 0);
 					if (res != null)
 					{
-						setAttributeIfNotAlreadySet(rc, container, (short)29, res, PrecisionLevels.BACKGROUND);
+						setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_REPEAT, res, PrecisionLevels.BACKGROUND);
 					}
 				}
 				else if (regexImage.getIsMatch(s2))
@@ -706,7 +706,7 @@ namespace ibex4.properties.shorthand
 					string res = regexImage.execute(s2).value(0, 0);
 					if (res != null)
 					{
-						setAttributeIfNotAlreadySet(rc, container, (short)28, res, PrecisionLevels.BACKGROUND);
+						setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_IMAGE, res, PrecisionLevels.BACKGROUND);
 					}
 				}
 				else if (regexAttachment.getIsMatch(s2))
@@ -714,12 +714,12 @@ namespace ibex4.properties.shorthand
 					string res = regexAttachment.execute(s2).value(0, 0);
 					if (res != null)
 					{
-						setAttributeIfNotAlreadySet(rc, container, (short)26, res, PrecisionLevels.BACKGROUND);
+						setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_ATTACHMENT, res, PrecisionLevels.BACKGROUND);
 					}
 				}
 				else 
 				{
-					setAttributeIfNotAlreadySet(rc, container, (short)233, s2, PrecisionLevels.BACKGROUND);
+					setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION, s2, PrecisionLevels.BACKGROUND);
 				}
 			}
 		}
@@ -763,99 +763,99 @@ namespace ibex4.properties.shorthand
 			
 			if (regexOnlyPercent.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, s, PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "50%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, s, PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "50%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexTwoPercents.getIsMatch(s))
 			{
 				string[] arr = RegexWrapper.Split(s, " ");
-				setAttributeIfNotAlreadySet(rc, container, (short)30, arr[0], PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, arr[1], PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, arr[0], PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, arr[1], PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexOnlyAbsolute.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, s, PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "50%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, s, PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "50%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexTwoAbsolute.getIsMatch(s))
 			{
 				string[] arr = RegexWrapper.Split(s, " ");
-				setAttributeIfNotAlreadySet(rc, container, (short)30, arr[0], PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, arr[1], PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, arr[0], PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, arr[1], PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexMixAbsoluteAndPercent.getIsMatch(s))
 			{
 				string[] arr = RegexWrapper.Split(s, " ");
-				setAttributeIfNotAlreadySet(rc, container, (short)30, arr[0], PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, arr[1], PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, arr[0], PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, arr[1], PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexMixPercentAndAbsolute.getIsMatch(s))
 			{
 				string[] arr = RegexWrapper.Split(s, " ");
-				setAttributeIfNotAlreadySet(rc, container, (short)30, arr[0], PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, arr[1], PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, arr[0], PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, arr[1], PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexleft.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, s, PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "50%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, s, PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "50%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexright.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, s, PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "50%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, s, PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "50%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexcenter.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, s, PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "50%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, s, PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "50%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexTopLeft.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, "0%", PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "0%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, "0%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "0%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regextop.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, "50%", PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "0%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, "50%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "0%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexbottom.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, "100%", PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "0%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, "100%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "0%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			
 			
 			else if (regexLeftCenter.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, "0%", PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "50%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, "0%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "50%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexCenterCenter.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, "50%", PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "50%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, "50%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "50%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexRightCenter.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, "100%", PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "50%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, "100%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "50%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexBottomLeft.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, "0%", PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "100%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, "0%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "100%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexBottomCenter.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, "50%", PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "100%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, "50%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "100%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 			else if (regexBottomRight.getIsMatch(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)30, "100%", PrecisionLevels.BACKGROUND_POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)31, "100%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_HORIZONTAL, "100%", PrecisionLevels.BACKGROUND_POSITION);
+				setAttributeIfNotAlreadySet(rc, container, Ids.BACKGROUND_POSITION_VERTICAL, "100%", PrecisionLevels.BACKGROUND_POSITION);
 			}
 				
 			else

@@ -3,6 +3,7 @@ using ibex4.formattingobjects;
 using ibex4.renderer;
 using ibex4.utils;
 using ibex4.xml;
+using ibex4.constants;
 
 namespace ibex4.reading.properties
 {
@@ -49,12 +50,12 @@ namespace ibex4.reading.properties
 
             if (evnt.context.document != null)
             {
-                bool hasKeyProp = impl.GetHasProperty(335);
+                bool hasKeyProp = impl.GetHasProperty(Ids.NAME);
 
                 if (hasKeyProp)
                 {
-                    string key = impl.get(335).getSpecifiedWithUnits();
-                    string value = impl.get(336).getSpecifiedWithUnits();
+                    string key = impl.get(Ids.NAME).getSpecifiedWithUnits();
+                    string value = impl.get(Ids.VALUE).getSpecifiedWithUnits();
 
                     evnt.context.document.addCustomAttribute(key, value);
                 }

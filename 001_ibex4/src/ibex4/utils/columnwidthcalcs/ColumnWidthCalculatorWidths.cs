@@ -5,6 +5,7 @@ using ibex4.logging;
 using ibex4.utils.helpers;
 using ibex4.properties.generated;
 using ibex4.renderer;
+using ibex4.constants;
 
 using ByteHelper = ibex4.utils.helpers.ByteHelper;
 
@@ -96,7 +97,7 @@ namespace ibex4.utils.columnwidthcalcs
                                 {
                                     var widthPropertyGenerated = (InlineProgressionDimensionProperty) widthProperty;
 
-                                    var space = widthPropertyGenerated.get(287).getMps(foTableCell);
+                                    var space = widthPropertyGenerated.get(Ids.OPTIMUM).getMps(foTableCell);
 
                                     var span = foTableCell.getColspan();
 
@@ -175,7 +176,7 @@ namespace ibex4.utils.columnwidthcalcs
             for (var q = 0; q < colCount; q++)
             {
                 var col = new FOTableColumn(rc);
-                col.setProperty(174, "1");
+                col.setProperty(Ids.COLUMN_COUNT, "1");
                 var width = Convert.ToString(fixedWidths[q] * 0.001F, ByteHelper.NZFormat);
                 col.setProperty(ids.column_width, fixedWidths[q] < 0 ? "proportional-column-width(1)" : width + "pt");
                 table.addColumn(col);

@@ -148,10 +148,10 @@ namespace ibex4.utils.creators
 
             if (_source != null)
             {
-                corners.radius_top_left = _source.get(313).getMps(_source);
-                corners.radius_top_right = _source.get(314).getMps(_source);
-                corners.radius_bottom_left = _source.get(315).getMps(_source);
-                corners.radius_bottom_right = _source.get(316).getMps(_source);
+                corners.radius_top_left = _source.get(Ids.IBEX_RADIUS_TOP_LEFT).getMps(_source);
+                corners.radius_top_right = _source.get(Ids.IBEX_RADIUS_TOP_RIGHT).getMps(_source);
+                corners.radius_bottom_left = _source.get(Ids.IBEX_RADIUS_BOTTOM_LEFT).getMps(_source);
+                corners.radius_bottom_right = _source.get(Ids.IBEX_RADIUS_BOTTOM_RIGHT).getMps(_source);
             }
 
             corners.middle_left = corners.outer_left + (corners.inner_left - corners.outer_left) / 2;

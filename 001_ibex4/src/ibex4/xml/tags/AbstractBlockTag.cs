@@ -74,7 +74,7 @@ namespace ibex4.xml.tags
 
           node.updateAfterAttributesSet();
       
-          string kb = node.get(142).getString(node);
+          string kb = node.get(Ids.SPAN).getString(node);
           if ("all".Equals(kb))
           {
               if (!(node.getParent() is FOFlow))
@@ -100,7 +100,7 @@ namespace ibex4.xml.tags
               }
               throw new IbexException(node.getXMLLocation()+ " error with '"+localname+"' element, cannot determine flow name, is element outside of an fo:flow element?");
           }
-          node.addProperty(178, flow_name);
+          node.addProperty(Ids.FLOW_NAME, flow_name);
 
           ObjectWithAttributes parent = node.getParent();
           if (parent is AbstractFlowOrStaticContent)

@@ -3,6 +3,7 @@ using ibex4.formattingobjects;
 using ibex4.logging;
 using ibex4.renderer;
 using ibex4.xml;
+using ibex4.constants;
 
 namespace ibex4.xml.tags
 {
@@ -12,7 +13,7 @@ namespace ibex4.xml.tags
 		{
 			var link = new FOBasicLink (rc);
 			link.setProperties_ZOrder_Parent (attrs, context, true);
-			if (!link.GetHasProperty (154) && !link.GetHasProperty (155)) {
+			if (!link.GetHasProperty (Ids.EXTERNAL_DESTINATION) && !link.GetHasProperty (Ids.INTERNAL_DESTINATION)) {
 				Logger.getLogger ().warning (context.getXMLLocation () + " a basic-link must have either an external-destination attribute or an internal-destination attribute.");
 			}
 			context.pushWrapper (link);

@@ -13,7 +13,7 @@ namespace ibex4.xml.tags
 		{
 			var character = new FOCharacter (rc);
 			character.setProperties_ZOrder_Parent (attrs, context, true);
-			string value = character.@get ((short)116).getString (character);
+			string value = character.@get (Ids.CHARACTER).getString (character);
 			if (value == null || value.Length == 0) {
 				Logger.getLogger ().warning ("A character element at " + character.getXMLLocation () + " has no " + Ids.names [116] + " attribute");
 			} else {

@@ -22,7 +22,7 @@ namespace ibex4.xml.tags
 			if (containing_block == null) {
 				Logger.getLogger ().warning ("found an fo:external-graphic not inside an fo:block");
 			}
-			string src = graphic.@get ((short)222).getString (graphic);
+			string src = graphic.@get (Ids.SRC).getString (graphic);
 			if (src == null) {
 				string message = "external-graphic element at " + graphic.getXMLLocation () + " has no " + Ids.names [222] + " attribute";
 				Logger.getLogger ().warning (message);

@@ -20,7 +20,7 @@ namespace ibex4.xml.tags
 			}
 			var page_sequence = (FOPageSequence)top;
 			if (page_sequence.getFlowElementCount () > 0) {
-				Logger.getLogger ().warning ("A page sequence with master-reference '" + page_sequence.@get ((short)182).getString (page_sequence) + "' contains more than one fo:flow.  The XSL-FO standard requires that a fo:page-sequence contain exactly one fo:flow. All but the first one are ignored");
+				Logger.getLogger ().warning ("A page sequence with master-reference '" + page_sequence.@get (Ids.MASTER_REFERENCE).getString (page_sequence) + "' contains more than one fo:flow.  The XSL-FO standard requires that a fo:page-sequence contain exactly one fo:flow. All but the first one are ignored");
 				context.current_itr.skipRestOfCurrentElement ();
 			} else {
 				page_sequence.incrementFlowElementCount ();

@@ -5,6 +5,7 @@ using ibex4.interfaces;
 using ibex4.logging;
 using ibex4.logical;
 using ibex4.renderer;
+using ibex4.constants;
 
 namespace ibex4.xml.tags
 {
@@ -46,7 +47,7 @@ namespace ibex4.xml.tags
                 {
                     if (pcdata.getEndsWithNBPS())
                     {
-                        if (!inline.GetHasProperty(136))
+                        if (!inline.GetHasProperty(Ids.KEEP_WITH_PREVIOUS))
                         {
                             inline.createCompoundProperty("keep-with-previous.within-line", "always");
                             inline.createCompoundProperty("keep-with-previous.within-column", "always");

@@ -4,6 +4,7 @@ using ibex4.logical;
 using ibex4.collections;
 using ibex4.bidi;
 using ibex4.formattingobjects.inline;
+using ibex4.constants;
 
 namespace ibex4.xml.tags
 {
@@ -20,8 +21,8 @@ namespace ibex4.xml.tags
         protected void insertBidiStartCharacters(RenderingContext rc, XMLContext context, FOInline node)
         {
             //name = "xml:lang" value = "en-US" | name = "unicodebidi" value = "bidi-override" | name = "direction" value = "rtl
-            string unicodebidi = node.get(214).getSpecifiedWithUnits();
-           string direction = node.get(209).getSpecifiedWithUnits();
+            string unicodebidi = node.get(Ids.UNICODE_BIDI).getSpecifiedWithUnits();
+           string direction = node.get(Ids.DIRECTION).getSpecifiedWithUnits();
 
             if ("normal".Equals(unicodebidi))
             {
@@ -79,10 +80,10 @@ namespace ibex4.xml.tags
 
 
 
-            string unicodebidi = node.get(214).getSpecifiedWithUnits();
+            string unicodebidi = node.get(Ids.UNICODE_BIDI).getSpecifiedWithUnits();
             if ("embed".Equals(unicodebidi) || "bidi-override".Equals(unicodebidi))
             {
-                string direction = node.get(209).getSpecifiedWithUnits();
+                string direction = node.get(Ids.DIRECTION).getSpecifiedWithUnits();
 
                  // note: PDF closes both an embed and an override
                 PCDATA_BidiControlCode node2 = new PCDATA_BidiControlCode(rc);

@@ -41,7 +41,7 @@ namespace ibex4.xml.tags
                 return;
             }
 
-            if (!node.GetHasProperty(217) && (!node.GetHasProperty(226)) ) 
+            if (!node.GetHasProperty(Ids.ID) && (!node.GetHasProperty(Ids.INDEX_KEY)) ) 
             {
                 return;
             }   

@@ -3,6 +3,7 @@ using ibex4.formattingobjects.inline;
 using ibex4.logical;
 using ibex4.renderer;
 using ibex4.utils;
+using ibex4.constants;
 
 namespace ibex4.destinations.pdf.leaderwriters {
 
@@ -51,7 +52,7 @@ namespace ibex4.destinations.pdf.leaderwriters {
 
 		private static int getThickness(FOLeader word) {
 
-			int thickness = word.get(148).getMps(word);
+			int thickness = word.get(Ids.RULE_THICKNESS).getMps(word);
 
 			return thickness;
 
@@ -62,7 +63,7 @@ namespace ibex4.destinations.pdf.leaderwriters {
 
 		private static void applyAlignmentAdjust(FOLeader word, XY start, XY end) {
 
-			ibex4.properties.Property tmp_p = word.get(92);
+			ibex4.properties.Property tmp_p = word.get(Ids.ALIGNMENT_ADJUST);
 			string aligment_adjust = tmp_p.getString(word);
 
 

@@ -6,6 +6,7 @@ using ibex4.interfaces;
 using ibex4.logical;
 using ibex4.renderer;
 using ibex4.utils;
+using ibex4.constants;
 
 namespace ibex4.destinations.pdf.leaderwriters {
 
@@ -38,12 +39,12 @@ namespace ibex4.destinations.pdf.leaderwriters {
 			FOColour colour = leader.foreground_color;
 			XY start = leader.getStart();
 
-			ibex4.properties.Property tmp_p = leader.get(92);
+			ibex4.properties.Property tmp_p = leader.get(Ids.ALIGNMENT_ADJUST);
 			string aligment_adjust = tmp_p.getString(leader);
 
 
 			int deferment = 0;
-			string leader_alignment_scope = leader.get(143).getString(leader);
+			string leader_alignment_scope = leader.get(Ids.LEADER_ALIGNMENT).getString(leader);
 			if ("reference-area".Equals(leader_alignment_scope)) {
 				if (leader._containingReferenceAreaStartEdgeIsSet) {
 

@@ -7,6 +7,7 @@ using ibex4.logging;
 using ibex4.logical;
 using ibex4.renderer;
 using ibex4.utils.helpers;
+using ibex4.constants;
 
 namespace ibex4.destinations.pdf.writers
 {
@@ -28,10 +29,10 @@ namespace ibex4.destinations.pdf.writers
 
         protected void collectIndexKeyAttributes(WriterAdapter adapter, ObjectWithAttributes source)
         {
-            if (source.GetHasProperty(226))
+            if (source.GetHasProperty(Ids.INDEX_KEY))
             {
-                string indexKey = source.get(226).getString(source);
-                string formattedEntry = source.get(225).getString(source);
+                string indexKey = source.get(Ids.INDEX_KEY).getString(source);
+                string formattedEntry = source.get(Ids.INDEX_CLASS).getString(source);
                 if (!StringHelper.empty(indexKey))
                 {
                     RenderingContext rc = adapter.getRC();
@@ -43,9 +44,9 @@ namespace ibex4.destinations.pdf.writers
 
         protected void logIdAttributes(WriterAdapter adapter, AreaStack stack, ObjectWithAttributes source)
         {
-            if (source.GetHasProperty(217))
+            if (source.GetHasProperty(Ids.ID))
             {
-                string id = source.get(217).getString(source);
+                string id = source.get(Ids.ID).getString(source);
                 if (id != null && id.Length > 0)
                 {
                     LogicalPage page = adapter.getRC().getLogicalPage();
@@ -75,9 +76,9 @@ namespace ibex4.destinations.pdf.writers
         protected void collectIdAttributes(WriterAdapter adapter, TransformationStack tstack, ObjectWithAttributes source, bool add_objects)
         {
             string id = null;
-            if (source.GetHasProperty(217))
+            if (source.GetHasProperty(Ids.ID))
             {
-                id = source.get(217).getString(source);
+                id = source.get(Ids.ID).getString(source);
             }
 
             if (!StringHelper.empty(id))
@@ -107,7 +108,7 @@ namespace ibex4.destinations.pdf.writers
 
                         Run width_text = createDummyRun(adapter.getRC(), font_handle);
                         width_text.setOffsets(0, 0);
-                        width_text.uid = source.get(217).getString(source);
+                        width_text.uid = source.get(Ids.ID).getString(source);
                         width_text.source_was_root = source is FODocument_Implementation;
 
                         adapter.addEmptyTextObject(

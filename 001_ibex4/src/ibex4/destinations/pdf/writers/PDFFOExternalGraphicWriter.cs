@@ -13,6 +13,7 @@ using ibex4.utils;
 using ibex4.xml;
 using System;
 using ibex4.renderer;
+using ibex4.constants;
 
 namespace ibex4.destinations.pdf.writers {
     internal class PDFFOExternalGraphicWriter : WordWithBorderWriter {
@@ -66,7 +67,7 @@ namespace ibex4.destinations.pdf.writers {
             RenderingContext rc = adapter.getRC();
 
             ibex4.utils.ClipRect clip_area = null;
-            if ("hidden".Equals(word.get(140).getString(word))) {
+            if ("hidden".Equals(word.get(Ids.OVERFLOW).getString(word))) {
                 clip_area = new ClipRect();
                 clip_area.inline_progression_dimension = word.content_ipd;
                 clip_area.block_progression_dimension = word.content_block_progression_dimension;
@@ -95,7 +96,7 @@ namespace ibex4.destinations.pdf.writers {
             RenderingContext rc = adapter.getRC();
 
             ibex4.utils.ClipRect clip_area = null;
-            if ("hidden".Equals(word.get(140).getString(word))) {
+            if ("hidden".Equals(word.get(Ids.OVERFLOW).getString(word))) {
                 clip_area = new ClipRect();
                 clip_area.inline_progression_dimension = word.content_ipd;
                 clip_area.block_progression_dimension = word.content_block_progression_dimension;

@@ -81,14 +81,14 @@ namespace ibex4.destinations.pdf.writers
                     {
                         if (writer is NoWriter noWriter)
                         {
-                            if (oba.GetHasProperty(217))
+                            if (oba.GetHasProperty(Ids.ID))
                             {
                                 IDCollector idcoll = noWriter;
                                 idcoll.collectIdsAndIndexKeys(adapter, stack, tstack, oba, add_objects);
                             }
                         }
                         // hidden objects are not written
-                        if (oba.GetHasProperty(223) && oba.get(223).getString(oba) == "hidden")
+                        if (oba.GetHasProperty(Ids.VISIBILITY) && oba.get(Ids.VISIBILITY).getString(oba) == "hidden")
                         {
                             return;
                         }

@@ -3,6 +3,7 @@ using ibex4.logical;
 using ibex4.collections;
 using ibex4.logging;
 using ibex4.formattingobjects.inline;
+using ibex4.constants;
 
 
 namespace ibex4.xml.tags.ibex
@@ -19,7 +20,7 @@ namespace ibex4.xml.tags.ibex
       
            node.setProperties_ZOrder_Parent(attrs, context, true);
 
-           if (!node.GetHasProperty(275))
+           if (!node.GetHasProperty(Ids.COUNTER_NAME))
            {
                 Logger.getLogger().warning("ibex:custom-counter element is missing the counter-name attribute");
            }
