@@ -992,10 +992,10 @@ namespace ibex4.logical
 			// XEP and RenderX both maintain 
             // e.g. border-before-conditionality="retain" border-before-width="0.4pt"
             // but Antennahouse removes the border-before-width, and then the retain:
-			resetCompoundAttribute(incoming_attributes, "border-before-width", (short) PropertyIDs.BORDER_BEFORE_WIDTH, (short) PropertyIDs.BORDER_BEFORE_WIDTH_LENGTH_CONDITIONAL);
-			resetCompoundAttribute(incoming_attributes, "border-after-width", (short) PropertyIDs.BORDER_AFTER_WIDTH, (short) PropertyIDs.BORDER_AFTER_WIDTH_LENGTH_CONDITIONAL);
-			resetCompoundAttribute(incoming_attributes, "border-start-width", (short) PropertyIDs.BORDER_START_WIDTH, (short) PropertyIDs.BORDER_START_WIDTH_LENGTH_CONDITIONAL);
-			resetCompoundAttribute(incoming_attributes, "border-end-width", (short) PropertyIDs.BORDER_END_WIDTH, (short) PropertyIDs.BORDER_END_WIDTH_LENGTH_CONDITIONAL);
+			resetCompoundAttribute(incoming_attributes, "border-before-width", PropertyIDs.BORDER_BEFORE_WIDTH, PropertyIDs.BORDER_BEFORE_WIDTH_LENGTH_CONDITIONAL);
+			resetCompoundAttribute(incoming_attributes, "border-after-width", PropertyIDs.BORDER_AFTER_WIDTH, PropertyIDs.BORDER_AFTER_WIDTH_LENGTH_CONDITIONAL);
+			resetCompoundAttribute(incoming_attributes, "border-start-width", PropertyIDs.BORDER_START_WIDTH, PropertyIDs.BORDER_START_WIDTH_LENGTH_CONDITIONAL);
+			resetCompoundAttribute(incoming_attributes, "border-end-width", PropertyIDs.BORDER_END_WIDTH, PropertyIDs.BORDER_END_WIDTH_LENGTH_CONDITIONAL);
 			return this;
 		}
 
@@ -1065,7 +1065,7 @@ namespace ibex4.logical
 				return get(id, -1);
 			}
 
-			String wm = get((short) PropertyIDs.WRITING_MODE).getString(this);
+			String wm = get(PropertyIDs.WRITING_MODE).getString(this);
 			if (!("lr-tb".Equals(wm)) && !("rl-tb".Equals(wm)))
 			{
 				Logger.getLogger().info("Only the lr-tb and rl-tb writing modes are supported");
@@ -1078,21 +1078,21 @@ namespace ibex4.logical
 
 		private Property get(short absoluteId, short relativeId)
 		{
-			if (absoluteId == (short) PropertyIDs.FONT_SIZE)
+			if (absoluteId == PropertyIDs.FONT_SIZE)
 			{
-				if (GetHasProperty((short) PropertyIDs.INTERNAL_FONT_SIZE))
+				if (GetHasProperty(PropertyIDs.INTERNAL_FONT_SIZE))
 				{
-					return m_properties.get((short)PropertyIDs.INTERNAL_FONT_SIZE);
+					return m_properties.get(PropertyIDs.INTERNAL_FONT_SIZE);
 				}
 
-				if (this.GetHasProperty((short) PropertyIDs.FONT_SIZE))
+				if (this.GetHasProperty(PropertyIDs.FONT_SIZE))
 				{
 					// only evaluate a font-size calculation ONCE, by storing it where the 'expensive' nasty is done
-					FontSizeProperty fontSizeProperty = (FontSizeProperty)m_properties.get((short) PropertyIDs.FONT_SIZE);
+					FontSizeProperty fontSizeProperty = (FontSizeProperty)m_properties.get(PropertyIDs.FONT_SIZE);
 					float pts = fontSizeProperty.getPts(this);
 					String value = Convert.ToString(pts, ByteHelper.NZFormat) + "pt";
-					this.setProperty((short) PropertyIDs.INTERNAL_FONT_SIZE, value);
-					return m_properties.get((short) PropertyIDs.INTERNAL_FONT_SIZE);
+					this.setProperty(PropertyIDs.INTERNAL_FONT_SIZE, value);
+					return m_properties.get(PropertyIDs.INTERNAL_FONT_SIZE);
 				}
 
 				if (m_parent == null)
@@ -1101,16 +1101,16 @@ namespace ibex4.logical
 					// sadly we end up here.
 
 					String value = Convert.ToString(12, ByteHelper.NZFormat) + "pt";
-					this.setProperty((short) PropertyIDs.INTERNAL_FONT_SIZE, value);
+					this.setProperty(PropertyIDs.INTERNAL_FONT_SIZE, value);
 
-					return m_properties.get((short) PropertyIDs.INTERNAL_FONT_SIZE);
+					return m_properties.get(PropertyIDs.INTERNAL_FONT_SIZE);
 				}
 
-				Property parent_value_on_any_ancestor = m_parent.get((short) PropertyIDs.FONT_SIZE, (short) PropertyIDs.FONT_SIZE);
+				Property parent_value_on_any_ancestor = m_parent.get(PropertyIDs.FONT_SIZE, PropertyIDs.FONT_SIZE);
 				if (parent_value_on_any_ancestor != null)
 				{
 					// at least remember what we evaluated
-					this.setProperty((short) PropertyIDs.INTERNAL_FONT_SIZE, parent_value_on_any_ancestor);
+					this.setProperty(PropertyIDs.INTERNAL_FONT_SIZE, parent_value_on_any_ancestor);
 					return parent_value_on_any_ancestor;
 				}
 			}
@@ -1159,7 +1159,7 @@ namespace ibex4.logical
 						continue;
 					}
 
-					if (absoluteId == (short) PropertyIDs.LETTER_SPACING && this is PCDATA)
+					if (absoluteId == PropertyIDs.LETTER_SPACING && this is PCDATA)
 					{
 						continue;
 					}
@@ -1494,12 +1494,12 @@ namespace ibex4.logical
 	
 		public int amountOfLeftMargin()
 	    {
-			return get((short) PropertyIDs.MARGIN_LEFT_LENGTH_PERCENTAGE).getMps(this);
+			return get(PropertyIDs.MARGIN_LEFT_LENGTH_PERCENTAGE).getMps(this);
 	    }
 
 		public int amountOfHorizontalMargin()
 		{
-			Property p = get((short) PropertyIDs.MARGIN_RIGHT_LENGTH_PERCENTAGE);
+			Property p = get(PropertyIDs.MARGIN_RIGHT_LENGTH_PERCENTAGE);
 			return p.getMps(this) + amountOfLeftMargin();
 		}
 
@@ -1658,7 +1658,7 @@ namespace ibex4.logical
 				return true;
 			}
 
-			Property pp = get((short) PropertyIDs.KEEP_TOGETHER);
+			Property pp = get(PropertyIDs.KEEP_TOGETHER);
 			Property pp2 = pp.get(PropertyIDs.KEEP_TOGETHER_WITHIN_COLUMN);
 
 			if (!pp2.getIsAuto(this))
@@ -1672,7 +1672,7 @@ namespace ibex4.logical
 					return true;
 				}
 			}
-			Property pp3 = pp.get((short) PropertyIDs.KEEP_TOGETHER_WITHIN_PAGE);
+			Property pp3 = pp.get(PropertyIDs.KEEP_TOGETHER_WITHIN_PAGE);
 			if (!pp3.getIsAuto(this))
 			{
 				if ("always".Equals(pp3.getString(this)))
@@ -1881,7 +1881,7 @@ namespace ibex4.logical
 		
 		public void calcBackgroundTraits()
 		{
-            background_color = get((short)PropertyIDs.BACKGROUND_COLOR).getColor(this);
+            background_color = get(PropertyIDs.BACKGROUND_COLOR).getColor(this);
 		}
 
 		public void checkObjectIsChildOfFODocument()
@@ -1916,7 +1916,7 @@ namespace ibex4.logical
 				}
 			}
 
-			Property p = get((short) PropertyIDs.BREAK_BEFORE);
+			Property p = get(PropertyIDs.BREAK_BEFORE);
 			String value = p.getString(this);
 			if ("auto".Equals(value))
 			{
@@ -1952,7 +1952,7 @@ namespace ibex4.logical
 					return constants.BreakType.None;
 				}
 			}
-			String value = get((short) PropertyIDs.BREAK_AFTER).getSpecifiedWithUnits();
+			String value = get(PropertyIDs.BREAK_AFTER).getSpecifiedWithUnits();
 			if ("page".Equals(value))
 			{
 				return constants.BreakType.page_after;
@@ -2038,9 +2038,9 @@ namespace ibex4.logical
 			{
 				z_index = m_parent.z_index;
 			}
-			if (GetHasProperty((short) PropertyIDs.Z_INDEX))
+			if (GetHasProperty(PropertyIDs.Z_INDEX))
 			{
-				int override_z = get((short) PropertyIDs.Z_INDEX).getInteger(this);
+				int override_z = get(PropertyIDs.Z_INDEX).getInteger(this);
 				z_index += override_z;
 			}
 			if (m_rc != null)
@@ -2059,21 +2059,21 @@ namespace ibex4.logical
                 {
                     if (inline is FOBasicLink)
                     {
-                        if (inline.GetHasProperty((short)PropertyIDs.EXTERNAL_DESTINATION))
+                        if (inline.GetHasProperty(PropertyIDs.EXTERNAL_DESTINATION))
                         {
-                            Property p = inline.get((short)PropertyIDs.EXTERNAL_DESTINATION);
-                            addProperty((short)PropertyIDs.EXTERNAL_DESTINATION, p);
-                            setHyperlinkInternalDestination(inline.get((short)PropertyIDs.INTERNAL_DESTINATION).getString(inline));
+                            Property p = inline.get(PropertyIDs.EXTERNAL_DESTINATION);
+                            addProperty(PropertyIDs.EXTERNAL_DESTINATION, p);
+                            setHyperlinkInternalDestination(inline.get(PropertyIDs.INTERNAL_DESTINATION).getString(inline));
 
                             setHyperlinkNumber(inline.getObjectNumber());
                             setHyperlinkWritten(false);
 
                         }//external
-                        if (inline.GetHasProperty((short)PropertyIDs.INTERNAL_DESTINATION))
+                        if (inline.GetHasProperty(PropertyIDs.INTERNAL_DESTINATION))
                         {
-                            Property p = inline.get((short)PropertyIDs.INTERNAL_DESTINATION);
-                            addProperty((short)PropertyIDs.INTERNAL_DESTINATION, p);
-                            setHyperlinkInternalDestination(inline.get((short)PropertyIDs.INTERNAL_DESTINATION).getString(inline));
+                            Property p = inline.get(PropertyIDs.INTERNAL_DESTINATION);
+                            addProperty(PropertyIDs.INTERNAL_DESTINATION, p);
+                            setHyperlinkInternalDestination(inline.get(PropertyIDs.INTERNAL_DESTINATION).getString(inline));
 
                             setHyperlinkNumber(inline.getObjectNumber());
                             setHyperlinkWritten(false);
@@ -2102,12 +2102,12 @@ namespace ibex4.logical
 					return false;
 				}
 			}
-			if (!GetHasProperty((short) PropertyIDs.KEEP_WITH_PREVIOUS))
+			if (!GetHasProperty(PropertyIDs.KEEP_WITH_PREVIOUS))
 			{
 				return false;
 			}
 
-			Property keep = get((short) PropertyIDs.KEEP_WITH_PREVIOUS);
+			Property keep = get(PropertyIDs.KEEP_WITH_PREVIOUS);
         
 			if (getKeepWithinColumn(keep))
 			{
@@ -2127,11 +2127,11 @@ namespace ibex4.logical
 					return false;
 				}
 			}
-			if (!GetHasProperty((short) PropertyIDs.KEEP_WITH_NEXT))
+			if (!GetHasProperty(PropertyIDs.KEEP_WITH_NEXT))
 			{
 				return false;
 			}
-			Property keep = get((short) PropertyIDs.KEEP_WITH_NEXT);
+			Property keep = get(PropertyIDs.KEEP_WITH_NEXT);
 			if (getKeepWithinLine(keep))
 			{
 				return true;
@@ -2148,11 +2148,11 @@ namespace ibex4.logical
 					return false;
 				}
 			}
-			if (!GetHasProperty((short) PropertyIDs.KEEP_WITH_PREVIOUS))
+			if (!GetHasProperty(PropertyIDs.KEEP_WITH_PREVIOUS))
 			{
 				return false;
 			}
-			Property keep = get((short) PropertyIDs.KEEP_WITH_PREVIOUS);
+			Property keep = get(PropertyIDs.KEEP_WITH_PREVIOUS);
 			if (getKeepWithinLine(keep))
 			{
 				return true;
@@ -2169,17 +2169,17 @@ namespace ibex4.logical
 					return false;
 				}
 			}
-			if (!GetHasProperty((short) PropertyIDs.KEEP_WITH_NEXT))
+			if (!GetHasProperty(PropertyIDs.KEEP_WITH_NEXT))
 			{
 				return false;
 			}
-			Property keep = get((short) PropertyIDs.KEEP_WITH_NEXT);
+			Property keep = get(PropertyIDs.KEEP_WITH_NEXT);
 			return getKeepWithinLine(keep);
 		}
 
 		public bool getKeepWithinPage(Property keep)
 		{
-			Property keepPage = keep.get((short) PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_PAGE);
+			Property keepPage = keep.get(PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_PAGE);
 			String v = keepPage.getString(this);
 			if ("auto".Equals(v) || "0".Equals(v))
 			{
@@ -2190,7 +2190,7 @@ namespace ibex4.logical
 
 		private bool getKeepWithinLine(Property keep)
 		{
-			Property keepLine = keep.get((short) PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_LINE);
+			Property keepLine = keep.get(PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_LINE);
 			String v = keepLine.getString(this);
 			if ("auto".Equals(v) || "0".Equals(v))
 			{
@@ -2208,12 +2208,12 @@ namespace ibex4.logical
 					return false;
 				}
 			}
-			Property keep = get((short) PropertyIDs.KEEP_WITH_NEXT);
-			Property keepPage = keep.get((short) PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_PAGE);
+			Property keep = get(PropertyIDs.KEEP_WITH_NEXT);
+			Property keepPage = keep.get(PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_PAGE);
 			String v = keepPage.getString(this);
 			if ("auto".Equals(v) || "0".Equals(v))
 			{
-				Property keepColumn = keep.get((short) PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_COLUMN);
+				Property keepColumn = keep.get(PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_COLUMN);
 				v = keepColumn.getString(this);
 				if ("auto".Equals(v) || "0".Equals(v))
 				{
@@ -2232,8 +2232,8 @@ namespace ibex4.logical
 					return false;
 				}
 			}
-			Property keep = get((short) PropertyIDs.KEEP_WITH_NEXT);
-			Property keepPage = keep.get((short) PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_PAGE);
+			Property keep = get(PropertyIDs.KEEP_WITH_NEXT);
+			Property keepPage = keep.get(PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_PAGE);
 			String v = keepPage.getString(this);
 			if ("auto".Equals(v) || "0".Equals(v))
 			{
@@ -2251,12 +2251,12 @@ namespace ibex4.logical
 					return false;
 				}
 			}
-			Property keep = get((short) PropertyIDs.KEEP_WITH_PREVIOUS);
-			Property keepPage = keep.get((short) PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_LINE);
+			Property keep = get(PropertyIDs.KEEP_WITH_PREVIOUS);
+			Property keepPage = keep.get(PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_LINE);
 			String v = keepPage.getString(this);
 			if ("auto".Equals(v) || "0".Equals(v))
 			{
-				Property keepColumn = keep.get((short) PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_COLUMN);
+				Property keepColumn = keep.get(PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_COLUMN);
 				v = keepColumn.getString(this);
 				if ("auto".Equals(v) || "0".Equals(v))
 				{
@@ -2278,7 +2278,7 @@ namespace ibex4.logical
 	
 		protected String getTextAlignConsideringWritingMode()
 		{
-			String textAlign = get((short) PropertyIDs.TEXT_ALIGN).getString(this);
+			String textAlign = get(PropertyIDs.TEXT_ALIGN).getString(this);
 			BlockLevelNode bln = getContainingBlockLevelNode();
 			bool doesRtl = traits_rtl;
 			if (bln != null)
@@ -2301,7 +2301,7 @@ namespace ibex4.logical
 
 		protected String getTextAlignLastConsideringWritingMode()
 		{
-			String textAlignLast = get((short) PropertyIDs.TEXT_ALIGN_LAST).getString(this);
+			String textAlignLast = get(PropertyIDs.TEXT_ALIGN_LAST).getString(this);
 			bool doesRTL = traits_rtl;
 			BlockLevelNode bln = getContainingBlockLevelNode();
 			if (bln != null)
@@ -2393,8 +2393,8 @@ namespace ibex4.logical
 					{
 						case 81:
 						case 82:
-						case (short)PropertyIDs.MARGIN_LEFT_LENGTH_PERCENTAGE:
-						case (short)PropertyIDs.MARGIN_RIGHT_LENGTH_PERCENTAGE:
+						case PropertyIDs.MARGIN_LEFT_LENGTH_PERCENTAGE:
+						case PropertyIDs.MARGIN_RIGHT_LENGTH_PERCENTAGE:
 							// margins are never copied onto character data
 							transfer_this_property = false;
 							break;
@@ -2500,7 +2500,7 @@ namespace ibex4.logical
 
 		public bool getRetainAfterBorderOnSplit()
 		{
-			BorderWidthLengthConditionalProperty b2 = (BorderWidthLengthConditionalProperty) get((short) PropertyIDs.BORDER_AFTER_WIDTH, (short) PropertyIDs.BORDER_AFTER_WIDTH);
+			BorderWidthLengthConditionalProperty b2 = (BorderWidthLengthConditionalProperty) get(PropertyIDs.BORDER_AFTER_WIDTH, PropertyIDs.BORDER_AFTER_WIDTH);
 			if (b2 == null)
 			{
 				return false;
@@ -2510,19 +2510,19 @@ namespace ibex4.logical
 
 		public bool getRetainBeforeBorderOnSplit()
 		{
-			BorderWidthLengthConditionalProperty b2 = (BorderWidthLengthConditionalProperty) get((short) PropertyIDs.BORDER_BEFORE_WIDTH, (short) PropertyIDs.BORDER_BEFORE_WIDTH);
+			BorderWidthLengthConditionalProperty b2 = (BorderWidthLengthConditionalProperty) get(PropertyIDs.BORDER_BEFORE_WIDTH, PropertyIDs.BORDER_BEFORE_WIDTH);
 			return b2.getRetain();
 		}
 
 		public bool getRetainStartBorderOnSplit()
 		{
-			BorderWidthLengthConditionalProperty b2 = (BorderWidthLengthConditionalProperty) get((short) PropertyIDs.BORDER_START_WIDTH, (short) PropertyIDs.BORDER_START_WIDTH);
+			BorderWidthLengthConditionalProperty b2 = (BorderWidthLengthConditionalProperty) get(PropertyIDs.BORDER_START_WIDTH, PropertyIDs.BORDER_START_WIDTH);
 			return b2.getRetain();
 		}
 
 		public bool getRetainEndBorderOnSplit()
 		{
-			BorderWidthLengthConditionalProperty b2 = (BorderWidthLengthConditionalProperty) get((short) PropertyIDs.BORDER_END_WIDTH, (short) PropertyIDs.BORDER_END_WIDTH);
+			BorderWidthLengthConditionalProperty b2 = (BorderWidthLengthConditionalProperty) get(PropertyIDs.BORDER_END_WIDTH, PropertyIDs.BORDER_END_WIDTH);
 			return b2.getRetain();
 		}
 
@@ -2543,7 +2543,7 @@ namespace ibex4.logical
 
 		public String id()
 		{
-			return get((short) PropertyIDs.ID).getString(this);
+			return get(PropertyIDs.ID).getString(this);
 		}
 
 		public bool getIsFencedAtTop()
@@ -2604,12 +2604,12 @@ namespace ibex4.logical
 
 		public void addMarker(FOMarker marker)
 		{
-			if (!marker.GetHasProperty((short)PropertyIDs.MARKER_CLASS_NAME))
+			if (!marker.GetHasProperty(PropertyIDs.MARKER_CLASS_NAME))
 			{
 				Logger.getLogger().warning("marker at " + marker.getXMLLocation() + " has no marker-class-name attribute");
 				return;
 			}
-			String name = marker.get((short) PropertyIDs.MARKER_CLASS_NAME).getSpecifiedWithUnits();
+			String name = marker.get(PropertyIDs.MARKER_CLASS_NAME).getSpecifiedWithUnits();
 			if (StringHelper.empty(name))
 			{
 				Logger.getLogger().warning("marker at " + marker.getXMLLocation() + " has no marker-class-name attribute");
@@ -2635,9 +2635,9 @@ namespace ibex4.logical
 
 		public bool getHasHeightProperty()
 		{
-			if (GetHasProperty((short) PropertyIDs.BLOCK_PROGRESSION_DIMENSION))
+			if (GetHasProperty(PropertyIDs.BLOCK_PROGRESSION_DIMENSION))
 			{
-				if (!get((short) PropertyIDs.BLOCK_PROGRESSION_DIMENSION).get(PropertyIDs.OPTIMUM).getIsAuto(this))
+				if (!get(PropertyIDs.BLOCK_PROGRESSION_DIMENSION).get(PropertyIDs.OPTIMUM).getIsAuto(this))
 				{
 					// more than just minimum and maximum, needs a default spec
 					return true;
@@ -2648,9 +2648,9 @@ namespace ibex4.logical
 
 		public bool getHasBPDProperty()
 		{
-			if (GetHasProperty((short) PropertyIDs.BLOCK_PROGRESSION_DIMENSION))
+			if (GetHasProperty(PropertyIDs.BLOCK_PROGRESSION_DIMENSION))
 			{
-				if (!get((short) PropertyIDs.BLOCK_PROGRESSION_DIMENSION).get(PropertyIDs.OPTIMUM).getIsAuto(this))
+				if (!get(PropertyIDs.BLOCK_PROGRESSION_DIMENSION).get(PropertyIDs.OPTIMUM).getIsAuto(this))
 				{
 					// more than just minimum and maximum, needs a default spec
 					return true;
@@ -2668,7 +2668,7 @@ namespace ibex4.logical
 					return constants.BreakType.None;
 				}
 			}
-			Property p = get((short) PropertyIDs.BREAK_BEFORE);
+			Property p = get(PropertyIDs.BREAK_BEFORE);
 			String value = p.getString(this);
 			if ("column".Equals(value))
 			{
@@ -2686,7 +2686,7 @@ namespace ibex4.logical
 					return constants.BreakType.None;
 				}
 			}
-			Property p = get((short) PropertyIDs.BREAK_AFTER);
+			Property p = get(PropertyIDs.BREAK_AFTER);
 			String value = p.getString(this);
 			if ("column".Equals(value))
 			{
@@ -2697,11 +2697,11 @@ namespace ibex4.logical
 
 		public bool getIsSpanAll()
 		{
-			if (!GetHasProperty((short) PropertyIDs.SPAN))
+			if (!GetHasProperty(PropertyIDs.SPAN))
 			{
 				return false;
 			}
-			if ("all".Equals(get((short) PropertyIDs.SPAN).getString(this)))
+			if ("all".Equals(get(PropertyIDs.SPAN).getString(this)))
 			{
 				return true;
 			}
@@ -2788,25 +2788,25 @@ namespace ibex4.logical
 
 		public int getKeepWithNextStrength()
 		{
-			return getStrengthWithinPage((short) PropertyIDs.KEEP_WITH_NEXT);
+			return getStrengthWithinPage(PropertyIDs.KEEP_WITH_NEXT);
 		}
 
 		public int getKeepWithNextStrengthWithinLine()
 		{
-			return getStrengthWithinLine((short) PropertyIDs.KEEP_WITH_NEXT);
+			return getStrengthWithinLine(PropertyIDs.KEEP_WITH_NEXT);
 		}
 
 		public int getKeepWithPrevStrengthWithinLine()
 		{
-			return getStrengthWithinLine((short) PropertyIDs.KEEP_WITH_PREVIOUS);
+			return getStrengthWithinLine(PropertyIDs.KEEP_WITH_PREVIOUS);
 		}
 		public int getKeepTogetherStrengthWithinLine()
 		{
-			return getStrengthWithinLine((short) PropertyIDs.KEEP_TOGETHER);
+			return getStrengthWithinLine(PropertyIDs.KEEP_TOGETHER);
 		}
 		public int getKeepWithPrevStrength()
 		{
-			return getStrengthWithinPage((short) PropertyIDs.KEEP_WITH_PREVIOUS);
+			return getStrengthWithinPage(PropertyIDs.KEEP_WITH_PREVIOUS);
 		}
 
 		public int getBordersAndPaddingBlockProgressionDimension()
@@ -2872,22 +2872,22 @@ namespace ibex4.logical
 			}
 			traits_calculated = true;
 
-			bool doesRTL = "rl-tb".Equals(get((short)PropertyIDs.WRITING_MODE).getString(this));
+			bool doesRTL = "rl-tb".Equals(get(PropertyIDs.WRITING_MODE).getString(this));
 			traits_rtl = doesRTL;
 
 			createBordersFromTraits();
 
 			calcBackgroundTraits();
 
-	        foreground_color = get((short)PropertyIDs.COLOR).getColor(this);
+	        foreground_color = get(PropertyIDs.COLOR).getColor(this);
 
-	        padding_bottom = get((short) PropertyIDs.PADDING_BOTTOM_LENGTH_CONDITIONAL_PERCENTAGE).getMps(this);
+	        padding_bottom = get(PropertyIDs.PADDING_BOTTOM_LENGTH_CONDITIONAL_PERCENTAGE).getMps(this);
 	        if (padding_bottom < 0)
 	        {
 	            Logger.getLogger().warning("element from " + getXMLLocation()+ " has negative padding.  Padding cannot be negative, see spec 7.7.35 ");
 	            padding_bottom = 0;
 	        }
-	        padding_top = get((short) PropertyIDs.PADDING_TOP_LENGTH_CONDITIONAL_PERCENTAGE).getMps(this);
+	        padding_top = get(PropertyIDs.PADDING_TOP_LENGTH_CONDITIONAL_PERCENTAGE).getMps(this);
 	        if (padding_top < 0)
 	        {
 	            Logger.getLogger().warning("element from " + getXMLLocation()+ " has negative padding.  Padding cannot be negative, see spec 7.7.35 ");
@@ -2895,13 +2895,13 @@ namespace ibex4.logical
 	        }
 	        if (doesRTL)
 	        {
-	            padding_left = get((short) PropertyIDs.PADDING_END_LENGTH_CONDITIONAL_PERCENTAGE).getMps(this);
-	            padding_right = get((short) PropertyIDs.PADDING_START_LENGTH_CONDITIONAL_PERCENTAGE).getMps(this);
+	            padding_left = get(PropertyIDs.PADDING_END_LENGTH_CONDITIONAL_PERCENTAGE).getMps(this);
+	            padding_right = get(PropertyIDs.PADDING_START_LENGTH_CONDITIONAL_PERCENTAGE).getMps(this);
 	        }
 	        else
 	        {
-	            padding_left = get((short) PropertyIDs.PADDING_START_LENGTH_CONDITIONAL_PERCENTAGE).getMps(this);
-	            padding_right = get((short) PropertyIDs.PADDING_END_LENGTH_CONDITIONAL_PERCENTAGE).getMps(this);
+	            padding_left = get(PropertyIDs.PADDING_START_LENGTH_CONDITIONAL_PERCENTAGE).getMps(this);
+	            padding_right = get(PropertyIDs.PADDING_END_LENGTH_CONDITIONAL_PERCENTAGE).getMps(this);
 	        }
 	        if (padding_right < 0)
 	        {
@@ -3137,11 +3137,11 @@ namespace ibex4.logical
 			{
 				return true;
 			}
-			if (GetHasProperty((short) PropertyIDs.BACKGROUND_COLOR))
+			if (GetHasProperty(PropertyIDs.BACKGROUND_COLOR))
 			{
 				return true;
 			}
-			Property background = get((short) PropertyIDs.BACKGROUND_IMAGE);
+			Property background = get(PropertyIDs.BACKGROUND_IMAGE);
 			if (!background.getIsNone())
 			{
 				return true;
@@ -3461,11 +3461,11 @@ namespace ibex4.logical
 	            return;
 	        }
 
-          	if (!GetHasProperty((short) PropertyIDs.BLOCK_PROGRESSION_DIMENSION))
+          	if (!GetHasProperty(PropertyIDs.BLOCK_PROGRESSION_DIMENSION))
 			{
 				return;
 			}
-			Property bpd = get((short) PropertyIDs.BLOCK_PROGRESSION_DIMENSION);
+			Property bpd = get(PropertyIDs.BLOCK_PROGRESSION_DIMENSION);
 			Property max = bpd.get(PropertyIDs.MAXIMUM);
 			Property opt = bpd.get(PropertyIDs.OPTIMUM);
 			Property min = bpd.get(PropertyIDs.MINIMUM);
@@ -3580,7 +3580,7 @@ namespace ibex4.logical
 			if (!(this is FOBlockContainer))
 			{
 				_is_absolutely_positioned = constants.ePositionedByUser.no;
-				if (GetHasProperty((short) PropertyIDs.ABSOLUTE_POSITION))
+				if (GetHasProperty(PropertyIDs.ABSOLUTE_POSITION))
 				{
 					Logger.getLogger().warning("the absolute-position property should only appear on a block-container object, was found on "+getDescriptionForErrorMessages()+" at " + getXMLLocation());
 					return false;
@@ -3589,7 +3589,7 @@ namespace ibex4.logical
 			}
 			if (_is_absolutely_positioned == constants.ePositionedByUser.dunno)
 			{
-				Property abpos = get((short) PropertyIDs.ABSOLUTE_POSITION);
+				Property abpos = get(PropertyIDs.ABSOLUTE_POSITION);
 				if (abpos.getIsAuto(this))
 				{
 					_is_absolutely_positioned = constants.ePositionedByUser.no;
@@ -3929,12 +3929,12 @@ namespace ibex4.logical
 
 		public int getRotationDegreesChecked()
 		{
-			if (!GetHasProperty((short) PropertyIDs.REFERENCE_ORIENTATION))
+			if (!GetHasProperty(PropertyIDs.REFERENCE_ORIENTATION))
 			{
 				return 0;
 			}
 
-			String value = get((short) PropertyIDs.REFERENCE_ORIENTATION).getSpecifiedWithUnits();
+			String value = get(PropertyIDs.REFERENCE_ORIENTATION).getSpecifiedWithUnits();
 			if ("90".Equals(value) || "-270".Equals(value))
 			{
 				return 90;
@@ -4157,7 +4157,7 @@ point.ay <= this.allocation_block_progression_dimension
 		 */
 		public bool getKeepTogetherInPageOrColumn(RenderingContext rc, int available_mps)
 		{
-			Property keepTogether = get((short) PropertyIDs.KEEP_TOGETHER);
+			Property keepTogether = get(PropertyIDs.KEEP_TOGETHER);
 			Property withinPage = keepTogether.get(PropertyIDs.KEEP_TOGETHER_WITHIN_PAGE);
 			Property withinColumn = keepTogether.get(PropertyIDs.KEEP_TOGETHER_WITHIN_COLUMN);
 			bool yes = false;
@@ -4217,9 +4217,9 @@ point.ay <= this.allocation_block_progression_dimension
 			}
             if (getHeightPropertyAppliesToThisElement())
 			{
-				if (GetHasProperty((short) PropertyIDs.BLOCK_PROGRESSION_DIMENSION))
+				if (GetHasProperty(PropertyIDs.BLOCK_PROGRESSION_DIMENSION))
 				{
-					BlockProgressionDimensionProperty bpd = (BlockProgressionDimensionProperty) get((short) PropertyIDs.BLOCK_PROGRESSION_DIMENSION);
+					BlockProgressionDimensionProperty bpd = (BlockProgressionDimensionProperty) get(PropertyIDs.BLOCK_PROGRESSION_DIMENSION);
 					RangeOptimumProperty p = (RangeOptimumProperty) bpd.get(PropertyIDs.OPTIMUM);
 					if (!p.getIsAuto(this))
 					{
@@ -4256,14 +4256,14 @@ point.ay <= this.allocation_block_progression_dimension
 
 		public int getWidows()
 		{
-			Property w = get((short) PropertyIDs.WIDOWS);
+			Property w = get(PropertyIDs.WIDOWS);
 			int result = w.getInteger(this);
 			return result;
 		}
 
 		public int getOrphans()
 		{
-			Property o = get((short) PropertyIDs.ORPHANS);
+			Property o = get(PropertyIDs.ORPHANS);
 			int result = o.getInteger(this);
 			return result;
 		}
@@ -4277,11 +4277,11 @@ point.ay <= this.allocation_block_progression_dimension
 					return false;
 				}
 			}
-			if (!GetHasProperty((short) PropertyIDs.KEEP_WITH_NEXT))
+			if (!GetHasProperty(PropertyIDs.KEEP_WITH_NEXT))
 			{
 				return false;
 			}
-			Property keep = get((short) PropertyIDs.KEEP_WITH_NEXT);
+			Property keep = get(PropertyIDs.KEEP_WITH_NEXT);
 			if (getKeepWithinColumn(keep))
 			{
 				return true;
@@ -4297,11 +4297,11 @@ point.ay <= this.allocation_block_progression_dimension
 					return false;
 				}
 			}
-			if (!GetHasProperty((short) PropertyIDs.KEEP_WITH_PREVIOUS))
+			if (!GetHasProperty(PropertyIDs.KEEP_WITH_PREVIOUS))
 			{
 				return false;
 			}
-			Property keep = get((short) PropertyIDs.KEEP_WITH_PREVIOUS);
+			Property keep = get(PropertyIDs.KEEP_WITH_PREVIOUS);
 			if (getKeepWithinColumn(keep))
 			{
 				return true;
@@ -4315,7 +4315,7 @@ point.ay <= this.allocation_block_progression_dimension
 
 		private bool getKeepWithinColumn(Property keep)
 		{
-			Property keepColumn = keep.get((short) PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_COLUMN);
+			Property keepColumn = keep.get(PropertyIDs.KEEP_WITH_PREVIOUS_WITHIN_COLUMN);
 			String v = keepColumn.getString(this);
 			if ("auto".Equals(v) || "0".Equals(v))
 			{
@@ -4406,9 +4406,9 @@ point.ay <= this.allocation_block_progression_dimension
 			{
 				return GetIndentEnd();
 			}
-			if (HasProperty((short) PropertyIDs.END_INDENT))
+			if (HasProperty(PropertyIDs.END_INDENT))
 			{
-				return get((short) PropertyIDs.END_INDENT).getMps(this);
+				return get(PropertyIDs.END_INDENT).getMps(this);
 			}
 			if (this is AReferenceArea)
 			{
@@ -4436,9 +4436,9 @@ point.ay <= this.allocation_block_progression_dimension
                 return GetIndentStart();
             }
 
-            if (HasProperty((short)PropertyIDs.START_INDENT))
+            if (HasProperty(PropertyIDs.START_INDENT))
             {
-                return get((short) PropertyIDs.START_INDENT).getMps(this);
+                return get(PropertyIDs.START_INDENT).getMps(this);
             }
             if (this is AReferenceArea)
             {
@@ -4470,10 +4470,10 @@ point.ay <= this.allocation_block_progression_dimension
             bool relative_property_specified = false;
             if (GetMarginAppliesToThisElement())
             {
-                if (GetHasProperty((short)PropertyIDs.MARGIN_LEFT_LENGTH_PERCENTAGE))
+                if (GetHasProperty(PropertyIDs.MARGIN_LEFT_LENGTH_PERCENTAGE))
                 {
                     absolute_property_specified = true;
-                    Property margin = get((short)PropertyIDs.MARGIN_LEFT_LENGTH_PERCENTAGE);
+                    Property margin = get(PropertyIDs.MARGIN_LEFT_LENGTH_PERCENTAGE);
                     if (margin.createdByShorthand())
                     {
                         absolute_shorthand_value_specified = true;
@@ -4483,7 +4483,7 @@ point.ay <= this.allocation_block_progression_dimension
 
             if (GetStartOrEndIndentApplies())
             {
-                if (getPropertyExistsOnThisOrOnSomeParent((short)PropertyIDs.START_INDENT))
+                if (getPropertyExistsOnThisOrOnSomeParent(PropertyIDs.START_INDENT))
                 {
                     relative_property_specified = true;
                 }
@@ -4504,19 +4504,19 @@ point.ay <= this.allocation_block_progression_dimension
             switch (apply_start)
             {
                 case FormattingRule.one:
-                    this_margin = get((short)PropertyIDs.MARGIN_LEFT_LENGTH_PERCENTAGE).getMps(this);
+                    this_margin = get(PropertyIDs.MARGIN_LEFT_LENGTH_PERCENTAGE).getMps(this);
                     result = this_margin + this_padding + this_border;
                     break;
                 case FormattingRule.two:
-                    this_margin = get((short)PropertyIDs.MARGIN_LEFT_LENGTH_PERCENTAGE).getMps(this);
+                    this_margin = get(PropertyIDs.MARGIN_LEFT_LENGTH_PERCENTAGE).getMps(this);
                     ancestor_border = m_parent.GetIndentStart_InheritedValue();
                     result = ancestor_border + this_margin + this_padding + this_border;
                     break;
                 case FormattingRule.three:
 
-                    if (getPropertyExistsOnThis((short)PropertyIDs.START_INDENT))
+                    if (getPropertyExistsOnThis(PropertyIDs.START_INDENT))
                     {
-                        result = get((short)PropertyIDs.START_INDENT).getMps(this);
+                        result = get(PropertyIDs.START_INDENT).getMps(this);
                     }
                     else
                     {
@@ -4550,10 +4550,10 @@ point.ay <= this.allocation_block_progression_dimension
             bool relative_property_specified = false;
             if (GetMarginAppliesToThisElement())
             {
-                if (GetHasProperty((short)PropertyIDs.MARGIN_RIGHT_LENGTH_PERCENTAGE))
+                if (GetHasProperty(PropertyIDs.MARGIN_RIGHT_LENGTH_PERCENTAGE))
                 {
                     absolute_property_specified = true;
-                    Property margin = get((short)PropertyIDs.MARGIN_RIGHT_LENGTH_PERCENTAGE);
+                    Property margin = get(PropertyIDs.MARGIN_RIGHT_LENGTH_PERCENTAGE);
                     if (margin.createdByShorthand())
                     {
                         absolute_shorthand_value_specified = true;
@@ -4561,7 +4561,7 @@ point.ay <= this.allocation_block_progression_dimension
                 }
             }
 
-            if (getPropertyExistsOnThisOrOnSomeParent((short)PropertyIDs.END_INDENT))
+            if (getPropertyExistsOnThisOrOnSomeParent(PropertyIDs.END_INDENT))
             {
                 relative_property_specified = true;
             }
@@ -4581,18 +4581,18 @@ point.ay <= this.allocation_block_progression_dimension
             switch (apply_end)
             {
                 case FormattingRule.one:
-                    this_margin = get((short)PropertyIDs.MARGIN_RIGHT_LENGTH_PERCENTAGE).getMps(this);
+                    this_margin = get(PropertyIDs.MARGIN_RIGHT_LENGTH_PERCENTAGE).getMps(this);
                     result = this_margin + this_padding + this_border;
                     break;
                 case FormattingRule.two:
-                    this_margin = get((short)PropertyIDs.MARGIN_RIGHT_LENGTH_PERCENTAGE).getMps(this);
+                    this_margin = get(PropertyIDs.MARGIN_RIGHT_LENGTH_PERCENTAGE).getMps(this);
                     ancestor_border = m_parent.GetIndentEnd_InheritedValue();
                     result = ancestor_border + this_margin + this_padding + this_border;
                     break;
                 case FormattingRule.three:
-                    if (getPropertyExistsOnThis((short)PropertyIDs.END_INDENT))
+                    if (getPropertyExistsOnThis(PropertyIDs.END_INDENT))
                     {
-						result = get((short)PropertyIDs.END_INDENT).getMps(this);
+						result = get(PropertyIDs.END_INDENT).getMps(this);
 					}
 					else
 					{
@@ -4652,14 +4652,14 @@ point.ay <= this.allocation_block_progression_dimension
 
         public bool getRTL()
         {
-	        bool doesRTL = "rl-tb".Equals(get((short)PropertyIDs.WRITING_MODE).getString(this));
+	        bool doesRTL = "rl-tb".Equals(get(PropertyIDs.WRITING_MODE).getString(this));
 	        return doesRTL;
         }
 
 		public void createBordersFromTraits()
 		{
-			border_style border_top_style = Styles.translate(get((short) PropertyIDs.BORDER_BEFORE_STYLE).getString(this));
-			border_style border_bottom_style = Styles.translate(get((short) PropertyIDs.BORDER_AFTER_STYLE).getString(this));
+			border_style border_top_style = Styles.translate(get(PropertyIDs.BORDER_BEFORE_STYLE).getString(this));
+			border_style border_bottom_style = Styles.translate(get(PropertyIDs.BORDER_AFTER_STYLE).getString(this));
 
 			border_style border_left_style = border_style.none;
 			border_style border_right_style = border_style.none;
@@ -4667,13 +4667,13 @@ point.ay <= this.allocation_block_progression_dimension
 	        bool doesRTL = !getRTL();
 			if (doesRTL)
 			{
-				border_left_style = Styles.translate(get(Ids.BORDER_LEFT_STYLE, (short)PropertyIDs.BORDER_START_STYLE).getString(this));
-				border_right_style = Styles.translate(get(Ids.BORDER_RIGHT_STYLE, (short)PropertyIDs.BORDER_END_STYLE).getString(this));
+				border_left_style = Styles.translate(get(Ids.BORDER_LEFT_STYLE, PropertyIDs.BORDER_START_STYLE).getString(this));
+				border_right_style = Styles.translate(get(Ids.BORDER_RIGHT_STYLE, PropertyIDs.BORDER_END_STYLE).getString(this));
 			}
 			else
 			{
-				border_left_style = Styles.translate(get(Ids.BORDER_LEFT_STYLE, (short)PropertyIDs.BORDER_END_STYLE).getString(this));
-				border_right_style = Styles.translate(get(Ids.BORDER_RIGHT_STYLE, (short)PropertyIDs.BORDER_START_STYLE).getString(this));
+				border_left_style = Styles.translate(get(Ids.BORDER_LEFT_STYLE, PropertyIDs.BORDER_END_STYLE).getString(this));
+				border_right_style = Styles.translate(get(Ids.BORDER_RIGHT_STYLE, PropertyIDs.BORDER_START_STYLE).getString(this));
 			}
 
             if (getHasBeenSplit())
@@ -4714,7 +4714,7 @@ point.ay <= this.allocation_block_progression_dimension
 			IbexSettings settings = m_rc.Settings;
 			if (border_top_style != border_style.none)
 			{
-				width_top = get((short) PropertyIDs.BORDER_BEFORE_WIDTH).getMps(this);
+				width_top = get(PropertyIDs.BORDER_BEFORE_WIDTH).getMps(this);
 				if (width_top > 0 && width_top < settings.MinimumBorderWidthMilliPts)
 				{
 					width_top = settings.MinimumBorderWidthMilliPts;
@@ -4722,7 +4722,7 @@ point.ay <= this.allocation_block_progression_dimension
 			}
 			if (border_bottom_style != border_style.none)
 			{
-				width_bottom = get((short) PropertyIDs.BORDER_AFTER_WIDTH).getMps(this);
+				width_bottom = get(PropertyIDs.BORDER_AFTER_WIDTH).getMps(this);
 				if (width_bottom > 0 && width_bottom < settings.MinimumBorderWidthMilliPts)
 				{
 					width_bottom = settings.MinimumBorderWidthMilliPts;
@@ -4732,11 +4732,11 @@ point.ay <= this.allocation_block_progression_dimension
 			{
 				if (doesRTL)
 				{
-					width_left = get(Ids.BORDER_LEFT_WIDTH, (short)PropertyIDs.BORDER_START_WIDTH).getMps(this);
+					width_left = get(Ids.BORDER_LEFT_WIDTH, PropertyIDs.BORDER_START_WIDTH).getMps(this);
 				}
 				else
 				{
-					width_left = get(Ids.BORDER_LEFT_WIDTH, (short)PropertyIDs.BORDER_END_WIDTH).getMps(this);
+					width_left = get(Ids.BORDER_LEFT_WIDTH, PropertyIDs.BORDER_END_WIDTH).getMps(this);
 				}
 				if (width_left > 0 && width_left < settings.MinimumBorderWidthMilliPts)
 				{
@@ -4747,11 +4747,11 @@ point.ay <= this.allocation_block_progression_dimension
 			{
 				if (doesRTL)
 				{
-					width_right = get(Ids.BORDER_RIGHT_WIDTH, (short)PropertyIDs.BORDER_END_WIDTH).getMps(this);
+					width_right = get(Ids.BORDER_RIGHT_WIDTH, PropertyIDs.BORDER_END_WIDTH).getMps(this);
 				}
 				else
 				{
-					width_right = get(Ids.BORDER_RIGHT_WIDTH, (short)PropertyIDs.BORDER_START_WIDTH).getMps(this);
+					width_right = get(Ids.BORDER_RIGHT_WIDTH, PropertyIDs.BORDER_START_WIDTH).getMps(this);
 				}
 				if (width_right > 0 && width_right < settings.MinimumBorderWidthMilliPts)
 				{
@@ -4781,20 +4781,20 @@ point.ay <= this.allocation_block_progression_dimension
 
 			// 7.7.8 - 7.7.12
 			// no value on spec for instream-foreign-object.  li's don't have it either, so fall back to parent's colors
-			FOColour color_top = get((short) PropertyIDs.BORDER_BEFORE_COLOR).getColor(this);
-			FOColour color_bottom = get((short) PropertyIDs.BORDER_AFTER_COLOR).getColor(this);
+			FOColour color_top = get(PropertyIDs.BORDER_BEFORE_COLOR).getColor(this);
+			FOColour color_bottom = get(PropertyIDs.BORDER_AFTER_COLOR).getColor(this);
 			FOColour color_left = null;
 			FOColour color_right = null;
 
 			if (doesRTL)
 			{
-				color_left = get(Ids.BORDER_LEFT_COLOR, (short)PropertyIDs.BORDER_START_COLOR).getColor(this);
-				color_right = get(Ids.BORDER_RIGHT_COLOR, (short)PropertyIDs.BORDER_END_COLOR).getColor(this);
+				color_left = get(Ids.BORDER_LEFT_COLOR, PropertyIDs.BORDER_START_COLOR).getColor(this);
+				color_right = get(Ids.BORDER_RIGHT_COLOR, PropertyIDs.BORDER_END_COLOR).getColor(this);
 			}
 			else
 			{
-				color_left = get(Ids.BORDER_LEFT_COLOR, (short)PropertyIDs.BORDER_END_COLOR).getColor(this);
-				color_right = get(Ids.BORDER_RIGHT_COLOR, (short)PropertyIDs.BORDER_START_COLOR).getColor(this);
+				color_left = get(Ids.BORDER_LEFT_COLOR, PropertyIDs.BORDER_END_COLOR).getColor(this);
+				color_right = get(Ids.BORDER_RIGHT_COLOR, PropertyIDs.BORDER_START_COLOR).getColor(this);
 			}
 
 			for (int col_num = low_col_num; col_num <= high_col_num; col_num++)
@@ -4868,12 +4868,12 @@ point.ay <= this.allocation_block_progression_dimension
 
 		public int getSpan()
 		{
-			if (!GetHasProperty((short) PropertyIDs.SPAN))
+			if (!GetHasProperty(PropertyIDs.SPAN))
 			{
 				return 1;
 			}
 
-			String span_attribute = get((short) PropertyIDs.SPAN).getSpecifiedWithUnits();
+			String span_attribute = get(PropertyIDs.SPAN).getSpecifiedWithUnits();
 			if ("none".Equals(span_attribute))
 			{
 				return 1;
@@ -5045,9 +5045,9 @@ point.ay <= this.allocation_block_progression_dimension
 		// specifically for above spec
 		public void setKeepOnLastChildOfInline(FOInline inline)
 		{
-			if (inline.GetHasProperty((short) PropertyIDs.KEEP_WITH_NEXT))
+			if (inline.GetHasProperty(PropertyIDs.KEEP_WITH_NEXT))
 			{
-				setProperty((short) PropertyIDs.KEEP_WITH_NEXT, inline.get((short) PropertyIDs.KEEP_WITH_NEXT));
+				setProperty(PropertyIDs.KEEP_WITH_NEXT, inline.get(PropertyIDs.KEEP_WITH_NEXT));
 			}
 		}
 		
@@ -5116,19 +5116,19 @@ point.ay <= this.allocation_block_progression_dimension
 					iln.addTrailingEdge(inline, InlineEndMarker.create(rc, blockLevelNode, inline));
 				}
 
-				if (inline.GetHasProperty((short) PropertyIDs.KEEP_WITH_PREVIOUS))
+				if (inline.GetHasProperty(PropertyIDs.KEEP_WITH_PREVIOUS))
 				{
 					if (iln.getFirstChildWeAre())
 					{
-						setProperty((short) PropertyIDs.KEEP_WITH_PREVIOUS, inline.get((short) PropertyIDs.KEEP_WITH_PREVIOUS));
+						setProperty(PropertyIDs.KEEP_WITH_PREVIOUS, inline.get(PropertyIDs.KEEP_WITH_PREVIOUS));
 					}
 				}
 				// set at inline scope && link scope
-				if (inline.GetHasProperty((short) PropertyIDs.KEEP_TOGETHER))
+				if (inline.GetHasProperty(PropertyIDs.KEEP_TOGETHER))
 				{
-					String keep_y = inline.get((short) PropertyIDs.KEEP_TOGETHER).get(PropertyIDs.KEEP_TOGETHER_WITHIN_LINE).getSpecifiedWithUnits();
-					String keep_c = inline.get((short) PropertyIDs.KEEP_TOGETHER).get(PropertyIDs.KEEP_TOGETHER_WITHIN_COLUMN).getSpecifiedWithUnits();
-					String keep_p = inline.get((short) PropertyIDs.KEEP_TOGETHER).get(PropertyIDs.KEEP_TOGETHER_WITHIN_PAGE).getSpecifiedWithUnits();
+					String keep_y = inline.get(PropertyIDs.KEEP_TOGETHER).get(PropertyIDs.KEEP_TOGETHER_WITHIN_LINE).getSpecifiedWithUnits();
+					String keep_c = inline.get(PropertyIDs.KEEP_TOGETHER).get(PropertyIDs.KEEP_TOGETHER_WITHIN_COLUMN).getSpecifiedWithUnits();
+					String keep_p = inline.get(PropertyIDs.KEEP_TOGETHER).get(PropertyIDs.KEEP_TOGETHER_WITHIN_PAGE).getSpecifiedWithUnits();
 
 					if (!("auto".Equals(keep_y)))
 					{
@@ -5164,9 +5164,9 @@ point.ay <= this.allocation_block_progression_dimension
 		public int getReferenceOrientation()
 		{
 			int result = 0;
-			if (GetHasProperty((short) PropertyIDs.REFERENCE_ORIENTATION))
+			if (GetHasProperty(PropertyIDs.REFERENCE_ORIENTATION))
 			{
-				String stmp = get((short) PropertyIDs.REFERENCE_ORIENTATION).getSpecifiedWithUnits();
+				String stmp = get(PropertyIDs.REFERENCE_ORIENTATION).getSpecifiedWithUnits();
 				try
 				{
 					result = Convert.ToInt32(stmp);
@@ -5190,7 +5190,7 @@ point.ay <= this.allocation_block_progression_dimension
          */
         public bool getKeepTogetherOnThisOAnyParent(RenderingContext rc)
         {
-            Property keepTogether = get((short)PropertyIDs.KEEP_TOGETHER);
+            Property keepTogether = get(PropertyIDs.KEEP_TOGETHER);
             Property withinPage = keepTogether.get(PropertyIDs.KEEP_TOGETHER_WITHIN_PAGE);
             Property withinColumn = keepTogether.get(PropertyIDs.KEEP_TOGETHER_WITHIN_COLUMN);
             bool yes = false;

@@ -530,7 +530,7 @@ namespace ibex4.properties {
                                             }
                                         case ePercentRefersTo.font_size: {
                                                 //MPS MILLIPOINTS 
-                                                priorMps = theObjectWhichHasSpecifiedAValueForThisProperty.get((short)PropertyId.font_size).getMps(theObjectWhichHasSpecifiedAValueForThisProperty);
+                                                priorMps = theObjectWhichHasSpecifiedAValueForThisProperty.get(PropertyId.font_size).getMps(theObjectWhichHasSpecifiedAValueForThisProperty);
                                                 break;
                                             }
                                         case ePercentRefersTo.content: {
@@ -628,7 +628,7 @@ namespace ibex4.properties {
                                     priorPts = 12;
                                 }
                                 else {
-                                    Property propertyFromContainer = containerOfBiggestObject.get((short)PropertyId.font_size);
+                                    Property propertyFromContainer = containerOfBiggestObject.get(PropertyId.font_size);
                                     float barp = propertyFromContainer.getPts(containerOfBiggestObject);
                                     priorPts = (float)Convert.ToDouble(this._specified, ByteHelper.NZFormat) * barp;
                                 }
@@ -646,7 +646,7 @@ namespace ibex4.properties {
 
                             float barp = 0;
 
-                            Property fontSizeProperty = container.get((short)PropertyId.font_size);
+                            Property fontSizeProperty = container.get(PropertyId.font_size);
                             barp = fontSizeProperty.getPts(container);
                             float priorPtsResult = 12;
                             try {

@@ -195,9 +195,9 @@ namespace ibex4.formattingobjects.tables
             foreach (FOTableColumn col in this._columns)
             {
                 int this_column_number = current_column_number;
-                if (col.GetHasProperty((short) Ids.column_number))
+                if (col.GetHasProperty(Ids.column_number))
                 {
-                    Property column_number = col.get((short) Ids.column_number);
+                    Property column_number = col.get(Ids.column_number);
                     this_column_number = column_number.getInteger(col);
                     if (this_column_number < 1)
                     {
@@ -249,9 +249,9 @@ namespace ibex4.formattingobjects.tables
                 {
                     col.calcTraits();
                     int this_column_number = absolute_column_number + 1;
-                    if (col.GetHasProperty((short) Ids.column_number))
+                    if (col.GetHasProperty(Ids.column_number))
                     {
-                        this_column_number = col.get((short) Ids.column_number).getInteger(col);
+                        this_column_number = col.get(Ids.column_number).getInteger(col);
                     }
 
                     this._highest_column_number_discovered = Math.Max(this._highest_column_number_discovered,
@@ -335,7 +335,7 @@ namespace ibex4.formattingobjects.tables
         {
             if (this._omitHeaderOnBreak == TriState.not_yet_evaluated)
             {
-                if (get((short) Ids.omit_header_on_break).getSpecifiedEquals("true"))
+                if (get(Ids.omit_header_on_break).getSpecifiedEquals("true"))
                     this._omitHeaderOnBreak = TriState.tru;
                 else
                     this._omitHeaderOnBreak = TriState.flse;
@@ -348,7 +348,7 @@ namespace ibex4.formattingobjects.tables
         {
             if (this._omitFooterOnBreak == TriState.not_yet_evaluated)
             {
-                if (get((short) Ids.omit_footer_on_break).getSpecifiedEquals("true"))
+                if (get(Ids.omit_footer_on_break).getSpecifiedEquals("true"))
                     this._omitFooterOnBreak = TriState.tru;
                 else
                     this._omitFooterOnBreak = TriState.flse;
@@ -782,17 +782,17 @@ namespace ibex4.formattingobjects.tables
 
             foreach (FOTableColumn col in this._columns)
             {
-                if (!col.GetHasProperty((short) Ids.column_width))
+                if (!col.GetHasProperty(Ids.column_width))
                     return false;
 
-                string s = col.get((short) Ids.column_width).getSpecifiedWithUnits();
+                string s = col.get(Ids.column_width).getSpecifiedWithUnits();
                 if (null == s || StringHelper.empty(s))
                     return false;
 
                 if (s.StartsWith("proportional"))
                     return false;
 
-                this._own_width_from_columns += col.get((short) Ids.column_width).getMps(this);
+                this._own_width_from_columns += col.get(Ids.column_width).getMps(this);
             }
 
             if (ExtendedList<Object>.size(this._columns) != this.getHighestColumnNumberDiscovered())
@@ -820,7 +820,7 @@ namespace ibex4.formattingobjects.tables
 
         public bool getBordersAreCollapsed()
         {
-            string border_collapse = get((short) Ids.border_collapse).getString(this);
+            string border_collapse = get(Ids.border_collapse).getString(this);
 
             if ("collapse".Equals(border_collapse))
                 return true;
@@ -842,8 +842,8 @@ namespace ibex4.formattingobjects.tables
                     foreach (FOTableCell c in r.getCells())
                     {
                         string align_character = "";
-                        string align_attribute = c.get((short) Ids.table_align).getSpecifiedWithUnits();
-                        string text_align = c.get((short) Ids.text_align).getSpecifiedWithUnits();
+                        string align_attribute = c.get(Ids.table_align).getSpecifiedWithUnits();
+                        string text_align = c.get(Ids.text_align).getSpecifiedWithUnits();
 
                         if (null != align_attribute && align_attribute.Length == 1)
                         {
@@ -891,8 +891,8 @@ namespace ibex4.formattingobjects.tables
                     foreach (FOTableCell c in cells_in_column)
                     {
                         string align_character = "";
-                        string align_attribute = c.get((short) Ids.table_align).getSpecifiedWithUnits();
-                        string text_align = c.get((short) Ids.text_align).getSpecifiedWithUnits();
+                        string align_attribute = c.get(Ids.table_align).getSpecifiedWithUnits();
+                        string text_align = c.get(Ids.text_align).getSpecifiedWithUnits();
                         if (null != align_attribute && align_attribute.Length == 1)
                         {
                             align_character = align_attribute;

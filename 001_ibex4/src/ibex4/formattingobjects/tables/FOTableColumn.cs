@@ -56,17 +56,17 @@ namespace ibex4.formattingobjects.tables
         public override void getBackgroundOnly(RenderingContext rc, TransformationStack tstack,
             SegmentListWrapper segment_list_holder, ExtendedList<Object> background_image_list)
         {
-            var ibex40TableBackgroundObjectsHaveTransparentDefaultIroundCOlour = get((short) Ids.background_color).getColor(this);
+            var ibex40TableBackgroundObjectsHaveTransparentDefaultIroundCOlour = get(Ids.background_color).getColor(this);
             if (ibex40TableBackgroundObjectsHaveTransparentDefaultIroundCOlour.getIsTransparent())
             {
                 Object parent = this.getParent();
                 if (parent is FOTable)
                 {
                     FOTable ta = (FOTable) parent;
-                    var borderStyle = ta.get((short) Ids.background_color).getColor(ta);
+                    var borderStyle = ta.get(Ids.background_color).getColor(ta);
                     if (!borderStyle.getIsTransparent())
                     {
-                        setAttribute((short) Ids.background_color, borderStyle);
+                        setAttribute(Ids.background_color, borderStyle);
                     }
                 }
             }

@@ -66,9 +66,9 @@ namespace ibex4.properties.bases
 				}
 			}
 
-			if (parent_which_creates_areas.GetHasProperty((short)IIDs.STYLE))
+			if (parent_which_creates_areas.GetHasProperty(IIDs.STYLE))
 			{
-				Property x = parent_which_creates_areas.@get((short)IIDs.STYLE).@get((short)IIDs.BLOCK_PROGRESSION_DIMENSION);
+				Property x = parent_which_creates_areas.@get(IIDs.STYLE).@get(IIDs.BLOCK_PROGRESSION_DIMENSION);
 
 				if (x.getIsAuto(parent_which_creates_areas))
 				{

@@ -13,11 +13,11 @@ namespace ibex4.properties.shorthand
 	/// </seealso>
 	internal class BleedWidthProperty : FourPartPropertyExpander
 	{
-		public BleedWidthProperty() : base((short)IIDs.BLEED_TOP, (short)IIDs.BLEED_RIGHT, 
-			(short)IIDs.BLEED_BOTTOM,
-			(short)IIDs.BLEED_LEFT, 
-			(short)IIDs.BLEED_TOP, (short)IIDs.BLEED_RIGHT, 
-			(short)IIDs.BLEED_BOTTOM, (short)IIDs.BLEED_LEFT,
+		public BleedWidthProperty() : base(IIDs.BLEED_TOP, IIDs.BLEED_RIGHT, 
+			IIDs.BLEED_BOTTOM,
+			IIDs.BLEED_LEFT, 
+			IIDs.BLEED_TOP, IIDs.BLEED_RIGHT, 
+			IIDs.BLEED_BOTTOM, IIDs.BLEED_LEFT,
 			PrecisionLevels.BLEED_WIDTH)
 		{
 		}

@@ -15,8 +15,8 @@ namespace ibex4.properties.shorthand
             return "border-bottom";
         }
 
-        public BorderBottomProperty() : base((short)IIDs.BORDER_BOTTOM_WIDTH,
-            (short)IIDs.BORDER_BOTTOM_STYLE, (short)IIDs.BORDER_BOTTOM_COLOR,
+        public BorderBottomProperty() : base(IIDs.BORDER_BOTTOM_WIDTH,
+            IIDs.BORDER_BOTTOM_STYLE, IIDs.BORDER_BOTTOM_COLOR,
             PrecisionLevels.BORDER_BOTTOM)
         {
         }

@@ -23,10 +23,10 @@ namespace ibex4.properties.shorthand
 
 		public override void createRealProperties(RenderingContext rc, ObjectWithAttributes container, string value)
 		{
-			setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BORDER_AFTER_BREAK, value, PrecisionLevels.BORDER);
-			setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BORDER_END_BREAK, value, PrecisionLevels.BORDER);
-			setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BORDER_BEFORE_BREAK, value, PrecisionLevels.BORDER);
-			setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BORDER_START_BREAK, value, PrecisionLevels.BORDER);
+			setAttributeIfNotAlreadySet(rc, container, IIDs.BORDER_AFTER_BREAK, value, PrecisionLevels.BORDER);
+			setAttributeIfNotAlreadySet(rc, container, IIDs.BORDER_END_BREAK, value, PrecisionLevels.BORDER);
+			setAttributeIfNotAlreadySet(rc, container, IIDs.BORDER_BEFORE_BREAK, value, PrecisionLevels.BORDER);
+			setAttributeIfNotAlreadySet(rc, container, IIDs.BORDER_START_BREAK, value, PrecisionLevels.BORDER);
 		}
 
     }

@@ -15,12 +15,12 @@ namespace ibex4.properties.shorthand
 			return "border-color";
 		}
 
-		public BorderColorProperty() : base((short)IIDs.BORDER_TOP_COLOR, 
-			(short)IIDs.BORDER_RIGHT_COLOR,
-			(short)IIDs.BORDER_BOTTOM_COLOR, (short)IIDs.BORDER_LEFT_COLOR,
-			(short)IIDs.BORDER_BEFORE_COLOR,
-			(short)IIDs.BORDER_END_COLOR, (short)IIDs.BORDER_AFTER_COLOR, 
-			(short)IIDs.BORDER_START_COLOR,
+		public BorderColorProperty() : base(IIDs.BORDER_TOP_COLOR, 
+			IIDs.BORDER_RIGHT_COLOR,
+			IIDs.BORDER_BOTTOM_COLOR, IIDs.BORDER_LEFT_COLOR,
+			IIDs.BORDER_BEFORE_COLOR,
+			IIDs.BORDER_END_COLOR, IIDs.BORDER_AFTER_COLOR, 
+			IIDs.BORDER_START_COLOR,
 			PrecisionLevels.BORDER_COLOR)
 		{
 		}

@@ -5,8 +5,8 @@ namespace ibex4.properties.shorthand
 {
     internal class BorderLeftProperty : AnyBorderShorthandPropertyExpander
 	{
-		public BorderLeftProperty() : base((short)IIDs.BORDER_LEFT_WIDTH, 
-			(short)IIDs.BORDER_LEFT_STYLE, (short)IIDs.BORDER_LEFT_COLOR, 
+		public BorderLeftProperty() : base(IIDs.BORDER_LEFT_WIDTH, 
+			IIDs.BORDER_LEFT_STYLE, IIDs.BORDER_LEFT_COLOR, 
 			PrecisionLevels.BORDER_LEFT)
 		{
 		}

@@ -5,8 +5,8 @@ namespace ibex4.properties.shorthand
 {
     internal class BorderRightProperty : AnyBorderShorthandPropertyExpander
 	{
-		public BorderRightProperty() : base((short)IIDs.BORDER_RIGHT_WIDTH,
-			(short)IIDs.BORDER_RIGHT_STYLE, (short)IIDs.BORDER_RIGHT_COLOR, PrecisionLevels.BORDER_RIGHT)
+		public BorderRightProperty() : base(IIDs.BORDER_RIGHT_WIDTH,
+			IIDs.BORDER_RIGHT_STYLE, IIDs.BORDER_RIGHT_COLOR, PrecisionLevels.BORDER_RIGHT)
 		{
 		}
 

@@ -23,17 +23,17 @@ namespace ibex4.properties.shorthand
 			{
 				string[] items = RegexWrapper.Split(s, " ");
 				Property border_spacing;
-				if (container.GetHasProperty((short)IIDs.BORDER_SPACING))
+				if (container.GetHasProperty(IIDs.BORDER_SPACING))
 				{
-					border_spacing = container.@get((short)IIDs.BORDER_SPACING);
+					border_spacing = container.@get(IIDs.BORDER_SPACING);
 				}
 				else
 				{
-					border_spacing = rc.getFactory().makeNew((short)IIDs.BORDER_SPACING);
-					container.addProperty((short)IIDs.BORDER_SPACING, border_spacing);
+					border_spacing = rc.getFactory().makeNew(IIDs.BORDER_SPACING);
+					container.addProperty(IIDs.BORDER_SPACING, border_spacing);
 				}
-				Property borderhor = border_spacing.@get((short)IIDs.BORDER_HORIZONTAL_SPACING);
-				Property borderver = border_spacing.@get((short)IIDs.BORDER_VERTICAL_SPACING);
+				Property borderhor = border_spacing.@get(IIDs.BORDER_HORIZONTAL_SPACING);
+				Property borderver = border_spacing.@get(IIDs.BORDER_VERTICAL_SPACING);
 				if (items.Length == 1)
 				{
 					borderhor.setSpecified(rc, s);

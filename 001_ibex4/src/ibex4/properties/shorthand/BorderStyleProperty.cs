@@ -5,12 +5,12 @@ namespace ibex4.properties.shorthand
 {
 	internal class BorderStyleProperty : FourPartPropertyExpander
 	{
-		public BorderStyleProperty() : base((short)IIDs.BORDER_TOP_STYLE, 
-			(short)IIDs.BORDER_RIGHT_STYLE, (short)IIDs.BORDER_BOTTOM_STYLE, 
-			(short)IIDs.BORDER_LEFT_STYLE,
-			(short)IIDs.BORDER_BEFORE_STYLE,
-			(short)IIDs.BORDER_END_STYLE, (short)IIDs.BORDER_AFTER_STYLE, 
-			(short)IIDs.BORDER_START_STYLE,
+		public BorderStyleProperty() : base(IIDs.BORDER_TOP_STYLE, 
+			IIDs.BORDER_RIGHT_STYLE, IIDs.BORDER_BOTTOM_STYLE, 
+			IIDs.BORDER_LEFT_STYLE,
+			IIDs.BORDER_BEFORE_STYLE,
+			IIDs.BORDER_END_STYLE, IIDs.BORDER_AFTER_STYLE, 
+			IIDs.BORDER_START_STYLE,
 			PrecisionLevels.BORDER_STYLE)
 		{
 		}

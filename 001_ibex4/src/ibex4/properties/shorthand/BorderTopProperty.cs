@@ -5,8 +5,8 @@ namespace ibex4.properties.shorthand
 {
     internal class BorderTopProperty : AnyBorderShorthandPropertyExpander
 	{
-		public BorderTopProperty() : base((short)IIDs.BORDER_TOP_WIDTH, 
-			(short)IIDs.BORDER_TOP_STYLE, (short)IIDs.BORDER_TOP_COLOR, 
+		public BorderTopProperty() : base(IIDs.BORDER_TOP_WIDTH, 
+			IIDs.BORDER_TOP_STYLE, IIDs.BORDER_TOP_COLOR, 
 			PrecisionLevels.BORDER_TOP)
 		{
 		}

@@ -5,12 +5,12 @@ namespace ibex4.properties.shorthand
 {
     internal class BorderWidthProperty : FourPartPropertyExpander
 	{
-		public BorderWidthProperty() : base((short)IIDs.BORDER_TOP_WIDTH, 
-			(short)IIDs.BORDER_RIGHT_WIDTH, (short)IIDs.BORDER_BOTTOM_WIDTH, 
-			(short)IIDs.BORDER_LEFT_WIDTH,
-			(short)IIDs.BORDER_BEFORE_WIDTH,
-			(short)IIDs.BORDER_END_WIDTH, (short)IIDs.BORDER_AFTER_WIDTH, 
-			(short)IIDs.BORDER_START_WIDTH,
+		public BorderWidthProperty() : base(IIDs.BORDER_TOP_WIDTH, 
+			IIDs.BORDER_RIGHT_WIDTH, IIDs.BORDER_BOTTOM_WIDTH, 
+			IIDs.BORDER_LEFT_WIDTH,
+			IIDs.BORDER_BEFORE_WIDTH,
+			IIDs.BORDER_END_WIDTH, IIDs.BORDER_AFTER_WIDTH, 
+			IIDs.BORDER_START_WIDTH,
 			PrecisionLevels.BORDER_WIDTH)
 		{
 		}

@@ -6,9 +6,9 @@ namespace ibex4.properties.shorthand
     internal class MarginProperty : FourPartPropertyExpander
 	{
 
-		public MarginProperty() : base((short)IIDs.MARGIN_TOP, (short)IIDs.MARGIN_RIGHT,
-			(short)IIDs.MARGIN_BOTTOM, 
-			(short)IIDs.MARGIN_LEFT,
+		public MarginProperty() : base(IIDs.MARGIN_TOP, IIDs.MARGIN_RIGHT,
+			IIDs.MARGIN_BOTTOM, 
+			IIDs.MARGIN_LEFT,
 			0,
 			0, 0, 
 			0,

@@ -5,10 +5,10 @@ namespace ibex4.properties.shorthand
 {
     internal class PaddingProperty : FourPartPropertyExpander
 	{
-		public PaddingProperty() : base((short)IIDs.PADDING_TOP, (short)IIDs.PADDING_RIGHT,
-			(short)IIDs.PADDING_BOTTOM, (short)IIDs.PADDING_LEFT,
-			(short)IIDs.PADDING_BEFORE, (short)IIDs.PADDING_END, (short)IIDs.PADDING_AFTER,
-			(short)IIDs.PADDING_START, PrecisionLevels.PADDING)
+		public PaddingProperty() : base(IIDs.PADDING_TOP, IIDs.PADDING_RIGHT,
+			IIDs.PADDING_BOTTOM, IIDs.PADDING_LEFT,
+			IIDs.PADDING_BEFORE, IIDs.PADDING_END, IIDs.PADDING_AFTER,
+			IIDs.PADDING_START, PrecisionLevels.PADDING)
 		{
 		}
 

@@ -5,7 +5,7 @@ namespace ibex4.properties.shorthand
 {
     internal class PageBreakAfterProperty : PageBreakExpanderProperty
 	{
-		public PageBreakAfterProperty() : base((short)IIDs.BREAK_AFTER, (short)IIDs.KEEP_WITH_NEXT, 
+		public PageBreakAfterProperty() : base(IIDs.BREAK_AFTER, IIDs.KEEP_WITH_NEXT, 
 			PrecisionLevels.PAGE_BREAK_AFTER)
 		{
 		}

@@ -5,8 +5,8 @@ namespace ibex4.properties.shorthand
 {
     internal class PageBreakBeforeProperty : PageBreakExpanderProperty
 	{
-		public PageBreakBeforeProperty() : base((short)IIDs.BREAK_BEFORE,
-			(short)IIDs.KEEP_WITH_PREVIOUS, PrecisionLevels.PAGE_BREAK_BEFORE)
+		public PageBreakBeforeProperty() : base(IIDs.BREAK_BEFORE,
+			IIDs.KEEP_WITH_PREVIOUS, PrecisionLevels.PAGE_BREAK_BEFORE)
 		{
 		}
 

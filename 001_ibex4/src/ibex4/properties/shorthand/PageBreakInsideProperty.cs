@@ -26,12 +26,12 @@ namespace ibex4.properties.shorthand
 		{
 			if ("auto".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.PAGINATION_OVERFLOW, "auto",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.PAGINATION_OVERFLOW, "auto",
 						PrecisionLevels.PAGE_BREAK_INSIDE);
 			}
 			else if ("avoid".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.PAGINATION_OVERFLOW, "always",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.PAGINATION_OVERFLOW, "always",
 						PrecisionLevels.PAGE_BREAK_INSIDE);
 			}
 			else

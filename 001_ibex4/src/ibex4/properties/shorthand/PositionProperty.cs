@@ -23,21 +23,21 @@ namespace ibex4.properties.shorthand
 		{
 			if ("static".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ABSOLUTE_POSITION, "static", PrecisionLevels.POSITION);
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ABSOLUTE_POSITION, "static", PrecisionLevels.POSITION);
 			}
 			else if ("relative".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ABSOLUTE_POSITION, "relative", PrecisionLevels.POSITION);
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ABSOLUTE_POSITION, "relative", PrecisionLevels.POSITION);
 			}
 			else if ("absolute".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ABSOLUTE_POSITION, "static", PrecisionLevels.POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.AREA_DIVISION, "absolute", PrecisionLevels.POSITION);
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ABSOLUTE_POSITION, "static", PrecisionLevels.POSITION);
+				setAttributeIfNotAlreadySet(rc, container, IIDs.AREA_DIVISION, "absolute", PrecisionLevels.POSITION);
 			}
 			else if ("fixed".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ABSOLUTE_POSITION, "static", PrecisionLevels.POSITION);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.AREA_DIVISION, "fixed", PrecisionLevels.POSITION);
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ABSOLUTE_POSITION, "static", PrecisionLevels.POSITION);
+				setAttributeIfNotAlreadySet(rc, container, IIDs.AREA_DIVISION, "fixed", PrecisionLevels.POSITION);
 			}
 			else
 			{

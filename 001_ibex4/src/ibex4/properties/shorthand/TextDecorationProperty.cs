@@ -32,27 +32,27 @@ namespace ibex4.properties.shorthand
 			}
 			if (s.IndexOf("no-overline") != -1)
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.OVERLINE, "no-overline", PrecisionLevels.NOT_FROM_SHORTHAND);
+				setAttributeIfNotAlreadySet(rc, container, IIDs.OVERLINE, "no-overline", PrecisionLevels.NOT_FROM_SHORTHAND);
 			}
 			else if (s.IndexOf("overline") != - 1)
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.OVERLINE, "overline", PrecisionLevels.NOT_FROM_SHORTHAND);
+				setAttributeIfNotAlreadySet(rc, container, IIDs.OVERLINE, "overline", PrecisionLevels.NOT_FROM_SHORTHAND);
 			}
 			if (s.IndexOf("no-underline") != - 1)
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.UNDERLINE, "no-underline", PrecisionLevels.NOT_FROM_SHORTHAND);
+				setAttributeIfNotAlreadySet(rc, container, IIDs.UNDERLINE, "no-underline", PrecisionLevels.NOT_FROM_SHORTHAND);
 			}
 			else if (s.IndexOf("underline") != - 1)
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.UNDERLINE, "underline", PrecisionLevels.NOT_FROM_SHORTHAND);
+				setAttributeIfNotAlreadySet(rc, container, IIDs.UNDERLINE, "underline", PrecisionLevels.NOT_FROM_SHORTHAND);
 			}
 			if (s.IndexOf("no-line-through") != - 1)
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.LINE_THROUGH, "no-line-through", PrecisionLevels.NOT_FROM_SHORTHAND);
+				setAttributeIfNotAlreadySet(rc, container, IIDs.LINE_THROUGH, "no-line-through", PrecisionLevels.NOT_FROM_SHORTHAND);
 			}
 			else if (s.IndexOf("line-through") != - 1)
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.LINE_THROUGH, "line-through", PrecisionLevels.NOT_FROM_SHORTHAND);
+				setAttributeIfNotAlreadySet(rc, container, IIDs.LINE_THROUGH, "line-through", PrecisionLevels.NOT_FROM_SHORTHAND);
 			}
 		}
 		

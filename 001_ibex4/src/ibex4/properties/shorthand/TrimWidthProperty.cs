@@ -13,9 +13,9 @@ namespace ibex4.properties.shorthand
 	/// </seealso>
     internal class TrimWidthProperty : FourPartPropertyExpander
 	{
-		public TrimWidthProperty() : base((short)IIDs.TRIM_TOP, (short)IIDs.TRIM_RIGHT, (short)IIDs.TRIM_BOTTOM,
-			(short)IIDs.TRIM_LEFT, (short)IIDs.TRIM_TOP, (short)IIDs.TRIM_RIGHT, (short)IIDs.TRIM_BOTTOM,
-			(short)IIDs.TRIM_LEFT, PrecisionLevels.TRIM_WIDTH)
+		public TrimWidthProperty() : base(IIDs.TRIM_TOP, IIDs.TRIM_RIGHT, IIDs.TRIM_BOTTOM,
+			IIDs.TRIM_LEFT, IIDs.TRIM_TOP, IIDs.TRIM_RIGHT, IIDs.TRIM_BOTTOM,
+			IIDs.TRIM_LEFT, PrecisionLevels.TRIM_WIDTH)
 		{
 		}
 

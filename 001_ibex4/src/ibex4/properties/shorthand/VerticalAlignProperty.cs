@@ -23,101 +23,101 @@ namespace ibex4.properties.shorthand
 		{
 			if ("baseline".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT, "baseline", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT, "baseline", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BASELINE_SHIFT, "baseline",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.BASELINE_SHIFT, "baseline",
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.DOMINANT_BASELINE, "auto", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.DOMINANT_BASELINE, "auto", 
 					PrecisionLevels.VERTICAL_ALIGN);
 			}
 			else if ("top".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT, "before-edge", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT, "before-edge", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BASELINE_SHIFT, "baseline", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.BASELINE_SHIFT, "baseline", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.DOMINANT_BASELINE, "auto",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.DOMINANT_BASELINE, "auto",
 					PrecisionLevels.VERTICAL_ALIGN);
 			}
 			else if ("text-top".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT, "text-before-edge", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT, "text-before-edge", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BASELINE_SHIFT, "baseline", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.BASELINE_SHIFT, "baseline", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.DOMINANT_BASELINE, "auto",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.DOMINANT_BASELINE, "auto",
 					PrecisionLevels.VERTICAL_ALIGN);
 			}
 			else if ("middle".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container,(short)IIDs.ALIGNMENT_POINT, "middle",
+				setAttributeIfNotAlreadySet(rc, container,IIDs.ALIGNMENT_POINT, "middle",
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BASELINE_SHIFT, "baseline", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.BASELINE_SHIFT, "baseline", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.DOMINANT_BASELINE, "auto",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.DOMINANT_BASELINE, "auto",
 					PrecisionLevels.VERTICAL_ALIGN);
 			}
 			else if ("bottom".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT, "after-edge",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT, "after-edge",
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BASELINE_SHIFT, "baseline", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.BASELINE_SHIFT, "baseline", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.DOMINANT_BASELINE, "auto",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.DOMINANT_BASELINE, "auto",
 					PrecisionLevels.VERTICAL_ALIGN);
 			}
 			else if ("text-bottom".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT, "text-after-edge",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT, "text-after-edge",
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BASELINE_SHIFT, "baseline", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.BASELINE_SHIFT, "baseline", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.DOMINANT_BASELINE, "auto",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.DOMINANT_BASELINE, "auto",
 					PrecisionLevels.VERTICAL_ALIGN);
 			}
 			else if ("sub".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT, "baseline", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT, "baseline", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BASELINE_SHIFT, "sub",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.BASELINE_SHIFT, "sub",
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.DOMINANT_BASELINE, "auto",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.DOMINANT_BASELINE, "auto",
 					PrecisionLevels.VERTICAL_ALIGN);
 			}
 			else if ("super".Equals(s))
 			{
-				setAttributeIfNotAlreadySet(rc, container,(short)IIDs.ALIGNMENT_POINT, "baseline", 
+				setAttributeIfNotAlreadySet(rc, container,IIDs.ALIGNMENT_POINT, "baseline", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT_SHIFT, "auto", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BASELINE_SHIFT, "super",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.BASELINE_SHIFT, "super",
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.DOMINANT_BASELINE, "auto",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.DOMINANT_BASELINE, "auto",
 					PrecisionLevels.VERTICAL_ALIGN);
 			}
 			else
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT, "baseline", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT, "baseline", 
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.ALIGNMENT_POINT_SHIFT, "auto",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.ALIGNMENT_POINT_SHIFT, "auto",
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.BASELINE_SHIFT, s,
+				setAttributeIfNotAlreadySet(rc, container, IIDs.BASELINE_SHIFT, s,
 					PrecisionLevels.VERTICAL_ALIGN);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.DOMINANT_BASELINE, "auto",
+				setAttributeIfNotAlreadySet(rc, container, IIDs.DOMINANT_BASELINE, "auto",
 					PrecisionLevels.VERTICAL_ALIGN);
 			}
 		}

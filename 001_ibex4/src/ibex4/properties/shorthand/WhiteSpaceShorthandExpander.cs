@@ -25,35 +25,35 @@ namespace ibex4.properties.shorthand
 		{
 			if ("normal".Equals(white_space))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.TREAT_AS_SPACE, "treat-as-space", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.TREAT_AS_SPACE, "treat-as-space", 
 					PrecisionLevels.WHITE_SPACE);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.COLLAPSE_SPACE, "true", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.COLLAPSE_SPACE, "true", 
 					PrecisionLevels.WHITE_SPACE);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.TREAT_AROUND_NEWLINE, 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.TREAT_AROUND_NEWLINE, 
 					"ignore-if-surrounding-linefeed", PrecisionLevels.WHITE_SPACE);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.LINE_WRAP, "wrap", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.LINE_WRAP, "wrap", 
 					PrecisionLevels.WHITE_SPACE);
 			}
 			else if ("pre".Equals(white_space))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.TREAT_AS_SPACE, "preserve", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.TREAT_AS_SPACE, "preserve", 
 					PrecisionLevels.WHITE_SPACE);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.COLLAPSE_SPACE, "false", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.COLLAPSE_SPACE, "false", 
 					PrecisionLevels.WHITE_SPACE);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.TREAT_AROUND_NEWLINE, "preserve", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.TREAT_AROUND_NEWLINE, "preserve", 
 					PrecisionLevels.WHITE_SPACE);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.LINE_WRAP, "no-wrap", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.LINE_WRAP, "no-wrap", 
 					PrecisionLevels.WHITE_SPACE);
 			}
 			else if ("nowrap".Equals(white_space) || "no-wrap".Equals(white_space))
 			{
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.TREAT_AS_SPACE, "treat-as-space", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.TREAT_AS_SPACE, "treat-as-space", 
 					PrecisionLevels.WHITE_SPACE);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.COLLAPSE_SPACE, "true", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.COLLAPSE_SPACE, "true", 
 					PrecisionLevels.WHITE_SPACE);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.TREAT_AROUND_NEWLINE, 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.TREAT_AROUND_NEWLINE, 
 					"ignore-if-surrounding-linefeed", PrecisionLevels.WHITE_SPACE);
-				setAttributeIfNotAlreadySet(rc, container, (short)IIDs.LINE_WRAP, "no-wrap", 
+				setAttributeIfNotAlreadySet(rc, container, IIDs.LINE_WRAP, "no-wrap", 
 					PrecisionLevels.WHITE_SPACE);
 			}
 		}

@@ -79,7 +79,7 @@ namespace ibex4.xml.tags
 
                 if (do_set_column_number_property)
                 {
-                    ColumnNumberProperty cnp = (ColumnNumberProperty)column.@get((short)Ids.Ids_column_number);
+                    ColumnNumberProperty cnp = (ColumnNumberProperty)column.@get(Ids.Ids_column_number);
                     cnp.setSpecified(rc,Convert.ToString(column_number));
                     column_number++;
                 }
