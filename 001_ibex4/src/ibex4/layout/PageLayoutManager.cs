@@ -122,7 +122,7 @@ internal class PageLayoutManager {
             BlockLevelNode child1;
             child1 = children.last();
             if(child1.GetHasProperty(Ids.BREAK_AFTER)) {
-                child1.setPropertyToNull(132);
+                child1.setPropertyToNull(Ids.BREAK_AFTER);
             }
         }
     }

@@ -43,7 +43,7 @@ public override void pop() {
 		if (parent != null) {
 			if (parent.getCompletelyLoaded()) {
 				if (parent.getShouldBreakAfterOnThisObjectBePromoted(o)) {
-					o.setPropertyToNull(132);
+					o.setPropertyToNull(Ids.BREAK_AFTER);
 					parent.setProperty(Ids.BREAK_AFTER, value);
 				}
 			}

@@ -87,21 +87,21 @@ namespace ibex4.formattingobjects.inline
     public InlineMarker removeSpaceStartAttributes()
     {
       if (this.GetHasProperty(Ids.SPACE_START))
-        this.setPropertyToNull((short) 90);
+        this.setPropertyToNull(Ids.SPACE_START);
       if (this.GetHasProperty(Ids.MARGIN_LEFT))
-        this.setPropertyToNull((short) 83);
+        this.setPropertyToNull(Ids.MARGIN_LEFT);
       if (this.GetHasProperty(Ids.PADDING_LEFT))
-        this.setPropertyToNull((short) 62);
+        this.setPropertyToNull(Ids.PADDING_LEFT);
       return this;
     }
     public InlineMarker removeSpaceEndAttributes()
     {
       if (this.GetHasProperty(Ids.SPACE_END))
-        this.setPropertyToNull((short) 89);
+        this.setPropertyToNull(Ids.SPACE_END);
       if (this.GetHasProperty(Ids.MARGIN_RIGHT))
-        this.setPropertyToNull((short) 84);
+        this.setPropertyToNull(Ids.MARGIN_RIGHT);
       if (this.GetHasProperty(Ids.PADDING_RIGHT))
-        this.setPropertyToNull((short) 63);
+        this.setPropertyToNull(Ids.PADDING_RIGHT);
       return this;
     }
     public InlineMarker convertInlinePaddingLeftToMarkerSpaceAfter()
@@ -109,10 +109,10 @@ namespace ibex4.formattingobjects.inline
       if (this.GetHasProperty(Ids.PADDING_LEFT))
       {
         this.setProperty(Ids.SPACE_END, this.get(Ids.PADDING_LEFT).getSpecifiedWithUnits());
-        global::ibex4.properties.generated.SpaceEndProperty spaceEndProperty = (global::ibex4.properties.generated.SpaceEndProperty) (object) this.get(Ids.SPACE_END);
-        global::ibex4.properties.generated.SpaceRetainProperty retainProperty = (global::ibex4.properties.generated.SpaceRetainProperty) (object) spaceEndProperty.get(Ids.CONDITIONALITY);
-        retainProperty.set(global::ibex4.constants.ePropertyType.strng, "retain");
-        this.setPropertyToNull((short) 62);
+        ibex4.properties.generated.SpaceEndProperty spaceEndProperty = (ibex4.properties.generated.SpaceEndProperty) this.get(Ids.SPACE_END);
+        ibex4.properties.generated.SpaceRetainProperty retainProperty = (ibex4.properties.generated.SpaceRetainProperty) spaceEndProperty.get(Ids.CONDITIONALITY);
+        retainProperty.set(ePropertyType.strng, "retain");
+        this.setPropertyToNull(Ids.PADDING_LEFT);
       }
       return this;
     }
@@ -121,10 +121,10 @@ namespace ibex4.formattingobjects.inline
       if (this.GetHasProperty(Ids.PADDING_RIGHT))
       {
         this.setProperty(Ids.SPACE_START, this.get(Ids.PADDING_RIGHT).getSpecifiedWithUnits());
-        global::ibex4.properties.generated.SpaceStartProperty spaceStartProperty = (global::ibex4.properties.generated.SpaceStartProperty) (object) this.get(Ids.SPACE_START);
-        global::ibex4.properties.generated.SpaceRetainProperty retainProperty = (global::ibex4.properties.generated.SpaceRetainProperty) (object) spaceStartProperty.get(Ids.CONDITIONALITY);
-        retainProperty.set(global::ibex4.constants.ePropertyType.strng, "retain");
-        this.setPropertyToNull((short) 63);
+        ibex4.properties.generated.SpaceStartProperty spaceStartProperty = (ibex4.properties.generated.SpaceStartProperty) this.get(Ids.SPACE_START);
+        ibex4.properties.generated.SpaceRetainProperty retainProperty = (ibex4.properties.generated.SpaceRetainProperty) spaceStartProperty.get(Ids.CONDITIONALITY);
+        retainProperty.set(ePropertyType.strng, "retain");
+        this.setPropertyToNull(Ids.PADDING_RIGHT);
       }
       return this;
     }

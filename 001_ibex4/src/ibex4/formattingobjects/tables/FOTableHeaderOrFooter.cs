@@ -11,7 +11,7 @@ namespace ibex4.formattingobjects.tables
     public override object Clone()
     {
       FOTableHeaderOrFooter headerOrFooter = (FOTableHeaderOrFooter) base.Clone();
-      return (object) headerOrFooter;
+      return headerOrFooter;
     }
     public override bool getCanContainBlockLevelChildren()
     {

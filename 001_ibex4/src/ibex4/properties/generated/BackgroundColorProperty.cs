@@ -14,11 +14,11 @@ namespace ibex4.properties.generated
     }
     public override void initialise(RenderingContext rc)
     {
-      this.setSpecified(rc, global::ibex4.properties.bases.ColorInherit.TRANSPARENT);
+      this.setSpecified(rc, ibex4.properties.bases.ColorInherit.TRANSPARENT);
     }
     public static string getDefault(RenderingContext rc)
     {
-      return global::ibex4.properties.bases.ColorInherit.TRANSPARENT;
+      return ibex4.properties.bases.ColorInherit.TRANSPARENT;
     }
     public override string getName()
     {

@@ -878,7 +878,7 @@ namespace ibex4.properties.shorthand
 		public override void  createRealProperties(RenderingContext rc, ObjectWithAttributes container, string s)
 		{
 			ShortHandPropertyExpander she;
-			she = rc.getExpander((short)237);
+			she = rc.getExpander(Ids.BORDER_LEFT);
 			if (she != null)
 			{
 				she.overridePrecisionLevel(PrecisionLevels.BORDER);
@@ -886,7 +886,7 @@ namespace ibex4.properties.shorthand
 				she.restorePrecisionLevel();
 			}
 			
-			she = rc.getExpander((short)238);
+			she = rc.getExpander(Ids.BORDER_RIGHT);
 			if (she != null)
 			{
 				she.overridePrecisionLevel(PrecisionLevels.BORDER);
@@ -894,7 +894,7 @@ namespace ibex4.properties.shorthand
 				she.restorePrecisionLevel();
 			}
 				
-			she = rc.getExpander((short)241);
+			she = rc.getExpander(Ids.BORDER_TOP);
 			if (she != null)
 			{
 				she.overridePrecisionLevel(PrecisionLevels.BORDER);
@@ -902,7 +902,7 @@ namespace ibex4.properties.shorthand
 				she.restorePrecisionLevel();
 			}
 				
-			she = rc.getExpander((short)235);
+			she = rc.getExpander(Ids.BORDER_BOTTOM);
 			if (she != null)
 			{
 				she.overridePrecisionLevel(PrecisionLevels.BORDER);

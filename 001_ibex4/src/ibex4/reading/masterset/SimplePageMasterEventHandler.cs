@@ -253,7 +253,7 @@ namespace ibex4.reading.masterset
 				throw new IbexException(evnt.context.getXMLLocation() + " Found repeatable-page-master-reference not contained in a page-sequence-master");
 			}
 
-			FOPageSequenceMaster seqMaster = (FOPageSequenceMaster)(object)parent;
+			FOPageSequenceMaster seqMaster = (FOPageSequenceMaster)parent;
 
 			FORepeatablePageMasterReference node = new FORepeatablePageMasterReference(rc);
 			node.createProperties(evnt.context, evnt.attrs);
@@ -326,7 +326,7 @@ namespace ibex4.reading.masterset
                 throw new IbexException(evnt.context.getXMLLocation() + " Found conditional-page-master-reference not contained in a repeatable-page-master-alternatives");
             }
 
-            FORepeatablePageMasterAlternatives repeatablePageMasterAlternatives = (FORepeatablePageMasterAlternatives)(object)parent;
+            FORepeatablePageMasterAlternatives repeatablePageMasterAlternatives = (FORepeatablePageMasterAlternatives)parent;
 
             ConditionalPageMasterReference conditionalPageMasterReference = new ConditionalPageMasterReference(rc);
             conditionalPageMasterReference.createProperties(evnt.context, evnt.attrs);

@@ -13,7 +13,7 @@ namespace ibex4.utils.columnwidthcalcs
 {
     internal class ColumnWidthCalculatorWidths : IColumnWidthCalculator
     {
-        public int[] calcColumnWidthsImpl(global::ibex4.renderer.RenderingContext rc, FOTable table, int availableWidthLessIindents, int colCount)
+        public int[] calcColumnWidthsImpl(ibex4.renderer.RenderingContext rc, FOTable table, int availableWidthLessIindents, int colCount)
         {
             var anyFirstRow = table.getFirstRowInFirstBody();
 

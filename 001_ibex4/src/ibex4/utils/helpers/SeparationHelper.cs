@@ -32,7 +32,7 @@ namespace ibex4.utils.helpers
 		public static int getInlineProgressionDimension(ObjectWithAttributes source)
 		{
 			ibex4.properties.generated.BorderSeparationProperty seppropz = (ibex4.properties.generated.BorderSeparationProperty)source.get(Property._border_separation);
-			global::ibex4.properties.Property prop_x = seppropz.get(FunctionLiterals.inline_progression_dimension);
+			ibex4.properties.Property prop_x = seppropz.get(FunctionLiterals.inline_progression_dimension);
 			return prop_x.getMps(source);
 		}
 	}
