@@ -1005,10 +1005,10 @@ internal class RenderingContext {
     if (0 == this.m_fallbackFontHandle) {
       FontFactory ff= this.getDocument().getFontFactory();
       ObjectWithAttributes node= new FOBlock(this);
-      node.addProperty(Ids.FONT_FAMILY,this._factory.make(64,"helvetica",(int)PrecisionLevels.NOT_FROM_SHORTHAND));   // font-family
-      node.addProperty(Ids.FONT_SIZE,this._factory.make(66,"12pt",(int)PrecisionLevels.NOT_FROM_SHORTHAND));        // font-size
-      node.addProperty(Ids.FONT_WEIGHT,this._factory.make(72,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));      // font-style
-      node.addProperty(Ids.FONT_STYLE,this._factory.make(70,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));      // font-weight
+      node.addProperty(Ids.FONT_FAMILY,this._factory.make(Ids.FONT_FAMILY,"helvetica",(int)PrecisionLevels.NOT_FROM_SHORTHAND));
+      node.addProperty(Ids.FONT_SIZE,this._factory.make(Ids.FONT_SIZE,"12pt",(int)PrecisionLevels.NOT_FROM_SHORTHAND));
+      node.addProperty(Ids.FONT_WEIGHT,this._factory.make(Ids.FONT_WEIGHT,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));
+      node.addProperty(Ids.FONT_STYLE,this._factory.make(Ids.FONT_STYLE,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));
       this.m_fallbackFontHandle= this.getFontHandle(node);
     }
     return this.m_fallbackFontHandle;
@@ -1018,10 +1018,10 @@ internal class RenderingContext {
     if (null == this._sig) {
       FontFactory ff= this.getDocument().getFontFactory();
       ObjectWithAttributes node= new FOBlock(this);
-      node.addProperty(Ids.FONT_FAMILY,this._factory.make(64,"helvetica",(int)PrecisionLevels.NOT_FROM_SHORTHAND));   // font-family
-      node.addProperty(Ids.FONT_SIZE,this._factory.make(66,"12pt",(int)PrecisionLevels.NOT_FROM_SHORTHAND));        // font-size
-      node.addProperty(Ids.FONT_WEIGHT,this._factory.make(72,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));      // font-style
-      node.addProperty(Ids.FONT_STYLE,this._factory.make(70,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));      // font-weight
+      node.addProperty(Ids.FONT_FAMILY,this._factory.make(Ids.FONT_FAMILY,"helvetica",(int)PrecisionLevels.NOT_FROM_SHORTHAND));
+      node.addProperty(Ids.FONT_SIZE,this._factory.make(Ids.FONT_SIZE,"12pt",(int)PrecisionLevels.NOT_FROM_SHORTHAND));
+      node.addProperty(Ids.FONT_WEIGHT,this._factory.make(Ids.FONT_WEIGHT,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));
+      node.addProperty(Ids.FONT_STYLE,this._factory.make(Ids.FONT_STYLE,"normal",(int)PrecisionLevels.NOT_FROM_SHORTHAND));
       ILogicalFont lf= ff.getFont(node,-1);
       this._sig= new PDFSignatureField(this,lf);
       this._sig.setNumberIfZero(this);

@@ -91,7 +91,7 @@ namespace ibex4.xml.tags
           //also insert the reference to it from the parent
           attachChildObjectToParent(context, node);
           
-          Property flow_name = context.getAttributeGoingBackUpStack(178);
+          Property flow_name = context.getAttributeGoingBackUpStack(Ids.FLOW_NAME);
           if (flow_name == null)
           {
               if (localname == null)
