@@ -24,7 +24,7 @@ namespace ibex4.logical
       PropertyConstants._shortHandAndCompoundPropertyList = new ExtendedMap<string, int>();
       PropertyConstants._shortHandPropertyList = new ExtendedMap<string, int>();
       PropertyConstants._propertiesWhichShouldNotBeTrimmed = new ExtendedMap<object, object>();
-      PropertyConstants._propertiesWhichShouldNotBeTrimmed.Add((object) "character", (object) "character");
+      PropertyConstants._propertiesWhichShouldNotBeTrimmed.Add("character", "character");
       PropertyConstants._shortHandPropertyList.Add("background", 1);
       PropertyConstants._shortHandPropertyList.Add("background-position", 1);
       PropertyConstants._shortHandPropertyList.Add("border", 1);
@@ -57,9 +57,9 @@ namespace ibex4.logical
       PropertyConstants._shortHandPropertyList.Add("ibex:bleed-width", 1);
       PropertyConstants._shortHandPropertyList.Add("ibex:trim-width", 1);
       ExtendedList<short> extendedIntList = new ExtendedList<short>();
-      for (short i = (short) 0; (int) i < 344; ++i)
+      for (short i = 0; i < 344; ++i)
       {
-        if (Ids.inherited[(int) i] || Ids.appendEvenIfNotInherited[(int) i])
+        if (Ids.inherited[i] || Ids.appendEvenIfNotInherited[i])
           extendedIntList.push_back(i);
       }
       PropertyConstants._inheritedOrShouldBeInheritedProperties = extendedIntList.ToArray();
