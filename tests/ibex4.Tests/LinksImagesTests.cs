@@ -207,6 +207,13 @@ namespace ibex4.Tests
 			Assert.Contains("Body cites A-ii and 1", pdf.text());
 			// a page number on a line that waits for a later page keeps its own sequence's format
 			Assert.Contains("Front page A-i of 1", pdf.text());
+
+			// a waiting line drawn in two layers restores the graphics state it saved once
+			pdf = Pdf.fromFO(Pdf.document("<fo:block>Page <fo:inline z-index=\"1\" background-color=\"yellow\">one</fo:inline> of "
+				+ "<fo:page-number-citation-last ref-id=\"e\"/></fo:block><fo:block id=\"e\" break-before=\"page\">end</fo:block>"));
+			rules.PdfStreams.Entry line = rules.PdfStreams.all(pdf).Find(e => e.dictionary.Contains("/Subtype /Form"));
+			string content = Encoding.Latin1.GetString(line.data);
+			Assert.Equal(Regex.Matches(content, @"(?<![\w/(])q(?!\w)").Count, Regex.Matches(content, @"(?<![\w/(])Q(?!\w)").Count);
 		}
 
 		[Fact]

@@ -588,10 +588,10 @@ namespace ibex4.destinations.pdf
                     flushPendingText( rc, pageTextState, texts );
                 }
                 pageTextState.endTextIfRequired( rc );
-                if ( writing_a_deferred_object )
-                {
-                    pageTextState.popGraphicsState( rc );
-                }
+            }
+            if ( writing_a_deferred_object )
+            {
+                pageTextState.popGraphicsState( rc );
             }
             rcContainer.popStream();
         }
