@@ -149,6 +149,16 @@ namespace ibex4.Tests
 			Assert.DoesNotContain("four", pages[3]);
 			Assert.Contains("ten", pages[4]);
 			Assert.Matches(@"/MediaBox \[0 0 419\.5\d* 595\.2\d*\]", pdf.raw);
+
+			// after a page from a repeatable reference, the next page is no longer the first of its sequence
+			pdf = Pdf.fromFO("<fo:root " + FO + "><fo:layout-master-set>" + master("first", "r-first") + master("odd", "r-odd") + master("even", "r-even")
+				+ "<fo:page-sequence-master master-name=\"book\"><fo:repeatable-page-master-reference master-reference=\"odd\" maximum-repeats=\"1\"/>"
+				+ "<fo:repeatable-page-master-alternatives><fo:conditional-page-master-reference master-reference=\"first\" page-position=\"first\"/>"
+				+ "<fo:conditional-page-master-reference master-reference=\"even\" page-position=\"rest\"/></fo:repeatable-page-master-alternatives>"
+				+ "</fo:page-sequence-master></fo:layout-master-set><fo:page-sequence master-reference=\"book\">"
+				+ header("r-first", "FIRST") + header("r-odd", "ODD") + header("r-even", "EVEN")
+				+ "<fo:flow flow-name=\"xsl-region-body\"><fo:block>one</fo:block><fo:block break-before=\"page\">two</fo:block></fo:flow></fo:page-sequence></fo:root>");
+			Assert.Equal(new[] { "ODD 1", "EVEN 2" }, pdf.pageContents().ConvertAll(Pdf.textOf).ConvertAll(t => Regex.Match(t, @"[A-Z]+ \d+").Value));
 		}
 
 		[Fact]

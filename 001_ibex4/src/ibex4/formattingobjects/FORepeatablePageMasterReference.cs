@@ -15,6 +15,7 @@ namespace ibex4.formattingobjects{
 			base.reset();
 		}
 		public override String getCurrentSimplePageMasterName(StateSummary stateSummary){
+			stateSummary.updateForNewPageCreation();
 			switch(_state){
 				case eRepeatablePageMasterStates.before_first_call:
 					_nextState = eRepeatablePageMasterStates.running;
