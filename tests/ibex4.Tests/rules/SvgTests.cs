@@ -9,8 +9,10 @@ namespace ibex4.Tests.rules
 	public class SvgTests
 	{
 		private const string SVG = "<svg xmlns=\"http://www.w3.org/2000/svg\" width=\"200\" height=\"100\" viewBox=\"0 0 200 100\">"
-			+ "<defs><linearGradient id=\"g\" x1=\"0\" y1=\"0\" x2=\"1\" y2=\"0\"><stop offset=\"0\" stop-color=\"#ff0000\"/><stop offset=\"1\" stop-color=\"#0000ff\"/></linearGradient></defs>"
+			+ "<defs><linearGradient id=\"g\" x1=\"0\" y1=\"0\" x2=\"1\" y2=\"0\"><stop offset=\"0\" stop-color=\"#ff0000\"/><stop offset=\"1\" stop-color=\"#0000ff\"/></linearGradient>"
+			+ "<radialGradient id=\"r\"><stop offset=\"0\" stop-color=\"#ff0000\"/><stop offset=\"0.5%\" stop-color=\"#00ff00\"/><stop offset=\"1\" stop-color=\"#0000ff\"/></radialGradient></defs>"
 			+ "<rect x=\"10\" y=\"10\" width=\"50\" height=\"30\" fill=\"url(#g)\" stroke=\"black\"/>"
+			+ "<rect x=\"130\" y=\"60\" width=\"40\" height=\"30\" fill=\"url(#r)\"/>"
 			+ "<circle cx=\"100\" cy=\"25\" r=\"15\" fill=\"#00ff00\"/>"
 			+ "<path d=\"M 130 40 A 20 20 0 0 1 170 40 Z\" fill=\"none\" stroke=\"#ff00ff\" stroke-width=\"2\"/>"
 			+ "<text x=\"10\" y=\"80\" font-family=\"Helvetica\" font-size=\"12\" fill=\"black\">Hello SVG</text></svg>";
@@ -50,6 +52,9 @@ namespace ibex4.Tests.rules
 			Assert.Matches(@"/ShadingType 2\s*/Coords \[10 10 60 10\]", pdf.raw);
 			Assert.Matches(@"/C0 \[1 0 0\]\s*/C1 \[0 0 1\]", pdf.raw);
 			Assert.Matches(@"/Pattern <<\s*/\w+ \d+ 0 R", formDictionary);
+			// the radial gradient: its middle stop, given in percent, bounds the two colour steps
+			Assert.Matches(@"/ShadingType 3", pdf.raw);
+			Assert.Matches(@"/Bounds \[0\.005\]", pdf.raw);
 
 			// the circle: four Bezier quarters through its top, left, bottom and right points, filled green
 			Match circle = Regex.Match(form, @"0 1 0 rg 100 10 m((?:\s+" + n + @"){6} c){4} f");

@@ -48,7 +48,7 @@ namespace ibex4.svg.brushes
                     float offset = node.getOffset().getFloat();
                     float opacity = node.getStopOpacity();
                     _color_blend.colors.push_back(ColorFactory.make(stop_color));
-                    _color_blend.positions.push_back(offset * 100);
+                    _color_blend.positions.push_back(offset);
                 }
             }
         }
