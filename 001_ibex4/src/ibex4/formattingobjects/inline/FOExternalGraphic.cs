@@ -586,10 +586,10 @@ namespace ibex4.formattingobjects.inline
 
         public void reduceWidthTo(int mps, bool force)
         {
+            double aspect_ratio = getScaledAspectRatio();
             allocation_ipd = mps;
             _image_width_scaled = mps;
             adjustImageScaleWidthForBorders();
-            double aspect_ratio = getScaledAspectRatio();
             if (aspect_ratio == 0)
             {
                 aspect_ratio = _image.getAspectRatio();
