@@ -24,11 +24,11 @@ namespace ibex4.properties.bases
 				{
 					case eRegionType.before:
 					case eRegionType.after:
-						l = getPercentageOfWidthOfParent(container);
+						l = getPercentageOfHeightOfParent(container);
 						break;
 					case eRegionType.start:
 					case eRegionType.end:
-						l = getPercentageOfHeightOfParent(container);
+						l = getPercentageOfWidthOfParent(container);
 						break;
 				}
 			}
